@@ -17,7 +17,6 @@ using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
 using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
 using DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard;
-using DRAVEVIO.Robotics.RSPP.Machining.Events;
 using DRAVEVIO.Robotics.RSPP.Machining.Properties;
 using DRAVEVIO.Robotics.RSPP.Machining.ToolWindows;
 using DRAVEVIO.Robotics.RSPP.Machining.Slider;

@@ -39,7 +39,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
         private DRAVEVIO.Robotics.Controllers.Controller _VirtController;
 
         //'TASK'
-        public LgVcTask(Controller VirtController, String TaskName)
+        public LgVcTask(Controller VirtController, string TaskName)
         {
             // Must be assigned before the lookup, because pvFindTaskByName reads the controller
             // from this field.
@@ -48,7 +48,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
         }
 
         //'TASK'
-        private DRAVEVIO.Robotics.Controllers.RapidDomain.Task pvFindTaskByName(String TaskName)
+        private DRAVEVIO.Robotics.Controllers.RapidDomain.Task pvFindTaskByName(string TaskName)
         {
             // Fetches all tasks from the controller on each call; the lookup runs only once, from
             // the constructor.
@@ -179,7 +179,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
 
         //Create a RAPID program file with the modules of the list
         //and load it into the virtual controller
-        public void LoadEmptyProgram(String ProgramName, PpModuleInfoList ModuleList, bool UnloadProgramFirst)
+        public void LoadEmptyProgram(string ProgramName, PpModuleInfoList ModuleList, bool UnloadProgramFirst)
         {
             // Double-quote character, used to build the XML attribute values in the .pgf file.
             char q = '\u0022';
@@ -443,7 +443,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
         /// Only does work when mPpTempSim is present in the task; otherwise it returns without
         /// touching any file or the controller.
         /// </summary>
-        public void RemovePpTempSimulationModule(String ProgramName)
+        public void RemovePpTempSimulationModule(string ProgramName)
         {
             char q = '\u0022';
             
@@ -494,7 +494,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
 
         //Create a RAPID program named ProgramName whose entry is the procedure of ModuleInfo
         //Load this program with the module ModuleInfo into the virtual controller
-        public bool LoadTempSimProgram(String ProgramName, ppModuleInfo ModuleInfo)
+        public bool LoadTempSimProgram(string ProgramName, ppModuleInfo ModuleInfo)
         {
             char q = '\u0022';
             // True only when LoadProgramFromFile reports success; file-writing exceptions and load
@@ -618,14 +618,14 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
         /// Public entry to pvCreateModule, letting callers write a module file into a folder of
         /// their choice without loading it.
         /// </summary>
-        public void CreateModule(String path, ppModuleInfo info)
+        public void CreateModule(string path, ppModuleInfo info)
         {
             pvCreateModule(path, info);
         }
 
         //Create a module file in the given path
         //All generiv data and the content of the procedure must be reserved before calling
-        private void pvCreateModule(String Path, ppModuleInfo ModuleInfo)
+        private void pvCreateModule(string Path, ppModuleInfo ModuleInfo)
         {
             // System modules get .sys and all others .mod; the .pgf listing uses
             // ModuleInfo.FileExtension instead of this value.

@@ -621,13 +621,13 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
                 switch (i)
                 {
                     case 0:
-                        SetSliderAngularLimit(m_Sliders[i], Math.PI, -Math.PI);
+                        SetSliderAngularLimit(m_Sliders[i], System.Math.PI, -System.Math.PI);
                         break;
                     case 1:
-                        SetSliderAngularLimit(m_Sliders[i], Math.PI / 2, -Math.PI / 2);
+                        SetSliderAngularLimit(m_Sliders[i], System.Math.PI / 2, -System.Math.PI / 2);
                         break;
                     case 2:
-                        SetSliderAngularLimit(m_Sliders[i], Math.PI, -Math.PI);
+                        SetSliderAngularLimit(m_Sliders[i], System.Math.PI, -System.Math.PI);
                         break;
                 }
             }
@@ -872,7 +872,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
                         // For tool type 0, a negative work angle flips the spin by π; for example,
                         // x = −0.3 and z = 0.2 give z ≈ 3.34.
                         if ((xys.x < 0.0) && ((int)this._wizardData.ToolAndWobjInfo.ToolType == 0))
-                            xys.z += Math.PI;
+                            xys.z += System.Math.PI;
                         lgtar.SetAngleXYS(xys);
                     }
                 }

@@ -21,7 +21,6 @@ using DRAVEVIO.Robotics.RSPP.Machining.ppSupport;
 using DRAVEVIO.Robotics.RSPP.Machining.ppUserControls;
 using DRAVEVIO.Robotics.RSPP.Machining.Slider;
 using DRAVEVIO.Robotics.RSPP.Machining.ToolWindows;
-using RobotStudio.Services.Kinematics;
 using RobotStudio;
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms

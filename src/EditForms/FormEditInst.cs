@@ -18,23 +18,17 @@ using System.Text;
 using DRAVEVIO.Robotics.Math;
 
 using DRAVEVIO.Robotics.RSPP.Machining.ppSupport;
-using DRAVEVIO.Robotics.RSPP.Machining.ppParameters;
 using DRAVEVIO.Robotics.RSPP.Machining.InstTemplates;
-using DRAVEVIO.Robotics.RSPP.Machining.UnitControls;
 using DRAVEVIO.Robotics.RSPP.Machining.ToolWindows;
 using DRAVEVIO.Robotics.RSPP.Machining.ppUserControls;
-using DRAVEVIO.Robotics.RSPP.Machining.TemplateEditor;
 using DRAVEVIO.Robotics.RSPP.Machining.OtherForms;
-using DRAVEVIO.Robotics.RSPP.Machining.DialogForms;
 using DRAVEVIO.Robotics.RSPP.Machining.GenericData;
 using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
 
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
-using DRAVEVIO.Robotics.RobotStudio.PathBrowser;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
-using DRAVEVIO.Robotics.RobotStudio.PropertyGridUtils;
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
 {

@@ -11,12 +11,13 @@
 namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
 {
     using DRAVEVIO.Robotics.RobotStudio;
+    using DRAVEVIO.Robotics.Math;
     using DRAVEVIO.Robotics.RobotStudio.Environment;
     using DRAVEVIO.Robotics.RobotStudio.Stations;
     using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
     using DRAVEVIO.Robotics.RSPP.Machining;
     using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
-    using DRAVEVIO.Robotics.RSPP.Machining.ppSupport.AppSettings;
+    using static DRAVEVIO.Robotics.RSPP.Machining.ppSupport.AppSettings;
     using DRAVEVIO.Robotics.RSPP.Machining.ppUserControls;
     using DRAVEVIO.Robotics.RSPP.Machining.Slider;
     using System;

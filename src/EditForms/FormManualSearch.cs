@@ -8,8 +8,6 @@
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
-using DRAVEVIO.Robotics.RSPP.Machining.ProcessSearch;
-using DRAVEVIO.Robotics.RSPP.Machining.SimulationSupport;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;

@@ -56,7 +56,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.GenericData
 		/// Description shared by the constructor, the Apply handler, the checkbox handler and
 		/// CreateData; every step reads and writes this same object.
 		/// </summary>
-		private ObjectLogic.PpGenericDataDescription _GenericData;
+		private PpGenericDataDescription _GenericData;
 		private System.Drawing.Point _StartLocation;
         public FormCreateGenData(DRAVEVIO.Robotics.RobotStudio.Stations.RsTask Task, string Header, ppSupport.PpInstructionArgumentData InstructionArgumentData, string InitialName, System.Drawing.Point StartLocation)
         {

@@ -131,14 +131,14 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.GenericData
     {
       if (AppSettings.DefaultRapidData.GenericRapidDatas.ContainsDataType(DataType))
       {
-        ObjectLogic.PpGenericDataDescription GenData = AppSettings.DefaultRapidData.GenericRapidDatas.FindFirstGenericDataByDataType(DataType); 
+        PpGenericDataDescription GenData = AppSettings.DefaultRapidData.GenericRapidDatas.FindFirstGenericDataByDataType(DataType); 
         GenData.DataName = DataName;
         return CreateNew(GenData, true);
       }
       return false;
     }
 
-    public bool CreateNew(ObjectLogic.PpGenericDataDescription GenericData, bool ShowUserMessage)
+    public bool CreateNew(PpGenericDataDescription GenericData, bool ShowUserMessage)
     {
       string returnText;
       if (_LgTask.IsValidRapidNameNotInUse(GenericData.DataName))

@@ -14,7 +14,6 @@ using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
 using DRAVEVIO.Robotics.RSPP.Machining.CAPI;
-using DRAVEVIO.Robotics.RSPP.Machining.stdCommands.Forms;
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.InstTemplates
 {

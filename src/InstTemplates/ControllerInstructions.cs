@@ -12,7 +12,6 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.InstTemplates
     using DRAVEVIO.Robotics.RobotStudio;
     using DRAVEVIO.Robotics.RobotStudio.Stations;
     using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
-    using DRAVEVIO.Robotics.RSPP.Machining.ProcessDefinitions;
     using System;
     using System.Collections;
     using System.IO;

@@ -14,7 +14,6 @@ using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData;
 using DRAVEVIO.Robotics.RSPP.Machining.GenericData;
 using DRAVEVIO.Robotics.RSPP.Machining.ppSupport;
-using DRAVEVIO.Robotics.RSPP.Machining.ppSupport.SyncRoutines;
 namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
 {
    /// <summary>

@@ -33,7 +33,7 @@ using DRAVEVIO.Robotics.RSPP.Machining.PathGeneration;
 using DRAVEVIO.Robotics.RSPP.Machining.RWMInterface;
 using DRAVEVIO.Robotics.RSPP.Machining.InstTemplates;
 using DRAVEVIO.Robotics.RSPP.Machining.RobotConfigurationTools;
-using DRAVEVIO.Robotics.RSPP.Machining.CAPI.PpRobotProcess;
+using static DRAVEVIO.Robotics.RSPP.Machining.CAPI.PpRobotProcess;
 using DRAVEVIO.Robotics.RSPP.Machining.GenericData;
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic

@@ -282,10 +282,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
         /// </summary>
         public bool ElbowUpInfront(double AngleAxes2, double AngleAxes3)
         {
-            double ArmPos1 = Math.Sin(AngleAxes2) * _LengthAxis_2 + _OffsetAxis_2;
+            double ArmPos1 = System.Math.Sin(AngleAxes2) * _LengthAxis_2 + _OffsetAxis_2;
             // Subtracting Math.Sin(-AngleAxes3) times the offset is the same as adding
             // Math.Sin(AngleAxes3) times it.
-            double ArmPos2 = Math.Cos(AngleAxes3) * _LengthAxis_3 - Math.Sin(-AngleAxes3) * _OffsetAxis_3;
+            double ArmPos2 = System.Math.Cos(AngleAxes3) * _LengthAxis_3 - System.Math.Sin(-AngleAxes3) * _OffsetAxis_3;
             double ArmPosSum = ArmPos1 + ArmPos2;
 
             if (ArmPosSum >= 0)

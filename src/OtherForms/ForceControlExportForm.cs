@@ -13,7 +13,7 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RSPP.Machining;
-using DRAVEVIO.Robotics.RSPP.Machining.CAPI.PpRobotProcess;
+using static DRAVEVIO.Robotics.RSPP.Machining.CAPI.PpRobotProcess;
 using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
 using DRAVEVIO.Robotics.RSPP.Machining.RWMInterface;
 using DRAVEVIO.Robotics.RSPP.Machining.PathGeneration;

@@ -16,8 +16,6 @@ using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
 using DRAVEVIO.Robotics.RSPP.Machining.ppSupport;
 using DRAVEVIO.Robotics.RSPP.Machining.RobotConfigurationTools;
 using System.Globalization;
-using Microsoft.WindowsAPICodePack.Dialogs;
-using Microsoft.WindowsAPICodePack.Shell;
 using DRAVEVIO.Robotics.RSPP.Machining.CAPI;
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration

@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.Math;
-using DRAVEVIO.Robotics.RobotStudio.Stations.Rendering;
 
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration

@@ -300,7 +300,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
             set
             {
                 // Stored in radians and accepted from 0 to 2π inclusive.
-                if (value > Math.PI * 2.0 || value < 0.0)
+                if (value > System.Math.PI * 2.0 || value < 0.0)
                     throw new ArgumentOutOfRangeException("MachiningInfo.MachiningMaxAngle\r\nThe value must be between 0 and 2PI.");
 
                 this._machiningMaxAngle = value;

@@ -500,7 +500,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                                 else
                                 {
                                     // The normal lies along -Z, so a half turn of π is used.
-                                    quatern = new Quaternion(Math.PI, 0, 0);
+                                    quatern = new Quaternion(System.Math.PI, 0, 0);
                                 }
 
                                 // The matrix puts the origin at the sample point with local Z

@@ -139,7 +139,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
 			{
 				// The bounds are inclusive, so exactly PI or -PI passes; when the exception is
 				// thrown the field keeps its old value.
-				if ((value > Math.PI) || (value < -Math.PI))
+				if ((value > System.Math.PI) || (value < -System.Math.PI))
 				{
 					throw new ArgumentOutOfRangeException(
 						"TargetAndPathInfo.TargetWorkAngle\r\nThe value must be between -PI and PI.");
@@ -189,7 +189,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
 			set
 			{
 				// The same inclusive [-PI, PI] check as the work angle.
-				if ((value > Math.PI) || (value < -Math.PI))
+				if ((value > System.Math.PI) || (value < -System.Math.PI))
 				{
 					throw new ArgumentOutOfRangeException(
 						"TargetAndPathInfo.TargetTravelAngle\r\nThe value must be between -PI and PI.");
@@ -238,7 +238,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
 			{
 				// The same inclusive check. The setter does not consult AutoCaculateSpinAngle, so
 				// the check applies whichever way that flag is set.
-				if ((value > Math.PI) || (value < -Math.PI))
+				if ((value > System.Math.PI) || (value < -System.Math.PI))
 				{
 					throw new ArgumentOutOfRangeException(
 						"TargetAndPathInfo.TargetSpinAngle\r\nThe value must be between -PI and PI.");

@@ -10,7 +10,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using Microsoft.WindowsAPICodePack.Shell;
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
 {

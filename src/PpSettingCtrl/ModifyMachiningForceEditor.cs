@@ -20,7 +20,7 @@ using DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData;
 using DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
-using DRAVEVIO.Robotics.RobotStudio.Quantity.Inertia;
+using static DRAVEVIO.Robotics.RobotStudio.Quantity.Inertia;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl

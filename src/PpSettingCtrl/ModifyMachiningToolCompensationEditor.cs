@@ -24,7 +24,7 @@ using DRAVEVIO.Robotics.RSPP.Machining.OtherForms;
 using DRAVEVIO.Robotics.RSPP.Machining.PathGeneration;
 using DRAVEVIO.Robotics.RSPP.Machining.CAPI;
 using DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard;
-using DRAVEVIO.Robotics.RobotStudio.Quantity;
+using static DRAVEVIO.Robotics.RobotStudio.Quantity;
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl
 {

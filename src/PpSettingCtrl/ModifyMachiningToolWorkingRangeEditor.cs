@@ -8,7 +8,7 @@
  */
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
-using DRAVEVIO.Robotics.RobotStudio.Quantity;
+using static DRAVEVIO.Robotics.RobotStudio.Quantity;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
 using DRAVEVIO.Robotics.RSPP.Machining.OtherForms;

@@ -15,7 +15,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.RSPP.Machining.CAPI;
-using DRAVEVIO.Robotics.RSPP.Machining.CmdActions;
 using DRAVEVIO.Robotics.RSPP.Machining.InstTemplates;
 using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
 using DRAVEVIO.Robotics.RSPP.Machining.OtherForms;

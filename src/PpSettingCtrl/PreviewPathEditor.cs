@@ -12,7 +12,6 @@ using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 
 using DRAVEVIO.Robotics.RSPP.Machining;
-using DRAVEVIO.Robotics.RSPP.Machining.ObjectModel;
 using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
 using DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData;
 using DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard;

@@ -26,7 +26,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.RWMInterface
         /// Index attribute written below is the zero-based position in its list, so a reader can
         /// rebuild the order from it.
         /// </summary>
-        public void WriteProjectFileV2(String local, MachiningCellV2 cell)
+        public void WriteProjectFileV2(string local, MachiningCellV2 cell)
         {
             XmlTextWriter wr = new XmlTextWriter(local, Encoding.UTF8);
             wr.Formatting = Formatting.Indented;

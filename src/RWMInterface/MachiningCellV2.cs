@@ -452,11 +452,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.RWMInterface
     {
         public ToolItem() { _value = new ToolData(); return; }
 
-        String _name = "";
+        string _name = "";
         ToolData _value;
 
         [XmlElement(Order = 1)]
-        public String Name
+        public string Name
         {
             get { return _name; }
             set { _name = value; }
@@ -477,11 +477,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.RWMInterface
     {
         public WobjItem() { _value = new WobjData(); return; }
 
-        String _name = "";
+        string _name = "";
         WobjData _value;
 
         [XmlElement(Order = 1)]
-        public String Name
+        public string Name
         {
             get { return _name; }
             set { _name = value; }

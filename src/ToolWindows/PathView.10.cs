@@ -29,7 +29,6 @@ using DRAVEVIO.Robotics.RSPP.Machining.CAPI;
 using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
 using DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData;
 using DRAVEVIO.Robotics.RSPP.Machining.RobotConfigurationTools;
-using DRAVEVIO.Robotics.RSPP.Machining.RapidOutput;
 using DRAVEVIO.Robotics.RSPP.Machining.ppSupport;
 using MachiningPP.Common;
 

@@ -22,7 +22,6 @@ using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 
 using DRAVEVIO.Robotics.RSPP.Machining.CAPI;
 using DRAVEVIO.Robotics.RSPP.Machining.EditForms;
-using DRAVEVIO.Robotics.RSPP.Machining.Geometry;
 using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
 using DRAVEVIO.Robotics.RSPP.Machining.PathGeneration;
 using DRAVEVIO.Robotics.RSPP.Machining.ppSupport;

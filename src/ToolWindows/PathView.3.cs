@@ -23,7 +23,6 @@ using DRAVEVIO.Robotics.RSPP.Machining.ppUserControls;
 using DRAVEVIO.Robotics.RSPP.Machining.OtherForms;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
-using RobotStudio.Services.Kinematics;
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 {

@@ -19,19 +19,12 @@ using DRAVEVIO.Robotics.RobotStudio.Environment;
 
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 
-using DRAVEVIO.Robotics.Controllers.MotionDomain;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.Math;
-using DRAVEVIO.Robotics.RSPP.Machining.ProgramEditor;
-using DRAVEVIO.Robotics.RSPP.Machining.ToolWindows.TargetView;
 using DRAVEVIO.Robotics.RSPP.Machining.CreateForms;
-using DRAVEVIO.Robotics.RSPP.Machining.ToolWindows.RobotJogging;
-using DRAVEVIO.Robotics.RSPP.Machining.Actions;
-using DRAVEVIO.Robotics.RSPP.Machining.Views;
 using DRAVEVIO.Robotics.RSPP.Machining.ppUserControls;
 using DRAVEVIO.Robotics.RSPP.Machining.OtherForms;
 using DRAVEVIO.Robotics.RSPP.Machining.RobotConfigurationTools;
-using DRAVEVIO.Robotics.RSPP.Machining.FileAndDirectory;
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 {

@@ -15,10 +15,8 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using DRAVEVIO.Robotics.Math;
-using DRAVEVIO.Robotics.Math.Special;
 
 using DRAVEVIO.Robotics.Controllers;
-using DRAVEVIO.Robotics.Controllers.MotionDomain;
 
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
@@ -26,11 +24,9 @@ using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 
 using DRAVEVIO.Robotics.RSPP.Machining.CreateForms;
-using DRAVEVIO.Robotics.RSPP.Machining.CAD;
 using DRAVEVIO.Robotics.RSPP.Machining.ppUserControls;
 using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
 using DRAVEVIO.Robotics.RSPP.Machining.InstTemplates;
-using DRAVEVIO.Robotics.RSPP.Machining.ToolWindows.PathItemListTools;
 using DRAVEVIO.Robotics.RSPP.Machining.ppSupport;
 using DRAVEVIO.Robotics.RSPP.Machining.OtherForms;
 

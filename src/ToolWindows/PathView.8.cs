@@ -58,7 +58,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
             IndexSelectedItem = indexSelectedItem;
 
             LgTask lgTask = new LgTask(itemListView.RsData);
-            RsMechanism robot = lgTask.Task.Mechanism;
+            Mechanism robot = lgTask.Task.Mechanism;
 
             PathItem pathItemMax = itemListView.GetPathItemByIndex(selectedIndexMax);
 

@@ -14,13 +14,11 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Drawing;
 using System.Resources;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using System.Runtime.InteropServices;
-using Drawing3D = DRAVEVIO.Robotics.RobotStudio.Stations.Forms.DrawingTools;
 namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 {
     public partial class PathView : UserControl
@@ -45,11 +43,6 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
         public int ProjectObjectChangedCount;
 
         private bool _toolIndicatorEnabled;
-
-        /// <summary>
-        /// Gets or sets if the tool is displayed
-        /// </summary>
-        public bool ToolIndicatorEnabled { get; set; }
 
         #endregion
 

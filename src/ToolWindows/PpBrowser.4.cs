@@ -17,7 +17,6 @@ using DRAVEVIO.Robotics.RSPP.Machining.CAPI;
 using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
 using DRAVEVIO.Robotics.RSPP.Machining.OtherForms;
 using DRAVEVIO.Robotics.RSPP.Machining.ppSupport;
-using DRAVEVIO.Robotics.RSPP.Machining.PrivateData;
 using DRAVEVIO.Robotics.RSPP.Machining.ppUserControls;
 using DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData;
 using System;

@@ -14,7 +14,6 @@ using System.Windows.Forms;
 
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using RsPP;
 using DRAVEVIO.Robotics.Math;
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows

@@ -18,7 +18,6 @@ using DRAVEVIO.Robotics.RSPP.Machining.PathGeneration;
 using DRAVEVIO.Robotics.RSPP.Machining.ppSupport;
 using DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl;
 using DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData;
-using DRAVEVIO.Robotics.RSPP.Machining.VSCommonTools;
 using System;
 using System.Data;
 using System.IO;

@@ -23,11 +23,7 @@ using DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl;
 using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
 using DRAVEVIO.Robotics.Math;
 using System.IO;
-using DRAVEVIO.Robotics.RSPP.Machining.InstMachiningTool;
-using DRAVEVIO.Robotics.RSPP.Machining.SettingGen;
-using DRAVEVIO.Robotics.RSPP.Machining.ProcessNetwork;
 using DRAVEVIO.Robotics.RSPP.Machining.InstTemplates;
-using DRAVEVIO.Robotics.RSPP.Machining.Commands;
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 {

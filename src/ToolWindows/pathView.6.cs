@@ -19,7 +19,6 @@ using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
-using DRAVEVIO.Robotics.Controllers.PC;
 
 
 using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;

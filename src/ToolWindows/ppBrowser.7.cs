@@ -20,7 +20,6 @@ using DRAVEVIO.Robotics.Math;
 
 using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
 using DRAVEVIO.Robotics.RSPP.Machining.TreeViewForms;
-using DRAVEVIO.Robotics.RSPP.Machining.ContentCommands;
 using DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData;
 using DRAVEVIO.Robotics.RSPP.Machining.OtherForms;
 using DRAVEVIO.Robotics.RSPP.Machining.ppSupport;

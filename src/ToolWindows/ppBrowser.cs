@@ -25,7 +25,6 @@ using DRAVEVIO.Robotics.RSPP.Machining;
 using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
 using DRAVEVIO.Robotics.RSPP.Machining.InstTemplates;
 using DRAVEVIO.Robotics.RSPP.Machining.ppSupport;
-using DRAVEVIO.Robotics.RSPP.Machining.ModelSelector;
 using DRAVEVIO.Robotics.RSPP.Machining.PathGeneration;
 using DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData;
 using DRAVEVIO.Robotics.RSPP.Machining.ToolWindows;
@@ -33,8 +32,6 @@ using MachiningPP.Common;
 using DRAVEVIO.Robotics.RSPP.Machining.OtherForms;
 using DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl;
 // ARC
-using DRAVEVIO.Robotics.RSPP.Machining.ARCTemplates;
-using DRAVEVIO.Robotics.RSPP.Machining.ARCSolution;	// TreeViewNodeARC
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 {

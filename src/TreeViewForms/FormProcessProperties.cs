@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
-using DRAVEVIO.Robotics.RSPP.Machining.ToolDataAndWorkObjCtrl;
 using DRAVEVIO.Robotics.RSPP.Machining.ppSupport;
 using DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData;
 

@@ -3,7 +3,6 @@
  * once in the shared ImageList, shows the work object's name as its label and allows the label to
  * be edited. When the node has no work object, a refresh leaves the TreeNode untouched.
  */
-using DRAVEVIO.Robotics.RSPP.Machining.stdCommands.Forms;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;

@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using DRAVEVIO.Robotics.RSPP.Machining.stdCommands.Forms;
 using DRAVEVIO.Robotics.RSPP.Machining.Properties;
 using DRAVEVIO.Robotics.RSPP.Machining.PathGeneration;
 using DRAVEVIO.Robotics.RobotStudio.Stations;

@@ -14,7 +14,6 @@ using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
-using DRAVEVIO.Robotics.RSPP.Service_Host;
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 {

@@ -92,23 +92,23 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
             _endPointLable.Text = ResManager.GetString("StraightFLPC_EndPoint") + "(" + Length.ActiveMeasuringUnit.DisplayName + ")";
 
             // Rotate X,Y,Z Ctrls
-            _rotateXCtrl.OuterMaxLimit = Angle.ActiveMeasuringUnit.ConvertFromSI((double)Math.PI);
+            _rotateXCtrl.OuterMaxLimit = Angle.ActiveMeasuringUnit.ConvertFromSI((double)System.Math.PI);
             // Each rotation slider spans -pi to pi radians converted to the active angle unit;
             // with degrees active that gives -180 to 180, replacing the designer defaults.
-            _rotateXCtrl.OuterMinLimit = Angle.ActiveMeasuringUnit.ConvertFromSI((double)-Math.PI);
+            _rotateXCtrl.OuterMinLimit = Angle.ActiveMeasuringUnit.ConvertFromSI((double)-System.Math.PI);
 
             // The inner limits are copied from the outer ones, so both ranges coincide.
             _rotateXCtrl.InnerMaxLimit = _rotateXCtrl.OuterMaxLimit;
             _rotateXCtrl.InnerMinLimit = _rotateXCtrl.OuterMinLimit;
  
-            _rotateYCtrl.OuterMaxLimit = Angle.ActiveMeasuringUnit.ConvertFromSI((double)Math.PI);
-            _rotateYCtrl.OuterMinLimit = Angle.ActiveMeasuringUnit.ConvertFromSI((double)-Math.PI);
+            _rotateYCtrl.OuterMaxLimit = Angle.ActiveMeasuringUnit.ConvertFromSI((double)System.Math.PI);
+            _rotateYCtrl.OuterMinLimit = Angle.ActiveMeasuringUnit.ConvertFromSI((double)-System.Math.PI);
 
             _rotateYCtrl.InnerMaxLimit = _rotateYCtrl.OuterMaxLimit;
             _rotateYCtrl.InnerMinLimit = _rotateYCtrl.OuterMinLimit;
 
-            _rotateZCtrl.OuterMaxLimit = Angle.ActiveMeasuringUnit.ConvertFromSI((double)Math.PI);
-            _rotateZCtrl.OuterMinLimit = Angle.ActiveMeasuringUnit.ConvertFromSI((double)-Math.PI);
+            _rotateZCtrl.OuterMaxLimit = Angle.ActiveMeasuringUnit.ConvertFromSI((double)System.Math.PI);
+            _rotateZCtrl.OuterMinLimit = Angle.ActiveMeasuringUnit.ConvertFromSI((double)-System.Math.PI);
 
             _rotateZCtrl.InnerMaxLimit = _rotateZCtrl.OuterMaxLimit;
             _rotateZCtrl.InnerMinLimit = _rotateZCtrl.OuterMinLimit;
@@ -563,7 +563,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                                 // part-relative angles.
                                 if(!Globals.AlmostEquals(rotationAngle,0))
                                 {
-                                    if (Globals.AlmostEquals(rotationAngle, Math.PI))
+                                    if (Globals.AlmostEquals(rotationAngle, System.Math.PI))
                                     {
                                         // For a normal along -Z the cross product is zero and
                                         // cannot be normalised, so the identity's Y axis (0,1,0)
@@ -572,7 +572,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 
                                         axisDir.Normalize();
 
-                                        targetMatrix.Rotate(new Vector3(0,0,0), axisDir, Math.PI);
+                                        targetMatrix.Rotate(new Vector3(0,0,0), axisDir, System.Math.PI);
                                     }
                                     else
                                     {
@@ -623,7 +623,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                     targetFrame = _referencePart.Transform.GlobalMatrix;
                     // The part frame is turned a quarter turn about its Axis.Normal vector, at its
                     // own origin, so that its Z takes a new direction.
-                    targetFrame.Rotate(targetFrame.Translation, targetFrame.GetAxisVector(Axis.Normal),Math.PI/2);
+                    targetFrame.Rotate(targetFrame.Translation, targetFrame.GetAxisVector(Axis.Normal),System.Math.PI/2);
 
 
                     Matrix4 local = _referencePart.Transform.GlobalMatrix;
@@ -640,7 +640,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                 {
                     targetFrame = _referencePart.Transform.GlobalMatrix;
                     // The Y presets turn by minus a quarter turn about Axis.Tangent instead.
-                    targetFrame.Rotate(targetFrame.Translation, targetFrame.GetAxisVector(Axis.Tangent), -Math.PI/2);
+                    targetFrame.Rotate(targetFrame.Translation, targetFrame.GetAxisVector(Axis.Tangent), -System.Math.PI/2);
 
                     Matrix4 local = _referencePart.Transform.GlobalMatrix;
 
@@ -672,7 +672,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                 {
                     // Starts from the world identity frame, so the result depends on the part's
                     // orientation after the inverse multiply.
-                    targetFrame.Rotate(targetFrame.Translation, targetFrame.GetAxisVector(Axis.Normal),Math.PI/2);
+                    targetFrame.Rotate(targetFrame.Translation, targetFrame.GetAxisVector(Axis.Normal),System.Math.PI/2);
 
                     Matrix4 localRob = _referencePart.Transform.GlobalMatrix;
 
@@ -686,7 +686,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                         
                 case 5://Global Y Direction
                 {
-                    targetFrame.Rotate(targetFrame.Translation, targetFrame.GetAxisVector(Axis.Tangent), -Math.PI/2);
+                    targetFrame.Rotate(targetFrame.Translation, targetFrame.GetAxisVector(Axis.Tangent), -System.Math.PI/2);
 
                     Matrix4 local = _referencePart.Transform.GlobalMatrix;
 
@@ -720,7 +720,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                     Station station = (Station)Project.ActiveProject;
 
                     targetFrame = station.UCS.GlobalMatrix;
-                    targetFrame.Rotate(targetFrame.Translation, targetFrame.GetAxisVector(Axis.Normal),Math.PI/2);
+                    targetFrame.Rotate(targetFrame.Translation, targetFrame.GetAxisVector(Axis.Normal),System.Math.PI/2);
 
                     Matrix4 local = _referencePart.Transform.GlobalMatrix;
 
@@ -737,7 +737,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                     Station station = (Station)Project.ActiveProject;
 
                     targetFrame = station.UCS.GlobalMatrix;
-                    targetFrame.Rotate(targetFrame.Translation, targetFrame.GetAxisVector(Axis.Tangent), -Math.PI/2);
+                    targetFrame.Rotate(targetFrame.Translation, targetFrame.GetAxisVector(Axis.Tangent), -System.Math.PI/2);
 
                     Matrix4 local = _referencePart.Transform.GlobalMatrix;
 

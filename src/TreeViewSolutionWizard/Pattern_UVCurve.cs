@@ -17,7 +17,6 @@ using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using System.Drawing;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
-using DRAVEVIO.Robotics.RSPP.Machining.VirtualControllerUtils;
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 {
@@ -153,7 +152,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                         {
                             // Values are rounded to 4 decimals, as the getter and the grid editor
                             // do, so all three paths store the same precision.
-                            faceInfo.FeatureLineParam = Math.Round(value[i], 4);
+                            faceInfo.FeatureLineParam = System.Math.Round(value[i], 4);
                         }
                     }
                     UpdateData2DataGridView();
@@ -165,7 +164,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                 List<double> value = new List<double>();
                 foreach (UVFaceInfo faceInfo in _facesInfo)
                 {
-                    value.Add(Math.Round(faceInfo.FeatureLineParam, 4));
+                    value.Add(System.Math.Round(faceInfo.FeatureLineParam, 4));
                 }
                 return value.ToArray();            
             }
@@ -277,7 +276,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                     // The value is rounded and then clamped to the range 0 to 1. For example,
                     // 1.23456 becomes 1.2346 and then 1.0, and -0.2 becomes 0.0. The cleaned value
                     // is shown again in the cell.
-                    param = Math.Round(param, 4);
+                    param = System.Math.Round(param, 4);
                     if (param < 0.0) param = 0.0;
                     if (param > 1.0) param = 1.0;
                     UVFaceInfo info = _setFeatureLineCtrl.Rows[e.RowIndex].Tag as UVFaceInfo;

@@ -7,12 +7,9 @@ using System;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
-using DRAVEVIO.Robotics.RSPP.Machining.CommandImplemetation;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
 using DRAVEVIO.Robotics.RSPP.Machining.PathGeneration;
-using DRAVEVIO.Robotics.Controllers.FileSystemDomain;
-using DRAVEVIO.Robotics.RSPP.Machining.VirtualControllerUtils;
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 {

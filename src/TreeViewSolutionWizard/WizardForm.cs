@@ -30,7 +30,6 @@ using DRAVEVIO.Robotics.RSPP.Machining.InstTemplates;
 using DRAVEVIO.Robotics.RSPP.Machining.CAPI;
 using DRAVEVIO.Robotics.RSPP.Machining.PathGeneration;
 using DRAVEVIO.Robotics.RSPP.Machining.OtherForms;
-using Microsoft.WindowsAPICodePack.Dialogs;
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 {

@@ -9,7 +9,6 @@ using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
 using DRAVEVIO.Robotics.RSPP.Machining.OtherForms;
 using DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl;
-using DRAVEVIO.Robotics.RSPP.Machining.SystemDesignSettings;
 using DRAVEVIO.Robotics.RSPP.Machining.ToolWindows;
 using DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData;
 using DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard;

@@ -33,7 +33,6 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
   using DRAVEVIO.Robotics.RSPP.Machining.ppSupport;
   using DRAVEVIO.Robotics.RSPP.Machining.RobotConfigurationTools;
   using DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData;
-  using DRAVEVIO.Robotics.RSPP.Machining.ppDialogs;
 
   /// <summary>
   /// Items are addressed by their position in ItemList.Controls. Each PathItem is initialised with

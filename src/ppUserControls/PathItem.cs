@@ -14,7 +14,6 @@ using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
 using DRAVEVIO.Robotics.RSPP.Machining.PathLists;
 using DRAVEVIO.Robotics.RSPP.Machining.ppSupport;
-using DRAVEVIO.Robotics.RSPP.Machining.RapidCode;
 using DRAVEVIO.Robotics.RSPP.Machining.RobotConfigurationTools;
 using DRAVEVIO.Robotics.RSPP.Machining.ToolWindows;
 using System;

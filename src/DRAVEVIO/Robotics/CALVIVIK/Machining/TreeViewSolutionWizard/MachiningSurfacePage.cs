@@ -11,12 +11,12 @@ using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 
-using DRAVEVIO.Robotics.CALVIVIK.Machining.ObjectLogic;
-using DRAVEVIO.Robotics.CALVIVIK.Machining.PathGeneration;
-using DRAVEVIO.Robotics.CALVIVIK.Machining.PpSettingCtrl;
-using DRAVEVIO.Robotics.CALVIVIK.Machining.TreeViewNodeData;
-using DRAVEVIO.Robotics.CALVIVIK.Machining.ToolWindows;
-using DRAVEVIO.Robotics.CALVIVIK.Machining.Properties;
+using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
+using DRAVEVIO.Robotics.RSPP.Machining.PathGeneration;
+using DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl;
+using DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData;
+using DRAVEVIO.Robotics.RSPP.Machining.ToolWindows;
+using DRAVEVIO.Robotics.RSPP.Machining.Properties;
 
 using System;
 using System.Drawing;
@@ -24,7 +24,7 @@ using System.Windows.Forms;
 
 #pragma warning disable 1591
 
-namespace DRAVEVIO.Robotics.CALVIVIK.Machining.TreeViewSolutionWizard
+namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 {
 	public class MachiningSurfacePage : UserControl, IWizardPage
 	{
