@@ -10,7 +10,6 @@ using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
 using DRAVEVIO.Robotics.RSPP.Machining.PathGeneration;
 using DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData;
 
-using DRAVEVIO.Robotics.Controllers.PC;
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.OtherForms
 {
