@@ -23,7 +23,7 @@ namespace DRAVEVIO.Robotics.Math
         /// <summary>Distance below which two values count as equal.</summary>
         public const double Tolerance = 1e-6;
 
-        public static bool AlmostEquals(double a, double b)
+        public static bool AlmostEquals(this double a, double b)
         {
             return System.Math.Abs(a - b) <= Tolerance;
         }

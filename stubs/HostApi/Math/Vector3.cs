@@ -47,6 +47,7 @@ namespace DRAVEVIO.Robotics.Math
         public Vector3 Add(Vector3 v) { return new Vector3(x + v.x, y + v.y, z + v.z); }
         public Vector3 Subtract(Vector3 v) { return new Vector3(x - v.x, y - v.y, z - v.z); }
         public Vector3 Multiply(double s) { return new Vector3(x * s, y * s, z * s); }
+        public Vector3 Divide(double s) { return new Vector3(x / s, y / s, z / s); }
         public double Dot(Vector3 v) { return x * v.x + y * v.y + z * v.z; }
         public Vector3 Cross(Vector3 v) { return new Vector3(y * v.z - z * v.y, z * v.x - x * v.z, x * v.y - y * v.x); }
         public double Distance(Vector3 v) { return Subtract(v).Length(); }
@@ -82,7 +83,7 @@ namespace DRAVEVIO.Robotics.Math
         public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, double s) { return a.Multiply(s); }
         public static Vector3 operator *(double s, Vector3 a) { return a.Multiply(s); }
-        public static Vector3 operator /(Vector3 a, double s) { return new Vector3(a.x / s, a.y / s, a.z / s); }
+        public static Vector3 operator /(Vector3 a, double s) { return a.Divide(s); }
         public static bool operator ==(Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
