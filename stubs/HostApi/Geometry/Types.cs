@@ -3,11 +3,11 @@
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
-    public partial class GraphicComponent { }
-    public partial class Part { }
-    public partial class Body { }
-    public partial class Shell { }
-    public partial class Face { }
+    public partial class GraphicComponent : ProjectObject { }
+    public partial class Part : GraphicComponent { }
+    public partial class Body : ProjectObject { }
+    public partial class Shell : ProjectObject { }
+    public partial class Face : ProjectObject { }
     public partial class Loop { }
     public partial class Coedge { }
     public partial class Edge { }
@@ -17,5 +17,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     public partial class ParameterRange { }
     public partial class Plane { }
     public partial class TemporaryGraphic { }
-    public enum FaceType { BSpline }
+    /// <summary>Kind of surface under a face; a curved patch reports BSpline.</summary>
+    public enum FaceType { Plane, BSpline, Sphere }
 }
