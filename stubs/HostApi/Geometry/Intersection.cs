@@ -239,9 +239,14 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 }
                 if (chain.Count < 2) continue;
                 if (along < 0) chain.Reverse();
-                Vector3[] pts = new Vector3[chain.Count];
-                for (int i = 0; i < chain.Count; i++) pts[i] = _points[chain[i]];
-                edges.Add(Edge.Polyline(pts, null));
+                // Corners in line with their neighbours (where the cut crosses the diagonal of a
+                // flat pair of triangles) are dropped.
+                List<Vector3> pts = new List<Vector3> { _points[chain[0]] };
+                for (int i = 1; i + 1 < chain.Count; i++)
+                    if (Edge.DistanceToSegment(_points[chain[i]], pts[pts.Count - 1], _points[chain[i + 1]]) > 1e-10)
+                        pts.Add(_points[chain[i]]);
+                pts.Add(_points[chain[chain.Count - 1]]);
+                edges.Add(Edge.Polyline(pts.ToArray(), null));
             }
             return edges.Count > 0 ? Body.WireBody(edges.ToArray(), true) : null;
         }

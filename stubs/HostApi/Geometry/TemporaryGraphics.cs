@@ -13,6 +13,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     /// <summary>One drawn item; positions are in world coordinates.</summary>
     public partial class TemporaryGraphic
     {
+        internal TemporaryGraphic() { }
+
         public TemporaryGraphicKind Kind { get; internal set; }
 
         /// <summary>Frame the part is drawn at.</summary>

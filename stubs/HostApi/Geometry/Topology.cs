@@ -217,7 +217,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         private Transform _transform;
 
-        public Body()
+        internal Body()
         {
             Shells = new List<Shell>();
         }
@@ -280,7 +280,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class Shell
     {
-        public Shell()
+        internal Shell()
         {
             Faces = new List<Face>();
             Wires = new List<Wire>();
@@ -415,7 +415,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     /// outward normal.</summary>
     public partial class Loop
     {
-        public Loop()
+        internal Loop()
         {
             Coedges = new List<Coedge>();
         }
@@ -471,7 +471,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     /// <summary>An ordered chain of coedges, each starting where the one before ends.</summary>
     public partial class Wire
     {
-        public Wire()
+        internal Wire()
         {
             Coedges = new List<Coedge>();
         }
