@@ -1,0 +1,30 @@
+// Stand-in for the host's API: the two frames of a target, as the add-in's target maths reads and
+// writes them (global matrices only).
+using DRAVEVIO.Robotics.Math;
+
+namespace DRAVEVIO.Robotics.RobotStudio.Stations
+{
+    public partial class RsTarget
+    {
+        private readonly Transform _ReferenceFrame = new Transform();
+        private readonly Transform _Transform = new Transform();
+
+        /// <summary>The frame the target is placed on.</summary>
+        public Transform ReferenceFrame { get { return _ReferenceFrame; } }
+
+        /// <summary>The target's own frame.</summary>
+        public Transform Transform { get { return _Transform; } }
+    }
+
+    public partial class Transform
+    {
+        private Matrix4 _GlobalMatrix = Matrix4.Identity;
+
+        /// <summary>The frame in world coordinates.</summary>
+        public Matrix4 GlobalMatrix
+        {
+            get { return _GlobalMatrix; }
+            set { _GlobalMatrix = value; }
+        }
+    }
+}
