@@ -36,6 +36,20 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
 		/// method returned null.
 		/// </summary>
 		public string[] ErrorMessage = new string[] { string.Empty, string.Empty, string.Empty };
+
+		/// <summary>
+		/// The roles of a move in a machining path, as InstructionType reports them: the numbers of
+		/// LgTarget.e_InstructionType, which stores the role on the to-point.
+		/// </summary>
+		public enum e_InstructionType
+		{
+			START = (int)LgTarget.e_InstructionType.Air,
+			APP = (int)LgTarget.e_InstructionType.Approach,
+			DEP = (int)LgTarget.e_InstructionType.Depart,
+			MACHINING_START = (int)LgTarget.e_InstructionType.ProcStart,
+			MACHINING = (int)LgTarget.e_InstructionType.ProcVia,
+			MACHINING_END = (int)LgTarget.e_InstructionType.ProcEnd,
+		}
 		
 		/// <summary>
 		/// Stores the instruction as given, without checks; members that cast Parent.Parent to a
