@@ -126,7 +126,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                 out passes, out otherPart);
 
             // For every connection type except Nodes, all passes are given the clipping direction.
-            if (settings.TargetPathInfo.PathConnectionType != PathConnectTypes.Nodes)
+            if (settings.TargetPathInfo.PathConnectionType != PathConnectionType.Nodes)
             {
                 Pass.SetAllPassesDirectionAsClipping(passes);
             }

@@ -1,5 +1,7 @@
 /*
- * Lists four path connection styles, numbered 0 to 3 in declaration order.
+ * Lists the path connection styles, numbered from 0 in declaration order. The wizard offers the
+ * first four; GeneratePathOnFace.ApplyPathConnectionType leaves the paths as they are for the
+ * others.
  */
 namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration {
     /// <ingroup MachiningDotNet>
@@ -12,5 +14,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration {
         MiniClipping,
 
         MiniClippingWithoutLifting,
+
+        AirPath,
+
+        Nodes,
+
+        Skip,
     }
 }

@@ -145,7 +145,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
 
             // Unless the connection type is Skip, the passes are given a common direction through
             // Pass.SetAllPassesDirectionAsClipping.
-            if (settings.TargetPathInfo.PathConnectionType != PathConnectionTypeEnum.Skip)
+            if (settings.TargetPathInfo.PathConnectionType != PathConnectionType.Skip)
             {
                 Pass.SetAllPassesDirectionAsClipping(passes);
             }

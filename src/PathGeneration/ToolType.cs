@@ -7,6 +7,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
         /// Machine by the side of the tool.
         /// </summary>
         SideWorking = 0,
+        Side = SideWorking,
 
         /// <summary>
         /// Machine with face of the tool.
