@@ -1,7 +1,5 @@
 // Stand-in for the host's API: the two frames of a target, as the add-in's target maths reads and
 // writes them (global matrices only).
-using DRAVEVIO.Robotics.Math;
-
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
     public partial class RsTarget
@@ -14,17 +12,5 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
         /// <summary>The target's own frame.</summary>
         public Transform Transform { get { return _Transform; } }
-    }
-
-    public partial class Transform
-    {
-        private Matrix4 _GlobalMatrix = Matrix4.Identity;
-
-        /// <summary>The frame in world coordinates.</summary>
-        public Matrix4 GlobalMatrix
-        {
-            get { return _GlobalMatrix; }
-            set { _GlobalMatrix = value; }
-        }
     }
 }
