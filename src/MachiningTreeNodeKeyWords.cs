@@ -4,20 +4,23 @@
  */
 using System.Collections.Generic;
 
-internal class MachiningTreeNodeKeyWords {
-    internal static Dictionary<string, int> keyWordIndex1;
+namespace DRAVEVIO.Robotics.RSPP.Machining
+{
+    internal class MachiningTreeNodeKeyWords {
+        internal static Dictionary<string, int> keyWordIndex1;
 
-    internal static Dictionary<string, int> keyWordIndex2;
+        internal static Dictionary<string, int> keyWordIndex2;
 
-    internal static Dictionary<string, int> keyWordIndex3;
+        internal static Dictionary<string, int> keyWordIndex3;
 
-    internal static Dictionary<string, int> keyWordIndex4;
+        internal static Dictionary<string, int> keyWordIndex4;
 
-    internal static Dictionary<string, int> keyWordIndex5;
+        internal static Dictionary<string, int> keyWordIndex5;
 
-    internal static Dictionary<string, int> keyWordIndex6;
+        internal static Dictionary<string, int> keyWordIndex6;
 
-    internal static Dictionary<string, int> keyWordIndex7;
+        internal static Dictionary<string, int> keyWordIndex7;
 
-    internal static Dictionary<string, int> keyWordIndex8;
+        internal static Dictionary<string, int> keyWordIndex8;
+    }
 }

@@ -522,9 +522,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
             // Adds a 10-pixel bottom margin below the last slider.
             this.m_grOffset.ClientSize = new Size(this.m_grOffset.ClientSize.Width, Top + 10);
 
-            InterfaceHelper.DefineButton(this.m_Close, Button.eButtonType.eCloseButton);
-            InterfaceHelper.DefineButton(this.m_Apply, Button.eButtonType.eApplyButton);
-            InterfaceHelper.DefineButton(this.m_Present, Button.eButtonType.ePresentButton);
+            InterfaceHelper.DefineButton(this.m_Close, (int)InterfaceHelper.eButtonType.Close);
+            InterfaceHelper.DefineButton(this.m_Apply, (int)InterfaceHelper.eButtonType.Apply);
+            InterfaceHelper.DefineButton(this.m_Present, (int)InterfaceHelper.eButtonType.Present);
             
             // Buttons are right-aligned below the offset group in the order Close, Apply, Present
             // from right to left, with 4-pixel gaps.

@@ -669,7 +669,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ModifyUserControls {
         /// every other item type is rejected.
         /// </summary>
         private bool IsValidPathItem(PathItem Item) {
-            if (Item.ItemType == (int)ModifyType.Target) {
+            if (Item.ItemType == (int)PathItem.eType.Target) {
                 if (Item.LgTarget.IsProcessSection) {
                     return true;
                 }

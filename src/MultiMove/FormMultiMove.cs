@@ -397,9 +397,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.MultiMove
 			InterfaceHelper.FormSettings(this);
 
 			//Button Ok, Apply & Cancel
-			InterfaceHelper.DefineButton(this.m_Apply, ButtonTypes.ApplyButton);
-			InterfaceHelper.DefineButton(this.m_Cancel, ButtonTypes.CancelButton);
-			InterfaceHelper.DefineButton(this.m_Calculate, ButtonTypes.FixedButton);
+			InterfaceHelper.DefineButton(this.m_Apply, (int)InterfaceHelper.eButtonType.Apply);
+			InterfaceHelper.DefineButton(this.m_Cancel, (int)InterfaceHelper.eButtonType.Cancel);
+			InterfaceHelper.DefineButton(this.m_Calculate, (int)InterfaceHelper.eButtonType.Calculate);
 
 			//Label Box
 

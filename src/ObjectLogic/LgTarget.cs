@@ -82,6 +82,37 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
         /// </summary>
         public enum eSearchType { Normal, Grove }                           //aus FormSearchType und FrmSearchParams1Norm2Grove
         #endregion enum eSearchType
+        #region enum InstructionTypes
+        /// <summary>
+        /// What a path item reports as its instruction type: the role of its target, Joint for a
+        /// joint target, which has no role, and Target (no role) for path starts and action items.
+        /// </summary>
+        public enum InstructionTypes
+        {
+            Approach = (int)e_InstructionType.Approach,
+            Departure = (int)e_InstructionType.Depart,
+            Target = (int)e_InstructionType.None,
+            Joint = 512,
+        };
+        #endregion enum InstructionTypes
+        #region enum ITypes
+        /// <summary>
+        /// Instruction kinds the position editor accepts, compared with the role in
+        /// InstructionType: a plain move is an Air target, a search move a Search target and a
+        /// soft move a SingleProc target. MoveC, MoveAbsJ and SearchC name no role of their own.
+        /// Undefined is 0, the type kept while nothing valid is selected.
+        /// </summary>
+        public enum ITypes
+        {
+            Undefined = 0,
+            MoveL = (int)e_InstructionType.Air,
+            SearchL = (int)e_InstructionType.Search,
+            SoftMove0 = (int)e_InstructionType.SingleProc,
+            MoveC = 1024,
+            MoveAbsJ = 2048,
+            SearchC = 4096,
+        };
+        #endregion enum ITypes
         #endregion enum section
 
         #region CONSTRUCTORS

@@ -17,6 +17,7 @@ using DRAVEVIO.Robotics.RSPP.Machining.ToolWindows;
 using System;
 using System.Threading;
 using System.Windows.Forms;
+using JumpToMode = DRAVEVIO.Robotics.RSPP.Machining.ToolWindows.PathView.eMoveToSpeed;
 
 
 
@@ -25,6 +26,30 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.Operations
     public class JumpTo
     {
         public delegate void JumpToEventHandler(object sender, EventArgs e);
+
+        /// <summary>
+        /// Result codes of PerformOperation, numbered as PathView.eOperationResult: a stop by the
+        /// user (UserAbort) has no name here. FakeData is a failed jump with ErrorMessage set,
+        /// ErrorJumpTo a run ended by an exception. PerformOperation has no code for Nothing; a
+        /// run with nothing to move returns Succeed.
+        /// </summary>
+        public static class eReturn
+        {
+            public const int Succeed = (int)PathView.eOperationResult.OK;
+            public const int FakeData = (int)PathView.eOperationResult.Failed;
+            public const int ErrorJumpTo = (int)PathView.eOperationResult.Error;
+            public const int Nothing = -1;
+        }
+
+        /// <summary>
+        /// Ways of moving to an item, combined with |. PerformOperation takes the combination
+        /// where it takes a speed index.
+        /// </summary>
+        public static class Methode
+        {
+            public const int JumpTo = 0x1;
+            public const int MoveMechanicalGroup = 0x2;
+        }
 
         /// <summary>
         /// Raised by the tick handler when stepping stops, both after the last item and after a

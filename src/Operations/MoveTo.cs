@@ -21,6 +21,7 @@ using QualeLia.AdditionalTools;
 using System.Threading;
 using System.Collections;
 using Support = DRAVEVIO.Robotics.RSPP.Machining.ppSupport;
+using PathItemMotionType = DRAVEVIO.Robotics.RobotStudio.Stations.MotionType;
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.Operations
 {
@@ -34,6 +35,20 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.Operations
 
     public class MoveTo
     {
+        /// <summary>
+        /// Result codes of PerformOperation, numbered as PathView.eOperationResult: a stop by the
+        /// user (UserAbort) has no name here. ErrorMoveTo is a failed move with ErrorMessage set,
+        /// ErrorControllerState a run ended by an exception. PerformOperation has no code for
+        /// Nothing; a run with nothing to move returns Succeed.
+        /// </summary>
+        public static class eReturn
+        {
+            public const int Succeed = (int)PathView.eOperationResult.OK;
+            public const int ErrorMoveTo = (int)PathView.eOperationResult.Failed;
+            public const int ErrorControllerState = (int)PathView.eOperationResult.Error;
+            public const int Nothing = -1;
+        }
+
         /// <summary>
         /// Prefix for the exception texts thrown by Path2SegmentList: the instance's ToString()
         /// followed by ": ".

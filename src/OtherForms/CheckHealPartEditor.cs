@@ -116,7 +116,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.OtherForms
                     string undoStepName = UserMessage.GetUndoStepName("Heal part:", cbParts.Text);
                     // The undo step is opened before the station changes, so the add, the
                     // transform copy and the remove can be undone or rolled back as one unit.
-                    MainClass.UndoStepStart(undoStepName);
+                    MainClass.UndoStepStart(undoStepName, false);
                     try
                     {
                         Cursor.Current = Cursors.WaitCursor;

@@ -271,7 +271,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.OtherForms
       this.m_lbStickOut.Text = "Stick-Out (" + this.m_LengthQuantity.ActiveMeasuringUnit.DisplayName + ")";
       this.m_lbOffset.Text = "Tool Offset (" + this.m_LengthQuantity.ActiveMeasuringUnit.DisplayName + ")";
 
-      InterfaceHelper.DefineButton(this.m_Close, ButtonStyle.DialogButtons);
+      InterfaceHelper.DefineButton(this.m_Close, (int)InterfaceHelper.eButtonType.Close);
 
       // Create the tooltip
       this.m_ToolTip.RemoveAll();

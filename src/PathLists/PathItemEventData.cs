@@ -28,6 +28,38 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathLists
             ShowCursor
         };
 
+        /// <summary>
+        /// The events a path item raises, as eAction values: a click in an inactive list
+        /// activates the list, a click in the active list selects the item, Shift extends the
+        /// range and Ctrl marks one more item. The right button asks for the item menu, in an
+        /// inactive list for the list's own menu, and on the connector of a selected target for
+        /// the connector menu. The item passes its double click on as ItemImageChanged, the value
+        /// the list reads as a double click on that event.
+        /// </summary>
+        public static class ePathItemEvent
+        {
+            public const int ItemClick = (int)eAction.ActivateItemList;
+            public const int ItemShowAsGeomTarget = (int)eAction.ControlClick;
+            public const int PathItemSelect = (int)eAction.Click;
+            public const int EditMoveTo = (int)eAction.MarkOne;
+            public const int EditMoveFrom = (int)eAction.MarkRange;
+            public const int ItemsOnlineMenuPopUp = (int)eAction.ShowMenu;
+            public const int EditMenuPopUp = (int)eAction.ConnectorMenu;
+            public const int ItemsOfflineMenuPopUp = (int)eAction.ClosePath;
+            public const int ItemImageChanged = (int)eAction.ShowPointer;
+            public const int ItemToCursorPos = (int)eAction.ShowCursor;
+        }
+
+        /// <summary>
+        /// The menus the path view shows for an action: the list's own menu (close the path) and
+        /// the connector menu with the approach and depart distances.
+        /// </summary>
+        public static class EAction
+        {
+            public const int ShowPathHeaderMenu = (int)eAction.ClosePath;
+            public const int ShowShiftMenu = (int)eAction.ConnectorMenu;
+        }
+
         int _Index;
         int _ItemType;
         int _Action;

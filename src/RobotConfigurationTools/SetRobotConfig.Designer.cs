@@ -212,7 +212,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.RobotConfigurationTools {
 								UndoStartStop(this, cpe);
 
 							NewSolution = new DRAVEVIO.Robotics.RSPP.Machining.Operations.JumpTo(ItemLists);
-							if (NewSolution.PerformOperation(DRAVEVIO.Robotics.RSPP.Machining.Operations.JumpTo.Methode.JumpTo | DRAVEVIO.Robotics.RSPP.Machining.Operations.JumpTo.Methode.MoveMechanicalGroup, false) == DRAVEVIO.Robotics.RSPP.Machining.ResultCode.OK) {
+							if (NewSolution.PerformOperation(DRAVEVIO.Robotics.RSPP.Machining.Operations.JumpTo.Methode.JumpTo | DRAVEVIO.Robotics.RSPP.Machining.Operations.JumpTo.Methode.MoveMechanicalGroup, false) == (int)DRAVEVIO.Robotics.RSPP.Machining.ToolWindows.PathView.eOperationResult.OK) {
 
 								ps = LgRob.GetConfigSetting(mechRob.GetConfiguration());
 								SetActiveConfigImage(ps);
@@ -687,8 +687,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.RobotConfigurationTools {
 			m_lbPreviousConfig.Text = "New";
 			m_lbCurrentConfig.Text = "Current";
 
-			DRAVEVIO.Robotics.RSPP.Machining.RobotConfigurationTools.InterfaceHelper.DefineButton(m_Close, DRAVEVIO.Robotics.RSPP.Machining.RobotConfigurationTools.InterfaceHelper.eButtonType.Cancel);
-			DRAVEVIO.Robotics.RSPP.Machining.RobotConfigurationTools.InterfaceHelper.DefineButton(m_Apply);
+			DRAVEVIO.Robotics.RSPP.Machining.InterfaceHelper.DefineButton(m_Close, (int)DRAVEVIO.Robotics.RSPP.Machining.InterfaceHelper.eButtonType.Cancel);
+			DRAVEVIO.Robotics.RSPP.Machining.InterfaceHelper.DefineButton(m_Apply, (int)DRAVEVIO.Robotics.RSPP.Machining.InterfaceHelper.eButtonType.Apply);
 
 			_DefaultBackColor = pbArm1.BackColor;
 			pbArm1.Tag = 1;

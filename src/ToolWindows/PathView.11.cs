@@ -391,6 +391,17 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 		};
 
 		/// <summary>
+		/// Images of a path item's mark row, as the mask bits of PathItem.eCursorImage: no mark,
+		/// the cursor and the program pointer.
+		/// </summary>
+		public enum eCursorImage
+		{
+			Empty = (int)PathItem.eCursorImage.Nothing,
+			CollisionOrMask = (int)PathItem.eCursorImage.Cursor,
+			ProgPointer = (int)PathItem.eCursorImage.PP
+		};
+
+		/// <summary>
 		/// OK is 0, and UserAbort, Failed and Error follow as 1 to 3.
 		/// </summary>
 		public enum eOperationResult

@@ -151,7 +151,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
         for (i = tempUnprocessed_SelectedIndexMax; i >= tempUnprocessed_SelectedIndexMin; i--)
         {
           var pathitem = ItemLists.ActiveView.GetPathItemByIndex(i);
-          if (pathitem == null || pathitem.ItemType != PpPathItem.eItemTypes.Target) continue;
+          if (pathitem == null || pathitem.ItemType != (int)PathItem.eType.Target) continue;
           // Sets the configuration status of the item's robtarget to Off.
           pathitem.LgTarget.Target.RobTarget.ConfigurationStatus = ConfigurationStatus.Off;
         }
@@ -251,7 +251,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
           // procedure calls, and circ or via targets; circ and via points are queued through the
           // move that owns them.
           if (pathItem == null || (!pathItem.Selected && !pathItem.Marked) || pathItem.PriorPath
-              || pathItem.NextPath || pathItem.ItemType == PpPathItem.eItemTypes.ProcCall || pathItem.IsCircTarget
+              || pathItem.NextPath || pathItem.ItemType == (int)PathItem.eType.Rapid || pathItem.IsCircTarget
               || pathItem.IsViaTarget)
           {
             continue;
@@ -744,7 +744,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
             var browser = ((DRAVEVIO.Robotics.RobotStudio.Environment.Window)MainClass.BrowserToolWindow).Control.Controls[0] as PpBrowser;
             // New path is offered only when process templates exist for the view's data and the
             // active item is a procedure call.
-            if (browser.HasProcessTemplates(ItemLists.ActiveView.RsData) && ItemLists.ActiveView.ActivePathItem.ItemType == PpPathItem.eItemTypes.ProcCall)
+            if (browser.HasProcessTemplates(ItemLists.ActiveView.RsData) && ItemLists.ActiveView.ActivePathItem.ItemType == (int)PathItem.eType.Rapid)
             {
               AddToCreateMenu(CreateMenu, "PTH_TOOLBAR_CREATE_NEW_PATH");
             }

@@ -291,8 +291,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 
         /// <summary>
         /// Runs when the machining form applies. It makes the view's task and the selected item's
-        /// path procedure active on the station, switches a Subtype target to Elementary and
-        /// refreshes the list one row below the selected item.
+        /// path procedure active on the station, turns a selected process end target into a via
+        /// target, as the new instruction now follows it, and refreshes the list one row below the
+        /// selected item.
         /// </summary>
         private void m_CreateMachiningInst_ApplyPressed(object r, EventArgs e)
         {
@@ -330,11 +331,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                 station.ActiveTask = task;
                 station.ActiveTask.ActivePathProcedure = selPathItem.PathProcedure;
 
-                // Only a Subtype item's target is changed; other instruction types are left as
-                // they are.
-                if (selPathItem.InstructionType == InstructionType.Subtype)
+                // Only an end target's role is changed; other instruction types are left as they
+                // are.
+                if (selPathItem.InstructionType == (int)ObjectLogic.LgTarget.e_InstructionType.ProcEnd)
                 {
-                    selPathItem.LgTarget.InstructionType = InstructionType.Elementary;
+                    selPathItem.LgTarget.InstructionType = (int)ObjectLogic.LgTarget.e_InstructionType.ProcVia;
                 }
 
                 // The list is refreshed one past the selected item, so a selected Index of 4
@@ -508,7 +509,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 
 
                 // Add earlier the move instruction to the station,
-                if (selPathItem.ItemType == ItemType.MoveHome)
+                if (selPathItem.ItemType == (int)PathItem.eType.PathDivider)
                 {
                     // When instructions exist, the first one becomes the reference, and a copy of
                     // it is added using that first instruction as the reference argument.
@@ -732,7 +733,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                 RsInstruction rsInstruction = null;
 
                 // Add earlier the move instruction to the station,
-                if (selPathItem.ItemType == ItemType.MoveHome)
+                if (selPathItem.ItemType == (int)PathItem.eType.PathDivider)
                 {
                     // A copy is added only when instructions exist. Otherwise rsInstruction stays
                     // null and addedNewMoveInst stays false, so no removal follows.
@@ -786,7 +787,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
         private void m_CreateAbsInst_UndoHandler(object r, PathViewEventData e)
         {
             // Catching this PathView event to be able to group commands under the same undoStep
-            if (e.Action == EventAction.Start)
+            if (e.Action == (int)PathViewEventData.eAction.Start)
                 MainClass.UndoStepStart(e.UndoStepName, false);
             else
                 MainClass.UndoStepEnd();
@@ -950,7 +951,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                 RsInstruction rsInstruction = null;
 
                 // Add earlier the move instruction to the station,
-                if (selPathItem.ItemType == ItemType.MoveHome)
+                if (selPathItem.ItemType == (int)PathItem.eType.PathDivider)
                 {
                     // The copy is added only when instructions exist. Otherwise rsInstruction
                     // stays null and the action is added without a reference below.

@@ -43,7 +43,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 		/// </summary>
 		private void m_CreateActionInst_CreateGenData(object r, PathViewEventData e)
 		{
-			if (e.Action == UndoStep.StartOrStop.Start)
+			if (e.Action == (int)PathViewEventData.eAction.Start)
 			{
 				// if this form will create undo step
 				MainClass.UndoStepStart(e.UndoStepName, false);
@@ -207,7 +207,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                         // The copy and the call are both added around A, and removing the entry at
                         // index 0 afterwards leaves the call at the front of the procedure,
                         // followed by the first move.
-                        if (PathItemSelected.ItemType == PpPathItem.PathItemType.ItemType_NewPath)
+                        if (PathItemSelected.ItemType == (int)PathItem.eType.PathDivider)
                         {
                             // For an empty procedure, InstBefore stays null and the call is simply
                             // appended below.
@@ -665,7 +665,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
         {
             // Unlike the create-action handler, this one passes the form's AppendIfPossible flag,
             // so the form's step can be added to an existing step when the undo system allows it.
-            if (e.Action == UndoStep.StartOrStop.Start)
+            if (e.Action == (int)PathViewEventData.eAction.Start)
             {
                 // if this form will create undo step
                 MainClass.UndoStepStart(e.UndoStepName, e.AppendIfPossible);

@@ -689,10 +689,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 					{
 						// Created once at the mouse position and wired to the interpolation
 						// handlers below.
-						this.m_ModifyInterpolateExtAxes = new FormModifyInterpolateExtAxes(ResManager.GetString("PTH_MENU_MODIFY_INTERPOLATE_EXT_AXES"), new Point(Control.MousePosition.X, Control.MousePosition.Y));
+						this.m_ModifyInterpolateExtAxes = new EditForms.FormModifyInterpolateExtAxes(ResManager.GetString("PTH_MENU_MODIFY_INTERPOLATE_EXT_AXES"), new Point(Control.MousePosition.X, Control.MousePosition.Y));
 						this.m_ModifyInterpolateExtAxes.Disposed += new EventHandler(this.m_ModifyInterpolateExtAxes_Disposed);
-						this.m_ModifyInterpolateExtAxes.ApplyPressed += new FormModifyInterpolateExtAxes.FormModifyInterpolateExtAxesEventHandler(this.m_ModifyInterpolateExtAxes_ApplyPressed);
-						this.m_ModifyInterpolateExtAxes.CancelPressed += new FormModifyInterpolateExtAxes.FormModifyInterpolateExtAxesEventHandler(this.m_ModifyInterpolateExtAxes_CancelPressed);
+						this.m_ModifyInterpolateExtAxes.ApplyPressed += new EditForms.FormModifyInterpolateExtAxes.FormModifyInterpolateExtAxesEventHandler(this.m_ModifyInterpolateExtAxes_ApplyPressed);
+						this.m_ModifyInterpolateExtAxes.CancelPressed += new EditForms.FormModifyInterpolateExtAxes.FormModifyInterpolateExtAxesEventHandler(this.m_ModifyInterpolateExtAxes_CancelPressed);
 						
 						this.m_ModifyInterpolateExtAxes.UpdateControl(this.ItemLists.ActiveView, MainClass.PathTargetViewToolWindow);
 						(MainClass.PathTargetViewToolWindow as DRAVEVIO.Robotics.RobotStudio.Environment.Window).Control.Controls.Add(this.m_ModifyInterpolateExtAxes);

@@ -74,20 +74,21 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
             else if ( e.Action == PathItemEventData.EAction.ShowShiftMenu )
             {
 				string Txt;
-                // A ConnectorTo item gets the approach-distance wording, and any other instruction
+                // An approach item gets the approach-distance wording, and any other instruction
                 // type in this branch gets the departure wording.
-                if ( ActiveItem.InstructionType == RAPID.EInstructionName.ConnectorTo )
+                if ( ActiveItem.InstructionType == (int)LgTarget.e_InstructionType.Approach )
                     Txt = ResManager.GetString("PTH_MENU_SET_APP_DISTANCE") + ": ";
                 else
                     Txt = ResManager.GetString("PTH_MENU_SET_DEP_DISTANCE") + ": ";
 
                 // Adds one entry per preset in _AppDepOffsetArray, converted from SI into the
                 // active length unit and followed by that unit's name. For example, a stored 0.01
-                // shows as 10 with millimetres active. All entries share mnuConnector_Click and
-                // differ only in their text.
+                // shows as 10 with millimetres active. All entries share mnuConnector_Click, which
+                // finds the preset through the entry's MergeIndex.
                 for ( int Idx = 0; Idx < _AppDepOffsetArray.Length; Idx++ )
                 {
                     ToolStripMenuItem ms_Connector = new ToolStripMenuItem ( Txt + m_LengthQuantity.ActiveMeasuringUnit.ConvertFromSI(_AppDepOffsetArray[Idx]).ToString() + " " + m_LengthQuantity.ActiveMeasuringUnit.DisplayName.ToString() );
+					ms_Connector.MergeIndex = Idx;
 					ms_Connector.Click += new System.EventHandler(mnuConnector_Click);
 					m_Menu.Items.Add(ms_Connector);
 				}

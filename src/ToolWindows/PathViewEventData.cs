@@ -21,6 +21,23 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 		/// </summary>
 		public enum eAction { Start = 0, End, None };
 		/// <summary>
+		/// The eAction values under the names the edit forms use for their undo steps.
+		/// </summary>
+		public static class UndoEventAction
+		{
+			public const int Start = (int)eAction.Start;
+			public const int End = (int)eAction.End;
+		}
+		/// <summary>
+		/// Create opens the undo step, Store closes it and None is the state before the first edit.
+		/// </summary>
+		public static class PathviewActions
+		{
+			public const int Create = (int)eAction.Start;
+			public const int Store = (int)eAction.End;
+			public const int None = (int)eAction.None;
+		}
+		/// <summary>
 		/// Action is stored as a plain int, so eAction values must be cast when it is set or
 		/// compared.
 		/// </summary>

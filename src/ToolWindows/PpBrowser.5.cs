@@ -712,7 +712,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                 for (int i = iBegin; i <= iEnd; i++)
                 {
                     NodePathProcedure np = parentNode.Nodes[i].Tag as NodePathProcedure;
-                    if (PpBrowser.IsPathOpen(parentNode.Nodes[i]))
+                    if (this.IsPathOpen(parentNode.Nodes[i]))
                     {
                         parentNode.Nodes[i].BackColor = np.LgPath.Color;
                     }

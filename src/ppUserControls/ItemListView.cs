@@ -96,6 +96,15 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
       ClosePath = 8,
       DoubleClick = 9
     }
+
+    /// <summary>
+    /// Target item kinds as the external-axis panel compares them with PathItem.ItemType.
+    /// </summary>
+    public static class ItemTypes
+    {
+      public const int cLINEARTARGET = (int)PathItem.eType.Target;
+      public const int cJOINTTARGET = (int)PathItem.eType.JointTarget;
+    }
     #endregion DelegatesAndEnums
 
     #region Constants
@@ -2926,7 +2935,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
       PathItem pathItem = (PathItem)r;
       switch (e.Action)
       {
-        case (int)MachiningItem.e_ImageAction.ProgPointer:
+        case (int)PathItemEventData.eAction.ShowPointer:
           if (m_PointerItem is not null && (m_PointerItem.Index != pathItem.Index))
           {
             m_PointerItem.ShowProgPointer = false;
@@ -2941,7 +2950,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
             m_PointerItem = null;
           }
           break;
-        case (int)MachiningItem.e_ImageAction.Cursor:
+        case (int)PathItemEventData.eAction.ShowCursor:
           if (m_CursorItem is not null && (m_CursorItem.Index != pathItem.Index))
           {
             m_CursorItem.ShowCursor = false;

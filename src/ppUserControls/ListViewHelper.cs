@@ -110,7 +110,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
                     for (int i = ItemIndex; i < ItemList.Controls.Count; i++)
                     {
                         PathItem pathItem = (PathItem)ItemList.Controls[i];
-                        if (pathItem.InstructionType == (int)PathItemInstructionTypes.Process)
+                        if (pathItem.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
                         {
                             return pathItem.LgTarget.StoredApplicationPropertyName;
                         }
@@ -121,7 +121,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
                     for (int i = ItemIndex; i >= 0; i--)
                     {
                         PathItem pathItem = (PathItem)ItemList.Controls[i];
-                        if (pathItem.InstructionType == (int)PathItemInstructionTypes.Process)
+                        if (pathItem.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
                         {
                             return pathItem.LgTarget.StoredApplicationPropertyName;
                         }
@@ -201,7 +201,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
                     for (int i = StartIndex; i >= 0 ; i--)
                     {
                         PathItem svItem = (PathItem)ItemList.Controls[i];
-                        if (svItem.InstructionType == (int)PathItemInstructionTypes.Process)
+                        if (svItem.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
                         {
 
                             if (IncludeApproach && svItem.RelatedIndex != -1)
@@ -230,7 +230,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
                     {
                         PathItem svItem = (PathItem)ItemList.Controls[i];
 
-                        if (!svItem.IsCircTarget && svItem.InstructionType == (int)PathItemInstructionTypes.Done)
+                        if (!svItem.IsCircTarget && svItem.InstructionType == (int)LgTarget.e_InstructionType.ProcEnd)
                         {
                             if (IncludeDepart && svItem.RelatedIndex != -1)
                                 return svItem.RelatedIndex;

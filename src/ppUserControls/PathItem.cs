@@ -67,6 +67,81 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
 			DeactUnit = 0x400,
 		}
 
+		/// <summary>
+		/// Item kinds as the list and the path view compare them with ItemType; each is an eType
+		/// value. MoveStart and MoveEnd are the sync on and off instructions, MoveSynchronization
+		/// the wait for the other tasks, MechStart and MechEnd the unit activations, and ProcStart
+		/// any other action instruction.
+		/// </summary>
+		public static class PathItemType
+		{
+			public const int PThTarget = (int)eType.Target;
+			public const int PathProcedureDivider = (int)eType.PathDivider;
+			public const int PThProcStart = (int)eType.Rapid;
+			public const int PThMoveStart = (int)eType.SyncMoveOn;
+			public const int PThMoveEnd = (int)eType.SyncMoveOff;
+			public const int PThMoveSynchronization = (int)eType.WaitSyncTask;
+			public const int PThMechStart = (int)eType.ActUnit;
+			public const int PThMechEnd = (int)eType.DeactUnit;
+		}
+
+		/// <summary>
+		/// Item kinds as the path view's menus compare them with ItemType: a path row, a target
+		/// instruction and a procedure call (any action instruction). StartEndProc is the row that
+		/// starts a procedure, the path row.
+		/// </summary>
+		public static class EItemType
+		{
+			public const int ptPath = (int)eType.PathDivider;
+			public const int ptInstruction = (int)eType.Target;
+			public const int ptProcCall = (int)eType.Rapid;
+			public const int ptStartEndProc = (int)eType.PathDivider;
+		}
+
+		/// <summary>
+		/// Target item kinds as the edit forms and JumpToHelper compare them with ItemType.
+		/// </summary>
+		public static class eItemType
+		{
+			public const int eTarget = (int)eType.Target;
+			public const int ItemType_Pos_Target = (int)eType.Target;
+			public const int ItemType_Joint_Target = (int)eType.JointTarget;
+		}
+
+		public static class ItemTypes
+		{
+			public const int Target = (int)eType.Target;
+		}
+
+		/// <summary>
+		/// Roles of a target as InstructionType reports them, from LgTarget.e_InstructionType:
+		/// Linear is a plain (air) move, Begin, Process and End are the start, via and end targets
+		/// of a process section.
+		/// </summary>
+		public static class PathItemInstructionType
+		{
+			public const int Linear = (int)LgTarget.e_InstructionType.Air;
+			public const int Approach = (int)LgTarget.e_InstructionType.Approach;
+			public const int Begin = (int)LgTarget.e_InstructionType.ProcStart;
+			public const int Process = (int)LgTarget.e_InstructionType.ProcVia;
+			public const int End = (int)LgTarget.e_InstructionType.ProcEnd;
+			public const int Depart = (int)LgTarget.e_InstructionType.Depart;
+		}
+
+		/// <summary>
+		/// Motion kinds as MotionType holds them, the motion type of the move's description.
+		/// </summary>
+		public static class PathItemMotionType
+		{
+			public const int Lin = (int)RobotStudio.Stations.MotionType.Linear;
+			public const int Circ = (int)RobotStudio.Stations.MotionType.Circular;
+		}
+
+		public static class PathItemSearchType
+		{
+			public const int Normal = (int)LgTarget.eSearchType.Normal;
+		}
+
 		#endregion
 
 		#region "Components"
@@ -1232,7 +1307,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
 		private void PathItem_MouseUp(object sender, MouseEventArgs e)
 		{
 			// Change to offline properties
-			if (_ViewIsActive == false)
+			if (_ViewIsActive == false && e.Button == MouseButtons.Right)
 			{
 				// Mouse coordinates are relative to this control; adding Left and Top turns them
 				// into the parent's coordinates for the menu position.

@@ -12,6 +12,7 @@ using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 
 using DRAVEVIO.Robotics.RSPP.Machining.ppSupport;
+using DRAVEVIO.Robotics.RSPP.Machining.ToolWindows;
 
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
