@@ -51,15 +51,16 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             if (item.Parent != null && item.Parent != _owner) throw new System.InvalidOperationException(item.Name + " already belongs to " + item.Parent.Name);
             if (_items.Contains(item)) throw new System.InvalidOperationException(item.Name + " is already in the collection");
             Attach(index, item);
-            Project.UndoContext.Record(() => Detach(item), () => Attach(index, item));
+            if (item.InProject) Project.UndoContext.Record(() => Detach(item), () => Attach(index, item));
         }
 
         public bool Remove(T item)
         {
             int index = _items.IndexOf(item);
             if (index < 0) return false;
+            bool inProject = item.InProject;
             Detach(item);
-            Project.UndoContext.Record(() => Attach(index, item), () => Detach(item));
+            if (inProject) Project.UndoContext.Record(() => Attach(index, item), () => Detach(item));
             return true;
         }
 

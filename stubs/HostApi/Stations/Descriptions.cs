@@ -93,10 +93,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         public RsInstructionTemplate()
         {
-            InstructionArguments = new ProjectObjectCollection<RsInstructionArgument>(this);
+            InstructionArguments = new RsInstructionArgumentCollection(this);
         }
 
-        public ProjectObjectCollection<RsInstructionArgument> InstructionArguments { get; private set; }
+        public RsInstructionArgumentCollection InstructionArguments { get; private set; }
 
         /// <summary>The motion this template serves inside a process template.</summary>
         internal MotionType MotionType { get; set; }

@@ -84,8 +84,9 @@
 // </ProcessDefinitions>
 //
 // Every new task already holds what the host's controller gives it (DefaultDefinitions below):
-// the move instructions MoveJ, MoveL, MoveC and MoveAbsJ and the process definition "Move" with
-// the process template "Default".
+// the move instructions MoveJ, MoveL, MoveC, MoveAbsJ and MoveExtJ, the process definition "Move"
+// (process template "Default": MoveJ, MoveL, MoveC) and the joint-position definitions "MoveAbs"
+// (MoveAbsJ) and "MoveExt" (MoveExtJ), each with the process template "Default".
 // ---------------------------------------------------------------------------------------------
 
 using System;
@@ -170,6 +171,13 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         <ParameterGroup><Parameter Name=""Tool"" DataType=""tooldata"" AccessMode=""Persistent"" SyncReferencedData=""true""/></ParameterGroup>
         <ParameterGroup><Parameter Name=""WObj"" DataType=""wobjdata"" Optional=""true"" AccessMode=""Persistent"" SyncReferencedData=""true""/></ParameterGroup>
     </MoveInstructionDescription>
+    <MoveInstructionDescription Name=""MoveExtJ"" MotionType=""Joint"">
+        <ParameterGroup><Parameter Name=""Conc"" DataType=""switch"" Optional=""true""/></ParameterGroup>
+        <ParameterGroup><Parameter Name=""ToJointPos"" DataType=""jointtarget"" PointType=""ToJointPos"" SyncReferencedData=""true""/></ParameterGroup>
+        <ParameterGroup><Parameter Name=""Speed"" DataType=""speeddata"" SyncReferencedData=""true""/></ParameterGroup>
+        <ParameterGroup><Parameter Name=""T"" DataType=""num"" Optional=""true""/></ParameterGroup>
+        <ParameterGroup><Parameter Name=""Zone"" DataType=""zonedata"" SyncReferencedData=""true""/></ParameterGroup>
+    </MoveInstructionDescription>
     <ProcessDefinition Name=""Move"">
         <ProcessTemplate Name=""Default"">
           <InstructionTemplate Name=""MoveJ"" MotionType=""Joint"">
@@ -189,6 +197,24 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             <Argument Name=""Speed"" Value=""v1000""/><Argument Name=""V"" Enabled=""false""/><Argument Name=""T"" Enabled=""false""/>
             <Argument Name=""Zone"" Value=""z50""/><Argument Name=""Z"" Enabled=""false""/>
             <Argument Name=""Tool"" Value=""tool0""/><Argument Name=""WObj"" Value=""wobj0""/>
+          </InstructionTemplate>
+        </ProcessTemplate>
+    </ProcessDefinition>
+    <ProcessDefinition Name=""MoveAbs"">
+        <ProcessTemplate Name=""Default"">
+          <InstructionTemplate Name=""MoveAbsJ"" MotionType=""Joint"">
+            <Argument Name=""Conc"" Enabled=""false""/><Argument Name=""ToJointPos""/><Argument Name=""NoEOffs"" Enabled=""false""/>
+            <Argument Name=""Speed"" Value=""v1000""/><Argument Name=""V"" Enabled=""false""/><Argument Name=""T"" Enabled=""false""/>
+            <Argument Name=""Zone"" Value=""z50""/><Argument Name=""Z"" Enabled=""false""/>
+            <Argument Name=""Tool"" Value=""tool0""/><Argument Name=""WObj"" Value=""wobj0""/>
+          </InstructionTemplate>
+        </ProcessTemplate>
+    </ProcessDefinition>
+    <ProcessDefinition Name=""MoveExt"">
+        <ProcessTemplate Name=""Default"">
+          <InstructionTemplate Name=""MoveExtJ"" MotionType=""Joint"">
+            <Argument Name=""Conc"" Enabled=""false""/><Argument Name=""ToJointPos""/>
+            <Argument Name=""Speed"" Value=""v1000""/><Argument Name=""T"" Enabled=""false""/><Argument Name=""Zone"" Value=""z50""/>
           </InstructionTemplate>
         </ProcessTemplate>
     </ProcessDefinition>

@@ -44,8 +44,23 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
         public override string ToString() { return Name; }
 
+        /// <summary>A free copy of the object with a copy of its attributes.</summary>
+        internal ProjectObject CloneWithoutParent()
+        {
+            ProjectObject copy = (ProjectObject)MemberwiseClone();
+            copy.Parent = null;
+            copy._attributes = null;
+            if (_attributes != null)
+                foreach (string key in _attributes.GetAttributeKeys()) copy.Attributes.Add(key, _attributes[key]);
+            return copy;
+        }
+
+        /// <summary>True for objects inside a project; only their changes are events and undo steps.</summary>
+        internal bool InProject { get { return ContainingProject != null; } }
+
         internal static void RaiseChanged(ProjectObject obj, ProjectObjectChangeType changeType)
         {
+            if (!obj.InProject) return;
             ProjectObjectChangedEventHandler handler = ProjectObjectChanged;
             if (handler != null) handler(obj, new ProjectObjectChangedEventArgs(obj, changeType));
         }
@@ -58,6 +73,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         {
             if (Equals(oldValue, newValue)) return;
             store(newValue);
+            if (!InProject) return;
             Project.UndoContext.Record(
                 () => { store(oldValue); RaiseChanged(this, changeType); },
                 () => { store(newValue); RaiseChanged(this, changeType); });
@@ -92,7 +108,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
             object old = had ? _values[key] : null;
             if (had && Equals(old, value)) return;
             Store(key, value);
-            Project.UndoContext.Record(() => { if (had) Store(key, old); else Erase(key); }, () => Store(key, value));
+            if (_owner.InProject) Project.UndoContext.Record(() => { if (had) Store(key, old); else Erase(key); }, () => Store(key, value));
         }
 
         public bool Remove(string key)
@@ -100,7 +116,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
             if (!_values.ContainsKey(key)) return false;
             object old = _values[key];
             Erase(key);
-            Project.UndoContext.Record(() => Store(key, old), () => Erase(key));
+            if (_owner.InProject) Project.UndoContext.Record(() => Store(key, old), () => Erase(key));
             return true;
         }
 
