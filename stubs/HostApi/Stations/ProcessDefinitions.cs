@@ -86,7 +86,9 @@
 // Every new task already holds what the host's controller gives it (DefaultDefinitions below):
 // the move instructions MoveJ, MoveL, MoveC, MoveAbsJ and MoveExtJ, the process definition "Move"
 // (process template "Default": MoveJ, MoveL, MoveC) and the joint-position definitions "MoveAbs"
-// (MoveAbsJ) and "MoveExt" (MoveExtJ), each with the process template "Default".
+// (MoveAbsJ) and "MoveExt" (MoveExtJ), each with the process template "Default". A file that
+// imports one of these instructions again replaces its description, so it keeps the same
+// parameters in the same order (the templates above are paired with them by position).
 // ---------------------------------------------------------------------------------------------
 
 using System;

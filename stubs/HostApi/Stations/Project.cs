@@ -153,6 +153,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
     {
         private static readonly UndoContext _undoContext = new UndoContext();
         private static Project _activeProject;
+        private readonly Selection _selection = new Selection();
 
         /// <summary>The open project (the station); the host sets it when it opens one.</summary>
         public static Project ActiveProject
@@ -162,6 +163,9 @@ namespace DRAVEVIO.Robotics.RobotStudio
         }
 
         public static UndoContext UndoContext { get { return _undoContext; } }
+
+        /// <summary>The objects the user has selected in this project.</summary>
+        public Selection Selection { get { return _selection; } }
 
         public event EventHandler Saved;
 

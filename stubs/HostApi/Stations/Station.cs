@@ -8,8 +8,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
     public partial class Station
     {
-        private readonly Selection _selection = new Selection();
-
         public Station()
         {
             Irc5Controllers = new ProjectObjectCollection<RsIrc5Controller>(this);
@@ -19,7 +17,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
         public ProjectObjectCollection<RsIrc5Controller> Irc5Controllers { get; private set; }
         public AttachmentCollection Attachments { get; private set; }
-        public Selection Selection { get { return _selection; } }
 
         /// <summary>The task new paths and targets go to.</summary>
         public RsTask ActiveTask { get; set; }
@@ -73,9 +70,19 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             set { Matrix = ParentGlobal.Inverse().Multiply(value); }
         }
 
-        public double X { get { return Matrix.Translation.x; } }
-        public double Y { get { return Matrix.Translation.y; } }
-        public double Z { get { return Matrix.Translation.z; } }
+        /// <summary>The translation relative to the parent frame, one coordinate at a time.</summary>
+        public double X { get { return Matrix.Translation.x; } set { SetTranslation(0, value); } }
+        public double Y { get { return Matrix.Translation.y; } set { SetTranslation(1, value); } }
+        public double Z { get { return Matrix.Translation.z; } set { SetTranslation(2, value); } }
+
+        private void SetTranslation(int index, double value)
+        {
+            Matrix4 m = Matrix;
+            Vector3 t = m.Translation;
+            t[index] = value;
+            m.Translation = t;
+            Matrix = m;
+        }
     }
 
     /// <summary>Something (a part, a tool) mounted on another object (a mechanism link, a part).</summary>

@@ -62,6 +62,14 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             return found.ToArray();
         }
 
+        public RsTarget[] FindTargetsByRobTarget(RsRobTarget robTarget)
+        {
+            List<RsTarget> found = new List<RsTarget>();
+            foreach (RsTarget t in Targets)
+                if (t.RobTarget == robTarget) found.Add(t);
+            return found.ToArray();
+        }
+
         public RsTarget[] FindTargetsByWorkObject(RsWorkObject workObject)
         {
             List<RsTarget> found = new List<RsTarget>();
