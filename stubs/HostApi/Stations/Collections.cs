@@ -39,14 +39,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
         public bool Contains(T item) { return _items.Contains(item); }
 
-        public int IndexOf(T item) { return _items.IndexOf(item); }
-
         public void Add(T item) { Insert(_items.Count, item); }
 
         /// <summary>Inserts after <paramref name="after"/>, at the front when it is null.</summary>
         public void Add(T item, T after) { Insert(after == null ? 0 : _items.IndexOf(after) + 1, item); }
 
-        public void Insert(int index, T item)
+        private void Insert(int index, T item)
         {
             if (item.Parent != null && item.Parent != _owner) throw new System.InvalidOperationException(item.Name + " already belongs to " + item.Parent.Name);
             if (_items.Contains(item)) throw new System.InvalidOperationException(item.Name + " is already in the collection");
@@ -68,11 +66,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         {
             T item = this[name];
             if (item != null) Remove(item);
-        }
-
-        public void Clear()
-        {
-            for (int i = _items.Count - 1; i >= 0; i--) Remove(_items[i]);
         }
 
         public T[] ToArray() { return _items.ToArray(); }

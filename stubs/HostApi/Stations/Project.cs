@@ -93,10 +93,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         public object this[string key]
         {
             get { object v; return _values.TryGetValue(key, out v) ? v : null; }
-            set { Add(key, value); }
         }
-
-        public int Count { get { return _keys.Count; } }
 
         public bool ContainsAttributeKey(string key) { return _values.ContainsKey(key); }
 
