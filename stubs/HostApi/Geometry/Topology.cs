@@ -20,12 +20,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             {
                 if (_transform == null)
                 {
-                    _transform = new Transform();
-                    _transform.ParentFrame = delegate
+                    _transform = new Transform(this, delegate
                     {
                         GraphicComponent parent = Parent as GraphicComponent;
                         return parent != null ? parent.Transform.GlobalMatrix : Matrix4.Identity;
-                    };
+                    });
                 }
                 return _transform;
             }
@@ -99,10 +98,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             {
                 throw new System.InvalidOperationException("The part is not in a station.");
             }
-            Attachment attachment = new Attachment();
-            attachment.AttachmentParent = parent;
-            attachment.AttachmentChild = this;
-            OwnerStation.Attachments.Add(attachment);
+            OwnerStation.Attachments.Add(new Attachment(parent, this));
         }
 
         /// <summary>The station whose GraphicComponents hold this part.</summary>
@@ -231,12 +227,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             {
                 if (_transform == null)
                 {
-                    _transform = new Transform();
-                    _transform.ParentFrame = delegate
+                    _transform = new Transform(this, delegate
                     {
                         GraphicComponent parent = Parent as GraphicComponent;
                         return parent != null ? parent.Transform.GlobalMatrix : Matrix4.Identity;
-                    };
+                    });
                 }
                 return _transform;
             }
