@@ -1,5 +1,6 @@
 // Stand-in for the host's API: the controller SDK (virtual controllers).
-// Type declarations; members live beside them in this folder.
+// Type declarations; members live beside them in this folder (Controller.cs: discovery, connection,
+// mastership, panel; Rapid.cs: tasks, modules, symbols and data; RapidValues.cs: the RAPID values).
 
 namespace DRAVEVIO.Robotics.Controllers
 {
@@ -17,19 +18,27 @@ namespace DRAVEVIO.Robotics.Controllers
 
 namespace DRAVEVIO.Robotics.Controllers.RapidDomain
 {
+    public partial class Rapid { }
     public partial class Task { }
     public partial class Module { }
     public partial class RapidData { }
     public partial class RapidSymbol { }
     public partial class RapidSymbolSearchProperties { }
-    public partial class RobTarget { }
-    public partial class ToolData { }
-    public partial class WobjData { }
-    public partial class Bool { }
-    public partial class String { }
+    public partial interface IRapidData { }
+    public partial struct RobTarget { }
+    public partial struct ToolData { }
+    public partial struct WobjData { }
+    public partial struct Bool { }
+    public partial struct String { }
+    public partial struct Pos { }
+    public partial struct Orient { }
+    public partial struct ConfData { }
+    public partial struct ExtJoint { }
+    public partial struct Pose { }
+    public partial struct LoadData { }
     public enum ExecutionStatus { Stopped, Running }
     public enum SymbolSearchMethod { Block, Scope }
-    [System.Flags] public enum SymbolTypes { RapidData, Constant, Variable, PersistentVariable, Procedure, TrapInstruction }
+    [System.Flags] public enum SymbolTypes { Constant = 1, Variable = 2, PersistentVariable = 4, RapidData = Constant | Variable | PersistentVariable, Procedure = 8, TrapInstruction = 16 }
     public enum RapidLoadMode { Replace }
 }
 
