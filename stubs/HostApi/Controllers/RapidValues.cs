@@ -60,12 +60,7 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
 
         internal static string Text(double value)
         {
-            return value.ToString("G10", CultureInfo.InvariantCulture);
-        }
-
-        internal static string Text(float value)
-        {
-            return value.ToString("R", CultureInfo.InvariantCulture);
+            return value.ToString("G9", CultureInfo.InvariantCulture);
         }
 
         internal static bool Boolean(string text)
@@ -105,14 +100,14 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
     /// <summary>RAPID pos: x, y, z in mm.</summary>
     public partial struct Pos : IRapidData
     {
-        public float X;
-        public float Y;
-        public float Z;
+        public double X;
+        public double Y;
+        public double Z;
 
         public void FillFromString(string value)
         {
             string[] i = RapidText.Items(value, 3);
-            X = (float)RapidText.Number(i[0]); Y = (float)RapidText.Number(i[1]); Z = (float)RapidText.Number(i[2]);
+            X = RapidText.Number(i[0]); Y = RapidText.Number(i[1]); Z = RapidText.Number(i[2]);
         }
 
         public override string ToString() { return RapidText.Join(RapidText.Text(X), RapidText.Text(Y), RapidText.Text(Z)); }
@@ -155,18 +150,18 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
     /// <summary>RAPID extjoint: the six external axis values (9E9 for an unused axis).</summary>
     public partial struct ExtJoint : IRapidData
     {
-        public float Eax_a;
-        public float Eax_b;
-        public float Eax_c;
-        public float Eax_d;
-        public float Eax_e;
-        public float Eax_f;
+        public double Eax_a;
+        public double Eax_b;
+        public double Eax_c;
+        public double Eax_d;
+        public double Eax_e;
+        public double Eax_f;
 
         public void FillFromString(string value)
         {
             string[] i = RapidText.Items(value, 6);
-            Eax_a = (float)RapidText.Number(i[0]); Eax_b = (float)RapidText.Number(i[1]); Eax_c = (float)RapidText.Number(i[2]);
-            Eax_d = (float)RapidText.Number(i[3]); Eax_e = (float)RapidText.Number(i[4]); Eax_f = (float)RapidText.Number(i[5]);
+            Eax_a = RapidText.Number(i[0]); Eax_b = RapidText.Number(i[1]); Eax_c = RapidText.Number(i[2]);
+            Eax_d = RapidText.Number(i[3]); Eax_e = RapidText.Number(i[4]); Eax_f = RapidText.Number(i[5]);
         }
 
         public override string ToString()
@@ -194,18 +189,18 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
     /// <summary>RAPID loaddata: mass (kg), centre of gravity, axes of moment and the three moments of inertia.</summary>
     public partial struct LoadData : IRapidData
     {
-        public float Mass;
+        public double Mass;
         public Pos Cog;
         public Orient Aom;
-        public float Ix;
-        public float Iy;
-        public float Iz;
+        public double Ix;
+        public double Iy;
+        public double Iz;
 
         public void FillFromString(string value)
         {
             string[] i = RapidText.Items(value, 6);
-            Mass = (float)RapidText.Number(i[0]); Cog.FillFromString(i[1]); Aom.FillFromString(i[2]);
-            Ix = (float)RapidText.Number(i[3]); Iy = (float)RapidText.Number(i[4]); Iz = (float)RapidText.Number(i[5]);
+            Mass = RapidText.Number(i[0]); Cog.FillFromString(i[1]); Aom.FillFromString(i[2]);
+            Ix = RapidText.Number(i[3]); Iy = RapidText.Number(i[4]); Iz = RapidText.Number(i[5]);
         }
 
         public override string ToString()

@@ -1,18 +1,264 @@
-// Stand-in for the host's API: the station side of the virtual controllers: the station members the
-// controller stand-in reads (added here until the station stand-in has them).
+// Stand-in for the host's API: the station side of the virtual controllers. Syncing a task's path
+// procedures and data declarations writes them as RAPID text into the modules of the task's
+// virtual controller. Below the sync: station members the controller stand-in reads, declared here
+// until the station stand-in has them.
 
+using System;
+using System.Collections;
 using System.Collections.Generic;
-
-namespace DRAVEVIO.Robotics.RobotStudio
-{
-    public partial class Project
-    {
-        public static Project ActiveProject { get; set; }
-    }
-}
+using System.Text;
+using DRAVEVIO.Robotics.Controllers;
+using DRAVEVIO.Robotics.Math;
+using RapidDomain = DRAVEVIO.Robotics.Controllers.RapidDomain;
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
+    public partial class RsTask
+    {
+        /// <summary>
+        /// Writes the procedure named in "Module/Name" into that module of the task's virtual
+        /// controller as a PROC block, one RAPID line per instruction, after the data declarations
+        /// its arguments name (each into its own module). Messages go to <paramref name="messages"/>
+        /// as SyncLogMessage; false when the procedure or the controller task is missing.
+        /// </summary>
+        public bool SyncPathProcedure(string path, SyncDirection direction, ArrayList messages)
+        {
+            string moduleName, name;
+            SplitSyncPath(path, out moduleName, out name);
+            RapidDomain.Task task = ControllerTask(name, messages);
+            if (task == null) return false;
+            RsPathProcedure procedure = null;
+            foreach (RsPathProcedure p in PathProcedures)
+                if (string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase)) procedure = p;
+            if (procedure == null)
+            {
+                messages.Add(new SyncLogMessage(SyncLogMessageSeverity.Error, "ProcedureNotFound", name));
+                return false;
+            }
+            if (moduleName.Length == 0) moduleName = procedure.ModuleName;
+
+            List<RsDataDeclaration> referenced = new List<RsDataDeclaration>();
+            StringBuilder proc = new StringBuilder("PROC " + procedure.Name + "()\n");
+            foreach (RsInstruction instruction in procedure.Instructions)
+                proc.Append("    " + RapidInstruction(instruction, referenced) + "\n");
+            proc.Append("ENDPROC");
+
+            foreach (RsDataDeclaration data in referenced)
+                WriteData(task, data, string.IsNullOrEmpty(data.ModuleName) ? moduleName : data.ModuleName, messages);
+            task.GetOrAddModule(moduleName).Put(proc.ToString());
+            messages.Add(new SyncLogMessage(SyncLogMessageSeverity.Information, "ProcedureWritten", moduleName, procedure.Name));
+            return true;
+        }
+
+        /// <summary>
+        /// Writes the data declaration named in "Module/Name" into that module of the task's
+        /// virtual controller; false when the declaration or the controller task is missing.
+        /// </summary>
+        public bool SyncData(string path, SyncDirection direction, List<SyncLogMessage> messages)
+        {
+            ArrayList list = new ArrayList();
+            string moduleName, name;
+            SplitSyncPath(path, out moduleName, out name);
+            RapidDomain.Task task = ControllerTask(name, list);
+            RsDataDeclaration data = null;
+            foreach (RsDataDeclaration d in DataDeclarations)
+                if (string.Equals(d.Name, name, StringComparison.OrdinalIgnoreCase)) data = d;
+            if (task != null && data == null)
+                list.Add(new SyncLogMessage(SyncLogMessageSeverity.Error, "DataNotFound", name));
+            bool written = task != null && data != null
+                && WriteData(task, data, moduleName.Length > 0 ? moduleName : data.ModuleName, list);
+            foreach (SyncLogMessage m in list) messages.Add(m);
+            return written;
+        }
+
+        private static void SplitSyncPath(string path, out string moduleName, out string name)
+        {
+            int slash = path.LastIndexOf('/');
+            moduleName = slash < 0 ? string.Empty : path.Substring(0, slash);
+            name = path.Substring(slash + 1);
+        }
+
+        /// <summary>This task on the virtual controller of its station controller.</summary>
+        private RapidDomain.Task ControllerTask(string item, IList messages)
+        {
+            RsIrc5Controller controller = Parent as RsIrc5Controller;
+            VirtualController vc = controller != null ? VirtualController.For(controller) : null;
+            RapidDomain.Task task = vc != null ? vc.Rapid.FindTask(Name) : null;
+            if (task == null)
+                messages.Add(new SyncLogMessage(SyncLogMessageSeverity.Error, "NoControllerTask", Name, item));
+            return task;
+        }
+
+        private bool WriteData(RapidDomain.Task task, RsDataDeclaration data, string moduleName, IList messages)
+        {
+            string declaration = RapidDeclaration(data);
+            if (declaration == null)
+            {
+                messages.Add(new SyncLogMessage(SyncLogMessageSeverity.Warning, "DataTypeNotWritten", data.Name));
+                return false;
+            }
+            task.GetOrAddModule(moduleName).Put(declaration);
+            messages.Add(new SyncLogMessage(SyncLogMessageSeverity.Information, "DataWritten", moduleName, data.Name));
+            return true;
+        }
+
+        /// <summary>
+        /// The instruction as a RAPID line: required arguments separated by commas, optional ones
+        /// as \Name:=Value and switches as \Name, written only when enabled. The data declarations
+        /// that arguments name (where the parameter syncs referenced data) are added to referenced.
+        /// </summary>
+        private string RapidInstruction(RsInstruction instruction, List<RsDataDeclaration> referenced)
+        {
+            RsInstructionDescription description = null;
+            foreach (RsInstructionDescription d in InstructionDescriptions)
+                if (d.Name == instruction.Name) description = d;
+            StringBuilder line = new StringBuilder(instruction.Name);
+            bool first = true;
+            foreach (RsInstructionArgument argument in instruction.InstructionArguments)
+            {
+                RsInstructionParameter parameter = description != null ? description.FindInstructionParameter(argument.Name) : null;
+                bool isSwitch = parameter != null && string.Equals(parameter.DataType, "switch", StringComparison.OrdinalIgnoreCase);
+                bool optional = parameter != null && (parameter.Optional || isSwitch);
+                if (!argument.Enabled && (parameter == null || optional)) continue;
+                if (optional)
+                    line.Append("\\" + argument.Name + (isSwitch ? string.Empty : ":=" + argument.Value));
+                else
+                    line.Append(first ? " " : ", ").Append(argument.Value);
+                first = false;
+                if (parameter != null && !parameter.SyncReferencedData) continue;
+                foreach (RsDataDeclaration d in DataDeclarations)
+                    if (d.Name == argument.Value && !referenced.Contains(d)) referenced.Add(d);
+            }
+            return line.Append(";").ToString();
+        }
+
+        /// <summary>The declaration as one RAPID statement, or null for a kind of data it cannot write.</summary>
+        private static string RapidDeclaration(RsDataDeclaration data)
+        {
+            string type, value;
+            switch ((object)data)
+            {
+                case RsRobTarget t:
+                    RapidDomain.RobTarget r = new RapidDomain.RobTarget();
+                    RapidDomain.Pose p = RapidPose(t.Frame.Matrix);
+                    r.Trans = p.Trans;
+                    r.Rot = p.Rot;
+                    r.Robconf.Cf1 = t.ConfigurationData.Cf1;
+                    r.Robconf.Cf4 = t.ConfigurationData.Cf4;
+                    r.Robconf.Cf6 = t.ConfigurationData.Cf6;
+                    r.Robconf.Cfx = t.ConfigurationData.Cfx;
+                    r.Extax = RapidExtJoint(t.GetExternalAxes(true));
+                    type = "robtarget";
+                    value = r.ToString();
+                    break;
+                case RsJointTarget j:
+                    RobotAxisValues axes = j.GetRobotAxes(true);
+                    double[] radians = axes != null ? axes.GetAxisValues() : new double[6];
+                    string[] degrees = new string[6];
+                    for (int i = 0; i < 6; i++)
+                        degrees[i] = RapidDomain.RapidText.Text(i < radians.Length ? radians[i] * 180.0 / System.Math.PI : 0.0);
+                    type = "jointtarget";
+                    value = RapidDomain.RapidText.Join(RapidDomain.RapidText.Join(degrees), RapidExtJoint(j.GetExternalAxes(true)).ToString());
+                    break;
+                case RsToolData t:
+                    RapidDomain.ToolData tool = new RapidDomain.ToolData();
+                    tool.Robhold = t.RobotHold;
+                    tool.Tframe = RapidPose(t.Frame.Matrix);
+                    if (t.LoadData != null) tool.Tload = RapidLoad(t.LoadData);
+                    type = "tooldata";
+                    value = tool.ToString();
+                    break;
+                case RsWorkObject w:
+                    RapidDomain.WobjData wobj = new RapidDomain.WobjData();
+                    wobj.Robhold = w.RobotHold;
+                    wobj.Ufprog = w.UserFrameProgrammed;
+                    wobj.Ufmec = w.UserFrameMechanicalUnit;
+                    wobj.Uframe = RapidPose(w.UserFrame.Matrix);
+                    wobj.Oframe = RapidPose(w.ObjectFrame.Matrix);
+                    type = "wobjdata";
+                    value = wobj.ToString();
+                    break;
+                case RsLoadData l:
+                    type = "loaddata";
+                    value = RapidLoad(l).ToString();
+                    break;
+                case RsGenericDataDeclaration g:
+                    type = g.DataType;
+                    value = g.InitialExpression;
+                    break;
+                default:
+                    return null;
+            }
+            RapidStorageType s = data.StorageType;
+            string storage = s == RapidStorageType.Constant || s == RapidStorageType.Const ? "CONST"
+                : s == RapidStorageType.Variable || s == RapidStorageType.Var ? "VAR"
+                : s == RapidStorageType.TVar ? "TASK PERS" : "PERS";
+            return storage + " " + type + " " + data.Name + (string.IsNullOrEmpty(value) ? string.Empty : " := " + value) + ";";
+        }
+
+        /// <summary>A station frame (metres) as a RAPID pose (millimetres, quaternion).</summary>
+        private static RapidDomain.Pose RapidPose(Matrix4 frame)
+        {
+            RapidDomain.Pose p = new RapidDomain.Pose();
+            Vector3 t = frame.Translation;
+            p.Trans.X = t.x * 1000; p.Trans.Y = t.y * 1000; p.Trans.Z = t.z * 1000;
+            Quaternion q = frame.Quaternion;
+            p.Rot.Q1 = q.q1; p.Rot.Q2 = q.q2; p.Rot.Q3 = q.q3; p.Rot.Q4 = q.q4;
+            return p;
+        }
+
+        private static RapidDomain.LoadData RapidLoad(RsLoadData load)
+        {
+            RapidDomain.LoadData r = new RapidDomain.LoadData();
+            r.Mass = load.Mass;
+            r.Cog.X = load.Cog.x * 1000; r.Cog.Y = load.Cog.y * 1000; r.Cog.Z = load.Cog.z * 1000;
+            r.Aom.Q1 = load.Aom.q1; r.Aom.Q2 = load.Aom.q2; r.Aom.Q3 = load.Aom.q3; r.Aom.Q4 = load.Aom.q4;
+            r.Ix = load.Inertia.x; r.Iy = load.Inertia.y; r.Iz = load.Inertia.z;
+            return r;
+        }
+
+        /// <summary>The external axis values as written in the station (9E9 for all when there are none).</summary>
+        private static RapidDomain.ExtJoint RapidExtJoint(ExternalAxisValues axes)
+        {
+            RapidDomain.ExtJoint e = new RapidDomain.ExtJoint();
+            if (axes == null)
+            {
+                e.Eax_a = e.Eax_b = e.Eax_c = e.Eax_d = e.Eax_e = e.Eax_f = 9E9;
+                return e;
+            }
+            e.Eax_a = axes.Eax_a; e.Eax_b = axes.Eax_b; e.Eax_c = axes.Eax_c;
+            e.Eax_d = axes.Eax_d; e.Eax_e = axes.Eax_e; e.Eax_f = axes.Eax_f;
+            return e;
+        }
+    }
+
+    /// <summary>One message of a sync: its severity, an id saying what happened, and its arguments.</summary>
+    public partial class SyncLogMessage
+    {
+        public SyncLogMessage(SyncLogMessageSeverity severity, string id, params string[] arguments)
+        {
+            Severity = severity;
+            Id = id;
+            StringArguments = new List<string>(arguments);
+        }
+
+        public SyncLogMessageSeverity Severity { get; private set; }
+        public string Id { get; private set; }
+        public List<string> StringArguments { get; private set; }
+    }
+
+    public partial class RsIrc5Controller
+    {
+        /// <summary>
+        /// The controller's system folder. Its virtual controller runs while the folder exists and
+        /// keeps its HOME folder there; the virtual controller is found by this path.
+        /// </summary>
+        public string SystemPath { get; set; }
+    }
+
+    // ---- Below: station members the sync and the controller stand-in read, declared here only
+    // ---- until the station stand-in has them; each goes when the station stand-in declares it.
+
     public partial class Station
     {
         public List<RsIrc5Controller> Irc5Controllers { get; } = new List<RsIrc5Controller>();
@@ -20,16 +266,123 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
     public partial class RsIrc5Controller
     {
-        /// <summary>The controller's system folder; its virtual controller keeps HOME there.</summary>
-        public string SystemPath { get; set; }
-
         public List<RsTask> Tasks { get; } = new List<RsTask>();
     }
 
     public partial class RsTask
     {
         public string Name { get; set; }
-
         public object Parent { get; set; }
+        public List<RsPathProcedure> PathProcedures { get; } = new List<RsPathProcedure>();
+        public List<RsDataDeclaration> DataDeclarations { get; } = new List<RsDataDeclaration>();
+        public List<RsInstructionDescription> InstructionDescriptions { get; } = new List<RsInstructionDescription>();
+    }
+
+    public partial class RsPathProcedure
+    {
+        public string Name { get; set; }
+        public string ModuleName { get; set; }
+        public List<RsInstruction> Instructions { get; } = new List<RsInstruction>();
+    }
+
+    public partial class RsInstruction
+    {
+        public string Name { get; set; }
+        public List<RsInstructionArgument> InstructionArguments { get; } = new List<RsInstructionArgument>();
+    }
+
+    public partial class RsInstructionArgument
+    {
+        public string Name { get; set; }
+        public string Value { get; set; }
+        public bool Enabled { get; set; }
+    }
+
+    public partial class RsInstructionDescription
+    {
+        public string Name { get; set; }
+        public List<RsInstructionParameter> Parameters { get; } = new List<RsInstructionParameter>();
+
+        public RsInstructionParameter FindInstructionParameter(string name)
+        {
+            return Parameters.Find(p => p.Name == name);
+        }
+    }
+
+    public partial class RsInstructionParameter
+    {
+        public string Name { get; set; }
+        public string DataType { get; set; }
+        public bool Optional { get; set; }
+        public bool SyncReferencedData { get; set; }
+    }
+
+    public partial class RsDataDeclaration
+    {
+        public string Name { get; set; }
+        public string ModuleName { get; set; }
+        public RapidStorageType StorageType { get; set; }
+    }
+
+    public partial class RsRobTarget
+    {
+        public Transform Frame { get; } = new Transform();
+        public ConfigurationData ConfigurationData { get; set; } = new ConfigurationData();
+        private ExternalAxisValues externalAxes;
+        public ExternalAxisValues GetExternalAxes(bool useDefaults) { return externalAxes; }
+        public void SetExternalAxes(ExternalAxisValues values, bool useDefaults) { externalAxes = values; }
+    }
+
+    public partial class RsJointTarget
+    {
+        private RobotAxisValues robotAxes;
+        private ExternalAxisValues externalAxes;
+        public RobotAxisValues GetRobotAxes(bool useDefaults) { return robotAxes; }
+        public void SetRobotAxes(RobotAxisValues values, bool useDefaults) { robotAxes = values; }
+        public ExternalAxisValues GetExternalAxes(bool useDefaults) { return externalAxes; }
+        public void SetExternalAxes(ExternalAxisValues values, bool useDefaults) { externalAxes = values; }
+    }
+
+    public partial class RsToolData
+    {
+        public bool RobotHold { get; set; }
+        public Transform Frame { get; } = new Transform();
+        public RsLoadData LoadData { get; set; }
+    }
+
+    public partial class RsWorkObject
+    {
+        public bool RobotHold { get; set; }
+        public bool UserFrameProgrammed { get; set; }
+        public string UserFrameMechanicalUnit { get; set; }
+        public Transform UserFrame { get; } = new Transform();
+        public Transform ObjectFrame { get; } = new Transform();
+    }
+
+    public partial class RsLoadData
+    {
+        public double Mass { get; set; }
+        public Vector3 Cog { get; set; }
+        public Quaternion Aom { get; set; }
+        public Vector3 Inertia { get; set; }
+    }
+
+    public partial class RsGenericDataDeclaration
+    {
+        public string DataType { get; set; }
+        public string InitialExpression { get; set; }
+    }
+
+    public partial class Transform
+    {
+        public Matrix4 Matrix { get; set; } = Matrix4.Identity;
+    }
+}
+
+namespace DRAVEVIO.Robotics.RobotStudio
+{
+    public partial class Project
+    {
+        public static Project ActiveProject { get; set; }
     }
 }
