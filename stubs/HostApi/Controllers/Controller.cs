@@ -41,9 +41,11 @@ namespace DRAVEVIO.Robotics.Controllers
             return Path.GetFullPath(controller.SystemPath);
         }
 
-        /// <summary>The virtual controller of a station controller, or null when its system folder does not exist.</summary>
+        /// <summary>The virtual controller of a station controller, or null when it has no system folder or the folder does not exist.</summary>
         internal static VirtualController For(RsIrc5Controller controller)
         {
+            if (string.IsNullOrEmpty(controller.SystemPath))
+                return null;
             string dir = SystemDirectoryOf(controller);
             if (!Directory.Exists(dir))
                 return null;
