@@ -453,7 +453,7 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
                     Module = module,
                     Local = d.Groups[1].Value.Trim().ToUpperInvariant() == "LOCAL",
                     Initial = d.Groups[6].Success ? d.Groups[6].Value.Trim() : null,
-                    Dimensions = d.Groups[5].Value.Trim('{', '}', ' ').Split(',').Where(x => x.Trim().Length > 0).Select(x => int.Parse(x.Trim())).ToArray(),
+                    Dimensions = d.Groups[5].Value.Trim('{', '}', ' ').Split(',').Where(x => x.Trim().Length > 0).Select(x => { int n; return int.TryParse(x.Trim(), out n) ? n : 0; }).ToArray(),
                 };
             }
             Match r = RoutineDecl.Match(block);

@@ -19,7 +19,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// Writes the procedure named in "Module/Name" into that module of the task's virtual
         /// controller as a PROC block, one RAPID line per instruction, after the data declarations
         /// its arguments name (each into its own module). Messages go to <paramref name="messages"/>
-        /// as SyncLogMessage; false when the procedure or the controller task is missing.
+        /// as SyncLogMessage; false when the procedure, its module name or the controller task is
+        /// missing. Every SyncDirection value means from the station to the controller.
         /// </summary>
         public bool SyncPathProcedure(string path, SyncDirection direction, ArrayList messages)
         {
@@ -35,7 +36,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 messages.Add(new SyncLogMessage(SyncLogMessageSeverity.Error, "ProcedureNotFound", name));
                 return false;
             }
-            if (moduleName.Length == 0) moduleName = procedure.ModuleName;
+            if (moduleName.Length == 0) moduleName = procedure.ModuleName ?? string.Empty;
+            if (moduleName.Length == 0)
+            {
+                messages.Add(new SyncLogMessage(SyncLogMessageSeverity.Error, "NoModule", procedure.Name));
+                return false;
+            }
 
             List<RsDataDeclaration> referenced = new List<RsDataDeclaration>();
             StringBuilder proc = new StringBuilder("PROC " + procedure.Name + "()\n");
@@ -92,9 +98,9 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         private bool WriteData(RapidDomain.Task task, RsDataDeclaration data, string moduleName, IList messages)
         {
             string declaration = RapidDeclaration(data);
-            if (declaration == null)
+            if (declaration == null || string.IsNullOrEmpty(moduleName))
             {
-                messages.Add(new SyncLogMessage(SyncLogMessageSeverity.Warning, "DataTypeNotWritten", data.Name));
+                messages.Add(new SyncLogMessage(SyncLogMessageSeverity.Error, declaration == null ? "DataTypeNotWritten" : "NoModule", data.Name));
                 return false;
             }
             task.GetOrAddModule(moduleName).Put(declaration);
