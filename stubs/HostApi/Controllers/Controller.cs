@@ -16,6 +16,7 @@ namespace DRAVEVIO.Robotics.Controllers
     /// <summary>
     /// A running virtual controller: the device behind every Controller connected to it. One runs
     /// for each station controller whose system folder exists; the folder holds its HOME folder.
+    /// Once it has been reached, the station controller's system state is Started.
     /// </summary>
     internal class VirtualController
     {
@@ -53,6 +54,7 @@ namespace DRAVEVIO.Robotics.Controllers
             if (!running.TryGetValue(dir, out vc))
                 running[dir] = vc = new VirtualController(dir);
             vc.Station = controller;
+            controller.SystemState = SystemState.Started;
             return vc;
         }
 

@@ -141,7 +141,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// <summary>The declaration as one RAPID statement, or null for a kind of data it cannot write.</summary>
         private static string RapidDeclaration(RsDataDeclaration data)
         {
-            string type, value;
+            string type, value, name = data.Name;
             switch ((object)data)
             {
                 case RsRobTarget t:
@@ -191,6 +191,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 case RsGenericDataDeclaration g:
                     type = g.DataType;
                     value = g.InitialExpression;
+                    if (g.Dimensions.Length > 0)
+                        name += "{" + string.Join(",", g.Dimensions) + "}";
                     break;
                 default:
                     return null;
@@ -199,7 +201,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             string storage = s == RapidStorageType.Constant || s == RapidStorageType.Const ? "CONST"
                 : s == RapidStorageType.Variable || s == RapidStorageType.Var ? "VAR"
                 : s == RapidStorageType.TVar ? "TASK PERS" : "PERS";
-            return storage + " " + type + " " + data.Name + (string.IsNullOrEmpty(value) ? string.Empty : " := " + value) + ";";
+            return storage + " " + type + " " + name + (string.IsNullOrEmpty(value) ? string.Empty : " := " + value) + ";";
         }
 
         /// <summary>A station frame (metres) as a RAPID pose (millimetres, quaternion).</summary>
@@ -273,6 +275,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     public partial class RsIrc5Controller
     {
         public List<RsTask> Tasks { get; } = new List<RsTask>();
+        public SystemState SystemState { get; set; }
     }
 
     public partial class RsTask
@@ -377,6 +380,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         public string DataType { get; set; }
         public string InitialExpression { get; set; }
+        public int[] Dimensions { get; set; } = new int[0];
     }
 
     public partial class Transform
