@@ -649,7 +649,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
                 {
                     if (ModuleInfo.Name == AppSettings.Global.VcSettings.DefaultCalibDataModuleName)
                     {
-                        String CalibModuleStr = ResManager.GetTextFile("FILE_CALIBRATION_MODULE");
+                        string CalibModuleStr = ResManager.GetTextFile("FILE_CALIBRATION_MODULE");
 
                         if (CalibModuleStr != "")
                         {
@@ -682,7 +682,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
                     }
 
                     //Write comment
-                    if (ModuleInfo.Comment != String.Empty)
+                    if (ModuleInfo.Comment != string.Empty)
                     {
                         // The comment becomes a single RAPID comment line, so it must not contain
                         // line breaks.
@@ -702,7 +702,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
                     }
 
                     //Write procedure tag
-                    if (ModuleInfo.ProcedureInfo.ProcedureName != String.Empty)
+                    if (ModuleInfo.ProcedureInfo.ProcedureName != string.Empty)
                     {
                         // The procedure block is written only when a name is set. With name
                         // "TmpSim" and one body line "MoveAbsJ jp,v100,fine,tool0", the output is

@@ -402,8 +402,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
 			{
 				// GetTempPath returns the path with a trailing separator, so a temp folder
 				// C:\Temp\ and a module named mMain give C:\Temp\mMain.mod.
-				String Tmp = System.IO.Path.GetTempPath();
-				String FilePath = Tmp + info.Name + ".mod";
+				string Tmp = System.IO.Path.GetTempPath();
+				string FilePath = Tmp + info.Name + ".mod";
 				// A file left from an earlier call is deleted first so an old module is never
 				// loaded by mistake.
 				if (File.Exists(FilePath))
