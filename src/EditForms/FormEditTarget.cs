@@ -17,7 +17,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
     using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
     using DRAVEVIO.Robotics.RSPP.Machining;
     using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
-    using static DRAVEVIO.Robotics.RSPP.Machining.ppSupport.AppSettings;
+    using DRAVEVIO.Robotics.RSPP.Machining.ppSupport;
     using DRAVEVIO.Robotics.RSPP.Machining.ppUserControls;
     using DRAVEVIO.Robotics.RSPP.Machining.Slider;
     using System;
