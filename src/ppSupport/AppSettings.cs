@@ -243,9 +243,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppSupport
     }
 
     /// <summary>
-    /// The line thickness of paths in the graphics.
+    /// The line thickness of paths in the graphics; the settings of the visibility modes are in
+    /// the other part of this class.
     /// </summary>
-    public class PpVisibilitySettings
+    public partial class PpVisibilitySettings
     {
         /// <summary>
         /// Thickness of air, approach and depart moves, and of machining moves.
