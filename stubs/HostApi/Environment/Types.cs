@@ -3,7 +3,7 @@
 
 namespace DRAVEVIO.Robotics.RobotStudio
 {
-    public abstract partial class HostedAddInBase { public virtual void OnLoad() { } public virtual bool OnActivate() { return true; } public virtual bool OnDeactivate() { return true; } public virtual bool CanActivate(out string reason) { reason = string.Empty; return true; } public virtual bool CanDeactivate(out string reason) { reason = string.Empty; return true; } }
+    public abstract partial class HostedAddInBase { }
     public partial class Logger { }
     public partial class LogMessage { }
     public partial class Options { }
@@ -18,17 +18,22 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
 namespace DRAVEVIO.Robotics.RobotStudio.Environment
 {
-    public partial class UIEnvironment { }
-    public partial class Window { }
-    public partial class DocumentWindow { }
+    public static partial class UIEnvironment { }
+    public partial class VisualStyle { }
+    public partial class MainForm : System.Windows.Forms.Form { }
+    public partial class Window : System.IDisposable { }
+    public partial class WindowCollection : System.Collections.Generic.IEnumerable<Window> { }
+    public partial class DocumentWindow : Window { }
     public partial class RibbonTab { }
     public partial class RibbonGroup { }
     public partial class CommandBar { }
     public partial class CommandBarControl { }
-    public partial class ExecuteCommandEventArgs { }
-    public partial class ExecutedCommandEventArgs { }
-    public partial class TrackCommandBarControlEventArgs { }
-    public partial class UpdateCommandUIEventArgs { }
+    public partial class ChangeNotifyingCollection<T> : System.Collections.ObjectModel.Collection<T> { }
+    public partial class CommandBarControlCollection : ChangeNotifyingCollection<CommandBarControl> { }
+    public partial class ExecuteCommandEventArgs : System.EventArgs { }
+    public partial class ExecutedCommandEventArgs : System.EventArgs { }
+    public partial class TrackCommandBarControlEventArgs : System.EventArgs { }
+    public partial class UpdateCommandUIEventArgs : System.EventArgs { }
     public partial class ToolWindow : Window { }
     public partial class CommandBarButton : CommandBarControl { }
     public partial class CommandBarComboBox : CommandBarControl { }

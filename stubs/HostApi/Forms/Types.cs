@@ -3,23 +3,24 @@
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
 {
-    public partial class GraphicControl { }
+    public partial class GraphicControl : System.Windows.Forms.UserControl { }
     public partial class GraphicPicker { }
-    public partial class GraphicPickEventArgs { }
-    public partial class MouseRectangleEventArgs { }
+    public partial class GraphicPickEventArgs : System.EventArgs { }
+    public partial class MouseRectangleEventArgs : System.EventArgs { }
+    public partial class TemporaryGraphicCollection { }
     public partial class RefCoordSys { }
     public partial class RefCoordSysItem { }
-    public partial class NumericTextBox : System.Windows.Forms.Control { }
-    public partial class NumericTextBoxArray : System.Windows.Forms.Control { }
-    public partial class PositionControl : System.Windows.Forms.Control { }
-    public partial class ReferenceComboBox : System.Windows.Forms.Control { }
-    public partial class WorldRefCoordSys : RefCoordSys { }
-    public partial class UcsRefCoordSys : RefCoordSys { }
-    public partial class ParentRefCoordSys : RefCoordSys { }
-    public partial class LocalRefCoordSys : RefCoordSys { }
+    public partial class NumericTextBox : System.Windows.Forms.UserControl { }
+    public partial class NumericTextBoxArray : System.Windows.Forms.UserControl { }
+    public partial class PositionControl : NumericTextBoxArray { }
+    public partial class ReferenceComboBox : System.Windows.Forms.ComboBox { }
+    public partial class WorldRefCoordSys : RefCoordSysItem { }
+    public partial class UcsRefCoordSys : RefCoordSysItem { }
+    public partial class ParentRefCoordSys : RefCoordSysItem { }
+    public partial class LocalRefCoordSys : RefCoordSysItem { }
     public delegate void GraphicPickEventHandler(object sender, GraphicPickEventArgs e);
     public delegate void MouseRectangleEventHandler(object sender, MouseRectangleEventArgs e);
-    public enum SnapMode { None, Face, Curves }
+    [System.Flags] public enum SnapMode { None = 0, Face = 1, Curves = 2 }
 }
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
