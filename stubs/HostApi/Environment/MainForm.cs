@@ -47,6 +47,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
                 Splitter splitter = new Splitter { Dock = side, Visible = false };
                 Panel panel = new Panel { Dock = side, Visible = false };
                 if (side == DockStyle.Left || side == DockStyle.Right) panel.Width = 300; else panel.Height = 200;
+                panel.Resize += delegate { SizeGroups(panel); };
                 Controls.Add(splitter);
                 Controls.Add(panel);
                 sidePanels[side] = panel;
@@ -213,11 +214,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
                     else
                     {
                         tabs.Dock = vertical ? DockStyle.Top : DockStyle.Left;
-                        if (vertical) tabs.Height = panel.Height / shown.Count; else tabs.Width = panel.Width / shown.Count;
                         panel.Controls.Add(new Splitter { Dock = tabs.Dock });
                     }
                     panel.Controls.Add(tabs);
                 }
+                SizeGroups(panel);
                 panel.ResumeLayout();
                 panel.Visible = shown.Count > 0;
                 sideSplitters[side].Visible = shown.Count > 0;
@@ -227,6 +228,21 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
                 if (group.Side == DockStyle.Fill) ShowGroup(group, tabId);
             }
             building = false;
+        }
+
+        /// <summary>Gives the groups of a side equal shares of it.</summary>
+        private static void SizeGroups(Panel panel)
+        {
+            List<Control> groups = new List<Control>();
+            foreach (Control control in panel.Controls)
+            {
+                if (control is TabControl) groups.Add(control);
+            }
+            foreach (Control group in groups)
+            {
+                if (group.Dock == DockStyle.Top) group.Height = panel.Height / groups.Count;
+                else if (group.Dock == DockStyle.Left) group.Width = panel.Width / groups.Count;
+            }
         }
 
         private static IEnumerable<Control> ControlsOf(Control parent)
