@@ -7,6 +7,7 @@
  */
 using System;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
+using DRAVEVIO.Robotics.RobotStudio;
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
 {

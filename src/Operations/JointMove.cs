@@ -9,6 +9,7 @@
 using System;
 using System.Collections;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
+using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RSPP.Machining;

@@ -61,7 +61,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
                 case "ModifyApplyOrientation":
                     // Gives every selected target the remembered orientation; their positions stay.
                     if (copiedOrientation == null) break;
-                    foreach (object selected in new List<object>(Selection.SelectedObjects))
+                    foreach (object selected in Selection.SelectedObjects)
                     {
                         RsTarget target = selected as RsTarget;
                         if (target == null) continue;
