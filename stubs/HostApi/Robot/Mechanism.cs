@@ -267,12 +267,17 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             return tool.Frame.GlobalMatrix.Multiply(pose.Inverse());
         }
 
-        private Matrix4 FlangeInBaseFor(RsTarget target, RsToolData tool)
+        /// <summary>The target as <see cref="FlangeInWorldFor"/> takes it for the tool.</summary>
+        internal static Matrix4 PoseFor(RsTarget target, RsToolData tool)
         {
-            Matrix4 pose = tool.RobotHold
+            return tool.RobotHold
                 ? target.Transform.GlobalMatrix
                 : target.WorkObject.UserFrame.Matrix.Multiply(target.WorkObject.ObjectFrame.Matrix).Multiply(target.Transform.Matrix);
-            return BaseInWorld().Inverse().Multiply(FlangeInWorldFor(pose, tool));
+        }
+
+        private Matrix4 FlangeInBaseFor(RsTarget target, RsToolData tool)
+        {
+            return BaseInWorld().Inverse().Multiply(FlangeInWorldFor(PoseFor(target, tool), tool));
         }
 
         internal Matrix4 BaseInWorld()
