@@ -234,6 +234,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// </summary>
         internal double[] SolveNearest(Matrix4 flangeInWorld, double[] seed, out bool outside)
         {
+            if (seed == null || seed.Length != joints.Length)
+                seed = joints;
             Matrix4 flange = BaseInWorld().Inverse().Multiply(flangeInWorld);
             double[] result = Pick(Solutions(flange), null, seed);
             outside = result == null;
