@@ -130,7 +130,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public RobotAxisValues GetRobotAxes(bool convertRapidDataToSI)
         {
             double[] v = convertRapidDataToSI ? _robotAxes : Scale(_robotAxes, RobotFactors, false);
-            return new RobotAxisValues { Axis1 = v[0], Axis2 = v[1], Axis3 = v[2], Axis4 = v[3], Axis5 = v[4], Axis6 = v[5] };
+            return new RobotAxisValues { Rax_1 = v[0], Rax_2 = v[1], Rax_3 = v[2], Rax_4 = v[3], Rax_5 = v[4], Rax_6 = v[5] };
         }
 
         public void SetRobotAxes(RobotAxisValues values, bool convertSIToRapidData)
