@@ -17,6 +17,7 @@ using System.Xml.Serialization;
 
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
+using static DRAVEVIO.Robotics.RobotStudio.Quantity;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 

@@ -149,8 +149,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppSupport
 
         /// <summary>
         /// The target icon of that name in the colour of the target's configuration status: green
-        /// for a valid configuration, white while undefined, yellow while not yet checked and red
-        /// otherwise. For example MoveL with Valid gives MoveL_G.
+        /// for a valid or calculated configuration, white while undefined (or no longer checked)
+        /// and red otherwise. For example MoveL with Valid gives MoveL_G.
         /// </summary>
         public static Image GetPathItemImage(string Name, ConfigurationStatus Status)
         {
@@ -163,9 +163,6 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppSupport
                     break;
                 case ConfigurationStatus.Undefined:
                     suffix = "_W";
-                    break;
-                case ConfigurationStatus.NotValidConfig:
-                    suffix = "_Y";
                     break;
                 default:
                     suffix = "_R";

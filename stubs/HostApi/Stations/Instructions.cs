@@ -36,7 +36,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         internal RsInstructionArgumentCollection(ProjectObject owner) : base(owner) { }
 
-        public bool TryGetInstructionArgument(string name, out RsInstructionArgument argument)
+        public bool TryGetInstructionArgument(string name, ref RsInstructionArgument argument)
         {
             argument = this[name];
             return argument != null;

@@ -207,7 +207,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         private static double Speed(RsMoveInstruction move)
         {
             RsInstructionArgument speed = null;
-            move.InstructionArguments.TryGetInstructionArgument("Speed", out speed);
+            move.InstructionArguments.TryGetInstructionArgument("Speed", ref speed);
             double mmPerSecond;
             if (speed != null && speed.Value.Length > 1 && double.TryParse(speed.Value.Substring(1), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out mmPerSecond) && mmPerSecond > 0)
                 return mmPerSecond / 1000.0;
