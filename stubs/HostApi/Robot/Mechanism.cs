@@ -274,7 +274,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         {
             return tool.RobotHold
                 ? target.Transform.GlobalMatrix
-                : target.WorkObject.UserFrame.Matrix.Multiply(target.WorkObject.ObjectFrame.Matrix).Multiply(target.Transform.Matrix);
+                : target.WorkObject.UserFrame.Matrix.Multiply(target.WorkObject.ObjectFrame.Matrix).Multiply(target.RobTarget.Frame.Matrix);
         }
 
         private Matrix4 FlangeInBaseFor(RsTarget target, RsToolData tool)
