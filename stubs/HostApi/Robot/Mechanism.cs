@@ -1,7 +1,6 @@
 // Stand-in for the host's API: a mechanism of the station, either a six-axis robot arm with a
 // spherical wrist or a plain external axis unit. Joint values and limits, forward and inverse
 // kinematics, the configurations of a position, and jumping the robot to a pose.
-using System;
 using System.Collections.Generic;
 using DRAVEVIO.Robotics.Math;
 
