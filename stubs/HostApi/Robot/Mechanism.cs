@@ -1,7 +1,6 @@
 // Stand-in for the host's API: a mechanism of the station, either a six-axis robot arm with a
 // spherical wrist or a plain external axis unit. Joint values and limits, forward and inverse
 // kinematics, the configurations of a position, and jumping the robot to a pose.
-using System;
 using System.Collections.Generic;
 using DRAVEVIO.Robotics.Math;
 
@@ -274,7 +273,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         {
             return tool.RobotHold
                 ? target.Transform.GlobalMatrix
-                : target.WorkObject.UserFrame.Matrix.Multiply(target.WorkObject.ObjectFrame.Matrix).Multiply(target.Transform.Matrix);
+                : target.WorkObject.UserFrame.Matrix.Multiply(target.WorkObject.ObjectFrame.Matrix).Multiply(target.RobTarget.Frame.Matrix);
         }
 
         private Matrix4 FlangeInBaseFor(RsTarget target, RsToolData tool)
