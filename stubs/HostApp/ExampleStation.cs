@@ -44,11 +44,11 @@ namespace HostApp
             task.ActiveWorkObject = wobj0;
             station.ActiveTask = task;
 
-            // A block 0.4 x 0.3 x 0.1 m in front of the robot, and above it a curved patch: a
-            // sector of a cylinder lying along y, radius 0.3 m, seen from above.
+            // A block 0.4 x 0.3 x 0.1 m on a table in front of the robot (top at 0.7 m), and above
+            // it a curved patch: a sector of a cylinder lying along y, radius 0.3 m, seen from above.
             Part workpiece = new Part { Name = "Workpiece" };
-            workpiece.Bodies.Add(Body.CreateSolidBox(new Matrix4(new Vector3(0.6, -0.15, 0.2)), 0.4, 0.3, 0.1));
-            Matrix4 axis = new Matrix4(new Vector3(1, 0, 0), new Vector3(0, 0, 1), new Vector3(0, -1, 0), new Vector3(0.8, 0.15, 0.1));
+            workpiece.Bodies.Add(Body.CreateSolidBox(new Matrix4(new Vector3(0.6, -0.15, 0.6)), 0.4, 0.3, 0.1));
+            Matrix4 axis = new Matrix4(new Vector3(1, 0, 0), new Vector3(0, 0, 1), new Vector3(0, -1, 0), new Vector3(0.8, 0.15, 0.5));
             workpiece.Bodies.Add(Body.CreateSurfaceCylinderSector(axis, 0.3, System.Math.PI / 3, 2 * System.Math.PI / 3, 0.3));
             station.GraphicComponents.Add(workpiece);
             return station;
