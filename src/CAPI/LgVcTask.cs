@@ -338,9 +338,37 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
             return RetVal;
         }
 
+        //Save the RAPID program in the folder FilePath as the program ProgramName:
+        //the program file ProgramName.pgf and its module files
         public Boolean SaveProgram(string FilePath, string ProgramName)
         {
-            return true;         
+            bool RetVal = false;
+            // The controller names the program file after the task's program, so the program is
+            // saved into an empty temp folder first and its one program file copied under the
+            // requested name; module files keep their names.
+            string TempPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "PpSave_" + VcTask.Name);
+            try
+            {
+                if (System.IO.Directory.Exists(TempPath))
+                {
+                    System.IO.Directory.Delete(TempPath, true);
+                }
+                VcTask.SaveProgramToFile(TempPath);
+
+                System.IO.Directory.CreateDirectory(FilePath);
+                foreach (string file in System.IO.Directory.GetFiles(TempPath))
+                {
+                    string name = System.IO.Path.GetExtension(file).ToLower() == ".pgf" ? ProgramName + ".pgf" : System.IO.Path.GetFileName(file);
+                    System.IO.File.Copy(file, System.IO.Path.Combine(FilePath, name), true);
+                }
+                System.IO.Directory.Delete(TempPath, true);
+                RetVal = true;
+            }
+            catch (System.Exception ex)
+            {
+                MainClass.OutputLog(LogMessageSeverity.Error, VcTask.Name + ": Failed to save program " + ProgramName + ".", ex.Message);
+            }
+            return RetVal;
         }
 
         //Save the RAPID program at the path filePath

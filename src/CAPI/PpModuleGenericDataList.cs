@@ -1,7 +1,7 @@
 /*
- * Keeps text definitions in a private ArrayList behind the non-generic ICollection interface, so
- * callers can add, count, read by position, enumerate, copy out and clear them. Add is the only
- * way in and takes only strings, so the indexer's cast always holds.
+ * Keeps text definitions in an ArrayList behind the non-generic ICollection interface, so
+ * callers can add, count, read by position, enumerate, copy out and clear them. Callers also read
+ * and fill the ArrayList itself through List; only strings go in, so the indexer's cast holds.
  */
 using System;
 using System.Collections;
@@ -27,7 +27,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI {
 		/// <summary>
 		/// Identifier of the GenericDataList object
 		/// </summary>
-		private ArrayList List = new ArrayList();
+		public ArrayList List = new ArrayList();
 
 		/// <summary>
 		/// Copies a PpModuleGenericDataList to a string array

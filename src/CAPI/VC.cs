@@ -62,7 +62,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
 			// RsVirtControllerList_ControllerDisconnected to this class's own
 			// ControllerDisconnected event.
 			RsVirtControllers.ControllerDisconnected +=
-			new PpRsVirtControllers.VCEventHandler(
+			new VCEventHandler(
 				RsVirtControllerList_ControllerDisconnected);
 		}
 
@@ -76,7 +76,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
 			if (RsVirtControllers != null)
 			{
 				RsVirtControllers.ControllerDisconnected -=
-				new PpRsVirtControllers.VCEventHandler(
+				new VCEventHandler(
 				RsVirtControllerList_ControllerDisconnected);
 			}
 			ResetControls();

@@ -682,7 +682,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 						MainClass.PathViewToolWindow.Control = m_PathView;
 						System.Windows.Forms.Application.DoEvents();
 					}
-					RsControllerInfo rs = MainClass.myVc.RsVirtControllers.FindRsControllerInfo(NodeCurrent.ControllerIndex);
+					PpRsControllerInfo rs = MainClass.myVc.RsVirtControllers.FindRsControllerInfo(NodeCurrent.ControllerIndex);
 					// OpenPath receives the active tab's selected node, as in the single-node
 					// method.
 					m_PathView.OpenPath(ActiveTabView.SelectedNode);
