@@ -10,14 +10,17 @@ namespace HostApp
 {
     public static class ExampleStation
     {
-        /// <summary>Builds the station, makes it the active project and returns it.</summary>
-        public static Station Build()
+        /// <summary>
+        /// Builds the station, makes it the active project, starts its controller and returns it.
+        /// The controller's system folder (its virtual controller keeps its HOME folder there) is
+        /// systemPath, by default a folder under the system temp folder.
+        /// </summary>
+        public static Station Build(string systemPath = null)
         {
             Station station = new Station { Name = "MachiningStation" };
             Project.ActiveProject = station;
 
-            // The controller's system folder; its virtual controller keeps its HOME folder there.
-            string systemPath = Path.Combine(Path.GetTempPath(), station.Name, "Controller1");
+            if (systemPath == null) systemPath = Path.Combine(Path.GetTempPath(), station.Name, "Controller1");
             Directory.CreateDirectory(systemPath);
             RsIrc5Controller controller = new RsIrc5Controller("Controller1", systemPath);
             station.Irc5Controllers.Add(controller);
@@ -51,6 +54,8 @@ namespace HostApp
             Matrix4 axis = new Matrix4(new Vector3(1, 0, 0), new Vector3(0, 0, 1), new Vector3(0, -1, 0), new Vector3(0.8, 0.15, 0.5));
             workpiece.Bodies.Add(Body.CreateSurfaceCylinderSector(axis, 0.3, System.Math.PI / 3, 2 * System.Math.PI / 3, 0.3));
             station.GraphicComponents.Add(workpiece);
+
+            controller.Start();
             return station;
         }
     }

@@ -239,4 +239,16 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             return e;
         }
     }
+
+    public partial class RsIrc5Controller
+    {
+        /// <summary>
+        /// Starts the controller's virtual controller, as the host does when it opens a station;
+        /// false when the controller has no existing system folder.
+        /// </summary>
+        public bool Start()
+        {
+            return Controllers.VirtualController.For(this) != null;
+        }
+    }
 }
