@@ -61,8 +61,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
         public static ToolWindow BrowserToolWindow = null;
         /// <summary>
         /// Created only by AddPathView and cleared by RemovePathView. OpenProcessPac never creates
-        /// it, so every use in this class checks it for null first, except inside its own
-        /// VisibleChanged handler.
+        /// it, so every use in this class checks it for null first.
         /// </summary>
         public static ToolWindow PathViewToolWindow = null;
         /// <summary>
@@ -719,7 +718,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
             // is cleared so handlers and Add methods treat the browser as gone.
             if (BrowserToolWindow != null)
             {
-                PpBrowser br = BrowserToolWindow.Control as PpBrowser;
+                PpBrowser br = BrowserToolWindow.Control.Controls.Count > 0 ? BrowserToolWindow.Control.Controls[0] as PpBrowser : null;
                 if (br != null)
                 {
                     br.ResetControl();
@@ -846,12 +845,6 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
         }
         private static void PathViewToolWindow_VisibleChanged(object sender, EventArgs e)
         {
-            if (!PathViewToolWindow.Visible)
-            {
-                // Every hide of the window, whatever its cause, shows this message box before the
-                // rest of the handler runs.
-                MessageBox.Show("PathView Tool Window will be hidden.");
-            }
             if (PathViewToolWindow != null)
             {
                 // Leaves early unless the hosted control is named "PathView", which is also what

@@ -95,8 +95,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                 this._wizardForm = null;
             }
 
-            //close process settings editor
-            MainClass.PropertiesToolWindow.CloseSettingEditor();
+            //close process settings editor (the properties window is already gone when the add-in closes)
+            if (MainClass.PropertiesToolWindow != null) MainClass.PropertiesToolWindow.CloseSettingEditor();
         }
 
 
