@@ -25,12 +25,38 @@ namespace Machining.Tests
 
         public AddIn(bool open = true)
         {
+            Ui.MainWindow.Refresh();
             Station = HostApp.ExampleStation.Build(SystemFolder);
             Main.OnLoad();
             if (open) Assert(Call<bool>("OpenProcessPac"), "OpenProcessPac failed");
         }
 
         public RsTask Task { get { return Station.ActiveTask; } }
+
+        /// <summary>The faces of the example workpiece: the block's six, then the curved patch.</summary>
+        public Face[] WorkpieceFaces
+        {
+            get
+            {
+                Part part = (Part)Station.GraphicComponents["Workpiece"];
+                return part.Bodies.SelectMany(b => b.Shells).SelectMany(s => s.Faces).ToArray();
+            }
+        }
+
+        /// <summary>The setting editor the properties window shows.</summary>
+        public T SettingEditor<T>() where T : Control
+        {
+            return All(MainClass.PropertiesToolWindow.Control).OfType<T>().Single();
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in All(c)) yield return d;
+            }
+        }
 
         public PpBrowser Browser
         {
@@ -51,10 +77,16 @@ namespace Machining.Tests
             return e.Enabled;
         }
 
-        /// <summary>Clicks the ribbon button with this id.</summary>
-        public static void Execute(string id)
+        /// <summary>
+        /// Clicks the add-in's ribbon button with this id, after the host has asked the add-in
+        /// whether it is enabled (a disabled button does nothing).
+        /// </summary>
+        public void Execute(string id)
         {
-            DRAVEVIO.Robotics.RobotStudio.Environment.CommandBarButton.FromID(id).Execute();
+            var tab = DRAVEVIO.Robotics.RobotStudio.Environment.UIEnvironment.RibbonTabs.Single(t => t.Id == "MACHINING_RIBBON_TAB_NAME");
+            var button = (DRAVEVIO.Robotics.RobotStudio.Environment.CommandBarButton)tab.Groups.Select(g => g.Controls[id]).Single(c => c != null);
+            button.Enabled = Enabled(id);
+            button.Execute();
         }
 
         /// <summary>Selects the tree node as a user's click does (tv_AfterSelect runs).</summary>
@@ -71,13 +103,6 @@ namespace Machining.Tests
             foreach (string text in path)
                 node = node.Nodes.Cast<TreeNode>().First(n => n.Text == text);
             return node;
-        }
-
-        /// <summary>Lets queued window messages and timer ticks run.</summary>
-        public static void Pump(int milliseconds = 0)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
-            do { Application.DoEvents(); System.Threading.Thread.Sleep(10); } while (DateTime.Now < end);
         }
 
         private static void Assert(bool condition, string message)
