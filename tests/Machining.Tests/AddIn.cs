@@ -17,7 +17,7 @@ namespace Machining.Tests
     /// of its own), but opened behind the licence check: OpenProcessPac is called as OnActivate
     /// calls it once the licence is granted, which the stand-in licence server never does.
     /// </summary>
-    public sealed class AddIn : IDisposable
+    public sealed partial class AddIn : IDisposable
     {
         public readonly Station Station;
         public readonly MainClass Main = new MainClass();
@@ -41,6 +41,59 @@ namespace Machining.Tests
                 Part part = (Part)Station.GraphicComponents["Workpiece"];
                 return part.Bodies.SelectMany(b => b.Shells).SelectMany(s => s.Faces).ToArray();
             }
+        }
+
+        /// <summary>Creates a machining surface from faces with the ribbon command, as a user does.</summary>
+        public TreeNode CreateSurface(string name, params Face[] faces)
+        {
+            Select(Node());
+            Execute("RIBBON_CREATE_SURFACE");
+            var editor = SettingEditor<DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl.CreateMachiningSurfaceEditor>();
+            Ui.Find<TextBox>(editor, "_tbName").Text = name;
+            Ui.Find<ListBox>(editor, "selectedFace").SelectedIndex = 0;
+            foreach (Face face in faces) Ui.Pick(face);
+            Ui.Find<Button>(editor, "_btnCreate").PerformClick();
+            return Node("Surfaces", name);
+        }
+
+        /// <summary>The workpiece face whose outward normal (at its centre) is that direction.</summary>
+        public Face WorkpieceFace(DRAVEVIO.Robotics.Math.Vector3 normal)
+        {
+            return WorkpieceFaces.First(f =>
+            {
+                var box = ((Part)Station.GraphicComponents["Workpiece"]).GetBoundingBox(true);
+                var centre = box.min.Add(box.max).Multiply(0.5);
+                var point = new DRAVEVIO.Robotics.Math.Vector3();
+                var n = new DRAVEVIO.Robotics.Math.Vector3();
+                f.GetNormalToSurface(centre, ref point, ref n);
+                return n.AlmostEquals(normal, 1e-6);
+            });
+        }
+
+        /// <summary>
+        /// Creates a surface of the faces and runs the solution wizard on it with the ribbon
+        /// command: each page as it opens (pages may be changed through the callback, given the
+        /// wizard and the page index), then Finish. Returns the new solution's node.
+        /// </summary>
+        public TreeNode GenerateSolution(string surface, Face face, Action<DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard.WizardForm, int> onPage = null)
+        {
+            TreeNode surfaceNode = CreateSurface(surface, face);
+            Select(surfaceNode);
+            int before = surfaceNode.Nodes.Count;
+            using (var dialogs = new Dialogs())
+            {
+                Execute("RIBBON_CREATE_SOLUTIONWIZARD");
+                var wizard = Application.OpenForms.OfType<DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard.WizardForm>().Single();
+                for (int page = 0; page < 7; page++)
+                {
+                    if (onPage != null) onPage(wizard, page);
+                    if (page < 6) Ui.Find<Button>(wizard, "_nextButton").PerformClick();
+                }
+                Ui.Find<Button>(wizard, "_finishButton").PerformClick();
+                Assert(dialogs.Messages.Count == 0, string.Join(" | ", dialogs.Messages));
+            }
+            Assert(surfaceNode.Nodes.Count == before + 1, "no solution node was added");
+            return surfaceNode.Nodes[surfaceNode.Nodes.Count - 1];
         }
 
         /// <summary>The setting editor the properties window shows.</summary>
