@@ -149,6 +149,35 @@ namespace Machining.Tests
             return node;
         }
 
+        /// <summary>
+        /// Right-clicks the node in the browser's tree (the tree selects it and builds its context
+        /// menu) and returns the menu's items.
+        /// </summary>
+        public ToolStripItemCollection ContextMenu(TreeNode node)
+        {
+            node.EnsureVisible();
+            Ui.Pump();
+            TreeView tree = node.TreeView;
+            var centre = new System.Drawing.Point(node.Bounds.Left + 2, node.Bounds.Top + node.Bounds.Height / 2);
+            var args = new MouseEventArgs(MouseButtons.Right, 1, centre.X, centre.Y, 0);
+            MethodInfo down = typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
+            MethodInfo up = typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic);
+            down.Invoke(tree, new object[] { args });
+            up.Invoke(tree, new object[] { args });
+            var menu = (ContextMenuStrip)typeof(PpBrowser).GetField("_contextMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Browser);
+            menu.Close();
+            return menu.Items;
+        }
+
+        /// <summary>Clicks the context-menu entry whose text is the resource string of that key.</summary>
+        public void ClickMenu(TreeNode node, string resourceKey)
+        {
+            string text = ResManager.GetString(resourceKey);
+            ToolStripItem item = ContextMenu(node).Cast<ToolStripItem>().FirstOrDefault(i => i.Text == text);
+            Assert(item != null, "no menu entry " + resourceKey + " on " + node.Text);
+            item.PerformClick();
+        }
+
         /// <summary>The task's node in the browser's tree, or its child with that text.</summary>
         public TreeNode Node(params string[] path)
         {
