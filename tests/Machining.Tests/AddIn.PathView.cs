@@ -81,13 +81,17 @@ namespace Machining.Tests
             return (ContextMenuStrip)typeof(PathView).GetField("m_Menu", Hidden).GetValue(view);
         }
 
-        /// <summary>Clicks the path view's toolbar button (or entry of a toolbar menu) with that id.</summary>
+        /// <summary>
+        /// Clicks the path view's toolbar button (or entry of a toolbar menu) with that id, once
+        /// the host has refreshed the buttons' states.
+        /// </summary>
         public static void Toolbar(PathView view, string id)
         {
             var strip = (ToolBarControl)typeof(PathView).GetField("m_ToolStrip", Hidden).GetValue(view);
             var button = strip.CommandBar.Controls.Cast<CommandBarControl>()
                 .Select(c => c.Id == id ? c : c is CommandBarPopup ? ((CommandBarPopup)c).Controls[id] : null)
                 .First(c => c != null);
+            Ui.Pump(300);
             ((CommandBarButton)button).Execute();
             Ui.Pump();
         }

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
+using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RSPP.Machining;
 using DRAVEVIO.Robotics.RSPP.Machining.EditForms;
 using DRAVEVIO.Robotics.RSPP.Machining.ppUserControls;
@@ -80,6 +81,51 @@ namespace Machining.Tests
                 FormEditInst editor = AddIn.TargetForm<FormEditInst>();
                 Assert.True(editor.FormVisible);
                 Assert.True(MainClass.PathTargetViewToolWindow.Visible);
+            }
+        }
+
+        [Fact]
+        public void ToolbarShowsToolCentresViewSelectsAllAndCopiesOrientation()
+        {
+            using (var addIn = new AddIn())
+            {
+                PathView view = addIn.OpenInPathView(Solution(addIn));
+                ItemListView list = view.ItemLists.ActiveView;
+                PathItem[] items = AddIn.Items(view);
+                var graphics = GraphicControl.ActiveGraphicControl;
+                ListView shown = graphics.Controls.OfType<ListView>().Single();
+                System.Func<int> drawn = () => shown.Items.Cast<ListViewItem>().Count(r => r.SubItems[1].Text == "(temporary)");
+
+                AddIn.Click(items[5]);
+                int withTool = drawn();
+                AddIn.Toolbar(view, "PTH_TOOLBAR_ENABLE_TOOL_INDICATOR");
+                Assert.True(drawn() < withTool);
+                AddIn.Toolbar(view, "PTH_TOOLBAR_ENABLE_TOOL_INDICATOR");
+                Assert.Equal(withTool, drawn());
+
+                AddIn.Toolbar(view, "PTH_TOOLBAR_SET_VIEW_CENTER");
+                Vector3 from5 = graphics.LookFrom;
+                AddIn.Click(items[15]);
+                AddIn.Toolbar(view, "PTH_TOOLBAR_SET_VIEW_CENTER");
+                Vector3 moved = items[15].LgTarget.Target.Transform.GlobalMatrix.Translation.Subtract(items[5].LgTarget.Target.Transform.GlobalMatrix.Translation);
+                Assert.True(graphics.LookFrom.Subtract(from5).AlmostEquals(moved, 1e-9));
+
+                // The host's orientation commands: copy from a turned target, apply to another.
+                RsTarget turned = items[5].LgTarget.Target, other = items[6].LgTarget.Target;
+                Matrix4 frame = turned.Transform.GlobalMatrix;
+                frame.Rotate(frame.Translation, frame.GetAxisVector(Axis.Z), System.Math.PI / 2);
+                turned.Transform.GlobalMatrix = frame;
+                Vector3 place = other.Transform.GlobalMatrix.Translation;
+                AddIn.Click(items[5]);
+                AddIn.Toolbar(view, "ModifyCopyOrientation");
+                AddIn.Click(items[6]);
+                AddIn.Toolbar(view, "ModifyApplyOrientation");
+                Assert.True(other.Transform.GlobalMatrix.GetAxisVector(Axis.X).AlmostEquals(frame.GetAxisVector(Axis.X)));
+                Assert.True(other.Transform.GlobalMatrix.Translation.AlmostEquals(place));
+                Assert.Equal(ConfigurationStatus.Undefined, other.RobTarget.ConfigurationStatus);
+
+                AddIn.Toolbar(view, "PTH_TOOLBAR_SELECT_ALL_PATHS");
+                Assert.Equal(Enumerable.Range(1, items.Length - 1), list.SelectedItems.Cast<int>());
             }
         }
     }

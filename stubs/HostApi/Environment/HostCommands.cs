@@ -1,6 +1,7 @@
 // Stand-in for the host's API: the host's own commands that an add-in can place on its command
 // bars (CommandBarButton.FromID, CommandBarPopup.FromID). The commands act on the selected targets.
 using System.Collections.Generic;
+using System.Linq;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 
@@ -25,6 +26,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
             {
                 CommandBarButton button = new CommandBarButton(id, CaptionOf(id));
                 button.ExecuteCommand += Button_ExecuteCommand;
+                button.UpdateCommandUI += Button_UpdateCommandUI;
                 controls[id] = control = button;
             }
             return control as CommandBarButton;
@@ -45,6 +47,26 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         {
             string caption;
             return captions.TryGetValue(id, out caption) ? caption : id;
+        }
+
+        /// <summary>The host enables its commands from the selection: one target to copy from or to view, any targets to apply to.</summary>
+        private static void Button_UpdateCommandUI(object sender, UpdateCommandUIEventArgs e)
+        {
+            Station station = HostObjects.ActiveStation();
+            Selection selection = station != null ? station.Selection : new Selection();
+            bool oneTarget = selection.Count == 1 && selection.SingleSelectedObject is RsTarget;
+            switch (e.Id)
+            {
+                case "ModifyCopyOrientation":
+                    e.Enabled = oneTarget;
+                    break;
+                case "ModifyApplyOrientation":
+                    e.Enabled = copiedOrientation != null && selection.OfType<RsTarget>().Any();
+                    break;
+                case "ViewRobotAtTarget":
+                    e.Enabled = oneTarget && station.ActiveTask != null;
+                    break;
+            }
         }
 
         private static void Button_ExecuteCommand(object sender, ExecuteCommandEventArgs e)
