@@ -128,5 +128,41 @@ namespace Machining.Tests
                 Assert.Equal(Enumerable.Range(1, items.Length - 1), list.SelectedItems.Cast<int>());
             }
         }
+
+        [Fact]
+        public void AddApproachAndDepartInstructionsAroundTheProcess()
+        {
+            using (var addIn = new AddIn())
+            {
+                TreeNode solution = Solution(addIn);
+                RsPathProcedure path = addIn.Task.PathProcedures[solution.Nodes[0].Text];
+                // The path without its approach and depart moves: start, via, end.
+                RsInstruction[] moves = path.Instructions.ToArray();
+                foreach (RsInstruction move in moves.Take(3).Concat(moves.Skip(6))) path.Instructions.Remove(move);
+                RsMoveInstruction start = (RsMoveInstruction)path.Instructions[0], end = (RsMoveInstruction)path.Instructions[2];
+                PathView view = addIn.OpenInPathView(solution.Nodes[0]);
+                PathItem[] items = AddIn.Items(view);
+                Assert.Equal(5, items.Length);   // the path before's last move, the divider, three moves
+
+                AddIn.ClickMenu(view, items[2], "PTH_TOOLBAR_CREATE", "PTH_MENU_ADD_APPROACH_INSTRUCTION");
+                int added = path.Instructions.ToList().IndexOf(start);
+                Assert.True(added > 0);
+                AddIn.ClickMenu(view, AddIn.Items(view).Single(i => i.PathProcedure == path && i.IsMotionInst && path.Instructions[i.InstructionIndex] == end), "PTH_TOOLBAR_CREATE", "PTH_MENU_ADD_DEPART_INSTRUCTION");
+                Assert.Equal(added + 3 + added, path.Instructions.Count);
+
+                // The approach moves come down to the start along the tool axis, the depart moves leave the end the same way.
+                System.Func<RsMoveInstruction, Matrix4> frame = m => addIn.Task.FindTargetsByRobTarget(m.GetToPointArgument().Value).Single().Transform.GlobalMatrix;
+                Vector3 axis = frame(start).GetAxisVector(Axis.Z);
+                RsMoveInstruction approach = (RsMoveInstruction)path.Instructions[added - 1], depart = (RsMoveInstruction)path.Instructions[added + 3];
+                Vector3 up = frame(start).Translation.Subtract(frame(approach).Translation);
+                Vector3 off = frame(depart).Translation.Subtract(frame(end).Translation);
+                Assert.True(up.Length() > 0 && up.Angle(axis) < 1e-6);
+                Assert.True(off.Length() > 0 && off.Angle(-axis) < 1e-6);
+                PathItem[] after = AddIn.Items(view);
+                Assert.Equal(2 + path.Instructions.Count, after.Length);
+                Assert.Equal(PathItem.PathItemInstructionType.Approach, after[1 + added].InstructionType);
+                Assert.Equal(PathItem.PathItemInstructionType.Depart, after[1 + added + 4].InstructionType);
+            }
+        }
     }
 }
