@@ -2,7 +2,10 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
+using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RSPP.Machining;
 using DRAVEVIO.Robotics.RSPP.Machining.ppUserControls;
 using DRAVEVIO.Robotics.RSPP.Machining.ToolWindows;
@@ -32,12 +35,13 @@ namespace Machining.Tests
         }
 
         /// <summary>
-        /// Clicks the item's icon as a user does (mouse down, click, [double click,] mouse up),
-        /// holding the modifier keys meanwhile.
+        /// Clicks the item as a user does (mouse down, click, [double click,] mouse up) on its icon,
+        /// or on a path's divider, holding the modifier keys meanwhile.
         /// </summary>
         public static void Click(PathItem item, MouseButtons button = MouseButtons.Left, int clicks = 1, Keys modifiers = Keys.None)
         {
-            var icon = (Control)typeof(PathItem).GetField("m_Item", Hidden).GetValue(item);
+            string shown = item.ItemType == (int)PathItem.eType.PathDivider ? "lbConnector" : "m_Item";
+            var icon = (Control)typeof(PathItem).GetField(shown, Hidden).GetValue(item);
             var args = new MouseEventArgs(button, clicks, 2, 2, 0);
             Hold(modifiers, () =>
             {
@@ -94,6 +98,13 @@ namespace Machining.Tests
             Ui.Pump(300);
             ((CommandBarButton)button).Execute();
             Ui.Pump();
+        }
+
+        /// <summary>Picks the face at its point nearest to the given one (the graphics view picks nearest its centre).</summary>
+        public static void PickAt(Face face, Vector3 near)
+        {
+            GraphicControl.ActiveGraphicControl.Controls.OfType<PositionControl>().Single().Value = near;
+            Ui.Pick(face);
         }
 
         /// <summary>The form the path view shows in the path target window.</summary>

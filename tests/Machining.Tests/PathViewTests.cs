@@ -164,5 +164,33 @@ namespace Machining.Tests
                 Assert.Equal(PathItem.PathItemInstructionType.Depart, after[1 + added + 4].InstructionType);
             }
         }
+
+        [Fact]
+        public void NewPathThroughPickedPointsFollowsTheSelectedPath()
+        {
+            using (var addIn = new AddIn())
+            {
+                Face side = addIn.WorkpieceFace(new Vector3(1, 0, 0));
+                TreeNode solution = addIn.GenerateSolution("Side", side);
+                PathView view = addIn.OpenInPathView(solution);
+                AddIn.Click(AddIn.Items(view)[1]);   // the first path's divider
+                AddIn.Toolbar(view, "PTH_TOOLBAR_CREATE_NEW_PATH");
+                var form = AddIn.TargetForm<DRAVEVIO.Robotics.RSPP.Machining.CreateForms.FormCreateNewPath>();
+                foreach (double y in new[] { -0.1, 0.0, 0.1 }) AddIn.PickAt(side, new Vector3(1.1, y, 0.62));
+                Ui.Find<TextBox>(form, "m_NewpathName").Text = "Picked";
+                Ui.Find<Button>(form, "m_Apply").PerformClick();
+
+                Assert.Equal("Picked", solution.Nodes[1].Text);
+                RsPathProcedure path = addIn.Task.PathProcedures["Picked"];
+                var onFace = path.Instructions.OfType<RsMoveInstruction>()
+                    .Select(m => addIn.Task.FindTargetsByRobTarget(m.GetToPointArgument().Value).Single().Transform.GlobalMatrix.Translation)
+                    .Where(p => System.Math.Abs(p.x - 1.0) < 1e-6).ToArray();
+                Assert.True(onFace.Length >= 2);
+                Assert.All(onFace, p => Assert.Equal(0.62, p.z, 6));
+                RsInstruction[] calls = addIn.Task.PathProcedures[solution.Text].Instructions.ToArray();
+                Assert.Equal("Picked", calls[System.Array.FindIndex(calls, c => c.Name == solution.Nodes[0].Text) + 1].Name);
+                Assert.Contains(AddIn.Items(view), i => i.PathProcedure == path);
+            }
+        }
     }
 }
