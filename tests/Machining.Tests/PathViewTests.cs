@@ -192,5 +192,32 @@ namespace Machining.Tests
                 Assert.Contains(AddIn.Items(view), i => i.PathProcedure == path);
             }
         }
+
+        [Fact]
+        public void MachiningInstructionAtAPickedPointFollowsTheSelectedOne()
+        {
+            using (var addIn = new AddIn())
+            {
+                Face side = addIn.WorkpieceFace(new Vector3(1, 0, 0));
+                TreeNode solution = addIn.GenerateSolution("Side", side);
+                PathView view = addIn.OpenInPathView(solution);
+                PathItem via = AddIn.Items(view)[6];
+                RsPathProcedure path = via.PathProcedure;
+                RsInstruction before = path.Instructions[via.InstructionIndex];
+                int count = path.Instructions.Count;
+                AddIn.Click(via);
+                AddIn.Toolbar(view, "PTH_TOOLBAR_CREATE_MACHINING_INSTRUCTION");
+                var form = AddIn.TargetForm<DRAVEVIO.Robotics.RSPP.Machining.CreateForms.FormCreateMachiningcInst>();
+                AddIn.PickAt(side, new Vector3(1.2, 0.01, 0.66));
+                Ui.Find<Button>(form, "m_Apply").PerformClick();
+
+                Assert.Equal(count + 1, path.Instructions.Count);
+                var added = (RsMoveInstruction)path.Instructions[path.Instructions.ToList().IndexOf(before) + 1];
+                Matrix4 frame = addIn.Task.FindTargetsByRobTarget(added.GetToPointArgument().Value).Single().Transform.GlobalMatrix;
+                Assert.True(frame.Translation.AlmostEquals(new Vector3(1, 0.01, 0.66), 1e-6));
+                Assert.True(frame.GetAxisVector(Axis.Z).AlmostEquals(new Vector3(-1, 0, 0), 1e-6));
+                Assert.Equal(PathItem.PathItemInstructionType.Process, AddIn.Items(view)[7].InstructionType);
+            }
+        }
     }
 }
