@@ -219,5 +219,28 @@ namespace Machining.Tests
                 Assert.Equal(PathItem.PathItemInstructionType.Process, AddIn.Items(view)[7].InstructionType);
             }
         }
+
+        [Fact]
+        public void AirMoveToAPickedPointFollowsTheLastDepart()
+        {
+            using (var addIn = new AddIn())
+            {
+                PathView view = addIn.OpenInPathView(Solution(addIn));
+                PathItem depart = AddIn.Items(view)[10];
+                RsPathProcedure path = depart.PathProcedure;
+                int count = path.Instructions.Count;
+                AddIn.Click(depart);
+                AddIn.Toolbar(view, "PTH_TOOLBAR_CREATE_AIR_INSTRUCTION");
+                var form = AddIn.TargetForm<DRAVEVIO.Robotics.RSPP.Machining.CreateForms.FormCreateAirInst>();
+                AddIn.PickAt(addIn.WorkpieceFace(new Vector3(0, 0, 1)), new Vector3(0.8, 0.05, 0.9));
+                Ui.Find<Button>(form, "m_Apply").PerformClick();
+
+                Assert.Equal(count + 1, path.Instructions.Count);
+                var air = (RsMoveInstruction)path.Instructions[count];
+                Matrix4 frame = addIn.Task.FindTargetsByRobTarget(air.GetToPointArgument().Value).Single().Transform.GlobalMatrix;
+                Assert.True(frame.Translation.AlmostEquals(new Vector3(0.8, 0.05, 0.7), 1e-6));
+                Assert.Equal(PathItem.PathItemInstructionType.Linear, AddIn.Items(view)[11].InstructionType);
+            }
+        }
     }
 }
