@@ -242,5 +242,32 @@ namespace Machining.Tests
                 Assert.Equal(PathItem.PathItemInstructionType.Linear, AddIn.Items(view)[11].InstructionType);
             }
         }
+
+        [Fact]
+        public void AbsoluteJointMoveWithTheEnteredAxesFollowsTheLastDepart()
+        {
+            using (var addIn = new AddIn())
+            {
+                PathView view = addIn.OpenInPathView(Solution(addIn));
+                PathItem depart = AddIn.Items(view)[10];
+                RsPathProcedure path = depart.PathProcedure;
+                int count = path.Instructions.Count;
+                AddIn.Click(depart);
+                AddIn.Toolbar(view, "PTH_TOOLBAR_CREATE_ABS_JOINT_INSTRUCTION");
+                var form = AddIn.TargetForm<DRAVEVIO.Robotics.RSPP.Machining.CreateForms.FormCreateAbsInst>();
+                double[] degrees = { 10, -20, 30, 0, 45, -60 };
+                var sliders = Ui.Find<GroupBox>(form, "m_grRobotAxes").Controls.OfType<DRAVEVIO.Robotics.RSPP.Machining.Slider.SliderEx>().OrderBy(c => c.Top).ToArray();
+                for (int i = 0; i < 6; i++) sliders[i].Value = degrees[i];
+                Ui.Find<Button>(form, "m_Apply").PerformClick();
+
+                Assert.Equal(count + 1, path.Instructions.Count);
+                var move = (RsMoveInstruction)path.Instructions[count];
+                var joints = (RsJointTarget)addIn.Task.DataDeclarations[move.GetToJointPosArgument().Value];
+                RobotAxisValues axes = joints.GetRobotAxes(true);
+                double[] radians = { axes.Rax_1, axes.Rax_2, axes.Rax_3, axes.Rax_4, axes.Rax_5, axes.Rax_6 };
+                for (int i = 0; i < 6; i++) Assert.Equal(degrees[i] * System.Math.PI / 180, radians[i], 9);
+                Assert.Same(joints, AddIn.Items(view)[11].JointTarget);
+            }
+        }
     }
 }
