@@ -107,6 +107,13 @@ namespace Machining.Tests
             Ui.Pick(face);
         }
 
+        /// <summary>Types the text into the combo box: typed text leaves no list item selected.</summary>
+        public static void Type(ComboBox box, string text)
+        {
+            box.SelectedIndex = -1;
+            box.Text = text;
+        }
+
         /// <summary>The form the path view shows in the path target window.</summary>
         public static T TargetForm<T>() where T : Control
         {

@@ -269,5 +269,36 @@ namespace Machining.Tests
                 Assert.Same(joints, AddIn.Items(view)[11].JointTarget);
             }
         }
+
+        [Fact]
+        public void ActionInstructionWithTheEnteredArgumentFollowsTheLastDepart()
+        {
+            using (var addIn = new AddIn())
+            {
+                // An action instruction the user has defined in the task.
+                addIn.Task.ImportProcessDefinitions(System.Xml.XmlReader.Create(new System.IO.StringReader(
+                    "<ProcessDefinitions><ActionInstructionDescription Name='WaitTime'><ParameterGroup><Parameter Name='Time' DataType='num'/></ParameterGroup>" +
+                    "<InstructionTemplate Name='Default'><Argument Name='Time' Value='1'/></InstructionTemplate></ActionInstructionDescription></ProcessDefinitions>")));
+                PathView view = addIn.OpenInPathView(Solution(addIn));
+                PathItem depart = AddIn.Items(view)[10];
+                RsPathProcedure path = depart.PathProcedure;
+                int count = path.Instructions.Count;
+                AddIn.Click(depart);
+                AddIn.Toolbar(view, "PTH_TOOLBAR_CREATE_ACTION_INSTRUCTION");
+                var form = AddIn.TargetForm<DRAVEVIO.Robotics.RSPP.Machining.CreateForms.FormCreateActionInst>();
+                ComboBox instruction = Ui.Find<ComboBox>(form, "m_Instruction");
+                instruction.SelectedIndex = instruction.Items.Cast<object>().ToList().FindIndex(i => i.ToString().StartsWith("WaitTime"));
+                Control arguments = Ui.Find<Control>(form, "m_InstArgs");
+                AddIn.Type((ComboBox)arguments.Controls[1], "2.5");   // the value box of Time, after its label
+                Ui.Find<Button>(form, "m_Apply").PerformClick();
+
+                Assert.Equal(count + 1, path.Instructions.Count);
+                var action = (RsActionInstruction)path.Instructions[count];
+                Assert.Equal("WaitTime", action.Name);
+                Assert.Equal("2.5", action.InstructionArguments["Time"].Value);
+                Assert.Same(path, AddIn.Items(view)[11].PathProcedure);
+                Assert.Equal(count, AddIn.Items(view)[11].InstructionIndex);
+            }
+        }
     }
 }
