@@ -300,5 +300,26 @@ namespace Machining.Tests
                 Assert.Equal(count, AddIn.Items(view)[11].InstructionIndex);
             }
         }
+
+        [Fact]
+        public void ProcedureCallToTheChosenPathFollowsTheLastDepart()
+        {
+            using (var addIn = new AddIn())
+            {
+                PathView view = addIn.OpenInPathView(Solution(addIn));
+                PathItem depart = AddIn.Items(view)[10];
+                RsPathProcedure path = depart.PathProcedure;
+                int count = path.Instructions.Count;
+                AddIn.Click(depart);
+                AddIn.Toolbar(view, "PTH_TOOLBAR_CREATE_PROC_CALL");
+                var form = AddIn.TargetForm<DRAVEVIO.Robotics.RSPP.Machining.CreateForms.FormCreateProcCall>();
+                Ui.Find<ComboBox>(form, "m_Instruction").SelectedItem = "Path_3";
+                Ui.Find<Button>(form, "m_Apply").PerformClick();
+
+                Assert.Equal(count + 1, path.Instructions.Count);
+                Assert.Equal("Path_3", ((RsActionInstruction)path.Instructions[count]).Name);
+                Assert.Equal((int)PathItem.eType.Rapid, AddIn.Items(view)[11].ItemType);
+            }
+        }
     }
 }
