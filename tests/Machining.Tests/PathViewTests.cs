@@ -321,5 +321,26 @@ namespace Machining.Tests
                 Assert.Equal((int)PathItem.eType.Rapid, AddIn.Items(view)[11].ItemType);
             }
         }
+
+        [Fact]
+        public void EditedInstructionArgumentIsWrittenToTheInstruction()
+        {
+            using (var addIn = new AddIn())
+            {
+                PathView view = addIn.OpenInPathView(Solution(addIn));
+                PathItem via = AddIn.Items(view)[6];
+                var move = (RsMoveInstruction)via.PathProcedure.Instructions[via.InstructionIndex];
+                Assert.False(move.InstructionArguments["Z"].Enabled);
+                AddIn.Click(via, clicks: 2);
+                var form = AddIn.TargetForm<FormEditInst>();
+                int z = System.Array.FindIndex(form.InstructionArgumentDatas, a => a.ParameterName == "Z");
+                Control arguments = Ui.Find<Control>(form, "m_InstArgs");
+                AddIn.Type((ComboBox)arguments.Controls[form.InstructionArgumentDatas.Length + z], "5");
+                Ui.Find<Button>(form, "m_Apply").PerformClick();
+
+                Assert.True(move.InstructionArguments["Z"].Enabled);
+                Assert.Equal("5", move.InstructionArguments["Z"].Value);
+            }
+        }
     }
 }
