@@ -342,5 +342,28 @@ namespace Machining.Tests
                 Assert.Equal("5", move.InstructionArguments["Z"].Value);
             }
         }
+
+        [Fact]
+        public void ModifiedTargetPoseIsWrittenToTheTarget()
+        {
+            using (var addIn = new AddIn())
+            {
+                PathView view = addIn.OpenInPathView(Solution(addIn));
+                PathItem via = AddIn.Items(view)[6];
+                RsTarget target = via.LgTarget.Target;
+                Vector3 before = target.Transform.GlobalMatrix.Translation;
+                AddIn.Click(via);
+                AddIn.Toolbar(view, "PTH_TOOLBAR_EDIT_TARGET");
+                var form = AddIn.TargetForm<FormEditTarget>();
+                var reference = Ui.Find<PosInput>(form, "m_RefPosition");
+                reference.NumTextBoxArray[2].Value = 650;   // mm, in the world frame
+                Ui.Find<Button>(form, "m_Apply").PerformClick();
+
+                Matrix4 frame = target.Transform.GlobalMatrix;
+                Assert.True(frame.Translation.AlmostEquals(new Vector3(before.x, before.y, 0.65), 1e-6));
+                Assert.True(target.ReferenceFrame.GlobalMatrix.Translation.AlmostEquals(new Vector3(before.x, before.y, 0.65), 1e-6));
+                Assert.Equal(ConfigurationStatus.NotValidConfig, target.RobTarget.ConfigurationStatus);
+            }
+        }
     }
 }
