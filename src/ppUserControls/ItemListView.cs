@@ -2556,8 +2556,18 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
       }
     }
 
+    /// <summary>
+    /// Called after the target of the item at ItemIndex was changed: the approach point before a
+    /// Begin item, or the depart point after an End item, is recomputed from it, so it follows the
+    /// target's new pose and external axes. Other items leave the list unchanged.
+    /// </summary>
     public void UpdateApproachOrDepartPoint(int ItemIndex)
     {
+      if (ItemIndex >= 0 & ItemIndex < ItemList.Controls.Count)
+      {
+        UpdateApproachPointIfPresent(ItemIndex);
+        UpdateDepartPointIfPresent(ItemIndex);
+      }
     }
 
     /// <summary>

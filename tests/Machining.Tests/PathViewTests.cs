@@ -365,5 +365,30 @@ namespace Machining.Tests
                 Assert.Equal(ConfigurationStatus.NotValidConfig, target.RobTarget.ConfigurationStatus);
             }
         }
+
+        [Fact]
+        public void EditedExternalAxisIsWrittenAndTheApproachFollows()
+        {
+            using (var addIn = new AddIn())
+            {
+                // A turntable as the task's external axis a.
+                Mechanism table = Mechanism.CreateExternalAxis(new[] { JointType.Revolute }, new[] { -System.Math.PI }, new[] { System.Math.PI });
+                table.Task = addIn.Task;
+                addIn.Station.GraphicComponents.Add(table);
+                ((RsIrc5Controller)addIn.Task.Parent).MechanicalUnits.Add(new RsMechanicalUnit("STN_1", table, addIn.Task, new[] { 7 }, new[] { 0 }));
+                PathView view = addIn.OpenInPathView(Solution(addIn));
+                PathItem start = AddIn.Items(view)[5], approach = AddIn.Items(view)[4];
+                Assert.Equal(PathItem.PathItemInstructionType.Begin, start.InstructionType);
+
+                AddIn.Click(start);
+                AddIn.Toolbar(view, "PTH_TOOLBAR_EDIT_EXT_AXES");
+                var form = AddIn.TargetForm<FormEditAxesValues>();
+                Ui.Find<DRAVEVIO.Robotics.RSPP.Machining.Slider.SliderEx>(form, "m_ExtAxes_0").Value = 30;   // degrees
+                Ui.Find<Button>(form, "m_Apply").PerformClick();
+
+                Assert.Equal(System.Math.PI / 6, start.LgTarget.Target.RobTarget.GetExternalAxes(true).Eax_a, 9);
+                Assert.Equal(System.Math.PI / 6, approach.LgTarget.Target.RobTarget.GetExternalAxes(true).Eax_a, 9);
+            }
+        }
     }
 }
