@@ -161,6 +161,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
                     components.Dispose();
                 }
             }
+            base.Dispose(disposing);
         }
 
         #region Windows Form Designer generated code

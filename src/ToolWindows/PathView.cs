@@ -240,12 +240,14 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 
         #region Dispose()
         /// <summary>
-        /// CleanUpUsedForms runs on every call, including when disposing is false. Only the
-        /// container, which owns the timers, menu, image list and tooltip, depends on disposing.
+        /// CleanUpUsedForms runs on every call, including when disposing is false, and the view
+        /// stops following the host's commands. Only the container, which owns the timers, menu,
+        /// image list and tooltip, depends on disposing.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             CleanUpUsedForms();
+            UIEnvironment.ExecutedCommand -= new ExecutedCommandEventHandler(UIEnvironment_ExecutedCommand);
             if (disposing && components != null)
             {
                 components.Dispose();
