@@ -116,6 +116,7 @@ namespace Machining.Tests
                 frame.Rotate(frame.Translation, frame.GetAxisVector(Axis.Z), System.Math.PI / 2);
                 turned.Transform.GlobalMatrix = frame;
                 Vector3 place = other.Transform.GlobalMatrix.Translation;
+                other.RobTarget.ConfigurationStatus = ConfigurationStatus.Valid;   // as a configured target
                 AddIn.Click(items[5]);
                 AddIn.Toolbar(view, "ModifyCopyOrientation");
                 AddIn.Click(items[6]);
@@ -352,6 +353,7 @@ namespace Machining.Tests
                 PathItem via = AddIn.Items(view)[6];
                 RsTarget target = via.LgTarget.Target;
                 Vector3 before = target.Transform.GlobalMatrix.Translation;
+                target.RobTarget.ConfigurationStatus = ConfigurationStatus.Valid;   // as a configured target
                 AddIn.Click(via);
                 AddIn.Toolbar(view, "PTH_TOOLBAR_EDIT_TARGET");
                 var form = AddIn.TargetForm<FormEditTarget>();
