@@ -273,7 +273,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
                     main.Bodies.Add(Body.CreateSolidSphere(new Vector3(), s));
                     break;
                 case Shape.Circle:
-                    main.Bodies.Add(Body.CreatePolyLine(CirclePoints(s, 0)));
+                    // A circle of no radius (a radius box still at 0) shows nothing.
+                    if (s > 0) main.Bodies.Add(Body.CreatePolyLine(CirclePoints(s, 0)));
                     break;
                 case Shape.SearchVector:
                     AddArrow(main, new Vector3(0, 0, -s), new Vector3(), new Vector3(1, 0, 0));

@@ -162,8 +162,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
             if (X.Length() > 0.0)
             {
                 // Z is normal to the plane holding both the line and the point. Z is exactly zero
-                // when point lies on the line, and in that case linePoint is returned rather than
-                // a projection.
+                // when point lies on the line, and then point is its own foot.
                 Vector3 Z = X.Cross(line);
                 if (Z.Length() > 0.0)
                 {
@@ -178,7 +177,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                 }
                 else
                 {
-                    hitPoint = linePoint;
+                    hitPoint = point;
                 }
             }
             else

@@ -3,6 +3,8 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData;
+using DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard;
+using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using Xunit;
 
 namespace Machining.Tests
@@ -32,6 +34,61 @@ namespace Machining.Tests
                 Assert.True(onFace.Length >= 2);
                 foreach (RsTarget t in onFace)
                     Assert.True(t.Transform.GlobalMatrix.GetAxisVector(Axis.Z).AlmostEquals(new Vector3(-1, 0, 0)));
+            }
+        }
+
+        [Fact]
+        public void CustomizedPlaneCuttingCutsAcrossThePickedLine()
+        {
+            using (var addIn = new AddIn())
+            {
+                Face side = addIn.WorkpieceFace(new Vector3(1, 0, 0));
+                addIn.GenerateSolution("Side", side, (wizard, page) =>
+                {
+                    if (page != 4) return;
+                    AddIn.ChoosePattern<Pattern_CustomizedFLPC>(wizard, 1);
+                    AddIn.PickAt(side, new Vector3(1.0, -0.1, 0.65));
+                    AddIn.PickAt(side, new Vector3(1.0, 0.1, 0.65));
+                });
+
+                // Planes across the line along y: each path runs down the face at one y.
+                RsPathProcedure[] paths = addIn.Paths;
+                Assert.True(paths.Length >= 2);
+                foreach (RsPathProcedure path in paths)
+                {
+                    RsTarget[] onFace = addIn.TargetsOnFace(path, side);
+                    Assert.True(onFace.Length >= 2);
+                    Assert.All(onFace, t => Assert.Equal(onFace[0].Transform.GlobalMatrix.Translation.y, t.Transform.GlobalMatrix.Translation.y, 6));
+                    Assert.InRange(onFace[0].Transform.GlobalMatrix.Translation.y, -0.1, 0.1);
+                }
+            }
+        }
+
+        [Fact]
+        public void CircularPlaneCuttingFansOutRoundTheAxis()
+        {
+            using (var addIn = new AddIn())
+            {
+                // A turntable axis standing on the floor under the workpiece's centre.
+                Face top = addIn.WorkpieceFace(new Vector3(0, 0, 1));
+                addIn.GenerateSolution("Top", top, (wizard, page) =>
+                {
+                    if (page != 4) return;
+                    var circular = AddIn.ChoosePattern<Pattern_CircumRotatePC>(wizard, 2);
+                    Ui.Find<ComboBox>(circular, "_selDirectionCtrl").SelectedIndex = 6;
+                    Ui.Find<PositionControl>(circular, "_axisPointCtrl").Value = new Vector3(0.8, 0, 0);
+                    Ui.Find<NumericUpDown>(circular, "_radiusCtrl").Value = 50;
+                });
+
+                // Each path runs along a ray from the axis.
+                RsPathProcedure[] paths = addIn.Paths;
+                Assert.True(paths.Length >= 4);
+                foreach (RsPathProcedure path in paths)
+                {
+                    Vector3[] onFace = addIn.TargetsOnFace(path, top).Select(t => t.Transform.GlobalMatrix.Translation - new Vector3(0.8, 0, 0.7)).ToArray();
+                    Assert.True(onFace.Length >= 2);
+                    Assert.All(onFace, p => Assert.Equal(0, p.Cross(onFace[onFace.Length - 1]).Length(), 6));
+                }
             }
         }
     }
