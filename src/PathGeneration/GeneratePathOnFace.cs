@@ -533,19 +533,17 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                     {
                         // Both coincident positions are emitted here with their own offsets, and
                         // posCounter is advanced past the second, so the loop does not emit it
-                        // twice.
-                        offSet = mainOffSet;
+                        // twice. The positions after the corner keep the path's own offset.
                         AddMachiningInstruction(task, moduleName, path, wObj, toolData, property,
-                            instBeforeIndex + instIndex, geometryPositions[posCounter].Frame, offSet, angleXYS,
+                            instBeforeIndex + instIndex, geometryPositions[posCounter].Frame, mainOffSet, angleXYS,
                             geometryPositions[posCounter].Curvature, geometryPositions[posCounter].MotionType,
                             geometryPositions[posCounter].IsCircTarget, configSetting, fCParam.Force, out newTargets);
 
                         instIndex++;
                         posTargets.AddRange(newTargets);
                         //next position
-                        offSet = nextMainOffSet;
                         AddMachiningInstruction(task, moduleName, path, wObj, toolData, property,
-                            instBeforeIndex + instIndex, geometryPositions[posCounter + 1].Frame, offSet, angleXYS,
+                            instBeforeIndex + instIndex, geometryPositions[posCounter + 1].Frame, nextMainOffSet, angleXYS,
                             geometryPositions[posCounter + 1].Curvature, geometryPositions[posCounter + 1].MotionType,
                             geometryPositions[posCounter + 1].IsCircTarget, configSetting, fCParam.Force,
                             out newTargets);

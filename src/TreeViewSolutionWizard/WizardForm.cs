@@ -674,11 +674,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 			{
 				workObject = new RsWorkObject();
 				string name = "Wobj_" + _wizardData.MachiningSurfaceName;
-				// The prefix already has 5 characters, so the truncation keeps only the first
-				// character of the surface name; for example surface Face1 gives Wobj_F before the
-				// task adjusts it into a usable RAPID name.
-				if(name.Length > 6)
-					name = name.Substring(0, 6);
+				// A RAPID name holds at most 32 characters: the cut leaves room for the "_" and
+				// number the task adds; for example surface Face1 gives Wobj_Face1_1.
+				if(name.Length > 28)
+					name = name.Substring(0, 28);
 				workObject.Name = _wizardData.Task.GetValidRapidName(name, "_", 1);
 				_wizardData.ToolAndWobjInfo.WorkObject = workObject.Name;
 

@@ -91,5 +91,87 @@ namespace Machining.Tests
                 }
             }
         }
+
+        [Fact]
+        public void IsoParametricCurvesFollowTheCurvedFace()
+        {
+            using (var addIn = new AddIn())
+            {
+                Face curved = addIn.WorkpieceFaces[6];
+                Assert.Equal(FaceType.BSpline, curved.FaceType);
+                addIn.GenerateSolution("Curved", curved, (wizard, page) =>
+                {
+                    if (page == 4) AddIn.ChoosePattern<Pattern_UVCurve>(wizard, 3);
+                });
+
+                RsPathProcedure[] paths = addIn.Paths;
+                Assert.True(paths.Length >= 2);
+                foreach (RsPathProcedure path in paths)
+                {
+                    RsTarget[] onFace = addIn.TargetsOnFace(path, curved);
+                    Assert.True(onFace.Length >= 3);
+                    Assert.All(onFace, t => Assert.Equal(onFace[0].Transform.GlobalMatrix.Translation.y, t.Transform.GlobalMatrix.Translation.y, 6));
+                }
+            }
+        }
+
+        [Fact]
+        public void CustomizedPointsMakeOnePathThroughThePickedPointsInANewWorkObject()
+        {
+            using (var addIn = new AddIn())
+            {
+                Face top = addIn.WorkpieceFace(new Vector3(0, 0, 1));
+                var picked = new[] { new Vector3(0.7, -0.1, 0.7), new Vector3(0.9, -0.1, 0.7), new Vector3(0.9, 0.1, 0.7) };
+                addIn.GenerateSolution("Top", top, (wizard, page) =>
+                {
+                    if (page == 3)
+                    {
+                        var wobj = Ui.Find<ComboBox>(wizard, "_workObjectNameCtrl");
+                        wobj.SelectedIndex = wobj.Items.Count - 1;
+                    }
+                    if (page != 4) return;
+                    AddIn.ChoosePattern<Pattern_CustomizedPoints>(wizard, 4);
+                    foreach (Vector3 p in picked) AddIn.PickAt(top, p);
+                });
+
+                RsWorkObject made = addIn.Task.DataDeclarations.OfType<RsWorkObject>().Single(w => w.Name != "wobj0");
+                Assert.Equal("Wobj_Top_1", made.Name);
+                RsPathProcedure path = addIn.Paths.Single();
+                RsTarget[] onFace = addIn.TargetsOnFace(path, top);
+                foreach (Vector3 p in picked)
+                    Assert.Contains(onFace, t => t.Transform.GlobalMatrix.Translation.AlmostEquals(p, 1e-6));
+                Assert.All(addIn.Targets(path), t => Assert.Same(made, t.WorkObject));
+            }
+        }
+
+        [Fact]
+        public void AlongEdgesMakesOnePathAlongThePickedEdges()
+        {
+            using (var addIn = new AddIn())
+            {
+                // Picks on the top face next to its edge at x = 1.0 and its edge at y = 0.15; corner
+                // targets optimized, targets 10 mm to the side.
+                Face top = addIn.WorkpieceFace(new Vector3(0, 0, 1));
+                addIn.GenerateSolution("Top", top, (wizard, page) =>
+                {
+                    if (page == 0) Ui.Find<CheckBox>(wizard, "_cbOptimizeCornerTargets").Checked = true;
+                    if (page == 5) Ui.Find<NumericUpDown>(wizard, "_targetYOffsetCtrl").Value = 10;
+                    if (page != 4) return;
+                    AddIn.ChoosePattern<Pattern_AlongEdge>(wizard, 5);
+                    AddIn.PickAt(top, new Vector3(1.1, 0, 0.7));
+                    AddIn.PickAt(top, new Vector3(0.8, 0.3, 0.7));
+                });
+
+                // Beside the edges, 10 mm out; the corner's two targets meet and the path ends at the second edge's end.
+                RsTarget[] atFace = addIn.Targets(addIn.Paths.Single()).Where(t => System.Math.Abs(t.Transform.GlobalMatrix.Translation.z - 0.7) < 1e-9).ToArray();
+                var expected = new[] { new Vector3(1.01, -0.15, 0.7), new Vector3(1.01, 0.16, 0.7), new Vector3(1.01, 0.16, 0.7), new Vector3(0.6, 0.16, 0.7) };
+                Assert.Equal(expected.Length, atFace.Length);
+                for (int i = 0; i < expected.Length; i++)
+                {
+                    Assert.True(atFace[i].Transform.GlobalMatrix.Translation.AlmostEquals(expected[i], 1e-6), atFace[i].Transform.GlobalMatrix.Translation.ToString());
+                    Assert.True(atFace[i].Transform.GlobalMatrix.GetAxisVector(Axis.Z).AlmostEquals(new Vector3(0, 0, -1)));
+                }
+            }
+        }
     }
 }
