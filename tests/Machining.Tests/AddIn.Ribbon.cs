@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
@@ -11,6 +12,15 @@ namespace Machining.Tests
     /// <summary>Harness for the ribbon commands: the wizard's pattern page, picks at a point, the made targets.</summary>
     public sealed partial class AddIn
     {
+        /// <summary>The add-in opened on a controller system built with the force-control option.</summary>
+        public static AddIn WithForceControl()
+        {
+            var addIn = new AddIn(open: false);
+            File.WriteAllText(Path.Combine(addIn.SystemFolder, "options.txt"), "Force Control\n");
+            Assert(addIn.Call<bool>("OpenProcessPac"), "OpenProcessPac failed");
+            return addIn;
+        }
+
         /// <summary>The wizard's page now shown, of that type.</summary>
         public static T Page<T>(WizardForm wizard) where T : Control
         {
@@ -32,6 +42,22 @@ namespace Machining.Tests
             Ui.Pick(face);
         }
 
+        /// <summary>
+        /// A solution of straight plane cutting (the wizard's defaults) on the workpiece's side at
+        /// x = 1.0, with the process template of that name when one is given; returns its node.
+        /// </summary>
+        public TreeNode Solution(string process = null)
+        {
+            TreeNode solution = GenerateSolution("Side", WorkpieceFace(new Vector3(1, 0, 0)), (wizard, page) =>
+            {
+                if (page == 2 && process != null) Ui.Find<ComboBox>(wizard, "_machiningProcessTypeCtrl").SelectedItem = process;
+            });
+            // The main window lays out its windows as a running host has done long before the
+            // user's next click (the tree's first showing selects its node again).
+            Ui.Pump();
+            return solution;
+        }
+
         /// <summary>The task's path procedures the wizard made for passes (named Path_...).</summary>
         public RsPathProcedure[] Paths
         {
@@ -41,9 +67,18 @@ namespace Machining.Tests
         /// <summary>The targets the move instructions of the procedure go to, in order.</summary>
         public RsTarget[] Targets(RsPathProcedure path)
         {
-            return path.Instructions.OfType<RsMoveInstruction>()
-                .Select(m => Task.FindTargetsByRobTarget(m.GetToPointArgument().Value).Single())
-                .ToArray();
+            return path.Instructions.OfType<RsMoveInstruction>().Select(Target).ToArray();
+        }
+
+        public RsTarget Target(RsMoveInstruction move)
+        {
+            return Task.FindTargetsByRobTarget(move.GetToPointArgument().Value).Single();
+        }
+
+        /// <summary>Where the move instruction goes, in world coordinates.</summary>
+        public Vector3 Position(RsMoveInstruction move)
+        {
+            return Target(move).Transform.GlobalMatrix.Translation;
         }
 
         /// <summary>The targets of the procedure that lie on the face with the tool's z axis against its normal there.</summary>

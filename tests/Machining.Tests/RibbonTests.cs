@@ -1,0 +1,206 @@
+using System.Linq;
+using System.Windows.Forms;
+using DRAVEVIO.Robotics.Math;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
+using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
+using DRAVEVIO.Robotics.RSPP.Machining;
+using DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic;
+using DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl;
+using DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData;
+using Xunit;
+
+namespace Machining.Tests
+{
+    public class RibbonTests
+    {
+        [Fact]
+        public void CreateCalibrationMakesItsProcedureFivePointsAndWorkObjectNodes()
+        {
+            using (var addIn = new AddIn())
+            {
+                addIn.Task.DataDeclarations.Add(new RsWorkObject { Name = "wobjTable" });
+                addIn.Select(addIn.Node());
+                addIn.Execute("RIBBON_CREATE_CALIBRATION");
+                var editor = addIn.SettingEditor<CreateCalibEditor>();
+                for (int i = 1; i <= 5; i++)
+                    Ui.Find<PositionControl>(editor, "_pt" + i).Value = new Vector3(0.7 + 0.05 * i, 0, 0.7);
+                Ui.Find<CheckedListBox>(editor, "_wobjList").SetItemChecked(0, true);
+                Ui.Find<CheckedListBox>(editor, "_wobjList").SelectedIndex = 0;
+                Ui.Find<Button>(editor, "_btnCreate").PerformClick();
+
+                TreeNode calibration = addIn.Node("Calibrations", "Calib_1");
+                Assert.Equal(6, calibration.Nodes.Count);
+                Assert.Contains(calibration.Nodes.Cast<TreeNode>(), n => n.Text.Contains("wobjTable"));
+                Assert.NotNull(addIn.Task.PathProcedures.Cast<RsPathProcedure>().Single(p => p.Name == "Calib_1"));
+                for (int i = 1; i <= 5; i++)
+                {
+                    var target = addIn.Task.Targets.Cast<RsTarget>().Single(t => t.Name == "CalibPoint_" + i);
+                    Assert.True(target.RobTarget.Frame.GlobalMatrix.Translation.AlmostEquals(new Vector3(0.7 + 0.05 * i, 0, 0.7)));
+                }
+                Assert.Contains(addIn.Task.Attributes.GetAttributeKeys().Cast<string>(), k => (addIn.Task.Attributes[k] as string ?? "").Contains("Calib_1"));
+            }
+        }
+
+        [Fact]
+        public void ModifyProcessTemplateOnTheSolutionThenOnOnePath()
+        {
+            using (var addIn = AddIn.WithForceControl())
+            {
+                TreeNode solution = addIn.Solution("NormalProcess");
+                RsPathProcedure solutionProc = addIn.Task.PathProcedures.Cast<RsPathProcedure>().Single(p => p.Name == "Solution_1");
+
+                Modify(addIn, solution, "RIBBON_MODIFY_PROCESS_TEMPLATE", "_selProcTemplateCtrl", "PressureProcess");
+                Assert.All(addIn.Paths.SelectMany(p => p.Instructions.OfType<RsMoveInstruction>()), m => Assert.StartsWith("FC_PressureProcess_", m.ProcessDefinitionName));
+                Assert.Equal(new[] { "FCDeact", "FCCalib" }, solutionProc.Instructions.Take(2).Select(i => i.Name));
+                Assert.Equal("PressureProcess", WizardData(solution).MachiningInfo.MachiningApplicationProperty);
+
+                // One path back to the process without force control: the others keep theirs.
+                Modify(addIn, solution.Nodes[1], "RIBBON_MODIFY_PROCESS_TEMPLATE", "_selProcTemplateCtrl", "NormalProcess");
+                Assert.All(addIn.Paths[1].Instructions.OfType<RsMoveInstruction>(), m => Assert.StartsWith("NormalProcess_", m.ProcessDefinitionName));
+                Assert.All(addIn.Paths[0].Instructions.OfType<RsMoveInstruction>(), m => Assert.StartsWith("FC_PressureProcess_", m.ProcessDefinitionName));
+                Assert.Equal("NormalProcess", new LgPath(addIn.Paths[1]).ApplicationPropertyName);
+            }
+        }
+
+        [Fact]
+        public void ModifyApproachDepartTemplateOnTheSolutionThenOnOnePath()
+        {
+            using (var addIn = new AddIn())
+            {
+                TreeNode solution = addIn.Solution();
+                Modify(addIn, solution, "RIBBON_MODIFY_APPROACH_DEPARTING_TEMPLATE", "_selAppDepTempCtrl", "Vertical");
+
+                // The template's two approach targets: 50 and 10 mm out along the face's normal.
+                foreach (RsPathProcedure path in addIn.Paths)
+                {
+                    Vector3 start = addIn.Position(Moves(path, "NormalProcess_2")[0]);
+                    Vector3[] approach = Moves(path, "NormalProcess_1").Select(addIn.Position).ToArray();
+                    Assert.Equal(2, approach.Length);
+                    Assert.True(approach[0].AlmostEquals(start + new Vector3(0.05, 0, 0)));
+                    Assert.True(approach[1].AlmostEquals(start + new Vector3(0.01, 0, 0)));
+                    Assert.Equal("Vertical", new LgPath(path).ApproachDepartStyle);
+                }
+                Assert.Equal("Vertical", WizardData(solution).TargetAndPathInfo.ApproachDepartStyle);
+
+                Modify(addIn, solution.Nodes[1], "RIBBON_MODIFY_APPROACH_DEPARTING_TEMPLATE", "_selAppDepTempCtrl", "default");
+                Assert.Equal(3, Moves(addIn.Paths[1], "NormalProcess_1").Length);
+                Assert.Equal(2, Moves(addIn.Paths[0], "NormalProcess_1").Length);
+            }
+        }
+
+        [Fact]
+        public void ModifySpeedOnTheSolutionThenOnOnePath()
+        {
+            using (var addIn = new AddIn())
+            {
+                TreeNode solution = addIn.Solution();
+                Modify(addIn, solution, "RIBBON_MODIFY_MACHINING_SPEED", "_viaSpeedCtrl", "v300");
+                Modify(addIn, solution.Nodes[1], "RIBBON_MODIFY_MACHINING_SPEED", "_startSpeedCtrl", "v50");
+
+                Assert.All(addIn.Paths.SelectMany(p => Moves(p, "NormalProcess_3")), m => Assert.Equal("v300", Argument(m, "Speed")));
+                Assert.All(addIn.Paths.SelectMany(p => Moves(p, "NormalProcess_1")), m => Assert.Equal("v200", Argument(m, "Speed")));
+                Assert.Equal("v50", Argument(Moves(addIn.Paths[1], "NormalProcess_2")[0], "Speed"));
+                Assert.Equal("v100", Argument(Moves(addIn.Paths[0], "NormalProcess_2")[0], "Speed"));
+            }
+        }
+
+        [Fact]
+        public void ModifyForceOnTheSolutionThenOnOnePath()
+        {
+            using (var addIn = AddIn.WithForceControl())
+            {
+                TreeNode solution = addIn.Solution("PressureProcess");
+                SetNumber(addIn, solution, "RIBBON_MODIFY_MACHINING_FORCE", "_machiningForceCtrl", 25);
+                SetNumber(addIn, solution.Nodes[1], "RIBBON_MODIFY_MACHINING_FORCE", "_machiningForceCtrl", 40);
+
+                // The force of the pressing moves (FCPress1LStart, FCPressL) of each path.
+                Assert.All(addIn.Paths.Select((p, i) => new { p, i }), x => Assert.All(
+                    x.p.Instructions.OfType<RsMoveInstruction>().Where(m => m.Name.StartsWith("FCPress") && m.Name != "FCPressEnd"),
+                    m => Assert.Equal(x.i == 1 ? "40" : "25", Argument(m, "Force"))));
+                Assert.Equal(25, WizardData(solution).MachiningInfo.MachiningFCParameter.Force);
+            }
+        }
+
+        [Fact]
+        public void ModifyToolCompensationOnTheSolutionThenOnOnePath()
+        {
+            using (var addIn = new AddIn())
+            {
+                TreeNode solution = addIn.Solution();
+                SetNumber(addIn, solution, "RIBBON_MODIFY_TOOL_COMPENSATION", "_toolCompensationCtrl", 5);
+                SetNumber(addIn, solution.Nodes[1], "RIBBON_MODIFY_TOOL_COMPENSATION", "_toolCompensationCtrl", 2);
+
+                // The process targets move off the face at x = 1.0 along its normal.
+                for (int i = 0; i < addIn.Paths.Length; i++)
+                    Assert.All(Moves(addIn.Paths[i], "NormalProcess_3"), m => Assert.Equal(i == 1 ? 1.002 : 1.005, addIn.Position(m).x, 9));
+                Assert.Equal(0.005, WizardData(solution).ToolAndWobjInfo.ToolCompensation, 9);
+                Assert.Equal(0.002, new LgPath(addIn.Paths[1]).GetToolCompensation(), 9);
+            }
+        }
+
+        [Fact]
+        public void ModifyToolWorkingRangeOnTheSolutionThenOnOnePath()
+        {
+            using (var addIn = new AddIn())
+            {
+                TreeNode solution = addIn.Solution();
+                addIn.Select(solution);
+                addIn.Execute("RIBBON_MODIFY_TOOL_WORKRANGE");
+                var editor = (Control)MainClass.PropertiesToolWindow.Control.Controls[0];
+                Ui.Find<NumericUpDown>(editor, "numericUpDownRange").Value = 90;
+                Ui.Find<NumericUpDown>(editor, "numericUpDownToolCenter").Value = 30;
+                Ui.Find<Button>(editor, "btnApply").PerformClick();
+                // A range of 0 on one path turns its targets back.
+                SetNumber(addIn, solution.Nodes[1], "RIBBON_MODIFY_TOOL_WORKRANGE", "numericUpDownRange", 0, "btnApply");
+
+                // The targets turn about the tool's axis into the range round 30 degrees; their z stays against the face.
+                for (int i = 0; i < addIn.Paths.Length; i++)
+                {
+                    Assert.All(addIn.Targets(addIn.Paths[i]), t => Assert.Equal(i == 1 ? 0 : -System.Math.PI / 6, new LgTarget(t).AngleXYS.z, 9));
+                    Assert.All(addIn.Targets(addIn.Paths[i]), t => Assert.True(t.Transform.GlobalMatrix.GetAxisVector(Axis.Z).AlmostEquals(new Vector3(-1, 0, 0))));
+                }
+                Assert.Equal(System.Math.PI / 2, new LgPath(addIn.Paths[0]).ToolWorkingRange, 9);
+                Assert.Equal(System.Math.PI / 6, new LgPath(addIn.Paths[0]).ToolWorkingPoint, 9);
+                Assert.Equal(0, new LgPath(addIn.Paths[1]).ToolWorkingRange);
+                Assert.Equal(System.Math.PI / 2, WizardData(solution).TargetAndPathInfo.ToolAvailableMachiningAngle, 9);
+            }
+        }
+
+        /// <summary>Runs the modify command on the node: picks the item in the editor's list, then Apply (answering Yes).</summary>
+        private static void Modify(AddIn addIn, TreeNode node, string command, string list, string item)
+        {
+            addIn.Select(node);
+            addIn.Execute(command);
+            var editor = (Control)MainClass.PropertiesToolWindow.Control.Controls[0];
+            Ui.Find<ComboBox>(editor, list).SelectedItem = item;
+            using (var dialogs = new Dialogs { Answer = DialogResult.Yes })
+                Ui.Find<Button>(editor, "_btnApply").PerformClick();
+        }
+
+        /// <summary>Runs the modify command on the node: sets the editor's number box, then Apply.</summary>
+        private static void SetNumber(AddIn addIn, TreeNode node, string command, string box, decimal value, string apply = "_btnApply")
+        {
+            addIn.Select(node);
+            addIn.Execute(command);
+            var editor = (Control)MainClass.PropertiesToolWindow.Control.Controls[0];
+            Ui.Find<NumericUpDown>(editor, box).Value = value;
+            Ui.Find<Button>(editor, apply).PerformClick();
+        }
+
+        private static DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard.WizardData WizardData(TreeNode solution)
+        {
+            return ((NodeMachiningSurfaceSolution)solution.Tag).GetSolutionWizardData();
+        }
+
+        /// <summary>The path's move instructions made from that process definition.</summary>
+        private static RsMoveInstruction[] Moves(RsPathProcedure path, string definition)
+        {
+            return path.Instructions.OfType<RsMoveInstruction>().Where(m => m.ProcessDefinitionName == definition).ToArray();
+        }
+
+        private static string Argument(RsInstruction instruction, string name)
+        {
+            return instruction.InstructionArguments.Cast<RsInstructionArgument>().Single(a => a.Name == name).Value;
+        }
+    }
+}
