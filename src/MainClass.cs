@@ -1114,9 +1114,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
                 case "RIBBON_EXPORT_RWM":
                     if (BrowserToolWindow == null) break;
                     PpBrowser br11 = (PpBrowser)BrowserToolWindow.Control.Controls[0];
-                    // The export commands read the tree on the first tab page, not the selected
-                    // tab, so the selection that counts is the one on that first page.
-                    TreeView selectedTabView11 = (TreeView)br11.TabCtrl.TabPages[0].Controls[0];
+                    // The export commands read the selected tab's tree, as their enabling does.
+                    TreeView selectedTabView11 = (TreeView)br11.TabCtrl.SelectedTab.Controls[0];
                     if (selectedTabView11.SelectedNode == null || selectedTabView11.SelectedNode.Tag == null) break;     // we should never come here
 
                     // The Tag is cast to NodeTask. The RWM button is enabled only for a NodeTask
@@ -1146,7 +1145,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
                 case "RIBBON_EXPORT_RAPID":
                     if (BrowserToolWindow == null) break;
                     PpBrowser br12 = (PpBrowser)BrowserToolWindow.Control.Controls[0];
-                    TreeView selectedTabView12 = (TreeView)br12.TabCtrl.TabPages[0].Controls[0];
+                    TreeView selectedTabView12 = (TreeView)br12.TabCtrl.SelectedTab.Controls[0];
                     if (selectedTabView12.SelectedNode == null || selectedTabView12.SelectedNode.Tag == null) break;     // we should never come here
 
                     // The Tag is read as NodeBase here. The button is enabled only for a NodeTask

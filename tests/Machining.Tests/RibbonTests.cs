@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
@@ -163,6 +164,43 @@ namespace Machining.Tests
                 Assert.Equal(System.Math.PI / 6, new LgPath(addIn.Paths[0]).ToolWorkingPoint, 9);
                 Assert.Equal(0, new LgPath(addIn.Paths[1]).ToolWorkingRange);
                 Assert.Equal(System.Math.PI / 2, WizardData(solution).TargetAndPathInfo.ToolAvailableMachiningAngle, 9);
+            }
+        }
+
+        [Fact]
+        public void ExportForceControlFilesHoldTheSolutionsPathsAndTargets()
+        {
+            using (var addIn = AddIn.WithForceControl())
+            {
+                addIn.Solution("PressureProcess");
+                string folder = Path.Combine(addIn.SystemFolder, "export");
+                Directory.CreateDirectory(folder);
+                addIn.Select(addIn.Node());
+                using (var dialogs = new Dialogs(form =>
+                {
+                    Ui.Find<TextBox>(form, "tbPathName").Text = folder;
+                    Ui.Find<TextBox>(form, "tbProgramName").Text = "Side";
+                    form.BeginInvoke(new MethodInvoker(Ui.Find<Button>(form, "btnOK").PerformClick));
+                }) { Answer = DialogResult.Yes })
+                {
+                    addIn.Execute("RIBBON_EXPORT_RWM");
+                    Assert.Equal(2, dialogs.Messages.Count);
+                }
+
+                string dir = Path.Combine(folder, "Side");
+                Assert.Contains("MFCUserData.sys", File.ReadAllText(Path.Combine(dir, "Side.pgf")));
+                Assert.Contains("PERS tooldata tMachining", File.ReadAllText(Path.Combine(dir, "MFCUserData.sys")));
+                var mfc = new System.Xml.XmlDocument();
+                mfc.Load(Path.Combine(dir, "Side.mfc"));
+                var paths = mfc.SelectNodes("//PathList/Path").Cast<System.Xml.XmlElement>().ToArray();
+                Assert.Equal(addIn.Paths.Select(p => p.Name), paths.Select(p => p["Name"].InnerText));
+                // The first path's targets, in millimetres in the work object (here the world).
+                RsTarget[] targets = addIn.Targets(addIn.Paths[0]);
+                var trans = paths[0].SelectNodes(".//Trans").Cast<System.Xml.XmlElement>().Select(t => new Vector3(
+                    double.Parse(t["X"].InnerText), double.Parse(t["Y"].InnerText), double.Parse(t["Z"].InnerText)).Multiply(0.001)).ToArray();
+                Assert.Equal(targets.Length, trans.Length);
+                for (int i = 0; i < trans.Length; i++)
+                    Assert.True(trans[i].AlmostEquals(targets[i].Transform.GlobalMatrix.Translation, 1e-6));
             }
         }
 

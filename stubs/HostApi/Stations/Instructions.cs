@@ -36,6 +36,18 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     {
         internal RsInstructionArgumentCollection(ProjectObject owner) : base(owner) { }
 
+        /// <summary>The argument of that name; RAPID names ignore case.</summary>
+        public new RsInstructionArgument this[string name]
+        {
+            get
+            {
+                foreach (RsInstructionArgument a in this) if (string.Equals(a.Name, name, System.StringComparison.OrdinalIgnoreCase)) return a;
+                return null;
+            }
+        }
+
+        public new bool Contains(string name) { return this[name] != null; }
+
         public bool TryGetInstructionArgument(string name, ref RsInstructionArgument argument)
         {
             argument = this[name];

@@ -23,7 +23,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// <summary>The target's local frame (relative to the work object's object frame).</summary>
         public Transform ReferenceFrame { get; private set; }
 
-        /// <summary>The target frame: Matrix relative to ReferenceFrame; its pose in the work object is the robtarget's.</summary>
+        /// <summary>The target frame: Matrix is its pose in the work object (the robtarget's frame).</summary>
         public Transform Transform { get; private set; }
 
         public bool Visible { get; set; }
@@ -47,19 +47,17 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         {
             private readonly RsTarget _target;
 
-            public TargetTransform(RsTarget target) : base(null, () => target.ReferenceFrame.GlobalMatrix) { _target = target; }
+            public TargetTransform(RsTarget target) : base(null, () => target.WorkObject.ObjectFrame.GlobalMatrix) { _target = target; }
 
             public override Matrix4 Matrix
             {
-                get { return ParentGlobal.Inverse().Multiply(WorkObjectGlobal.Multiply(_target.RobTarget.Frame.Matrix)); }
+                get { return _target.RobTarget.Frame.Matrix; }
                 set
                 {
-                    _target.RobTarget.Frame.Matrix = WorkObjectGlobal.Inverse().Multiply(ParentGlobal.Multiply(value));
+                    _target.RobTarget.Frame.Matrix = value;
                     ProjectObject.RaiseChanged(_target, ProjectObjectChangeType.Moved);
                 }
             }
-
-            private Matrix4 WorkObjectGlobal { get { return _target.WorkObject.ObjectFrame.GlobalMatrix; } }
         }
     }
 }
