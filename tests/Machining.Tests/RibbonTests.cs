@@ -204,6 +204,52 @@ namespace Machining.Tests
             }
         }
 
+        [Fact]
+        public void ExportRapidOfTheSyncedTaskWritesItsModules()
+        {
+            using (var addIn = new AddIn())
+            {
+                // Cuts along x over the top with a 100 mm tool, synced to the controller by the
+                // wizard's last page (auto-configuration comes with it).
+                addIn.GenerateSolution("Top", addIn.WorkpieceFace(new Vector3(0, 0, 1)), (wizard, page) =>
+                {
+                    if (page == 3) Ui.Find<NumericUpDown>(wizard, "_toolWidthCtrl").Value = 100;
+                    if (page == 4) Ui.Find<ComboBox>(AddIn.ChoosePattern<DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard.Pattern_StraightFLPC>(wizard, 0), "_selDirectionCtrl").SelectedIndex = 4;
+                    if (page == 6) Ui.Find<CheckBox>(wizard, "_syncToVCCtrl").Checked = true;
+                });
+                string folder = Path.Combine(addIn.SystemFolder, "export");
+                Directory.CreateDirectory(folder);
+                addIn.Select(addIn.Node());
+                using (var dialogs = new Dialogs(form =>
+                {
+                    Ui.Find<TextBox>(form, "tbPathName").Text = folder;
+                    Ui.Find<TextBox>(form, "tbProgramName").Text = "Program";
+                    form.BeginInvoke(new MethodInvoker(Ui.Find<Button>(form, "btnOK").PerformClick));
+                }) { Answer = DialogResult.Yes })
+                {
+                    addIn.Execute("RIBBON_EXPORT_RAPID");
+                    Assert.Equal(2, dialogs.Messages.Count);
+                }
+
+                string dir = Path.Combine(folder, "Program");
+                Assert.Contains("<Module>Top.mod</Module>", File.ReadAllText(Directory.GetFiles(dir, "*.pgf").Single()));
+                string module = File.ReadAllText(Path.Combine(dir, "Top.mod"));
+                Assert.Contains("PROC Solution_1()", module);
+                foreach (RsPathProcedure path in addIn.Paths)
+                {
+                    Assert.Contains("PROC " + path.Name + "()", module);
+                    // Each target a robtarget at its place, in millimetres.
+                    foreach (RsTarget target in addIn.Targets(path))
+                    {
+                        var m = System.Text.RegularExpressions.Regex.Match(module, "PERS robtarget " + target.Name + @" := \[\[([^,]+),([^,]+),([^\]]+)\]");
+                        Assert.True(m.Success, target.Name);
+                        var at = new Vector3(double.Parse(m.Groups[1].Value), double.Parse(m.Groups[2].Value), double.Parse(m.Groups[3].Value)).Multiply(0.001);
+                        Assert.True(at.AlmostEquals(target.Transform.GlobalMatrix.Translation, 1e-6));
+                    }
+                }
+            }
+        }
+
         /// <summary>Runs the modify command on the node: picks the item in the editor's list, then Apply (answering Yes).</summary>
         private static void Modify(AddIn addIn, TreeNode node, string command, string list, string item)
         {
