@@ -21,6 +21,16 @@ namespace Machining.Tests
             return addIn;
         }
 
+        /// <summary>Clicks the button with this id in the help menu of the add-in's ribbon tab, after the host has asked whether it is enabled.</summary>
+        public void ExecuteHelp(string id)
+        {
+            var tab = DRAVEVIO.Robotics.RobotStudio.Environment.UIEnvironment.RibbonTabs.Single(t => t.Id == "MACHINING_RIBBON_TAB_NAME");
+            var help = (DRAVEVIO.Robotics.RobotStudio.Environment.CommandBarPopup)tab.Groups.Select(g => g.Controls["RIBBON_GROUP_HELP"]).Single(c => c != null);
+            var button = (DRAVEVIO.Robotics.RobotStudio.Environment.CommandBarButton)help.Controls[id];
+            button.Enabled = Enabled(id);
+            button.Execute();
+        }
+
         /// <summary>The wizard's page now shown, of that type.</summary>
         public static T Page<T>(WizardForm wizard) where T : Control
         {

@@ -250,6 +250,68 @@ namespace Machining.Tests
             }
         }
 
+        [Fact]
+        public void CheckFindsTheDegenerateFaceAndHealReplacesThePartWithoutIt()
+        {
+            using (var addIn = new AddIn())
+            {
+                // A sheet of no width on the workpiece.
+                Part workpiece = (Part)addIn.Station.GraphicComponents["Workpiece"];
+                workpiece.Bodies.Add(Body.CreateSurfaceRectangle(new Matrix4(new Vector3(0.6, -0.15, 0.8)), 0.1, 0));
+                addIn.Execute("RIBBON_DIAGNOSTICS_HEAL");
+                var editor = addIn.SettingEditor<DRAVEVIO.Robotics.RSPP.Machining.OtherForms.CheckHealPartEditor>();
+                Ui.Find<ComboBox>(editor, "cbParts").SelectedItem = "Workpiece";
+                int before = DRAVEVIO.Robotics.RobotStudio.Logger.Messages.Count;
+
+                Ui.Find<Button>(editor, "btnCheck").PerformClick();
+                using (var dialogs = new Dialogs { Answer = DialogResult.Yes })
+                    Ui.Find<Button>(editor, "btnHeal").PerformClick();
+                Ui.Find<Button>(editor, "btnCheck").PerformClick();
+
+                var logged = DRAVEVIO.Robotics.RobotStudio.Logger.Messages.Skip(before).Select(m => m.Text).ToList();
+                Assert.Contains("Error found in part: Workpiece, please heal it.", logged.First());
+                Assert.Contains("No error found in part: Workpiece.", logged.Last());
+                Part healed = (Part)addIn.Station.GraphicComponents["Workpiece"];
+                Assert.NotSame(workpiece, healed);
+                Assert.Equal(7, healed.Bodies.SelectMany(b => b.Shells).SelectMany(s => s.Faces).Count());
+
+                // The ribbon is blocked while the editor shows, and free again once it is closed.
+                Assert.False(addIn.Enabled("RIBBON_GENERAL_HELP_ABOUT"));
+                Ui.Find<Button>(editor, "btnClose").PerformClick();
+                Assert.True(addIn.Enabled("RIBBON_GENERAL_HELP_ABOUT"));
+            }
+        }
+
+        [Fact]
+        public void HelpLogsThatTheManualIsMissing()
+        {
+            using (var addIn = new AddIn())
+            {
+                int before = DRAVEVIO.Robotics.RobotStudio.Logger.Messages.Count;
+                addIn.ExecuteHelp("RIBBON_GENERAL_HELP_CONTENTS");
+                Assert.Contains(DRAVEVIO.Robotics.RobotStudio.Logger.Messages.Skip(before), m => m.Text.Contains("Open manual failed"));
+            }
+        }
+
+        [Fact]
+        public void AboutShowsTheVersionAndNoLicence()
+        {
+            using (var addIn = new AddIn())
+            {
+                string[] texts = null;
+                using (var dialogs = new Dialogs(form =>
+                {
+                    texts = form.Controls.OfType<Label>().Select(l => l.Text).ToArray();
+                    form.Close();
+                }))
+                {
+                    addIn.ExecuteHelp("RIBBON_GENERAL_HELP_ABOUT");
+                }
+                Assert.Contains(texts, t => t.Contains(typeof(MainClass).Assembly.GetName().Version.ToString()));
+                Assert.Contains(texts, t => t.Contains("No License found"));
+            }
+        }
+
         /// <summary>Runs the modify command on the node: picks the item in the editor's list, then Apply (answering Yes).</summary>
         private static void Modify(AddIn addIn, TreeNode node, string command, string list, string item)
         {
