@@ -296,6 +296,10 @@ namespace Machining.Tests
         [Fact]
         public void AboutShowsTheVersionAndNoLicence()
         {
+            // The licence check is logged once a session: the next test's session starts afresh.
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+            var fields = new[] { "_LicenseInfoDisplayed", "_ExpirationDate" }.Select(f => typeof(MainClass).GetField(f, flags)).ToArray();
+            object[] session = fields.Select(f => f.GetValue(null)).ToArray();
             using (var addIn = new AddIn())
             {
                 string[] texts = null;
@@ -310,6 +314,7 @@ namespace Machining.Tests
                 Assert.Contains(texts, t => t.Contains(typeof(MainClass).Assembly.GetName().Version.ToString()));
                 Assert.Contains(texts, t => t.Contains("No License found"));
             }
+            for (int i = 0; i < fields.Length; i++) fields[i].SetValue(null, session[i]);
         }
 
         /// <summary>Runs the modify command on the node: picks the item in the editor's list, then Apply (answering Yes).</summary>
