@@ -100,13 +100,6 @@ namespace Machining.Tests
             Ui.Pump();
         }
 
-        /// <summary>Picks the face at its point nearest to the given one (the graphics view picks nearest its centre).</summary>
-        public static void PickAt(Face face, Vector3 near)
-        {
-            GraphicControl.ActiveGraphicControl.Controls.OfType<PositionControl>().Single().Value = near;
-            Ui.Pick(face);
-        }
-
         /// <summary>Types the text into the combo box: typed text leaves no list item selected.</summary>
         public static void Type(ComboBox box, string text)
         {
