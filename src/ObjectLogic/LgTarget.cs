@@ -98,19 +98,19 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
         #region enum ITypes
         /// <summary>
         /// Instruction kinds the position editor accepts, compared with the role in
-        /// InstructionType: a plain move is an Air target, a search move a Search target and a
-        /// soft move a SingleProc target. MoveC, MoveAbsJ and SearchC name no role of their own.
+        /// InstructionType: the same six roles the rotation editor changes (air, approach,
+        /// depart, process start, via and end), in the order the editor lists them.
         /// Undefined is 0, the type kept while nothing valid is selected.
         /// </summary>
         public enum ITypes
         {
             Undefined = 0,
             MoveL = (int)e_InstructionType.Air,
-            SearchL = (int)e_InstructionType.Search,
-            SoftMove0 = (int)e_InstructionType.SingleProc,
-            MoveC = 1024,
-            MoveAbsJ = 2048,
-            SearchC = 4096,
+            MoveC = (int)e_InstructionType.Approach,
+            MoveAbsJ = (int)e_InstructionType.Depart,
+            SearchL = (int)e_InstructionType.ProcStart,
+            SearchC = (int)e_InstructionType.ProcVia,
+            SoftMove0 = (int)e_InstructionType.ProcEnd,
         };
         #endregion enum ITypes
         #endregion enum section

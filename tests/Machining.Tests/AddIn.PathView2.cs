@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DRAVEVIO.Robotics.RSPP.Machining;
+using DRAVEVIO.Robotics.RSPP.Machining.PathLists;
+using DRAVEVIO.Robotics.RSPP.Machining.ppUserControls;
+using DRAVEVIO.Robotics.RSPP.Machining.ToolWindows;
+
+namespace Machining.Tests
+{
+    /// <summary>The path view as the modify jobs use it: open a path, pick items, use their menu.</summary>
+    public sealed partial class AddIn
+    {
+        /// <summary>
+        /// Generates a solution on the block's +x side, opens its first path in the path view
+        /// with the browser's own command and returns the path view's active list.
+        /// </summary>
+        public ItemListView OpenPathForModify()
+        {
+            TreeNode solution = GenerateSolution("Side", WorkpieceFace(new DRAVEVIO.Robotics.Math.Vector3(1, 0, 0)));
+            ClickMenu(solution.Nodes[0], "BRW_POPUPMENU_PATH_OPEN");
+            Ui.Pump();
+            return PathView.ItemLists.ActiveView;
+        }
+
+        public PathView PathView
+        {
+            get { return (PathView)MainClass.PathViewToolWindow.Control; }
+        }
+
+        /// <summary>The list's items, the path's row and its instructions.</summary>
+        public static PathItem[] Items(ItemListView view)
+        {
+            return view.ItemList.Controls.Cast<PathItem>().ToArray();
+        }
+
+        /// <summary>Clicks the item's icon with that button (a click in an inactive list first activates it).</summary>
+        public static void ClickItem(PathItem item, MouseButtons button = MouseButtons.Left)
+        {
+            Control icon = (Control)typeof(PathItem).GetField("m_Item", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(item);
+            var args = new MouseEventArgs(button, 1, 2, 2, 0);
+            Raise(icon, "OnMouseDown", args);
+            Raise(icon, "OnClick", args);
+            Raise(icon, "OnMouseUp", args);
+        }
+
+        /// <summary>Selects the items from..to as a click on the first and a shift-click on the last does.</summary>
+        public static void SelectRange(PathItem from, PathItem to)
+        {
+            ClickItem(from);
+            if (!from.Selected) ClickItem(from);
+            var itemClick = (MulticastDelegate)typeof(PathItem).GetField("ItemClick", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(to);
+            itemClick.DynamicInvoke(to, new PathItemEventData(to.Index, to.ItemType, PathItemEventData.ePathItemEvent.EditMoveFrom));
+        }
+
+        /// <summary>
+        /// Right-clicks the item and clicks the entry of the path view's menu reached through
+        /// those resource keys (a submenu's key, then its entry's).
+        /// </summary>
+        public void ItemMenu(PathItem item, params string[] keys)
+        {
+            ClickItem(item, MouseButtons.Right);
+            var menu = (ContextMenuStrip)typeof(PathView).GetField("m_Menu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(PathView);
+            menu.Close();
+            IEnumerable<ToolStripItem> items = menu.Items.Cast<ToolStripItem>();
+            ToolStripItem entry = null;
+            foreach (string key in keys)
+            {
+                entry = items.FirstOrDefault(i => i.Text == ResManager.GetString(key));
+                Assert(entry != null, "no menu entry " + key + " on " + item.ItemName);
+                var sub = entry as ToolStripMenuItem;
+                items = sub == null ? Enumerable.Empty<ToolStripItem>() : sub.DropDownItems.Cast<ToolStripItem>();
+            }
+            entry.PerformClick();
+            PathView.MouseButtenRightPressed = false;
+        }
+
+        /// <summary>The panel the path target window shows.</summary>
+        public T TargetPanel<T>() where T : Control
+        {
+            return MainClass.PathTargetViewToolWindow.Control.Controls.OfType<T>().Single();
+        }
+
+        private static void Raise(Control control, string method, EventArgs args)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
+        }
+    }
+}

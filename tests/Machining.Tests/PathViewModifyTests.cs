@@ -1,0 +1,123 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DRAVEVIO.Robotics.Math;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
+using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
+using DRAVEVIO.Robotics.RSPP.Machining.EditForms;
+using DRAVEVIO.Robotics.RSPP.Machining.ppUserControls;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace Machining.Tests
+{
+    /// <summary>The path view's modify, configuration and robot jobs on a generated path (J55-J68).</summary>
+    public class PathViewModifyTests
+    {
+        private readonly ITestOutputHelper output;
+        public PathViewModifyTests(ITestOutputHelper output) { this.output = output; }
+
+        private static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        private static Matrix4 Pose(PathItem item)
+        {
+            return item.LgTarget.Target.Transform.GlobalMatrix;
+        }
+
+        private void Log()
+        {
+            foreach (var m in DRAVEVIO.Robotics.RobotStudio.Logger.Messages.Where(m => !m.Text.Contains("Imported")))
+                output.WriteLine("LOG " + m.Severity + " " + m.Text);
+        }
+
+        [Fact]
+        public void ModifyPositionInWorldSetsTheHeightOfEveryTargetInTheRange()
+        {
+            using (var addIn = new AddIn())
+            {
+                PathItem[] items = AddIn.Items(addIn.OpenPathForModify());
+                Matrix4[] before = items.Where(i => i.HasTarget).Select(Pose).ToArray();
+                AddIn.SelectRange(items[2], items[10]);
+                addIn.ItemMenu(items[5], "PTH_TOOLBAR_EDIT", "PTH_MENU_MODIFY_RCS_POS");
+                var panel = addIn.TargetPanel<FormModifyRcsPos>();
+                TreeView mask = Field<TreeView>(panel.Ctrl, "m_MaskSel");
+                mask.Nodes[0].Checked = false;
+                mask.Nodes[1].Checked = false;
+                Field<NumericTextBoxArray>(panel.Ctrl, "m_RcsPosition")[2].Value = 650;
+                Ui.Find<Button>(panel, "m_Apply").PerformClick();
+
+                Assert.Equal(before[0], Pose(items[0]));
+                for (int i = 2; i <= 10; i++)
+                {
+                    Vector3 p = Pose(items[i]).Translation, was = before[i - 1].Translation;
+                    Assert.Equal(new[] { was.x, was.y, 0.65 }, new[] { p.x, p.y, p.z }, new Tolerance());
+                }
+            }
+        }
+
+        [Fact]
+        public void ModifyOrientationTurnsEveryTargetInTheRangeAboutItsX()
+        {
+            using (var addIn = new AddIn())
+            {
+                PathItem[] items = AddIn.Items(addIn.OpenPathForModify());
+                Matrix4[] before = items.Select(i => i.HasTarget ? Pose(i) : Matrix4.Identity).ToArray();
+                AddIn.SelectRange(items[5], items[7]);
+                addIn.ItemMenu(items[5], "PTH_TOOLBAR_EDIT", "PTH_MENU_MODIFY_RCS_ROT");
+                var panel = addIn.TargetPanel<FormModifyRcsRot>();
+                Field<CheckBox>(panel.Ctrl, "m_ModRelative").Checked = true;
+                Field<NumericTextBoxArray>(panel.Ctrl, "m_Rotation")[0].Value = 10;
+                Ui.Find<Button>(panel, "m_Apply").PerformClick();
+                Log();
+
+                for (int i = 2; i <= 10; i++)
+                {
+                    Matrix4 now = Pose(items[i]), was = before[i];
+                    double turned = i >= 5 && i <= 7 ? 10 : 0;
+                    Assert.True(now.GetAxisVector(Axis.X).AlmostEquals(was.GetAxisVector(Axis.X), 1e-9));
+                    Assert.Equal(turned, Math.Acos(Math.Min(1, now.GetAxisVector(Axis.Z).Dot(was.GetAxisVector(Axis.Z)))) * 180 / Math.PI, 6);
+                    Assert.True(now.Translation.AlmostEquals(was.Translation, 1e-9));
+                }
+            }
+        }
+
+        [Fact]
+        public void ModifyOffsetSetsTheZOffsetOfEveryProcessTargetInTheRange()
+        {
+            using (var addIn = new AddIn())
+            {
+                PathItem[] items = AddIn.Items(addIn.OpenPathForModify());
+                Vector3[] before = items.Select(i => i.HasTarget ? i.LgTarget.Offset : new Vector3()).ToArray();
+                AddIn.SelectRange(items[5], items[7]);
+                addIn.ItemMenu(items[5], "PTH_TOOLBAR_EDIT", "PTH_MENU_MODIFY_OFFSET");
+                var panel = addIn.TargetPanel<FormModifyOffset>();
+                TreeView mask = Field<TreeView>(panel, "m_MaskSel");
+                mask.Nodes[0].Nodes[0].Checked = false;
+                mask.Nodes[0].Nodes[1].Checked = false;
+                mask.Nodes[1].Checked = false;
+                Field<NumericTextBoxArray>(panel, "m_Offset")[2].Value = 5;
+                Ui.Find<Button>(panel, "m_Apply").PerformClick();
+                Log();
+
+                for (int i = 2; i <= 10; i++)
+                {
+                    Vector3 now = items[i].LgTarget.Offset, was = before[i];
+                    output.WriteLine(i + " " + was + " -> " + now);
+                }
+                for (int i = 5; i <= 7; i++)
+                    Assert.Equal(new[] { before[i].x, before[i].y, 0.005 }, new[] { items[i].LgTarget.Offset.x, items[i].LgTarget.Offset.y, items[i].LgTarget.Offset.z }, new Tolerance());
+                Assert.True(items[4].LgTarget.Offset.AlmostEquals(before[4], 1e-9));
+            }
+        }
+
+        private sealed class Tolerance : System.Collections.Generic.IEqualityComparer<double>
+        {
+            public bool Equals(double a, double b) { return Math.Abs(a - b) < 1e-9; }
+            public int GetHashCode(double d) { return 0; }
+        }
+    }
+}
