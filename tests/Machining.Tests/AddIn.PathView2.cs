@@ -77,6 +77,17 @@ namespace Machining.Tests
             PathView.MouseButtenRightPressed = false;
         }
 
+        /// <summary>Puts a track (one sliding axis, 0 to 2 m, logical axis 7) into the robot's task.</summary>
+        public void AddTrack()
+        {
+            var track = DRAVEVIO.Robotics.RobotStudio.Stations.Mechanism.CreateExternalAxis(
+                new[] { DRAVEVIO.Robotics.RobotStudio.Stations.JointType.Prismatic }, new[] { 0.0 }, new[] { 2.0 });
+            track.Name = "Track";
+            track.Task = Task;
+            ((DRAVEVIO.Robotics.RobotStudio.Stations.RsIrc5Controller)Task.Parent).MechanicalUnits.Add(
+                new DRAVEVIO.Robotics.RobotStudio.Stations.RsMechanicalUnit("TRACK_1", track, Task, new[] { 7 }, new[] { 0 }));
+        }
+
         /// <summary>The panel the path target window shows.</summary>
         public T TargetPanel<T>() where T : Control
         {

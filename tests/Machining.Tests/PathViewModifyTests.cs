@@ -114,6 +114,52 @@ namespace Machining.Tests
             }
         }
 
+        private static double Track(PathItem item)
+        {
+            return item.LgTarget.Target.RobTarget.GetExternalAxes(true).Eax_a;
+        }
+
+        [Fact]
+        public void ModifyExternalAxesSetsTheTrackOfEveryTargetInTheRange()
+        {
+            using (var addIn = new AddIn())
+            {
+                addIn.AddTrack();
+                PathItem[] items = AddIn.Items(addIn.OpenPathForModify());
+                AddIn.SelectRange(items[5], items[7]);
+                addIn.ItemMenu(items[5], "PTH_TOOLBAR_EDIT", "PTH_MENU_MODIFY_EXT_AXES");
+                var panel = addIn.TargetPanel<FormModifyExtAxes>();
+                Ui.Find<NumericTextBox>(panel, "m_ExtAxesValues_0").Value = 500;
+                Ui.Find<Button>(panel, "m_Apply").PerformClick();
+                Log();
+
+                Assert.Equal(new[] { 9e9, 0.5, 0.5, 0.5, 9e9 }, items.Skip(4).Take(5).Select(Track));
+            }
+        }
+
+        [Fact]
+        public void InterpolateExternalAxesSpreadsTheTrackAlongThePathLength()
+        {
+            using (var addIn = new AddIn())
+            {
+                addIn.AddTrack();
+                PathItem[] items = AddIn.Items(addIn.OpenPathForModify());
+                AddIn.SelectRange(items[2], items[10]);
+                addIn.ItemMenu(items[5], "PTH_TOOLBAR_EDIT", "PTH_MENU_MODIFY_INTERPOLATE_EXT_AXES");
+                var panel = addIn.TargetPanel<FormModifyInterpolateExtAxes>();
+                Ui.Find<NumericTextBox>(panel, "m_ExtAxesStartValues_0").Value = 200;
+                Ui.Find<NumericTextBox>(panel, "m_ExtAxesEndValues_0").Value = 800;
+                Ui.Find<Button>(panel, "m_Apply").PerformClick();
+                Log();
+
+                double[] along = new double[9];
+                for (int i = 1; i < 9; i++)
+                    along[i] = along[i - 1] + Pose(items[i + 2]).Translation.Subtract(Pose(items[i + 1]).Translation).Length();
+                for (int i = 0; i < 9; i++)
+                    Assert.Equal(0.2 + 0.6 * along[i] / along[8], Track(items[i + 2]), 9);
+            }
+        }
+
         private sealed class Tolerance : System.Collections.Generic.IEqualityComparer<double>
         {
             public bool Equals(double a, double b) { return Math.Abs(a - b) < 1e-9; }

@@ -75,7 +75,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         Preferred = 5,
         Shared = 6
     }
-    public enum MotionType { None, Joint, Linear, Circular }
+    // The add-in compares motion types as numbers too: 0 joint, 1 linear, 2 circular.
+    public enum MotionType { None = -1, Joint = 0, Linear = 1, Circular = 2 }
     public enum RsPointType { None, Normal, Via, Circle, ToPoint, ToJointPos, Path }
     public enum ParameterAccessMode { ReadOnly, ReadWrite, InOut, Persistent, Variable, Reference, I5Struct }
     // Both names mean from the station to the controller.
