@@ -378,10 +378,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
                 r = (selectedRefFrameData.RefMatrix.Translation).Subtract(p1);
                 r.Normalize();
                 selectedRefFrameData.PathVect_1 = p2.Cross(r);
-                // The via point's outgoing vector is stored reversed. The via and end points both
-                // get VectLength 0.001, which passes the 0.001 test in SetPathVectorsLin, so a
-                // following coincident point copies their incoming direction.
-                selectedRefFrameData.PathVect_2 = selectedRefFrameData.PathVect_1.Multiply(-1);
+                // The circle runs on through the via point, so its outgoing vector is its incoming
+                // one. The via and end points both get VectLength 0.001, which passes the 0.001
+                // test in SetPathVectorsLin, so a following coincident point copies their incoming
+                // direction.
+                selectedRefFrameData.PathVect_2 = selectedRefFrameData.PathVect_1;
                 selectedRefFrameData.VectLength = 0.001;
 
                 // NextInstruction - PathVect_1

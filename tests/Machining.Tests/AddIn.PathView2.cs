@@ -14,12 +14,13 @@ namespace Machining.Tests
     public sealed partial class AddIn
     {
         /// <summary>
-        /// Generates a solution on the block's +x side, opens its first path in the path view
-        /// with the browser's own command and returns the path view's active list.
+        /// Generates a solution on the face (by default the block's +x side), opens its first path
+        /// in the path view with the browser's own command and returns the path view's active list.
         /// </summary>
-        public ItemListView OpenPathForModify()
+        public ItemListView OpenPathForModify(DRAVEVIO.Robotics.RobotStudio.Stations.Face face = null, int direction = 0)
         {
-            TreeNode solution = GenerateSolution("Side", WorkpieceFace(new DRAVEVIO.Robotics.Math.Vector3(1, 0, 0)));
+            TreeNode solution = GenerateSolution("Side", face ?? WorkpieceFace(new DRAVEVIO.Robotics.Math.Vector3(1, 0, 0)),
+                (wizard, page) => { if (page == 4 && direction > 0) Ui.Find<ComboBox>(Ui.Find<Control>(wizard, "Pattern_StraightFLPC"), "_selDirectionCtrl").SelectedIndex = direction; });
             ClickMenu(solution.Nodes[0], "BRW_POPUPMENU_PATH_OPEN");
             Ui.Pump();
             return PathView.ItemLists.ActiveView;
@@ -39,11 +40,7 @@ namespace Machining.Tests
         /// <summary>Clicks the item's icon with that button (a click in an inactive list first activates it).</summary>
         public static void ClickItem(PathItem item, MouseButtons button = MouseButtons.Left)
         {
-            Control icon = (Control)typeof(PathItem).GetField("m_Item", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(item);
-            var args = new MouseEventArgs(button, 1, 2, 2, 0);
-            Raise(icon, "OnMouseDown", args);
-            Raise(icon, "OnClick", args);
-            Raise(icon, "OnMouseUp", args);
+            Click(Part(item, "m_Item"), button);
         }
 
         /// <summary>Selects the items from..to as a click on the first and a shift-click on the last does.</summary>
@@ -56,25 +53,51 @@ namespace Machining.Tests
         }
 
         /// <summary>
-        /// Right-clicks the item and clicks the entry of the path view's menu reached through
-        /// those resource keys (a submenu's key, then its entry's).
+        /// Right-clicks the item's icon (or its connector, or the list's title with a list) and
+        /// clicks the entry of the path view's menu reached through those resource keys (a
+        /// submenu's key, then its entry's); a key that is no resource is the entry's own text.
         /// </summary>
-        public void ItemMenu(PathItem item, params string[] keys)
+        public void ItemMenu(PathItem item, params string[] keys) { Menu(Part(item, "m_Item"), keys); }
+
+        public void ConnectorMenu(PathItem item, params string[] keys) { Menu(Part(item, "lbConnector"), keys); }
+
+        public void ListMenu(ItemListView view, params string[] keys) { Menu(Part(view, "m_TaskName"), keys); }
+
+        private void Menu(Control control, string[] keys)
         {
-            ClickItem(item, MouseButtons.Right);
+            Click(control, MouseButtons.Right);
             var menu = (ContextMenuStrip)typeof(PathView).GetField("m_Menu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(PathView);
-            menu.Close();
+            // The path view shows its menu on the clicked list; Mono's menu does not record the
+            // control it is shown on (the .NET one does), so it is told here.
+            Control list = control;
+            while (!(list is ItemListView)) list = list.Parent;
+            if (menu.SourceControl == null)
+                typeof(ContextMenuStrip).GetMethod("SetSourceControl", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(menu, new object[] { list });
             IEnumerable<ToolStripItem> items = menu.Items.Cast<ToolStripItem>();
             ToolStripItem entry = null;
             foreach (string key in keys)
             {
                 entry = items.FirstOrDefault(i => i.Text == ResManager.GetString(key));
-                Assert(entry != null, "no menu entry " + key + " on " + item.ItemName);
+                Assert(entry != null, "no menu entry " + key + " in " + string.Join(", ", items.Select(i => i.Text)));
                 var sub = entry as ToolStripMenuItem;
                 items = sub == null ? Enumerable.Empty<ToolStripItem>() : sub.DropDownItems.Cast<ToolStripItem>();
             }
             entry.PerformClick();
+            menu.Close();
             PathView.MouseButtenRightPressed = false;
+        }
+
+        private static Control Part(Control owner, string field)
+        {
+            return (Control)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        private static void Click(Control control, MouseButtons button)
+        {
+            var args = new MouseEventArgs(button, 1, 2, 2, 0);
+            Raise(control, "OnMouseDown", args);
+            Raise(control, "OnClick", args);
+            Raise(control, "OnMouseUp", args);
         }
 
         /// <summary>Puts a track (one sliding axis, 0 to 2 m, logical axis 7) into the robot's task.</summary>

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
+using DRAVEVIO.Robotics.RSPP.Machining;
 using DRAVEVIO.Robotics.RSPP.Machining.EditForms;
 using DRAVEVIO.Robotics.RSPP.Machining.ppUserControls;
 using Xunit;
@@ -157,6 +158,139 @@ namespace Machining.Tests
                     along[i] = along[i - 1] + Pose(items[i + 2]).Translation.Subtract(Pose(items[i + 1]).Translation).Length();
                 for (int i = 0; i < 9; i++)
                     Assert.Equal(0.2 + 0.6 * along[i] / along[8], Track(items[i + 2]), 9);
+            }
+        }
+
+        private static string Moves(AddIn addIn)
+        {
+            return string.Join(" ", addIn.Task.PathProcedures["Path_1"].Instructions.OfType<RsMoveInstruction>().Select(m =>
+                m.Name + ":" + (m.GetCirPointArgument() != null ? m.GetCirPointArgument().Value + "," : "") + m.GetToPointArgument().Value));
+        }
+
+        [Fact]
+        public void ConvertRolesBetweenAirApproachAndDepart()
+        {
+            using (var addIn = new AddIn())
+            {
+                PathItem[] items = AddIn.Items(addIn.OpenPathForModify());
+                AddIn.ClickItem(items[2]);
+                AddIn.ClickItem(items[2]);
+                addIn.ItemMenu(items[2], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_AIR_INSTRUCTION");
+                Assert.Equal(1, items[2].LgTarget.InstructionType);
+                addIn.ItemMenu(items[2], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_APPROACH_INSTRUCTION");
+                Assert.Equal(8, items[2].LgTarget.InstructionType);
+                AddIn.ClickItem(items[10]);
+                addIn.ItemMenu(items[10], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_AIR_INSTRUCTION");
+                Assert.Equal(1, items[10].LgTarget.InstructionType);
+                addIn.ItemMenu(items[10], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_DEPART_INSTRUCTION");
+                Assert.Equal(16, items[10].LgTarget.InstructionType);
+                Log();
+            }
+        }
+
+        [Fact]
+        public void ConvertMotionTypesLinearJointAndCircular()
+        {
+            using (var addIn = new AddIn())
+            {
+                PathItem[] items = AddIn.Items(addIn.OpenPathForModify(addIn.WorkpieceFaces[6], 5));
+                string linear = Moves(addIn);
+                AddIn.ClickItem(items[3]);
+                AddIn.ClickItem(items[3]);
+                addIn.ItemMenu(items[3], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_JOINT_MOVE");
+                Assert.Equal(linear.Replace("MoveL:p12", "MoveJ:p12"), Moves(addIn));
+                addIn.ItemMenu(items[3], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_LINEAR_MOVE");
+                Assert.Equal(linear, Moves(addIn));
+                AddIn.SelectRange(items[7], items[8]);
+                addIn.ItemMenu(items[7], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_FROM_LINEAR_TO_CIRCULAR");
+                Assert.Equal(linear.Replace("MoveL:p3 MoveL:p4", "MoveC:p3,p4"), Moves(addIn));
+                items = AddIn.Items(addIn.PathView.ItemLists.ActiveView);
+                AddIn.SelectRange(items[7], items[8]);
+                addIn.ItemMenu(items[7], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_FROM_CIRCULAR_TO_LINEAR");
+                Assert.Equal(linear, Moves(addIn));
+            }
+        }
+
+        [Fact]
+        public void AdjustCirclePointPutsItHalfWayAlongTheArc()
+        {
+            using (var addIn = new AddIn())
+            using (var dialogs = new Dialogs { Answer = DialogResult.Yes })
+            {
+                PathItem[] items = AddIn.Items(addIn.OpenPathForModify(addIn.WorkpieceFaces[6], 5));
+                AddIn.ClickItem(items[8]);
+                AddIn.ClickItem(items[8]);
+                addIn.ItemMenu(items[8], "PTH_MENU_DELETE_ITEM");
+                items = AddIn.Items(addIn.PathView.ItemLists.ActiveView);
+                AddIn.SelectRange(items[7], items[8]);
+                addIn.ItemMenu(items[7], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_FROM_LINEAR_TO_CIRCULAR");
+                items = AddIn.Items(addIn.PathView.ItemLists.ActiveView);
+                Vector3 from = Pose(items[6]).Translation, to = Pose(items[8]).Translation, was = Pose(items[7]).Translation;
+                Assert.Equal("MoveL:p1 MoveL:p2 MoveC:p3,p5 MoveL:p6", string.Join(" ", Moves(addIn).Split(' ').Skip(3).Take(4)));
+                AddIn.ClickItem(items[7]);
+                addIn.ItemMenu(items[7], "PTH_TOOLBAR_EDIT", "PTH_MENU_ADJUST_CIRCLE_POINT");
+                Vector3 now = Pose(items[7]).Translation;
+                Assert.Equal(now.Subtract(from).Length(), now.Subtract(to).Length(), 9);
+                Assert.NotEqual(was.Subtract(from).Length(), was.Subtract(to).Length(), 6);
+            }
+        }
+
+        [Fact]
+        public void ApproachDistancePresetMovesTheApproachAwayFromTheStart()
+        {
+            using (var addIn = new AddIn())
+            {
+                PathItem[] items = AddIn.Items(addIn.OpenPathForModify());
+                AddIn.ClickItem(items[4]);
+                AddIn.ClickItem(items[4]);
+                output.WriteLine("before " + Pose(items[4]).Translation.Subtract(Pose(items[5]).Translation).Length());
+                addIn.ConnectorMenu(items[4], ResManager.GetString("PTH_MENU_SET_APP_DISTANCE") + ": 30 mm");
+                Log();
+                Assert.Equal(0.03, Pose(items[4]).Translation.Subtract(Pose(items[5]).Translation).Length(), 9);
+            }
+        }
+
+        [Fact]
+        public void DeleteARangeAndRemoveTheConfigurationOfAnother()
+        {
+            using (var addIn = new AddIn())
+            using (var dialogs = new Dialogs { Answer = DialogResult.Yes })
+            {
+                PathItem[] items = AddIn.Items(addIn.OpenPathForModify());
+                AddIn.SelectRange(items[8], items[10]);
+                addIn.ItemMenu(items[8], "PTH_MENU_DELETE_ITEM");
+                Assert.Equal("MoveL:p4 MoveL:p5 MoveL:p6 MoveL:p1 MoveL:p2 MoveL:p3", Moves(addIn));
+                Assert.DoesNotContain(addIn.Task.Targets.Cast<RsTarget>(), t => new[] { "p7", "p8", "p9" }.Contains(t.Name));
+
+                items = AddIn.Items(addIn.PathView.ItemLists.ActiveView);
+                AddIn.SelectRange(items[2], items[7]);
+                addIn.ItemMenu(items[2], "PTH_MENU_REMOVE_CONFIGURATION");
+                Assert.All(items.Skip(2), i => Assert.Equal(ConfigurationStatus.Off, i.LgTarget.Target.RobTarget.ConfigurationStatus));
+                Assert.Equal(2, dialogs.Messages.Count);
+                Log();
+            }
+        }
+
+        [Fact]
+        public void SetUcsSelectThePathAndCloseIt()
+        {
+            using (var addIn = new AddIn())
+            using (var dialogs = new Dialogs())
+            {
+                ItemListView view = addIn.OpenPathForModify();
+                PathItem[] items = AddIn.Items(view);
+                AddIn.ClickItem(items[5]);
+                AddIn.ClickItem(items[5]);
+                addIn.ItemMenu(items[5], "PTH_MENU_SET_TARGET_REF_AS_UCS");
+                Assert.Same(items[5].LgTarget.Target.ReferenceFrame, addIn.Station.UCS);
+
+                addIn.ConnectorMenu(items[1], "PTH_MENU_SELECT_THIS_PATH");
+                Assert.Equal(new[] { 1, 10 }, new[] { view.SelectedIndexMin, view.SelectedIndexMax });
+                Assert.True(items.Skip(3).All(i => i.Marked));
+
+                addIn.ListMenu(view, "PTH_MENU_CLOSE_PATH");
+                Assert.Equal(0, addIn.PathView.ItemLists.OpenViewCount);
+                Assert.False(view.HasOpenNodes);
             }
         }
 
