@@ -125,10 +125,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                         }
                         else
                         {
-                            // A failed jump sets the target's configuration status back to Valid
-                            // and hides the pointer, but it does not end the check. Only a failed
-                            // synchronized move or the stop button breaks the loop.
-                            if (pathItem.LgTarget != null) pathItem.LgTarget.SetConfigurationStatus(ConfigurationStatus.Valid);
+                            // A failed jump marks the target as unreachable (-1, as SelectConfiguration
+                            // does) and hides the pointer, but it does not end the check. Only a
+                            // failed synchronized move or the stop button breaks the loop.
+                            if (pathItem.LgTarget != null) pathItem.LgTarget.SetConfigurationStatus((ConfigurationStatus)(-1));
                             pathItem.ShowProgPointer = false;
                         }
                         // After each checked item the view scrolls to the pointer and the graphics

@@ -100,6 +100,23 @@ namespace Machining.Tests
             Raise(control, "OnMouseUp", args);
         }
 
+        /// <summary>Clicks the path view's toolbar button with that id (as the toolbar has enabled it).</summary>
+        public void PathCommand(string id)
+        {
+            var bar = ((DRAVEVIO.Robotics.RobotStudio.Environment.ToolBarControl)typeof(PathView).GetField("m_ToolStrip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(PathView)).CommandBar;
+            var buttons = bar.Controls.OfType<DRAVEVIO.Robotics.RobotStudio.Environment.CommandBarButton>()
+                .Concat(bar.Controls.OfType<DRAVEVIO.Robotics.RobotStudio.Environment.CommandBarPopup>().SelectMany(p => p.Controls.OfType<DRAVEVIO.Robotics.RobotStudio.Environment.CommandBarButton>()));
+            buttons.Single(b => b.Id == id).Execute();
+        }
+
+        /// <summary>Lets the path view's operation timer start the operation and waits until it is over.</summary>
+        public void AwaitOperation()
+        {
+            FieldInfo running = typeof(PathView).GetField("_StopButtonActive", BindingFlags.Instance | BindingFlags.NonPublic);
+            DateTime end = DateTime.Now.AddSeconds(60);
+            do Ui.Pump(200); while ((bool)running.GetValue(PathView) && DateTime.Now < end);
+        }
+
         /// <summary>Puts a track (one sliding axis, 0 to 2 m, logical axis 7) into the robot's task.</summary>
         public void AddTrack()
         {

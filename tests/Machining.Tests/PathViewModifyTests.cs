@@ -9,16 +9,12 @@ using DRAVEVIO.Robotics.RSPP.Machining;
 using DRAVEVIO.Robotics.RSPP.Machining.EditForms;
 using DRAVEVIO.Robotics.RSPP.Machining.ppUserControls;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Machining.Tests
 {
     /// <summary>The path view's modify, configuration and robot jobs on a generated path (J55-J68).</summary>
     public class PathViewModifyTests
     {
-        private readonly ITestOutputHelper output;
-        public PathViewModifyTests(ITestOutputHelper output) { this.output = output; }
-
         private static T Field<T>(object o, string name)
         {
             return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
@@ -27,12 +23,6 @@ namespace Machining.Tests
         private static Matrix4 Pose(PathItem item)
         {
             return item.LgTarget.Target.Transform.GlobalMatrix;
-        }
-
-        private void Log()
-        {
-            foreach (var m in DRAVEVIO.Robotics.RobotStudio.Logger.Messages.Where(m => !m.Text.Contains("Imported")))
-                output.WriteLine("LOG " + m.Severity + " " + m.Text);
         }
 
         [Fact]
@@ -73,7 +63,6 @@ namespace Machining.Tests
                 Field<CheckBox>(panel.Ctrl, "m_ModRelative").Checked = true;
                 Field<NumericTextBoxArray>(panel.Ctrl, "m_Rotation")[0].Value = 10;
                 Ui.Find<Button>(panel, "m_Apply").PerformClick();
-                Log();
 
                 for (int i = 2; i <= 10; i++)
                 {
@@ -102,13 +91,7 @@ namespace Machining.Tests
                 mask.Nodes[1].Checked = false;
                 Field<NumericTextBoxArray>(panel, "m_Offset")[2].Value = 5;
                 Ui.Find<Button>(panel, "m_Apply").PerformClick();
-                Log();
 
-                for (int i = 2; i <= 10; i++)
-                {
-                    Vector3 now = items[i].LgTarget.Offset, was = before[i];
-                    output.WriteLine(i + " " + was + " -> " + now);
-                }
                 for (int i = 5; i <= 7; i++)
                     Assert.Equal(new[] { before[i].x, before[i].y, 0.005 }, new[] { items[i].LgTarget.Offset.x, items[i].LgTarget.Offset.y, items[i].LgTarget.Offset.z }, new Tolerance());
                 Assert.True(items[4].LgTarget.Offset.AlmostEquals(before[4], 1e-9));
@@ -132,7 +115,6 @@ namespace Machining.Tests
                 var panel = addIn.TargetPanel<FormModifyExtAxes>();
                 Ui.Find<NumericTextBox>(panel, "m_ExtAxesValues_0").Value = 500;
                 Ui.Find<Button>(panel, "m_Apply").PerformClick();
-                Log();
 
                 Assert.Equal(new[] { 9e9, 0.5, 0.5, 0.5, 9e9 }, items.Skip(4).Take(5).Select(Track));
             }
@@ -151,7 +133,6 @@ namespace Machining.Tests
                 Ui.Find<NumericTextBox>(panel, "m_ExtAxesStartValues_0").Value = 200;
                 Ui.Find<NumericTextBox>(panel, "m_ExtAxesEndValues_0").Value = 800;
                 Ui.Find<Button>(panel, "m_Apply").PerformClick();
-                Log();
 
                 double[] along = new double[9];
                 for (int i = 1; i < 9; i++)
@@ -184,7 +165,6 @@ namespace Machining.Tests
                 Assert.Equal(1, items[10].LgTarget.InstructionType);
                 addIn.ItemMenu(items[10], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_DEPART_INSTRUCTION");
                 Assert.Equal(16, items[10].LgTarget.InstructionType);
-                Log();
             }
         }
 
@@ -243,9 +223,8 @@ namespace Machining.Tests
                 PathItem[] items = AddIn.Items(addIn.OpenPathForModify());
                 AddIn.ClickItem(items[4]);
                 AddIn.ClickItem(items[4]);
-                output.WriteLine("before " + Pose(items[4]).Translation.Subtract(Pose(items[5]).Translation).Length());
+                Assert.Equal(0.01, Pose(items[4]).Translation.Subtract(Pose(items[5]).Translation).Length(), 9);
                 addIn.ConnectorMenu(items[4], ResManager.GetString("PTH_MENU_SET_APP_DISTANCE") + ": 30 mm");
-                Log();
                 Assert.Equal(0.03, Pose(items[4]).Translation.Subtract(Pose(items[5]).Translation).Length(), 9);
             }
         }
@@ -263,11 +242,11 @@ namespace Machining.Tests
                 Assert.DoesNotContain(addIn.Task.Targets.Cast<RsTarget>(), t => new[] { "p7", "p8", "p9" }.Contains(t.Name));
 
                 items = AddIn.Items(addIn.PathView.ItemLists.ActiveView);
+                foreach (PathItem p in items.Skip(2)) p.LgTarget.Target.RobTarget.ConfigurationStatus = ConfigurationStatus.Valid;
                 AddIn.SelectRange(items[2], items[7]);
                 addIn.ItemMenu(items[2], "PTH_MENU_REMOVE_CONFIGURATION");
                 Assert.All(items.Skip(2), i => Assert.Equal(ConfigurationStatus.Off, i.LgTarget.Target.RobTarget.ConfigurationStatus));
                 Assert.Equal(2, dialogs.Messages.Count);
-                Log();
             }
         }
 
@@ -291,6 +270,107 @@ namespace Machining.Tests
                 addIn.ListMenu(view, "PTH_MENU_CLOSE_PATH");
                 Assert.Equal(0, addIn.PathView.ItemLists.OpenViewCount);
                 Assert.False(view.HasOpenNodes);
+            }
+        }
+
+        [Fact]
+        public void SetConfigurationChosenFromTheSolutionsOfTheTarget()
+        {
+            using (var addIn = new AddIn())
+            {
+                PathItem[] items = AddIn.Items(addIn.OpenPathForModify(addIn.WorkpieceFace(new Vector3(-1, 0, 0))));
+                AddIn.ClickItem(items[5]);
+                AddIn.ClickItem(items[5]);
+                addIn.ItemMenu(items[5], "PTH_TOOLBAR_CONFIG", "PTH_TOOLBAR_CONFIG_SET");
+                var form = addIn.TargetPanel<DRAVEVIO.Robotics.RSPP.Machining.RobotConfigurationTools.SetRobotConfig>();
+                var solutions = Field<ComboBox>(form, "m_Solutions");
+                Assert.NotEqual(solutions.Items.Count - 1, solutions.SelectedIndex);
+                solutions.SelectedIndex = solutions.Items.Count - 1;
+                double[] chosen = addIn.Task.Mechanism.GetJointValues();
+                string config = solutions.SelectedItem.ToString().Split(']')[0].Replace(" ", "") + "]";
+                Ui.Find<Button>(form, "m_Apply").PerformClick();
+
+                RsRobTarget target = items[5].LgTarget.Target.RobTarget;
+                Assert.Equal(ConfigurationStatus.NotInSync, target.ConfigurationStatus);
+                Assert.Equal(chosen, target.ConfigurationData.GetJointValues(), new Tolerance());
+                Assert.Equal(config, items[5].LgTarget.ConfigurationAsText);
+            }
+        }
+
+        [Fact]
+        public void CheckReachabilityGivesReachableTargetsAConfigurationAndNoOtherOne()
+        {
+            using (var addIn = new AddIn())
+            {
+                addIn.AddTrack();
+                PathItem[] items = AddIn.Items(addIn.OpenPathForModify(addIn.WorkpieceFace(new Vector3(-1, 0, 0))));
+                // The track cannot go to 5 m, so the target at items[6] cannot be reached.
+                items[6].LgTarget.Target.RobTarget.SetExternalAxes(new ExternalAxisValues { Eax_a = 5, Eax_b = 9e9, Eax_c = 9e9, Eax_d = 9e9, Eax_e = 9e9, Eax_f = 9e9 }, true);
+                AddIn.SelectRange(items[2], items[10]);
+                addIn.ItemMenu(items[2], "PTH_TOOLBAR_CONFIG", "PTH_TOOLBAR_CONFIG_CHECK");
+                addIn.AwaitOperation();
+
+                Assert.False(items[6].LgTarget.HasSolution);
+                Assert.Equal(ConfigurationStatus.NoSolution, items[6].LgTarget.Target.RobTarget.ConfigurationStatus);
+                foreach (PathItem p in items.Skip(2).Where(i => i != items[6]))
+                {
+                    Assert.Equal(ConfigurationStatus.Calculated, p.LgTarget.Target.RobTarget.ConfigurationStatus);
+                    Assert.Equal(6, p.LgTarget.Target.RobTarget.ConfigurationData.GetJointValues().Length);
+                }
+            }
+        }
+
+        [Fact]
+        public void JumpToPutsTheRobotAtTheTargetsSolution()
+        {
+            using (var addIn = new AddIn())
+            {
+                PathItem[] items = AddIn.Items(addIn.OpenPathForModify(addIn.WorkpieceFace(new Vector3(-1, 0, 0))));
+                AddIn.ClickItem(items[6]);
+                AddIn.ClickItem(items[6]);
+                addIn.ItemMenu(items[6], "PTH_MENU_JUMP_TO");
+                addIn.AwaitOperation();
+
+                Assert.Equal(items[6].LgTarget.Target.RobTarget.ConfigurationData.GetJointValues(), addIn.Task.Mechanism.GetJointValues(), new Tolerance());
+                Assert.True(addIn.Task.ActiveTool.Frame.GlobalMatrix.Translation.AlmostEquals(Pose(items[6]).Translation, 1e-9));
+            }
+        }
+
+        [Fact]
+        public void MoveToMovesTheRobotAlongTheRange()
+        {
+            using (var addIn = new AddIn())
+            {
+                PathItem[] items = AddIn.Items(addIn.OpenPathForModify(addIn.WorkpieceFace(new Vector3(-1, 0, 0))));
+                AddIn.SelectRange(items[4], items[7]);
+                addIn.ItemMenu(items[4], "PTH_MENU_MOVE_TO");
+                addIn.AwaitOperation();
+
+                Assert.True(addIn.Task.ActiveTool.Frame.GlobalMatrix.Translation.AlmostEquals(Pose(items[7]).Translation, 1e-9));
+            }
+        }
+
+        [Fact]
+        public void SimulateTheOpenPathAndStop()
+        {
+            using (var dialogs = new Dialogs())
+            using (var addIn = new AddIn())
+            {
+                addIn.OpenPathForModify(addIn.WorkpieceFace(new Vector3(-1, 0, 0)));
+                addIn.PathCommand("PTH_TOOLBAR_EXECUTE_SIMULATE_OPEN_PATHS");
+                DateTime end = DateTime.Now.AddSeconds(30);
+                while (Simulator.State != SimulationState.Running && DateTime.Now < end) Ui.Pump(50);
+                Assert.Equal(SimulationState.Running, Simulator.State);
+                Assert.Equal("PpTempSim", addIn.Task.EntryPoint);
+                double[] start = addIn.Task.Mechanism.GetJointValues();
+                Ui.Pump(1000);
+                Assert.NotEqual(start, addIn.Task.Mechanism.GetJointValues(), new Tolerance());
+
+                addIn.PathCommand("PTH_TOOLBAR_EXECUTE_STOP");
+                Assert.Equal(SimulationState.Ready, Simulator.State);
+                double[] stopped = addIn.Task.Mechanism.GetJointValues();
+                Ui.Pump(300);
+                Assert.Equal(stopped, addIn.Task.Mechanism.GetJointValues());
             }
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for the host's API: the controller SDK, discovery of and connection to the station's
 // virtual controllers, which run in-process: one per station controller, found by its system folder.
-// Also the mastership, operating mode, motors state, virtual panel and logon.
+// Also the mastership, operating mode, motors state, virtual panel and logon, and the calls a
+// routine of a controller program makes, which the simulation follows.
 
 using System;
 using System.Collections.Generic;
@@ -28,6 +29,32 @@ namespace DRAVEVIO.Robotics.Controllers
         internal RsIrc5Controller Station;
         internal ControllerOperatingMode OperatingMode = ControllerOperatingMode.Auto;
         internal ControllerState State = ControllerState.MotorsOff;
+
+        static VirtualController()
+        {
+            Simulator.ControllerRoutineCalls = RoutineCalls;
+        }
+
+        /// <summary>
+        /// The first word of each statement of the task's procedure of that name in the program of
+        /// the task's virtual controller, in order; null when there is no such procedure.
+        /// </summary>
+        private static IList<string> RoutineCalls(RsTask task, string routine)
+        {
+            RsIrc5Controller controller = task.Parent as RsIrc5Controller;
+            VirtualController vc = controller != null ? For(controller) : null;
+            Task t = vc != null ? vc.Rapid.FindTask(task.Name) : null;
+            if (t == null) return null;
+            foreach (Module m in t.Modules)
+                foreach (string block in m.Blocks)
+                {
+                    RapidSymbol s = RapidSymbol.FromBlock(block, m);
+                    if (s == null || s.Type != SymbolTypes.Procedure || !string.Equals(s.Name, routine, StringComparison.OrdinalIgnoreCase)) continue;
+                    string[] lines = block.Split('\n');
+                    return lines.Skip(1).Take(lines.Length - 2).Select(l => l.Trim().Split(' ', ';', ',')[0]).Where(w => w.Length > 0).ToList();
+                }
+            return null;
+        }
 
         private VirtualController(string systemDirectory)
         {
