@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using DRAVEVIO.Robotics.RobotStudio.Environment;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RSPP.Machining;
 using DRAVEVIO.Robotics.RSPP.Machining.PathLists;
 using DRAVEVIO.Robotics.RSPP.Machining.ppUserControls;
@@ -10,23 +12,38 @@ using DRAVEVIO.Robotics.RSPP.Machining.ToolWindows;
 
 namespace Machining.Tests
 {
-    /// <summary>The path view as the modify jobs use it: open a path, pick items, use their menu.</summary>
     public sealed partial class AddIn
     {
         /// <summary>
-        /// Generates a solution on the face (by default the block's +x side), opens its first path
-        /// in the path view with the browser's own command and returns the path view's active list.
+        /// Generates a solution on the face (by default the block's +x side; direction picks the
+        /// straight cutting direction by its index in the pattern page's list), opens its first
+        /// path in the path view with the browser's own command and returns the active list.
         /// </summary>
-        public ItemListView OpenPathForModify(DRAVEVIO.Robotics.RobotStudio.Stations.Face face = null, int direction = 0)
+        public ItemListView OpenPathForModify(Face face = null, int direction = 0)
         {
             TreeNode solution = GenerateSolution("Side", face ?? WorkpieceFace(new DRAVEVIO.Robotics.Math.Vector3(1, 0, 0)),
                 (wizard, page) => { if (page == 4 && direction > 0) Ui.Find<ComboBox>(Ui.Find<Control>(wizard, "Pattern_StraightFLPC"), "_selDirectionCtrl").SelectedIndex = direction; });
             ClickMenu(solution.Nodes[0], "BRW_POPUPMENU_PATH_OPEN");
             Ui.Pump();
-            return PathView.ItemLists.ActiveView;
+            return ModifyUi.View.ItemLists.ActiveView;
         }
 
-        public PathView PathView
+        /// <summary>Puts a track (one sliding axis, 0 to 2 m, logical axis 7) into the robot's task.</summary>
+        public void AddTrack()
+        {
+            Mechanism track = Mechanism.CreateExternalAxis(new[] { JointType.Prismatic }, new[] { 0.0 }, new[] { 2.0 });
+            track.Name = "Track";
+            track.Task = Task;
+            ((RsIrc5Controller)Task.Parent).MechanicalUnits.Add(new RsMechanicalUnit("TRACK_1", track, Task, new[] { 7 }, new[] { 0 }));
+        }
+    }
+
+    /// <summary>The path view as the modify jobs use it: pick items, use their menu and the toolbar.</summary>
+    public static class ModifyUi
+    {
+        private const BindingFlags Hidden = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        public static PathView View
         {
             get { return (PathView)MainClass.PathViewToolWindow.Control; }
         }
@@ -48,37 +65,60 @@ namespace Machining.Tests
         {
             ClickItem(from);
             if (!from.Selected) ClickItem(from);
-            var itemClick = (MulticastDelegate)typeof(PathItem).GetField("ItemClick", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(to);
+            var itemClick = (MulticastDelegate)typeof(PathItem).GetField("ItemClick", Hidden).GetValue(to);
             itemClick.DynamicInvoke(to, new PathItemEventData(to.Index, to.ItemType, PathItemEventData.ePathItemEvent.EditMoveFrom));
         }
 
         /// <summary>
-        /// Right-clicks the item's icon (or its connector, or the list's title with a list) and
-        /// clicks the entry of the path view's menu reached through those resource keys (a
-        /// submenu's key, then its entry's); a key that is no resource is the entry's own text.
+        /// Right-clicks the item's icon (or its connector, or the list's title) and clicks the
+        /// entry of the path view's menu reached through those resource keys (a submenu's key,
+        /// then its entry's); a key that is no resource is the entry's own text.
         /// </summary>
-        public void ItemMenu(PathItem item, params string[] keys) { Menu(Part(item, "m_Item"), keys); }
+        public static void ItemMenu(PathItem item, params string[] keys) { Menu(Part(item, "m_Item"), keys); }
 
-        public void ConnectorMenu(PathItem item, params string[] keys) { Menu(Part(item, "lbConnector"), keys); }
+        public static void ConnectorMenu(PathItem item, params string[] keys) { Menu(Part(item, "lbConnector"), keys); }
 
-        public void ListMenu(ItemListView view, params string[] keys) { Menu(Part(view, "m_TaskName"), keys); }
+        public static void ListMenu(ItemListView view, params string[] keys) { Menu(Part(view, "m_TaskName"), keys); }
 
-        private void Menu(Control control, string[] keys)
+        /// <summary>Clicks the path view's toolbar button with that id (as the toolbar has enabled it).</summary>
+        public static void Command(string id)
+        {
+            CommandBar bar = ((ToolBarControl)typeof(PathView).GetField("m_ToolStrip", Hidden).GetValue(View)).CommandBar;
+            bar.Controls.OfType<CommandBarButton>()
+                .Concat(bar.Controls.OfType<CommandBarPopup>().SelectMany(p => p.Controls.OfType<CommandBarButton>()))
+                .Single(b => b.Id == id).Execute();
+        }
+
+        /// <summary>Lets the path view's operation timer start the operation and waits until it is over.</summary>
+        public static void AwaitOperation()
+        {
+            FieldInfo running = typeof(PathView).GetField("_StopButtonActive", Hidden);
+            DateTime end = DateTime.Now.AddSeconds(60);
+            do Ui.Pump(200); while ((bool)running.GetValue(View) && DateTime.Now < end);
+        }
+
+        /// <summary>The panel the path target window shows.</summary>
+        public static T TargetPanel<T>() where T : Control
+        {
+            return MainClass.PathTargetViewToolWindow.Control.Controls.OfType<T>().Single();
+        }
+
+        private static void Menu(Control control, string[] keys)
         {
             Click(control, MouseButtons.Right);
-            var menu = (ContextMenuStrip)typeof(PathView).GetField("m_Menu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(PathView);
+            var menu = (ContextMenuStrip)typeof(PathView).GetField("m_Menu", Hidden).GetValue(View);
             // The path view shows its menu on the clicked list; Mono's menu does not record the
             // control it is shown on (the .NET one does), so it is told here.
             Control list = control;
             while (!(list is ItemListView)) list = list.Parent;
             if (menu.SourceControl == null)
-                typeof(ContextMenuStrip).GetMethod("SetSourceControl", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(menu, new object[] { list });
+                typeof(ContextMenuStrip).GetMethod("SetSourceControl", Hidden).Invoke(menu, new object[] { list });
             IEnumerable<ToolStripItem> items = menu.Items.Cast<ToolStripItem>();
             ToolStripItem entry = null;
             foreach (string key in keys)
             {
                 entry = items.FirstOrDefault(i => i.Text == ResManager.GetString(key));
-                Assert(entry != null, "no menu entry " + key + " in " + string.Join(", ", items.Select(i => i.Text)));
+                if (entry == null) throw new InvalidOperationException("no menu entry " + key + " in " + string.Join(", ", items.Select(i => i.Text)));
                 var sub = entry as ToolStripMenuItem;
                 items = sub == null ? Enumerable.Empty<ToolStripItem>() : sub.DropDownItems.Cast<ToolStripItem>();
             }
@@ -89,54 +129,14 @@ namespace Machining.Tests
 
         private static Control Part(Control owner, string field)
         {
-            return (Control)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+            return (Control)owner.GetType().GetField(field, Hidden).GetValue(owner);
         }
 
         private static void Click(Control control, MouseButtons button)
         {
             var args = new MouseEventArgs(button, 1, 2, 2, 0);
-            Raise(control, "OnMouseDown", args);
-            Raise(control, "OnClick", args);
-            Raise(control, "OnMouseUp", args);
-        }
-
-        /// <summary>Clicks the path view's toolbar button with that id (as the toolbar has enabled it).</summary>
-        public void PathCommand(string id)
-        {
-            var bar = ((DRAVEVIO.Robotics.RobotStudio.Environment.ToolBarControl)typeof(PathView).GetField("m_ToolStrip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(PathView)).CommandBar;
-            var buttons = bar.Controls.OfType<DRAVEVIO.Robotics.RobotStudio.Environment.CommandBarButton>()
-                .Concat(bar.Controls.OfType<DRAVEVIO.Robotics.RobotStudio.Environment.CommandBarPopup>().SelectMany(p => p.Controls.OfType<DRAVEVIO.Robotics.RobotStudio.Environment.CommandBarButton>()));
-            buttons.Single(b => b.Id == id).Execute();
-        }
-
-        /// <summary>Lets the path view's operation timer start the operation and waits until it is over.</summary>
-        public void AwaitOperation()
-        {
-            FieldInfo running = typeof(PathView).GetField("_StopButtonActive", BindingFlags.Instance | BindingFlags.NonPublic);
-            DateTime end = DateTime.Now.AddSeconds(60);
-            do Ui.Pump(200); while ((bool)running.GetValue(PathView) && DateTime.Now < end);
-        }
-
-        /// <summary>Puts a track (one sliding axis, 0 to 2 m, logical axis 7) into the robot's task.</summary>
-        public void AddTrack()
-        {
-            var track = DRAVEVIO.Robotics.RobotStudio.Stations.Mechanism.CreateExternalAxis(
-                new[] { DRAVEVIO.Robotics.RobotStudio.Stations.JointType.Prismatic }, new[] { 0.0 }, new[] { 2.0 });
-            track.Name = "Track";
-            track.Task = Task;
-            ((DRAVEVIO.Robotics.RobotStudio.Stations.RsIrc5Controller)Task.Parent).MechanicalUnits.Add(
-                new DRAVEVIO.Robotics.RobotStudio.Stations.RsMechanicalUnit("TRACK_1", track, Task, new[] { 7 }, new[] { 0 }));
-        }
-
-        /// <summary>The panel the path target window shows.</summary>
-        public T TargetPanel<T>() where T : Control
-        {
-            return MainClass.PathTargetViewToolWindow.Control.Controls.OfType<T>().Single();
-        }
-
-        private static void Raise(Control control, string method, EventArgs args)
-        {
-            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
+            foreach (string method in new[] { "OnMouseDown", "OnClick", "OnMouseUp" })
+                typeof(Control).GetMethod(method, Hidden).Invoke(control, new object[] { args });
         }
     }
 }

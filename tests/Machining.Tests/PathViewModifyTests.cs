@@ -30,11 +30,11 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                PathItem[] items = AddIn.Items(addIn.OpenPathForModify());
+                PathItem[] items = ModifyUi.Items(addIn.OpenPathForModify());
                 Matrix4[] before = items.Where(i => i.HasTarget).Select(Pose).ToArray();
-                AddIn.SelectRange(items[2], items[10]);
-                addIn.ItemMenu(items[5], "PTH_TOOLBAR_EDIT", "PTH_MENU_MODIFY_RCS_POS");
-                var panel = addIn.TargetPanel<FormModifyRcsPos>();
+                ModifyUi.SelectRange(items[2], items[10]);
+                ModifyUi.ItemMenu(items[5], "PTH_TOOLBAR_EDIT", "PTH_MENU_MODIFY_RCS_POS");
+                var panel = ModifyUi.TargetPanel<FormModifyRcsPos>();
                 TreeView mask = Field<TreeView>(panel.Ctrl, "m_MaskSel");
                 mask.Nodes[0].Checked = false;
                 mask.Nodes[1].Checked = false;
@@ -55,11 +55,11 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                PathItem[] items = AddIn.Items(addIn.OpenPathForModify());
+                PathItem[] items = ModifyUi.Items(addIn.OpenPathForModify());
                 Matrix4[] before = items.Select(i => i.HasTarget ? Pose(i) : Matrix4.Identity).ToArray();
-                AddIn.SelectRange(items[5], items[7]);
-                addIn.ItemMenu(items[5], "PTH_TOOLBAR_EDIT", "PTH_MENU_MODIFY_RCS_ROT");
-                var panel = addIn.TargetPanel<FormModifyRcsRot>();
+                ModifyUi.SelectRange(items[5], items[7]);
+                ModifyUi.ItemMenu(items[5], "PTH_TOOLBAR_EDIT", "PTH_MENU_MODIFY_RCS_ROT");
+                var panel = ModifyUi.TargetPanel<FormModifyRcsRot>();
                 Field<CheckBox>(panel.Ctrl, "m_ModRelative").Checked = true;
                 Field<NumericTextBoxArray>(panel.Ctrl, "m_Rotation")[0].Value = 10;
                 Ui.Find<Button>(panel, "m_Apply").PerformClick();
@@ -80,11 +80,11 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                PathItem[] items = AddIn.Items(addIn.OpenPathForModify());
+                PathItem[] items = ModifyUi.Items(addIn.OpenPathForModify());
                 Vector3[] before = items.Select(i => i.HasTarget ? i.LgTarget.Offset : new Vector3()).ToArray();
-                AddIn.SelectRange(items[5], items[7]);
-                addIn.ItemMenu(items[5], "PTH_TOOLBAR_EDIT", "PTH_MENU_MODIFY_OFFSET");
-                var panel = addIn.TargetPanel<FormModifyOffset>();
+                ModifyUi.SelectRange(items[5], items[7]);
+                ModifyUi.ItemMenu(items[5], "PTH_TOOLBAR_EDIT", "PTH_MENU_MODIFY_OFFSET");
+                var panel = ModifyUi.TargetPanel<FormModifyOffset>();
                 TreeView mask = Field<TreeView>(panel, "m_MaskSel");
                 mask.Nodes[0].Nodes[0].Checked = false;
                 mask.Nodes[0].Nodes[1].Checked = false;
@@ -109,10 +109,10 @@ namespace Machining.Tests
             using (var addIn = new AddIn())
             {
                 addIn.AddTrack();
-                PathItem[] items = AddIn.Items(addIn.OpenPathForModify());
-                AddIn.SelectRange(items[5], items[7]);
-                addIn.ItemMenu(items[5], "PTH_TOOLBAR_EDIT", "PTH_MENU_MODIFY_EXT_AXES");
-                var panel = addIn.TargetPanel<FormModifyExtAxes>();
+                PathItem[] items = ModifyUi.Items(addIn.OpenPathForModify());
+                ModifyUi.SelectRange(items[5], items[7]);
+                ModifyUi.ItemMenu(items[5], "PTH_TOOLBAR_EDIT", "PTH_MENU_MODIFY_EXT_AXES");
+                var panel = ModifyUi.TargetPanel<FormModifyExtAxes>();
                 Ui.Find<NumericTextBox>(panel, "m_ExtAxesValues_0").Value = 500;
                 Ui.Find<Button>(panel, "m_Apply").PerformClick();
 
@@ -126,10 +126,10 @@ namespace Machining.Tests
             using (var addIn = new AddIn())
             {
                 addIn.AddTrack();
-                PathItem[] items = AddIn.Items(addIn.OpenPathForModify());
-                AddIn.SelectRange(items[2], items[10]);
-                addIn.ItemMenu(items[5], "PTH_TOOLBAR_EDIT", "PTH_MENU_MODIFY_INTERPOLATE_EXT_AXES");
-                var panel = addIn.TargetPanel<FormModifyInterpolateExtAxes>();
+                PathItem[] items = ModifyUi.Items(addIn.OpenPathForModify());
+                ModifyUi.SelectRange(items[2], items[10]);
+                ModifyUi.ItemMenu(items[5], "PTH_TOOLBAR_EDIT", "PTH_MENU_MODIFY_INTERPOLATE_EXT_AXES");
+                var panel = ModifyUi.TargetPanel<FormModifyInterpolateExtAxes>();
                 Ui.Find<NumericTextBox>(panel, "m_ExtAxesStartValues_0").Value = 200;
                 Ui.Find<NumericTextBox>(panel, "m_ExtAxesEndValues_0").Value = 800;
                 Ui.Find<Button>(panel, "m_Apply").PerformClick();
@@ -153,17 +153,17 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                PathItem[] items = AddIn.Items(addIn.OpenPathForModify());
-                AddIn.ClickItem(items[2]);
-                AddIn.ClickItem(items[2]);
-                addIn.ItemMenu(items[2], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_AIR_INSTRUCTION");
+                PathItem[] items = ModifyUi.Items(addIn.OpenPathForModify());
+                ModifyUi.ClickItem(items[2]);
+                ModifyUi.ClickItem(items[2]);
+                ModifyUi.ItemMenu(items[2], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_AIR_INSTRUCTION");
                 Assert.Equal(1, items[2].LgTarget.InstructionType);
-                addIn.ItemMenu(items[2], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_APPROACH_INSTRUCTION");
+                ModifyUi.ItemMenu(items[2], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_APPROACH_INSTRUCTION");
                 Assert.Equal(8, items[2].LgTarget.InstructionType);
-                AddIn.ClickItem(items[10]);
-                addIn.ItemMenu(items[10], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_AIR_INSTRUCTION");
+                ModifyUi.ClickItem(items[10]);
+                ModifyUi.ItemMenu(items[10], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_AIR_INSTRUCTION");
                 Assert.Equal(1, items[10].LgTarget.InstructionType);
-                addIn.ItemMenu(items[10], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_DEPART_INSTRUCTION");
+                ModifyUi.ItemMenu(items[10], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_DEPART_INSTRUCTION");
                 Assert.Equal(16, items[10].LgTarget.InstructionType);
             }
         }
@@ -173,20 +173,20 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                PathItem[] items = AddIn.Items(addIn.OpenPathForModify(addIn.WorkpieceFaces[6], 5));
+                PathItem[] items = ModifyUi.Items(addIn.OpenPathForModify(addIn.WorkpieceFaces[6], 5));
                 string linear = Moves(addIn);
-                AddIn.ClickItem(items[3]);
-                AddIn.ClickItem(items[3]);
-                addIn.ItemMenu(items[3], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_JOINT_MOVE");
+                ModifyUi.ClickItem(items[3]);
+                ModifyUi.ClickItem(items[3]);
+                ModifyUi.ItemMenu(items[3], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_JOINT_MOVE");
                 Assert.Equal(linear.Replace("MoveL:p12", "MoveJ:p12"), Moves(addIn));
-                addIn.ItemMenu(items[3], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_LINEAR_MOVE");
+                ModifyUi.ItemMenu(items[3], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_LINEAR_MOVE");
                 Assert.Equal(linear, Moves(addIn));
-                AddIn.SelectRange(items[7], items[8]);
-                addIn.ItemMenu(items[7], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_FROM_LINEAR_TO_CIRCULAR");
+                ModifyUi.SelectRange(items[7], items[8]);
+                ModifyUi.ItemMenu(items[7], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_FROM_LINEAR_TO_CIRCULAR");
                 Assert.Equal(linear.Replace("MoveL:p3 MoveL:p4", "MoveC:p3,p4"), Moves(addIn));
-                items = AddIn.Items(addIn.PathView.ItemLists.ActiveView);
-                AddIn.SelectRange(items[7], items[8]);
-                addIn.ItemMenu(items[7], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_FROM_CIRCULAR_TO_LINEAR");
+                items = ModifyUi.Items(ModifyUi.View.ItemLists.ActiveView);
+                ModifyUi.SelectRange(items[7], items[8]);
+                ModifyUi.ItemMenu(items[7], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_FROM_CIRCULAR_TO_LINEAR");
                 Assert.Equal(linear, Moves(addIn));
             }
         }
@@ -197,18 +197,18 @@ namespace Machining.Tests
             using (var addIn = new AddIn())
             using (var dialogs = new Dialogs { Answer = DialogResult.Yes })
             {
-                PathItem[] items = AddIn.Items(addIn.OpenPathForModify(addIn.WorkpieceFaces[6], 5));
-                AddIn.ClickItem(items[8]);
-                AddIn.ClickItem(items[8]);
-                addIn.ItemMenu(items[8], "PTH_MENU_DELETE_ITEM");
-                items = AddIn.Items(addIn.PathView.ItemLists.ActiveView);
-                AddIn.SelectRange(items[7], items[8]);
-                addIn.ItemMenu(items[7], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_FROM_LINEAR_TO_CIRCULAR");
-                items = AddIn.Items(addIn.PathView.ItemLists.ActiveView);
+                PathItem[] items = ModifyUi.Items(addIn.OpenPathForModify(addIn.WorkpieceFaces[6], 5));
+                ModifyUi.ClickItem(items[8]);
+                ModifyUi.ClickItem(items[8]);
+                ModifyUi.ItemMenu(items[8], "PTH_MENU_DELETE_ITEM");
+                items = ModifyUi.Items(ModifyUi.View.ItemLists.ActiveView);
+                ModifyUi.SelectRange(items[7], items[8]);
+                ModifyUi.ItemMenu(items[7], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_FROM_LINEAR_TO_CIRCULAR");
+                items = ModifyUi.Items(ModifyUi.View.ItemLists.ActiveView);
                 Vector3 from = Pose(items[6]).Translation, to = Pose(items[8]).Translation, was = Pose(items[7]).Translation;
                 Assert.Equal("MoveL:p1 MoveL:p2 MoveC:p3,p5 MoveL:p6", string.Join(" ", Moves(addIn).Split(' ').Skip(3).Take(4)));
-                AddIn.ClickItem(items[7]);
-                addIn.ItemMenu(items[7], "PTH_TOOLBAR_EDIT", "PTH_MENU_ADJUST_CIRCLE_POINT");
+                ModifyUi.ClickItem(items[7]);
+                ModifyUi.ItemMenu(items[7], "PTH_TOOLBAR_EDIT", "PTH_MENU_ADJUST_CIRCLE_POINT");
                 Vector3 now = Pose(items[7]).Translation;
                 Assert.Equal(now.Subtract(from).Length(), now.Subtract(to).Length(), 9);
                 Assert.NotEqual(was.Subtract(from).Length(), was.Subtract(to).Length(), 6);
@@ -220,11 +220,11 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                PathItem[] items = AddIn.Items(addIn.OpenPathForModify());
-                AddIn.ClickItem(items[4]);
-                AddIn.ClickItem(items[4]);
+                PathItem[] items = ModifyUi.Items(addIn.OpenPathForModify());
+                ModifyUi.ClickItem(items[4]);
+                ModifyUi.ClickItem(items[4]);
                 Assert.Equal(0.01, Pose(items[4]).Translation.Subtract(Pose(items[5]).Translation).Length(), 9);
-                addIn.ConnectorMenu(items[4], ResManager.GetString("PTH_MENU_SET_APP_DISTANCE") + ": 30 mm");
+                ModifyUi.ConnectorMenu(items[4], ResManager.GetString("PTH_MENU_SET_APP_DISTANCE") + ": 30 mm");
                 Assert.Equal(0.03, Pose(items[4]).Translation.Subtract(Pose(items[5]).Translation).Length(), 9);
             }
         }
@@ -235,16 +235,16 @@ namespace Machining.Tests
             using (var addIn = new AddIn())
             using (var dialogs = new Dialogs { Answer = DialogResult.Yes })
             {
-                PathItem[] items = AddIn.Items(addIn.OpenPathForModify());
-                AddIn.SelectRange(items[8], items[10]);
-                addIn.ItemMenu(items[8], "PTH_MENU_DELETE_ITEM");
+                PathItem[] items = ModifyUi.Items(addIn.OpenPathForModify());
+                ModifyUi.SelectRange(items[8], items[10]);
+                ModifyUi.ItemMenu(items[8], "PTH_MENU_DELETE_ITEM");
                 Assert.Equal("MoveL:p4 MoveL:p5 MoveL:p6 MoveL:p1 MoveL:p2 MoveL:p3", Moves(addIn));
                 Assert.DoesNotContain(addIn.Task.Targets.Cast<RsTarget>(), t => new[] { "p7", "p8", "p9" }.Contains(t.Name));
 
-                items = AddIn.Items(addIn.PathView.ItemLists.ActiveView);
+                items = ModifyUi.Items(ModifyUi.View.ItemLists.ActiveView);
                 foreach (PathItem p in items.Skip(2)) p.LgTarget.Target.RobTarget.ConfigurationStatus = ConfigurationStatus.Valid;
-                AddIn.SelectRange(items[2], items[7]);
-                addIn.ItemMenu(items[2], "PTH_MENU_REMOVE_CONFIGURATION");
+                ModifyUi.SelectRange(items[2], items[7]);
+                ModifyUi.ItemMenu(items[2], "PTH_MENU_REMOVE_CONFIGURATION");
                 Assert.All(items.Skip(2), i => Assert.Equal(ConfigurationStatus.Off, i.LgTarget.Target.RobTarget.ConfigurationStatus));
                 Assert.Equal(2, dialogs.Messages.Count);
             }
@@ -257,18 +257,18 @@ namespace Machining.Tests
             using (var dialogs = new Dialogs())
             {
                 ItemListView view = addIn.OpenPathForModify();
-                PathItem[] items = AddIn.Items(view);
-                AddIn.ClickItem(items[5]);
-                AddIn.ClickItem(items[5]);
-                addIn.ItemMenu(items[5], "PTH_MENU_SET_TARGET_REF_AS_UCS");
+                PathItem[] items = ModifyUi.Items(view);
+                ModifyUi.ClickItem(items[5]);
+                ModifyUi.ClickItem(items[5]);
+                ModifyUi.ItemMenu(items[5], "PTH_MENU_SET_TARGET_REF_AS_UCS");
                 Assert.Same(items[5].LgTarget.Target.ReferenceFrame, addIn.Station.UCS);
 
-                addIn.ConnectorMenu(items[1], "PTH_MENU_SELECT_THIS_PATH");
+                ModifyUi.ConnectorMenu(items[1], "PTH_MENU_SELECT_THIS_PATH");
                 Assert.Equal(new[] { 1, 10 }, new[] { view.SelectedIndexMin, view.SelectedIndexMax });
                 Assert.True(items.Skip(3).All(i => i.Marked));
 
-                addIn.ListMenu(view, "PTH_MENU_CLOSE_PATH");
-                Assert.Equal(0, addIn.PathView.ItemLists.OpenViewCount);
+                ModifyUi.ListMenu(view, "PTH_MENU_CLOSE_PATH");
+                Assert.Equal(0, ModifyUi.View.ItemLists.OpenViewCount);
                 Assert.False(view.HasOpenNodes);
             }
         }
@@ -278,11 +278,11 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                PathItem[] items = AddIn.Items(addIn.OpenPathForModify(addIn.WorkpieceFace(new Vector3(-1, 0, 0))));
-                AddIn.ClickItem(items[5]);
-                AddIn.ClickItem(items[5]);
-                addIn.ItemMenu(items[5], "PTH_TOOLBAR_CONFIG", "PTH_TOOLBAR_CONFIG_SET");
-                var form = addIn.TargetPanel<DRAVEVIO.Robotics.RSPP.Machining.RobotConfigurationTools.SetRobotConfig>();
+                PathItem[] items = ModifyUi.Items(addIn.OpenPathForModify(addIn.WorkpieceFace(new Vector3(-1, 0, 0))));
+                ModifyUi.ClickItem(items[5]);
+                ModifyUi.ClickItem(items[5]);
+                ModifyUi.ItemMenu(items[5], "PTH_TOOLBAR_CONFIG", "PTH_TOOLBAR_CONFIG_SET");
+                var form = ModifyUi.TargetPanel<DRAVEVIO.Robotics.RSPP.Machining.RobotConfigurationTools.SetRobotConfig>();
                 var solutions = Field<ComboBox>(form, "m_Solutions");
                 Assert.NotEqual(solutions.Items.Count - 1, solutions.SelectedIndex);
                 solutions.SelectedIndex = solutions.Items.Count - 1;
@@ -303,12 +303,12 @@ namespace Machining.Tests
             using (var addIn = new AddIn())
             {
                 addIn.AddTrack();
-                PathItem[] items = AddIn.Items(addIn.OpenPathForModify(addIn.WorkpieceFace(new Vector3(-1, 0, 0))));
+                PathItem[] items = ModifyUi.Items(addIn.OpenPathForModify(addIn.WorkpieceFace(new Vector3(-1, 0, 0))));
                 // The track cannot go to 5 m, so the target at items[6] cannot be reached.
                 items[6].LgTarget.Target.RobTarget.SetExternalAxes(new ExternalAxisValues { Eax_a = 5, Eax_b = 9e9, Eax_c = 9e9, Eax_d = 9e9, Eax_e = 9e9, Eax_f = 9e9 }, true);
-                AddIn.SelectRange(items[2], items[10]);
-                addIn.ItemMenu(items[2], "PTH_TOOLBAR_CONFIG", "PTH_TOOLBAR_CONFIG_CHECK");
-                addIn.AwaitOperation();
+                ModifyUi.SelectRange(items[2], items[10]);
+                ModifyUi.ItemMenu(items[2], "PTH_TOOLBAR_CONFIG", "PTH_TOOLBAR_CONFIG_CHECK");
+                ModifyUi.AwaitOperation();
 
                 Assert.False(items[6].LgTarget.HasSolution);
                 Assert.Equal(ConfigurationStatus.NoSolution, items[6].LgTarget.Target.RobTarget.ConfigurationStatus);
@@ -325,11 +325,11 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                PathItem[] items = AddIn.Items(addIn.OpenPathForModify(addIn.WorkpieceFace(new Vector3(-1, 0, 0))));
-                AddIn.ClickItem(items[6]);
-                AddIn.ClickItem(items[6]);
-                addIn.ItemMenu(items[6], "PTH_MENU_JUMP_TO");
-                addIn.AwaitOperation();
+                PathItem[] items = ModifyUi.Items(addIn.OpenPathForModify(addIn.WorkpieceFace(new Vector3(-1, 0, 0))));
+                ModifyUi.ClickItem(items[6]);
+                ModifyUi.ClickItem(items[6]);
+                ModifyUi.ItemMenu(items[6], "PTH_MENU_JUMP_TO");
+                ModifyUi.AwaitOperation();
 
                 Assert.Equal(items[6].LgTarget.Target.RobTarget.ConfigurationData.GetJointValues(), addIn.Task.Mechanism.GetJointValues(), new Tolerance());
                 Assert.True(addIn.Task.ActiveTool.Frame.GlobalMatrix.Translation.AlmostEquals(Pose(items[6]).Translation, 1e-9));
@@ -341,10 +341,10 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                PathItem[] items = AddIn.Items(addIn.OpenPathForModify(addIn.WorkpieceFace(new Vector3(-1, 0, 0))));
-                AddIn.SelectRange(items[4], items[7]);
-                addIn.ItemMenu(items[4], "PTH_MENU_MOVE_TO");
-                addIn.AwaitOperation();
+                PathItem[] items = ModifyUi.Items(addIn.OpenPathForModify(addIn.WorkpieceFace(new Vector3(-1, 0, 0))));
+                ModifyUi.SelectRange(items[4], items[7]);
+                ModifyUi.ItemMenu(items[4], "PTH_MENU_MOVE_TO");
+                ModifyUi.AwaitOperation();
 
                 Assert.True(addIn.Task.ActiveTool.Frame.GlobalMatrix.Translation.AlmostEquals(Pose(items[7]).Translation, 1e-9));
             }
@@ -357,7 +357,7 @@ namespace Machining.Tests
             using (var addIn = new AddIn())
             {
                 addIn.OpenPathForModify(addIn.WorkpieceFace(new Vector3(-1, 0, 0)));
-                addIn.PathCommand("PTH_TOOLBAR_EXECUTE_SIMULATE_OPEN_PATHS");
+                ModifyUi.Command("PTH_TOOLBAR_EXECUTE_SIMULATE_OPEN_PATHS");
                 DateTime end = DateTime.Now.AddSeconds(30);
                 while (Simulator.State != SimulationState.Running && DateTime.Now < end) Ui.Pump(50);
                 Assert.Equal(SimulationState.Running, Simulator.State);
@@ -366,7 +366,7 @@ namespace Machining.Tests
                 Ui.Pump(1000);
                 Assert.NotEqual(start, addIn.Task.Mechanism.GetJointValues(), new Tolerance());
 
-                addIn.PathCommand("PTH_TOOLBAR_EXECUTE_STOP");
+                ModifyUi.Command("PTH_TOOLBAR_EXECUTE_STOP");
                 Assert.Equal(SimulationState.Ready, Simulator.State);
                 double[] stopped = addIn.Task.Mechanism.GetJointValues();
                 Ui.Pump(300);
