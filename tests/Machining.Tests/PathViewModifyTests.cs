@@ -116,7 +116,8 @@ namespace Machining.Tests
                 Ui.Find<NumericTextBox>(panel, "m_ExtAxesValues_0").Value = 500;
                 Ui.Find<Button>(panel, "m_Apply").PerformClick();
 
-                Assert.Equal(new[] { 9e9, 0.5, 0.5, 0.5, 9e9 }, items.Skip(4).Take(5).Select(Track));
+                // The range is a pass from its start to its end; its approach and depart follow them.
+                Assert.Equal(new[] { 9e9, 0.5, 0.5, 0.5, 0.5, 0.5, 9e9 }, items.Skip(3).Take(7).Select(Track));
             }
         }
 
