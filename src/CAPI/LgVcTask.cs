@@ -481,8 +481,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
                 ppModuleInfo ppModuleInfo = new ppModuleInfo("mPpTempSim", false, true);
                 string TempPath = System.IO.Path.GetTempPath();
                 // Same steps as SetProgramName: reload a program named ProgramName holding only an
-                // empty mPpTempSim module, then remove that module, so the task ends with an empty
-                // program of that name.
+                // empty mPpTempSim module, then remove that module, so the task's program takes
+                // that name again and keeps its other modules.
                 string mProgramFile = TempPath + ProgramName + ".pgf";
 
                 pvDeleteFile(mProgramFile);

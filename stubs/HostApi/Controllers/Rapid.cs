@@ -138,7 +138,9 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
 
         /// <summary>
         /// Loads a program file: an XML "Program" element with an "entry" routine and "Module"
-        /// elements naming module files beside it. The program replaces the task's current one.
+        /// elements naming module files beside it. The task takes the program's name and entry;
+        /// its modules replace loaded modules of the same name, and other loaded modules stay
+        /// (DeleteProgram unloads them).
         /// </summary>
         public void LoadProgramFromFile(string fileName, RapidLoadMode mode)
         {
@@ -150,7 +152,6 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
             List<Module> loaded = new List<Module>();
             foreach (XElement e in program.Elements().Where(x => x.Name.LocalName == "Module"))
                 loaded.Add(Module.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(file), LocalPath(e.Value.Trim()))), this));
-            Modules.RemoveAll(m => !m.IsSystem);
             foreach (Module m in loaded)
                 Put(m);
             programName = Path.GetFileNameWithoutExtension(file);

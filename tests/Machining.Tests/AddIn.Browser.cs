@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DRAVEVIO.Robotics.Math;
+using DRAVEVIO.Robotics.RobotStudio;
+
+namespace Machining.Tests
+{
+    /// <summary>What a user does in the browser's tree beyond right-clicks: rename, drag and drop, file dialogs.</summary>
+    public sealed partial class AddIn
+    {
+        /// <summary>
+        /// A solution made with the wizard on the block's x = 1 side, after the main window has
+        /// laid out the add-in's windows (a tree that is not shown raises no AfterSelect).
+        /// </summary>
+        public TreeNode Solution()
+        {
+            Ui.Pump();
+            return GenerateSolution("Side", WorkpieceFace(new Vector3(1, 0, 0)));
+        }
+
+        /// <summary>Clicks Rename on the node, types the label into the tree's edit box and ends the edit.</summary>
+        public void Rename(TreeNode node, string label)
+        {
+            ClickMenu(node, "BRW_POPUPMENU_RENAME");
+            var box = (TextBox)typeof(TreeView).GetField("edit_text_box", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(node.TreeView);
+            box.Text = label;
+            node.EndEdit(false);
+        }
+
+        /// <summary>Drags the node onto the target as the tree reports it: drag over, then drop, with one event data.</summary>
+        public void Drag(TreeNode node, TreeNode target, DragDropEffects allowed)
+        {
+            TreeView tree = target.TreeView;
+            target.EnsureVisible();
+            Ui.Pump();
+            var at = tree.PointToScreen(new System.Drawing.Point(target.Bounds.Left + 2, target.Bounds.Top + target.Bounds.Height / 2));
+            var e = new DragEventArgs(new DataObject(node), 1, at.X, at.Y, allowed, DragDropEffects.None);
+            typeof(Control).GetMethod("OnDragOver", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { e });
+            typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { e });
+        }
+
+        /// <summary>
+        /// A file dialog handler for Dialogs: the host's file dialogs run in a modal form that
+        /// belongs to the dialog component; the handler names the file and confirms.
+        /// </summary>
+        public static Action<Form> FileDialog(string fileName)
+        {
+            return form =>
+            {
+                var dialog = (FileDialog)form.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                dialog.FileName = fileName;
+                form.DialogResult = DialogResult.OK;
+            };
+        }
+
+        /// <summary>The error lines logged since the mark (a count of Logger.Messages).</summary>
+        public static string[] ErrorsSince(int mark)
+        {
+            return Logger.Messages.Skip(mark).Where(m => m.Severity == LogMessageSeverity.Error).Select(m => m.Text).ToArray();
+        }
+
+        public static string Dump(TreeNode node, string indent = "")
+        {
+            string s = indent + node.Text + " [" + (node.Tag == null ? "" : node.Tag.GetType().Name) + "]\n";
+            foreach (TreeNode n in node.Nodes) s += Dump(n, indent + "  ");
+            return s;
+        }
+    }
+}
