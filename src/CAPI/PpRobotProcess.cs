@@ -11,11 +11,14 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
     {
         /// <summary>
         /// Generic comes first, so a template whose stored type is missing counts as Generic.
+        /// GeneralProcess is the same kind: the template import keeps default(RobotProcessType),
+        /// the template properties form edits GeneralProcess, and the force-control export calls
+        /// Generic the normal process.
         /// </summary>
         public enum RobotProcessType
         {
             Generic = 0,
-            GeneralProcess = 1,
+            GeneralProcess = Generic,
             Machining_SpdChg = 2,
             Machining = 4,
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -43,23 +44,28 @@ namespace Machining.Tests
         }
 
         /// <summary>
-        /// A file dialog handler for Dialogs: the host's file dialogs run in a modal form that
-        /// belongs to the dialog component; the handler names the file and confirms.
+        /// A handler for Dialogs that answers a file dialog: under Mono the dialog runs in a modal
+        /// form of its own; the handler types the file name into its name box and clicks its
+        /// Open/Save button, as a user does. The name is given as the host's dialogs give it, with
+        /// a backslash before the file name (the add-in cuts names there; Mono maps it on access).
         /// </summary>
         public static Action<Form> FileDialog(string fileName)
         {
+            fileName = Path.GetDirectoryName(fileName) + "\\" + Path.GetFileName(fileName);
             return form =>
             {
-                var dialog = (FileDialog)form.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-                dialog.FileName = fileName;
-                form.DialogResult = DialogResult.OK;
+                object dialog = form.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                Func<string, Control> field = name => (Control)typeof(FileDialog).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+                field("fileNameComboBox").Text = fileName;
+                ((Button)field("openSaveButton")).PerformClick();
             };
         }
 
-        /// <summary>The error lines logged since the mark (a count of Logger.Messages).</summary>
-        public static string[] ErrorsSince(int mark)
+        /// <summary>Fails with the errors logged since the mark (a count of Logger.Messages), if any.</summary>
+        public static void NoErrorsSince(int mark)
         {
-            return Logger.Messages.Skip(mark).Where(m => m.Severity == LogMessageSeverity.Error).Select(m => m.Text).ToArray();
+            string[] errors = Logger.Messages.Skip(mark).Where(m => m.Severity == LogMessageSeverity.Error).Select(m => m.Text).ToArray();
+            Assert(errors.Length == 0, string.Join(" | ", errors));
         }
 
         public static string Dump(TreeNode node, string indent = "")

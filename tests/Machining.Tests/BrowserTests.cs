@@ -48,7 +48,7 @@ namespace Machining.Tests
                 int mark = Logger.Messages.Count;
                 using (var dialogs = new Dialogs { Answer = DialogResult.Yes })
                     addIn.ClickMenu(addIn.Node(), "BRW_POPUPMENU_ROBOT_SYNC_TO_VC");
-                Assert.Empty(AddIn.ErrorsSince(mark));
+                AddIn.NoErrorsSince(mark);
                 string program = string.Join("\n", VcModules().Where(m => !m.IsSystem).Select(m => m.Text));
                 Assert.Contains("PROC Solution_1", program);
                 Assert.Contains("PROC Path_10", program);
@@ -56,7 +56,7 @@ namespace Machining.Tests
 
                 using (var dialogs = new Dialogs { Answer = DialogResult.Yes })
                     addIn.ClickMenu(addIn.Node(), "BRW_POPUPMENU_ROBOT_CLEAN_VC");
-                Assert.Empty(AddIn.ErrorsSince(mark));
+                AddIn.NoErrorsSince(mark);
                 Assert.All(VcModules(), m => Assert.True(m.IsSystem, m.Name));
                 Assert.NotEmpty(VcModules());
             }
@@ -92,8 +92,8 @@ namespace Machining.Tests
                 addIn.Rename(addIn.Node("Surfaces", "Side"), "Flank");
                 addIn.Rename(addIn.Node("Templates", "Process templates", "NormalProcess"), "Finish");
                 addIn.Rename(addIn.Node("Templates", "Approach depart templates", "Vertical"), "Upright");
-                addIn.Rename(addIn.Node("Templates", "Path generation settings templates", "Default"), "Fine");
-                Assert.Empty(AddIn.ErrorsSince(mark));
+                addIn.Rename(addIn.Node("Templates", "Path generation settings templates", "Standard"), "Fine");
+                AddIn.NoErrorsSince(mark);
 
                 // Saved: a refresh from the stored data shows the new names.
                 addIn.ClickMenu(addIn.Node(), "BRW_POPUPMENU_ROBOT_REFRESH");
@@ -124,7 +124,7 @@ namespace Machining.Tests
 
                 addIn.Station.OnSaved();
 
-                Assert.Empty(AddIn.ErrorsSince(mark));
+                AddIn.NoErrorsSince(mark);
                 string folder = Path.Combine(addIn.SystemFolder, "HOME", "MachiningStation_T_ROB1");
                 Assert.True(File.Exists(Path.Combine(folder, "MachiningStation_T_ROB1.pgf")));
                 string program = string.Join("\n", Directory.GetFiles(folder, "*.mod").Select(File.ReadAllText));
