@@ -464,9 +464,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl
                 _tnMachiningSurface.Tag = nodeSurface;
                 nodeSurface.UpdateTreeNode( _tnMachiningSurface );
 
-                // The save targets the parent tree node, so the surface is stored as part of its
-                // parent's structure.
-                _lgTask.SaveMachiningDataStructure( _tnMachiningSurface.Parent );
+                // The save takes the task node, two levels above the surface node.
+                _lgTask.SaveMachiningDataStructure( _tnMachiningSurface.Parent.Parent );
 
                 // Apply stays disabled until the next add or remove.
                 _btnApply.Enabled = false;

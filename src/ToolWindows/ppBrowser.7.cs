@@ -136,7 +136,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                     }
 
                     lgTask.ValidateGoHomepath();
-                    ActiveTabView.SelectedNode.Nodes.Remove(tn);
+                    tnParent.Nodes.Remove(tn);
                     // The save is made from the node three levels above the surface-solution node,
                     // using tnParent because tn may already be detached.
                     lgTask.SaveMachiningDataStructure(tnParent.Parent.Parent.Parent);

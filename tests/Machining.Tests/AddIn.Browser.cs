@@ -13,13 +13,14 @@ namespace Machining.Tests
     public sealed partial class AddIn
     {
         /// <summary>
-        /// A solution made with the wizard on the block's x = 1 side, after the main window has
-        /// laid out the add-in's windows (a tree that is not shown raises no AfterSelect).
+        /// A solution made with the wizard on the block's side that faces the robot (x = 0.6, where
+        /// the robot reaches every target), after the main window has laid out the add-in's
+        /// windows (a tree that is not shown raises no AfterSelect).
         /// </summary>
         public TreeNode Solution()
         {
             Ui.Pump();
-            return GenerateSolution("Side", WorkpieceFace(new Vector3(1, 0, 0)));
+            return GenerateSolution("Side", WorkpieceFace(new Vector3(-1, 0, 0)));
         }
 
         /// <summary>Clicks Rename on the node, types the label into the tree's edit box and ends the edit.</summary>

@@ -32,7 +32,7 @@ namespace Machining.Tests
                 Assert.Equal(solution.Nodes.Count, addIn.Station.Selection.Cast<object>().Count());
 
                 addIn.Select(solution.Parent);
-                Assert.Equal(new object[] { addIn.WorkpieceFace(new Vector3(1, 0, 0)) }, addIn.Station.Selection.Cast<object>());
+                Assert.Equal(new object[] { addIn.WorkpieceFace(new Vector3(-1, 0, 0)) }, addIn.Station.Selection.Cast<object>());
 
                 addIn.Select(addIn.Node());
                 Assert.Equal(new object[] { addIn.Task.Mechanism }, addIn.Station.Selection.Cast<object>());
@@ -130,6 +130,243 @@ namespace Machining.Tests
                 string program = string.Join("\n", Directory.GetFiles(folder, "*.mod").Select(File.ReadAllText));
                 Assert.Contains("PROC Solution_1", program);
                 Assert.Contains("PROC Path_10", program);
+            }
+        }
+
+        private static string[] Texts(TreeNode node)
+        {
+            return node.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+        }
+
+        private static string[] Calls(RsPathProcedure procedure)
+        {
+            return procedure.Instructions.Cast<RsInstruction>().Select(i => i.Name).ToArray();
+        }
+
+        private static RsTarget[] ToPoints(AddIn addIn, string path)
+        {
+            return addIn.Task.PathProcedures[path].Instructions.OfType<RsMoveInstruction>()
+                .Select(m => addIn.Task.FindTargetsByRobTarget(m.GetToPointArgument().Value).Single()).ToArray();
+        }
+
+        [Fact]
+        public void DeletingASurfaceRemovesItsSolutionsFromTreeStationAndSchedule()
+        {
+            using (var addIn = new AddIn())
+            {
+                addIn.Solution();
+                int mark = Logger.Messages.Count;
+                using (new Dialogs { Answer = DialogResult.Yes })
+                    addIn.ClickMenu(addIn.Node("Surfaces", "Side"), "BRW_POPUPMENU_DELETE");
+                AddIn.NoErrorsSince(mark);
+                Assert.Empty(addIn.Node("Surfaces").Nodes);
+                Assert.Empty(addIn.Node("Schedule").Nodes);
+                Assert.DoesNotContain(addIn.Task.PathProcedures.Cast<RsPathProcedure>(), p => p.Name.StartsWith("Path_") || p.Name == "Solution_1");
+
+                addIn.ClickMenu(addIn.Node(), "BRW_POPUPMENU_ROBOT_REFRESH");
+                Assert.Empty(addIn.Node("Surfaces").Nodes);
+            }
+        }
+
+        [Fact]
+        public void EditingASurfaceAddsAPickedFaceAndSavesIt()
+        {
+            using (var addIn = new AddIn())
+            {
+                Ui.Pump();
+                TreeNode surface = addIn.CreateSurface("Side", addIn.WorkpieceFace(new Vector3(1, 0, 0)));
+                int mark = Logger.Messages.Count;
+                addIn.ClickMenu(surface, "BRW_POPUPMENU_PROPERTIES");
+                var editor = addIn.SettingEditor<DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl.PreviewSurfaceEditor>();
+                Ui.Pick(addIn.WorkpieceFace(new Vector3(0, 0, 1)));
+                Ui.Find<Button>(editor, "_btnApply").PerformClick();
+                AddIn.NoErrorsSince(mark);
+
+                addIn.ClickMenu(addIn.Node(), "BRW_POPUPMENU_ROBOT_REFRESH");
+                Assert.Equal(new[] { addIn.WorkpieceFace(new Vector3(1, 0, 0)), addIn.WorkpieceFace(new Vector3(0, 0, 1)) },
+                    ((NodeMachiningSurface)addIn.Node("Surfaces", "Side").Tag).FaceList);
+            }
+        }
+
+        [Fact]
+        public void SolutionAndPathOpenInThePathViewAndClose()
+        {
+            using (var addIn = new AddIn())
+            {
+                TreeNode solution = addIn.Solution();
+                int mark = Logger.Messages.Count;
+                addIn.ClickMenu(solution, "BRW_POPUPMENU_SOLUTION_OPEN");
+                Assert.All(solution.Nodes.Cast<TreeNode>(), n => Assert.True(((NodePathProcedure)n.Tag).PathIsOpen, n.Text));
+                addIn.ClickMenu(solution, "BRW_POPUPMENU_SOLUTION_CLOSE");
+                Assert.All(solution.Nodes.Cast<TreeNode>(), n => Assert.False(((NodePathProcedure)n.Tag).PathIsOpen, n.Text));
+
+                addIn.ClickMenu(solution.Nodes[1], "BRW_POPUPMENU_PATH_OPEN");
+                Assert.True(((NodePathProcedure)solution.Nodes[1].Tag).PathIsOpen);
+                Assert.False(((NodePathProcedure)solution.Nodes[0].Tag).PathIsOpen);
+                addIn.ClickMenu(solution.Nodes[1], "BRW_POPUPMENU_PATH_CLOSE");
+                Assert.False(((NodePathProcedure)solution.Nodes[1].Tag).PathIsOpen);
+                AddIn.NoErrorsSince(mark);
+            }
+        }
+
+        [Fact]
+        public void AutoConfigurationWritesConfigurationsOnTheTargetsOfASolutionAndOfAPath()
+        {
+            using (var addIn = new AddIn())
+            {
+                TreeNode solution = addIn.Solution();
+                int mark = Logger.Messages.Count;
+                addIn.ClickMenu(solution.Nodes[0], "BRW_POPUPMENU_PATH_CONFIGURATION");
+                Assert.All(ToPoints(addIn, "Path_1"), t => Assert.Equal(ConfigurationStatus.OK, t.RobTarget.ConfigurationStatus));
+                Assert.Equal(ConfigurationStatus.Undefined, ToPoints(addIn, "Path_2")[0].RobTarget.ConfigurationStatus);
+
+                addIn.ClickMenu(solution, "BRW_POPUPMENU_SOLUTION_CONFIGURATION");
+                AddIn.NoErrorsSince(mark);
+                foreach (TreeNode path in solution.Nodes)
+                {
+                    Assert.Equal(ConfigurationStatus.Valid, ((NodePathProcedure)path.Tag).LgPath.PathStatus);
+                    Assert.All(ToPoints(addIn, path.Text), t => Assert.Equal(ConfigurationStatus.Valid, t.RobTarget.ConfigurationStatus));
+                }
+            }
+        }
+
+        [Fact]
+        public void ReversingAPathAndASolutionReversesTargetsAndPathOrder()
+        {
+            using (var addIn = new AddIn())
+            {
+                TreeNode solution = addIn.Solution();
+                Vector3[] before = ToPoints(addIn, "Path_1").Select(t => t.Transform.GlobalMatrix.Translation).ToArray();
+                int mark = Logger.Messages.Count;
+                addIn.ClickMenu(solution.Nodes[0], "BRW_POPUPMENU_PATH_REVERSE");
+                Vector3[] after = ToPoints(addIn, "Path_1").Select(t => t.Transform.GlobalMatrix.Translation).ToArray();
+                Assert.True(before[1].AlmostEquals(after[after.Length - 2], 1e-9) && before[before.Length - 2].AlmostEquals(after[1], 1e-9));
+
+                string[] paths = Texts(solution);
+                addIn.ClickMenu(solution, "BRW_POPUPMENU_SOLUTION_REVERSE");
+                AddIn.NoErrorsSince(mark);
+                Assert.Equal(Enumerable.Reverse(paths), Texts(solution));
+                Assert.Equal(Enumerable.Reverse(paths), Calls(addIn.Task.PathProcedures["Solution_1"]).Where(n => n.StartsWith("Path_")));
+                Vector3[] again = ToPoints(addIn, "Path_1").Select(t => t.Transform.GlobalMatrix.Translation).ToArray();
+                Assert.True(before[1].AlmostEquals(again[1], 1e-9));
+            }
+        }
+
+        [Fact]
+        public void HidingAndShowingPathsOfASolutionAndOfAPath()
+        {
+            using (var addIn = new AddIn())
+            {
+                TreeNode solution = addIn.Solution();
+                int mark = Logger.Messages.Count;
+                addIn.ClickMenu(solution.Nodes[0], "BRW_POPUPMENU_PATH_SHOW");
+                addIn.ClickMenu(solution.Nodes[0], "BRW_POPUPMENU_PATH_HIDE");
+                Assert.False(addIn.Task.PathProcedures["Path_1"].Visible);
+
+                addIn.ClickMenu(solution, "BRW_POPUPMENU_SOLUTION_SHOW_ALL_PATHS");
+                Assert.All(solution.Nodes.Cast<TreeNode>(), n => Assert.True(addIn.Task.PathProcedures[n.Text].Visible));
+                addIn.ClickMenu(solution, "BRW_POPUPMENU_SOLUTION_HIDE_ALL_PATHS");
+                Assert.All(solution.Nodes.Cast<TreeNode>(), n => Assert.False(addIn.Task.PathProcedures[n.Text].Visible));
+                AddIn.NoErrorsSince(mark);
+            }
+        }
+
+        [Fact]
+        public void DeletingAPathAndASolutionRemovesThemFromTreeStationAndSavedData()
+        {
+            using (var addIn = new AddIn())
+            {
+                TreeNode solution = addIn.Solution();
+                int mark = Logger.Messages.Count;
+                using (new Dialogs { Answer = DialogResult.Yes })
+                    addIn.ClickMenu(solution.Nodes[2], "BRW_POPUPMENU_DELETE");
+                Assert.DoesNotContain("Path_3", Texts(solution));
+                Assert.Null(addIn.Task.PathProcedures["Path_3"]);
+                Assert.DoesNotContain("Path_3", Calls(addIn.Task.PathProcedures["Solution_1"]));
+                addIn.ClickMenu(addIn.Node(), "BRW_POPUPMENU_ROBOT_REFRESH");
+                Assert.DoesNotContain("Path_3", Texts(addIn.Node("Surfaces", "Side", "Solution_1")));
+
+                using (new Dialogs { Answer = DialogResult.Yes })
+                    addIn.ClickMenu(addIn.Node("Surfaces", "Side", "Solution_1"), "BRW_POPUPMENU_DELETE");
+                AddIn.NoErrorsSince(mark);
+                Assert.Empty(addIn.Node("Surfaces", "Side").Nodes);
+                Assert.Empty(addIn.Node("Schedule").Nodes);
+                Assert.Null(addIn.Task.PathProcedures["Solution_1"]);
+                Assert.Null(addIn.Task.PathProcedures["Path_1"]);
+            }
+        }
+
+        [Fact]
+        public void ScheduleEntriesMoveAreRemovedAndClearedAndMainFollows()
+        {
+            using (var addIn = new AddIn())
+            {
+                addIn.Solution();
+                addIn.GenerateSolution("Again", addIn.WorkpieceFace(new Vector3(-1, 0, 0)));
+                TreeNode schedule = addIn.Node("Schedule");
+                RsPathProcedure main = addIn.Task.PathProcedures["main"];
+                Assert.Equal(new[] { "Solution_1", "Solution_2" }, Texts(schedule));
+                int mark = Logger.Messages.Count;
+
+                addIn.ClickMenu(schedule.Nodes[0], "BRW_POPUPMENU_SCHEDULESOLUTION_MOVEDOWN");
+                Assert.Equal(new[] { "Solution_2", "Solution_1" }, Texts(schedule));
+                Assert.Equal(new[] { "Solution_2", "Solution_1" }, Calls(main));
+                addIn.ClickMenu(schedule.Nodes[1], "BRW_POPUPMENU_SCHEDULESOLUTION_MOVEUP");
+                Assert.Equal(new[] { "Solution_1", "Solution_2" }, Calls(main));
+                using (new Dialogs { Answer = DialogResult.Yes })
+                    addIn.ClickMenu(schedule.Nodes[0], "BRW_POPUPMENU_DELETE");
+                Assert.Equal(new[] { "Solution_2" }, Calls(main));
+                using (new Dialogs { Answer = DialogResult.Yes })
+                    addIn.ClickMenu(schedule, "BRW_POPUPMENU_SCHEDULE_CLEARALL_ITEMS");
+                AddIn.NoErrorsSince(mark);
+                Assert.Empty(schedule.Nodes);
+                Assert.Empty(Calls(main));
+                Assert.NotNull(addIn.Task.PathProcedures["Solution_1"]);
+            }
+        }
+
+        [Fact]
+        public void SolutionPropertiesShowToolPatternAndName()
+        {
+            using (var addIn = new AddIn())
+            {
+                TreeNode solution = addIn.Solution();
+                addIn.ClickMenu(solution, "BRW_POPUPMENU_PROPERTIES");
+                var editor = addIn.SettingEditor<DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl.PreviewSolutionEditor>();
+                Assert.Equal("Solution_1", Ui.Find<TextBox>(editor, "_tbName").Text);
+                Assert.IsType<RsToolData>(addIn.Task.DataDeclarations[Ui.Find<TextBox>(editor, "_tbTool").Text]);
+                Assert.NotEqual("", Ui.Find<TextBox>(editor, "_tbPatternType").Text);
+            }
+        }
+
+        [Fact]
+        public void DraggingCopiesASolutionIntoTheScheduleAndMovesAPathAmongItsSiblings()
+        {
+            using (var addIn = new AddIn())
+            {
+                TreeNode solution = addIn.Solution();
+                int mark = Logger.Messages.Count;
+                addIn.Drag(solution, addIn.Node("Schedule"), DragDropEffects.Copy);
+                Assert.Equal(new[] { "Solution_1", "Solution_1" }, Texts(addIn.Node("Schedule")));
+                Assert.Equal(new[] { "Solution_1", "Solution_1" }, Calls(addIn.Task.PathProcedures["main"]));
+
+                addIn.Drag(solution.Nodes[0], solution.Nodes[2], DragDropEffects.Move);
+                AddIn.NoErrorsSince(mark);
+                Assert.Equal(new[] { "Path_2", "Path_3", "Path_1", "Path_4" }, Texts(solution).Take(4));
+                Assert.Equal(new[] { "Path_2", "Path_3", "Path_1", "Path_4" }, Calls(addIn.Task.PathProcedures["Solution_1"]).Where(n => n.StartsWith("Path_")).Take(4));
+            }
+        }
+
+        [Fact]
+        public void RenamingOrDeletingAPathOnTheStationRefreshesTheTree()
+        {
+            using (var addIn = new AddIn())
+            {
+                TreeNode solution = addIn.Solution();
+                addIn.Task.PathProcedures["Path_2"].Name = "Edge_2";
+                addIn.Task.PathProcedures.Remove(addIn.Task.PathProcedures["Path_3"]);
+                Ui.Pump(1000);
+                Assert.Equal(new[] { "Path_1", "Edge_2", "Path_4" }, Texts(addIn.Node("Surfaces", "Side", "Solution_1")).Take(3));
             }
         }
     }
