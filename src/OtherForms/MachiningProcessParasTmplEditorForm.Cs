@@ -62,7 +62,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.OtherForms
 
         private void _closeButton_Click(object sender, EventArgs e)
         {
-            Dispose();
+            Close();
         }
 
         private void _applyButton_Click(object sender, EventArgs e)

@@ -117,6 +117,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl
                     if (curLgTask.RenameCalibPoint(_treeNode.Text, _tbName.Text))
                     {
                         cb.UpdateTreeNode(_treeNode);
+                        // The stored calibration names its points, so it is saved from the task node.
+                        curLgTask.SaveMachiningDataStructure(_treeNode.Parent.Parent.Parent);
                     }
                     else
                     {      

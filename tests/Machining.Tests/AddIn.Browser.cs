@@ -1,26 +1,70 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
+using DRAVEVIO.Robotics.RSPP.Machining;
 
 namespace Machining.Tests
 {
-    /// <summary>What a user does in the browser's tree beyond right-clicks: rename, drag and drop, file dialogs.</summary>
+    /// <summary>What a user does in the browser beyond right-clicks: a solution, a calibration, rename, drag and drop, file dialogs.</summary>
     public sealed partial class AddIn
     {
         /// <summary>
         /// A solution made with the wizard on the block's side that faces the robot (x = 0.6, where
         /// the robot reaches every target), after the main window has laid out the add-in's
-        /// windows (a tree that is not shown raises no AfterSelect).
+        /// windows (a tree that is not shown raises no AfterSelect) and shown the properties window
+        /// (see Editor).
         /// </summary>
         public TreeNode Solution()
         {
-            Ui.Pump();
+            ShowProperties();
             return GenerateSolution("Side", WorkpieceFace(new Vector3(-1, 0, 0)));
+        }
+
+        /// <summary>
+        /// The setting editor the properties window shows, once the main window has laid it out: a
+        /// button in a window that is not shown yet ignores PerformClick.
+        /// </summary>
+        public T Editor<T>() where T : Control
+        {
+            Ui.Pump();
+            return SettingEditor<T>();
+        }
+
+        /// <summary>
+        /// Opens the properties window and lets the main window lay it out, so the editors put in it
+        /// later are shown at once (the lead's CreateSurface clicks its editor without waiting).
+        /// </summary>
+        public void ShowProperties()
+        {
+            MainClass.PropertiesToolWindow.Visible = true;
+            Ui.Pump();
+        }
+
+        /// <summary>
+        /// Creates a calibration with the ribbon's editor, as a user does: the five points in
+        /// wobj0 and the named work objects ticked. Returns the calibration's node.
+        /// </summary>
+        public TreeNode CreateCalibration(Vector3[] points, params string[] workObjects)
+        {
+            Select(Node("Calibrations"));
+            Execute("RIBBON_CREATE_CALIBRATION");
+            var editor = Editor<DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl.CreateCalibEditor>();
+            string name = Ui.Find<TextBox>(editor, "_tbName").Text;
+            for (int i = 0; i < 5; i++)
+                Ui.Find<DRAVEVIO.Robotics.RobotStudio.Stations.Forms.PositionControl>(editor, "_pt" + (i + 1)).Value = points[i];
+            var list = Ui.Find<CheckedListBox>(editor, "_wobjList");
+            foreach (string wobj in workObjects)
+            {
+                int index = list.Items.Cast<object>().Select(o => o.ToString()).ToList().FindIndex(t => t.StartsWith(wobj));
+                list.SetItemChecked(index, true);
+                list.SelectedIndex = index;
+            }
+            editor._btnCreate.PerformClick();
+            return Node("Calibrations", name);
         }
 
         /// <summary>Clicks Rename on the node, types the label into the tree's edit box and ends the edit.</summary>
@@ -67,13 +111,6 @@ namespace Machining.Tests
         {
             string[] errors = Logger.Messages.Skip(mark).Where(m => m.Severity == LogMessageSeverity.Error).Select(m => m.Text).ToArray();
             Assert(errors.Length == 0, string.Join(" | ", errors));
-        }
-
-        public static string Dump(TreeNode node, string indent = "")
-        {
-            string s = indent + node.Text + " [" + (node.Tag == null ? "" : node.Tag.GetType().Name) + "]\n";
-            foreach (TreeNode n in node.Nodes) s += Dump(n, indent + "  ");
-            return s;
         }
     }
 }

@@ -173,11 +173,11 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                Ui.Pump();
+                addIn.ShowProperties();
                 TreeNode surface = addIn.CreateSurface("Side", addIn.WorkpieceFace(new Vector3(1, 0, 0)));
                 int mark = Logger.Messages.Count;
                 addIn.ClickMenu(surface, "BRW_POPUPMENU_PROPERTIES");
-                var editor = addIn.SettingEditor<DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl.PreviewSurfaceEditor>();
+                var editor = addIn.Editor<DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl.PreviewSurfaceEditor>();
                 Ui.Pick(addIn.WorkpieceFace(new Vector3(0, 0, 1)));
                 Ui.Find<Button>(editor, "_btnApply").PerformClick();
                 AddIn.NoErrorsSince(mark);
@@ -332,7 +332,7 @@ namespace Machining.Tests
             {
                 TreeNode solution = addIn.Solution();
                 addIn.ClickMenu(solution, "BRW_POPUPMENU_PROPERTIES");
-                var editor = addIn.SettingEditor<DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl.PreviewSolutionEditor>();
+                var editor = addIn.Editor<DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl.PreviewSolutionEditor>();
                 Assert.Equal("Solution_1", Ui.Find<TextBox>(editor, "_tbName").Text);
                 Assert.IsType<RsToolData>(addIn.Task.DataDeclarations[Ui.Find<TextBox>(editor, "_tbTool").Text]);
                 Assert.NotEqual("", Ui.Find<TextBox>(editor, "_tbPatternType").Text);
@@ -367,6 +367,45 @@ namespace Machining.Tests
                 addIn.Task.PathProcedures.Remove(addIn.Task.PathProcedures["Path_3"]);
                 Ui.Pump(1000);
                 Assert.Equal(new[] { "Path_1", "Edge_2", "Path_4" }, Texts(addIn.Node("Surfaces", "Side", "Solution_1")).Take(3));
+            }
+        }
+
+        [Fact]
+        public void CalibrationPointAndCalibrationAreRenamedAndAWorkObjectAndTheCalibrationRemovedAndSaved()
+        {
+            using (var addIn = new AddIn())
+            {
+                Ui.Pump();
+                addIn.Task.DataDeclarations.Add(new RsWorkObject { Name = "wobjTable" });
+                addIn.Task.DataDeclarations.Add(new RsWorkObject { Name = "wobjFixture" });
+                var points = Enumerable.Range(0, 5).Select(i => new Vector3(0.7 + 0.05 * i, 0, 0.7)).ToArray();
+                TreeNode calibration = addIn.CreateCalibration(points, "wobjTable", "wobjFixture");
+                Assert.Equal(7, calibration.Nodes.Count);
+                int mark = Logger.Messages.Count;
+
+                addIn.ClickMenu(calibration.Nodes[0], "BRW_POPUPMENU_PROPERTIES");
+                var editor = addIn.Editor<DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl.CalibrationPointEditor>();
+                Ui.Find<TextBox>(editor, "_tbName").Text = "CalibTop";
+                Ui.Find<DRAVEVIO.Robotics.RobotStudio.Stations.Forms.PositionControl>(editor, "_pickPosition").Value = new Vector3(0.8, 0.1, 0.7);
+                Ui.Find<Button>(editor, "_btnApply").PerformClick();
+                Assert.Equal(0.1, ((RsRobTarget)addIn.Task.DataDeclarations["CalibTop"]).Frame.Y, 9);
+                addIn.ClickMenu(addIn.Node(), "BRW_POPUPMENU_ROBOT_REFRESH");
+                calibration = addIn.Node("Calibrations", calibration.Text);
+                Assert.Equal("CalibTop", calibration.Nodes[0].Text);
+
+                using (new Dialogs { Answer = DialogResult.Yes })
+                    addIn.ClickMenu(calibration.Nodes[6], "BRW_POPUPMENU_DELETE");
+                addIn.ClickMenu(addIn.Node(), "BRW_POPUPMENU_ROBOT_REFRESH");
+                calibration = addIn.Node("Calibrations", calibration.Text);
+                Assert.Equal(new[] { "wobjTable" }, Texts(calibration).Skip(5));
+                addIn.Rename(calibration, "CalibTable");
+                Assert.NotNull(addIn.Task.PathProcedures["CalibTable"]);
+
+                using (new Dialogs { Answer = DialogResult.Yes })
+                    addIn.ClickMenu(calibration, "BRW_POPUPMENU_DELETE");
+                AddIn.NoErrorsSince(mark);
+                Assert.Empty(addIn.Node("Calibrations").Nodes);
+                Assert.Null(addIn.Task.PathProcedures["CalibTable"]);
             }
         }
     }
