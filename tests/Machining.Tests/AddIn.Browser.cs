@@ -14,34 +14,11 @@ namespace Machining.Tests
     {
         /// <summary>
         /// A solution made with the wizard on the block's side that faces the robot (x = 0.6, where
-        /// the robot reaches every target), after the main window has laid out the add-in's
-        /// windows (a tree that is not shown raises no AfterSelect) and shown the properties window
-        /// (see Editor).
+        /// the robot reaches every target).
         /// </summary>
-        public TreeNode Solution()
+        public TreeNode ReachableSolution()
         {
-            ShowProperties();
             return GenerateSolution("Side", WorkpieceFace(new Vector3(-1, 0, 0)));
-        }
-
-        /// <summary>
-        /// The setting editor the properties window shows, once the main window has laid it out: a
-        /// button in a window that is not shown yet ignores PerformClick.
-        /// </summary>
-        public T Editor<T>() where T : Control
-        {
-            Ui.Pump();
-            return SettingEditor<T>();
-        }
-
-        /// <summary>
-        /// Opens the properties window and lets the main window lay it out, so the editors put in it
-        /// later are shown at once (the lead's CreateSurface clicks its editor without waiting).
-        /// </summary>
-        public void ShowProperties()
-        {
-            MainClass.PropertiesToolWindow.Visible = true;
-            Ui.Pump();
         }
 
         /// <summary>
@@ -52,7 +29,7 @@ namespace Machining.Tests
         {
             Select(Node("Calibrations"));
             Execute("RIBBON_CREATE_CALIBRATION");
-            var editor = Editor<DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl.CreateCalibEditor>();
+            var editor = SettingEditor<DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl.CreateCalibEditor>();
             string name = Ui.Find<TextBox>(editor, "_tbName").Text;
             for (int i = 0; i < 5; i++)
                 Ui.Find<DRAVEVIO.Robotics.RobotStudio.Stations.Forms.PositionControl>(editor, "_pt" + (i + 1)).Value = points[i];

@@ -29,6 +29,9 @@ namespace Machining.Tests
             Station = HostApp.ExampleStation.Build(SystemFolder);
             Main.OnLoad();
             if (open) Assert(Call<bool>("OpenProcessPac"), "OpenProcessPac failed");
+            // The main window lays out the add-in's windows, as a running host has done before the
+            // user's first click (a tree not shown yet raises no AfterSelect).
+            Ui.Pump();
         }
 
         public RsTask Task { get { return Station.ActiveTask; } }
@@ -96,9 +99,13 @@ namespace Machining.Tests
             return surfaceNode.Nodes[surfaceNode.Nodes.Count - 1];
         }
 
-        /// <summary>The setting editor the properties window shows.</summary>
+        /// <summary>
+        /// The setting editor the properties window shows, once the main window has laid it out (a
+        /// button in a window not shown yet ignores PerformClick, and editors ignore picks then).
+        /// </summary>
         public T SettingEditor<T>() where T : Control
         {
+            Ui.Pump();
             return All(MainClass.PropertiesToolWindow.Control).OfType<T>().Single();
         }
 

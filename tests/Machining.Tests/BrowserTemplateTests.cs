@@ -86,7 +86,7 @@ namespace Machining.Tests
                 Ui.Pump();
                 int mark = Logger.Messages.Count;
                 addIn.ClickMenu(addIn.Node("Templates", "Approach depart templates"), "BRW_POPUPMENU_APPROACH_DEPART_TEMPLATES_CREATE");
-                var editor = addIn.Editor<CreatApproachDepartEditor>();
+                var editor = addIn.SettingEditor<CreatApproachDepartEditor>();
                 Ui.Find<TextBox>(editor, "_tbName").Text = "Slanted";
                 Ui.Find<NumericUpDown>(editor, "_NewApproachTargetsCount").Value = 1;
                 Ui.Find<NumericUpDown>(editor, "_NewDepartTargetsCount").Value = 2;
@@ -95,7 +95,7 @@ namespace Machining.Tests
 
                 addIn.ClickMenu(template.Nodes[0], "BRW_POPUPMENU_APPROACH_TARGETS_ADD_TARGET");
                 addIn.ClickMenu(template.Nodes[0].Nodes[1], "BRW_POPUPMENU_PROPERTIES");
-                var targetEditor = addIn.Editor<ApproachDepartTargetEditor>();
+                var targetEditor = addIn.SettingEditor<ApproachDepartTargetEditor>();
                 var position = targetEditor.Controls.Find("_gbTargetProperty", true).Single().Controls.OfType<NumericTextBoxArray>().First();
                 position[2].Value = 50;
                 Click(targetEditor, "_btnApply");

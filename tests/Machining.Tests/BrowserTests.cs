@@ -24,7 +24,7 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                TreeNode solution = addIn.Solution();
+                TreeNode solution = addIn.ReachableSolution();
                 addIn.Select(solution.Nodes[0]);
                 Assert.Equal(new object[] { addIn.Task.PathProcedures["Path_1"] }, addIn.Station.Selection.Cast<object>());
 
@@ -44,7 +44,7 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                addIn.Solution();
+                addIn.ReachableSolution();
                 int mark = Logger.Messages.Count;
                 using (var dialogs = new Dialogs { Answer = DialogResult.Yes })
                     addIn.ClickMenu(addIn.Node(), "BRW_POPUPMENU_ROBOT_SYNC_TO_VC");
@@ -67,7 +67,7 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                TreeNode solution = addIn.Solution();
+                TreeNode solution = addIn.ReachableSolution();
                 addIn.ClickMenu(addIn.Node(), "BRW_POPUPMENU_ROBOT_REFRESH");
                 TreeNode rebuilt = addIn.Node("Surfaces", "Side", "Solution_1");
                 Assert.NotSame(solution, rebuilt);
@@ -81,7 +81,7 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                TreeNode solution = addIn.Solution();
+                TreeNode solution = addIn.ReachableSolution();
                 int mark = Logger.Messages.Count;
                 addIn.Rename(solution.Nodes[0], "Pass_A");
                 Assert.Equal("Pass_A", addIn.Node("Surfaces", "Side", "Solution_1").Nodes[0].Text);
@@ -117,7 +117,7 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                addIn.Solution();
+                addIn.ReachableSolution();
                 using (var dialogs = new Dialogs { Answer = DialogResult.No })
                     addIn.ClickMenu(addIn.Node(), "BRW_POPUPMENU_ROBOT_SYNC_TO_VC");
                 int mark = Logger.Messages.Count;
@@ -154,7 +154,7 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                addIn.Solution();
+                addIn.ReachableSolution();
                 int mark = Logger.Messages.Count;
                 using (new Dialogs { Answer = DialogResult.Yes })
                     addIn.ClickMenu(addIn.Node("Surfaces", "Side"), "BRW_POPUPMENU_DELETE");
@@ -173,11 +173,10 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                addIn.ShowProperties();
                 TreeNode surface = addIn.CreateSurface("Side", addIn.WorkpieceFace(new Vector3(1, 0, 0)));
                 int mark = Logger.Messages.Count;
                 addIn.ClickMenu(surface, "BRW_POPUPMENU_PROPERTIES");
-                var editor = addIn.Editor<DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl.PreviewSurfaceEditor>();
+                var editor = addIn.SettingEditor<DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl.PreviewSurfaceEditor>();
                 Ui.Pick(addIn.WorkpieceFace(new Vector3(0, 0, 1)));
                 Ui.Find<Button>(editor, "_btnApply").PerformClick();
                 AddIn.NoErrorsSince(mark);
@@ -193,7 +192,7 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                TreeNode solution = addIn.Solution();
+                TreeNode solution = addIn.ReachableSolution();
                 int mark = Logger.Messages.Count;
                 addIn.ClickMenu(solution, "BRW_POPUPMENU_SOLUTION_OPEN");
                 Assert.All(solution.Nodes.Cast<TreeNode>(), n => Assert.True(((NodePathProcedure)n.Tag).PathIsOpen, n.Text));
@@ -214,7 +213,7 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                TreeNode solution = addIn.Solution();
+                TreeNode solution = addIn.ReachableSolution();
                 int mark = Logger.Messages.Count;
                 addIn.ClickMenu(solution.Nodes[0], "BRW_POPUPMENU_PATH_CONFIGURATION");
                 Assert.All(ToPoints(addIn, "Path_1"), t => Assert.Equal(ConfigurationStatus.OK, t.RobTarget.ConfigurationStatus));
@@ -235,7 +234,7 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                TreeNode solution = addIn.Solution();
+                TreeNode solution = addIn.ReachableSolution();
                 Vector3[] before = ToPoints(addIn, "Path_1").Select(t => t.Transform.GlobalMatrix.Translation).ToArray();
                 int mark = Logger.Messages.Count;
                 addIn.ClickMenu(solution.Nodes[0], "BRW_POPUPMENU_PATH_REVERSE");
@@ -257,7 +256,7 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                TreeNode solution = addIn.Solution();
+                TreeNode solution = addIn.ReachableSolution();
                 int mark = Logger.Messages.Count;
                 addIn.ClickMenu(solution.Nodes[0], "BRW_POPUPMENU_PATH_SHOW");
                 addIn.ClickMenu(solution.Nodes[0], "BRW_POPUPMENU_PATH_HIDE");
@@ -276,7 +275,7 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                TreeNode solution = addIn.Solution();
+                TreeNode solution = addIn.ReachableSolution();
                 int mark = Logger.Messages.Count;
                 using (new Dialogs { Answer = DialogResult.Yes })
                     addIn.ClickMenu(solution.Nodes[2], "BRW_POPUPMENU_DELETE");
@@ -301,7 +300,7 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                addIn.Solution();
+                addIn.ReachableSolution();
                 addIn.GenerateSolution("Again", addIn.WorkpieceFace(new Vector3(-1, 0, 0)));
                 TreeNode schedule = addIn.Node("Schedule");
                 RsPathProcedure main = addIn.Task.PathProcedures["main"];
@@ -330,9 +329,9 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                TreeNode solution = addIn.Solution();
+                TreeNode solution = addIn.ReachableSolution();
                 addIn.ClickMenu(solution, "BRW_POPUPMENU_PROPERTIES");
-                var editor = addIn.Editor<DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl.PreviewSolutionEditor>();
+                var editor = addIn.SettingEditor<DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl.PreviewSolutionEditor>();
                 Assert.Equal("Solution_1", Ui.Find<TextBox>(editor, "_tbName").Text);
                 Assert.IsType<RsToolData>(addIn.Task.DataDeclarations[Ui.Find<TextBox>(editor, "_tbTool").Text]);
                 Assert.NotEqual("", Ui.Find<TextBox>(editor, "_tbPatternType").Text);
@@ -344,7 +343,7 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                TreeNode solution = addIn.Solution();
+                TreeNode solution = addIn.ReachableSolution();
                 int mark = Logger.Messages.Count;
                 addIn.Drag(solution, addIn.Node("Schedule"), DragDropEffects.Copy);
                 Assert.Equal(new[] { "Solution_1", "Solution_1" }, Texts(addIn.Node("Schedule")));
@@ -362,7 +361,7 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                TreeNode solution = addIn.Solution();
+                TreeNode solution = addIn.ReachableSolution();
                 addIn.Task.PathProcedures["Path_2"].Name = "Edge_2";
                 addIn.Task.PathProcedures.Remove(addIn.Task.PathProcedures["Path_3"]);
                 Ui.Pump(1000);
@@ -384,7 +383,7 @@ namespace Machining.Tests
                 int mark = Logger.Messages.Count;
 
                 addIn.ClickMenu(calibration.Nodes[0], "BRW_POPUPMENU_PROPERTIES");
-                var editor = addIn.Editor<DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl.CalibrationPointEditor>();
+                var editor = addIn.SettingEditor<DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl.CalibrationPointEditor>();
                 Ui.Find<TextBox>(editor, "_tbName").Text = "CalibTop";
                 Ui.Find<DRAVEVIO.Robotics.RobotStudio.Stations.Forms.PositionControl>(editor, "_pickPosition").Value = new Vector3(0.8, 0.1, 0.7);
                 Ui.Find<Button>(editor, "_btnApply").PerformClick();
