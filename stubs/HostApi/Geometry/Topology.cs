@@ -16,18 +16,17 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// <summary>Placement in the parent graphic component, or in the world when there is none.</summary>
         public Transform Transform
         {
-            get
+            get { return _transform ?? (_transform = PlacementIn(this)); }
+        }
+
+        /// <summary>A frame of the object relative to its parent graphic component (a part), or the world.</summary>
+        internal static Transform PlacementIn(ProjectObject owner)
+        {
+            return new Transform(owner, delegate
             {
-                if (_transform == null)
-                {
-                    _transform = new Transform(this, delegate
-                    {
-                        GraphicComponent parent = Parent as GraphicComponent;
-                        return parent != null ? parent.Transform.GlobalMatrix : Matrix4.Identity;
-                    });
-                }
-                return _transform;
-            }
+                GraphicComponent parent = owner.Parent as GraphicComponent;
+                return parent != null ? parent.Transform.GlobalMatrix : Matrix4.Identity;
+            });
         }
 
         public bool Visible { get; set; } = true;
@@ -223,18 +222,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// <summary>Placement in the body's part, or in the world for a body outside any part.</summary>
         public Transform Transform
         {
-            get
-            {
-                if (_transform == null)
-                {
-                    _transform = new Transform(this, delegate
-                    {
-                        GraphicComponent parent = Parent as GraphicComponent;
-                        return parent != null ? parent.Transform.GlobalMatrix : Matrix4.Identity;
-                    });
-                }
-                return _transform;
-            }
+            get { return _transform ?? (_transform = GraphicComponent.PlacementIn(this)); }
         }
 
         public Color Color { get; set; } = Color.Empty;

@@ -1,7 +1,6 @@
 // Stand-in for the host's API: the station side of the virtual controllers. Syncing a task's path
 // procedures and data declarations writes them as RAPID text into the modules of the task's
-// virtual controller. Below the sync: station members the controller stand-in reads, declared here
-// until the station stand-in has them.
+// virtual controller; starting a station controller's virtual controller.
 
 using System;
 using System.Collections;
