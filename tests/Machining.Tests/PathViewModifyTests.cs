@@ -352,7 +352,7 @@ namespace Machining.Tests
         }
 
         [Fact]
-        public void SimulateTheOpenPathAndStop()
+        public void SimulateTheOpenPathAndStopAndKeepTheSpeedMeanwhile()
         {
             using (var dialogs = new Dialogs())
             using (var addIn = new AddIn())
@@ -366,6 +366,9 @@ namespace Machining.Tests
                 double[] start = addIn.Task.Mechanism.GetJointValues();
                 Ui.Pump(1000);
                 Assert.NotEqual(start, addIn.Task.Mechanism.GetJointValues(), new Tolerance());
+                var speed = Field<DRAVEVIO.Robotics.RobotStudio.Environment.CommandBarComboBox>(ModifyUi.View, "m_MoveToSpeed");
+                speed.SelectedIndex = 4;
+                Assert.Equal(2, speed.SelectedIndex);
 
                 ModifyUi.Command("PTH_TOOLBAR_EXECUTE_STOP");
                 Assert.Equal(SimulationState.Ready, Simulator.State);
