@@ -62,9 +62,18 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             return result;
         }
 
-        internal static ExternalAxisValues ToExternalAxisValues(double[] v)
+        /// <summary>Stored external axes (radians and metres) in the unit the caller asks for.</summary>
+        internal ExternalAxisValues ReadExternalAxes(double[] stored, bool convertRapidDataToSI)
         {
+            double[] v = convertRapidDataToSI ? stored : Scale(stored, ExternalAxisRapidFactors(), false);
             return new ExternalAxisValues { Eax_a = v[0], Eax_b = v[1], Eax_c = v[2], Eax_d = v[3], Eax_e = v[4], Eax_f = v[5] };
+        }
+
+        /// <summary>The given external axes in radians and metres, for storing.</summary>
+        internal double[] ExternalAxesInSI(ExternalAxisValues values, bool convertSIToRapidData)
+        {
+            double[] v = values.GetAxisValues();
+            return convertSIToRapidData ? v : Scale(v, ExternalAxisRapidFactors(), true);
         }
 
         internal static readonly double[] UnusedExternalAxes = { 9e9, 9e9, 9e9, 9e9, 9e9, 9e9 };
@@ -104,15 +113,13 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// <param name="convertRapidDataToSI">true: radians and metres; false: RAPID units (degrees, millimetres).</param>
         public ExternalAxisValues GetExternalAxes(bool convertRapidDataToSI)
         {
-            return ToExternalAxisValues(convertRapidDataToSI ? _externalAxes : Scale(_externalAxes, ExternalAxisRapidFactors(), false));
+            return ReadExternalAxes(_externalAxes, convertRapidDataToSI);
         }
 
         /// <param name="convertSIToRapidData">true: the values are in radians and metres; false: in RAPID units.</param>
         public void SetExternalAxes(ExternalAxisValues values, bool convertSIToRapidData)
         {
-            double[] v = values.GetAxisValues();
-            double[] si = convertSIToRapidData ? v : Scale(v, ExternalAxisRapidFactors(), true);
-            SetValue(_externalAxes, si, a => _externalAxes = a, ProjectObjectChangeType.CreateChange);
+            SetValue(_externalAxes, ExternalAxesInSI(values, convertSIToRapidData), a => _externalAxes = a, ProjectObjectChangeType.CreateChange);
         }
     }
 
@@ -142,14 +149,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
         public ExternalAxisValues GetExternalAxes(bool convertRapidDataToSI)
         {
-            return ToExternalAxisValues(convertRapidDataToSI ? _externalAxes : Scale(_externalAxes, ExternalAxisRapidFactors(), false));
+            return ReadExternalAxes(_externalAxes, convertRapidDataToSI);
         }
 
         public void SetExternalAxes(ExternalAxisValues values, bool convertSIToRapidData)
         {
-            double[] v = values.GetAxisValues();
-            double[] si = convertSIToRapidData ? v : Scale(v, ExternalAxisRapidFactors(), true);
-            SetValue(_externalAxes, si, a => _externalAxes = a, ProjectObjectChangeType.CreateChange);
+            SetValue(_externalAxes, ExternalAxesInSI(values, convertSIToRapidData), a => _externalAxes = a, ProjectObjectChangeType.CreateChange);
         }
 
         /// <summary>Sets the task's robot to the robot axes.</summary>
