@@ -114,46 +114,6 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
             Large,
         }
 
-        #region Other names of the button types
-        /// <summary>
-        /// eButtonType values under the names some forms pass to DefineButton.
-        /// </summary>
-        public static class ButtonType
-        {
-            public const int Apply = (int)eButtonType.Apply;
-            public const int Cancel = (int)eButtonType.Cancel;
-            public const int CancelButton = (int)eButtonType.Cancel;
-            public const int DefaultButton = (int)eButtonType.OK;
-        }
-
-        public static class ButtonTypes
-        {
-            public const int Apply = (int)eButtonType.Apply;
-            public const int Cancel = (int)eButtonType.Cancel;
-            public const int Calc = (int)eButtonType.Calculate;
-        }
-
-        public static class Button
-        {
-            public const int Close = (int)eButtonType.Close;
-            public const int OK = (int)eButtonType.OK;
-        }
-
-        public const int ButtonClose = (int)eButtonType.Close;
-        public const int ButtonOk = (int)eButtonType.OK;
-
-        /// <summary>
-        /// The three buttons of the joint-move form, typed as the air-move form types its
-        /// buttons: Close, Create and Present.
-        /// </summary>
-        public enum PPWindowsButtonClass
-        {
-            Redefine = (int)eButtonType.Close,
-            Reposition = (int)eButtonType.Create,
-            Release = (int)eButtonType.Present,
-        }
-        #endregion
-
         /// <summary>
         /// This gives the bottom space between different controls
         /// </summary>

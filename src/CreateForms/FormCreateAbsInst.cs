@@ -418,9 +418,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
       m_FineTune.Location = new System.Drawing.Point(m_grExternalAxes.Left, m_grExternalAxes.Top + m_grExternalAxes.Height + 2);
       m_FineTune.Text = "Fine Tune";
 
-      InterfaceHelper.DefineButton(m_Cancel, (int)InterfaceHelper.PPWindowsButtonClass.Redefine);
-      InterfaceHelper.DefineButton(m_Apply, (int)InterfaceHelper.PPWindowsButtonClass.Reposition);
-      InterfaceHelper.DefineButton(m_Present, (int)InterfaceHelper.PPWindowsButtonClass.Release);
+      InterfaceHelper.DefineButton(m_Cancel, (int)InterfaceHelper.eButtonType.Close);
+      InterfaceHelper.DefineButton(m_Apply, (int)InterfaceHelper.eButtonType.Create);
+      InterfaceHelper.DefineButton(m_Present, (int)InterfaceHelper.eButtonType.Present);
 
       // Cancel is right-aligned to the external group's right edge below the fine-tune box. Apply
       // and Present follow to its left with 4-pixel gaps.

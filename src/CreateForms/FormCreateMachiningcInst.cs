@@ -332,8 +332,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
 			this.m_Ref_Z_Vector.AutoViewCenter = false;
 			this.m_Ref_Z_Vector.SelectPosInput += new PosInput.PosInputEventHandler(this.m_Ref_Z_Vector_SelectPosInput);
 			((Control)this.m_DataInput).Text = InterfaceHelper.TextDataInput;
-			InterfaceHelper.DefineButton(this.m_Close, InterfaceHelper.ButtonClose);
-			InterfaceHelper.DefineButton(this.m_Apply, InterfaceHelper.ButtonOk);
+			InterfaceHelper.DefineButton(this.m_Close, (int)InterfaceHelper.eButtonType.Close);
+			InterfaceHelper.DefineButton(this.m_Apply, (int)InterfaceHelper.eButtonType.OK);
 			// Must follow the loop above, since it reads the second position input's final place.
 			this.pvSetControlHeight();
 			this.m_RefCoordSystem.SelectionChanged += new EventHandler(this.m_RefCoordSystem_SelectionChanged);

@@ -680,9 +680,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
             
             #region Buttons
 
-            InterfaceHelper.DefineButton(this.m_Close, InterfaceHelper.ButtonTypes.Cancel);
-            InterfaceHelper.DefineButton(this.m_Apply, InterfaceHelper.ButtonTypes.Apply);
-            InterfaceHelper.DefineButton(this.m_Present, InterfaceHelper.ButtonTypes.Calc);
+            InterfaceHelper.DefineButton(this.m_Close, (int)InterfaceHelper.eButtonType.Cancel);
+            InterfaceHelper.DefineButton(this.m_Apply, (int)InterfaceHelper.eButtonType.Apply);
+            InterfaceHelper.DefineButton(this.m_Present, (int)InterfaceHelper.eButtonType.Calculate);
 
             // The buttons are right-aligned in a row under Fine Tune. Close sits at the group's
             // right edge, and Apply and Present are each placed 4 pixels to the left of the button

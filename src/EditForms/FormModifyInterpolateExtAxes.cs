@@ -64,8 +64,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
             // 276.
             Ctrl.Width = this.ClientSize.Width - (Ctrl.Left * 2);
 
-            InterfaceHelper.DefineButton(m_Cancel, InterfaceHelper.ButtonType.Cancel);
-            InterfaceHelper.DefineButton(m_Apply, InterfaceHelper.ButtonType.Apply);
+            InterfaceHelper.DefineButton(m_Cancel, (int)InterfaceHelper.eButtonType.Cancel);
+            InterfaceHelper.DefineButton(m_Apply, (int)InterfaceHelper.eButtonType.Apply);
 
             // Right-aligned 12 pixels in and 4 below the editor; with 75-wide buttons and width
             // 284, Cancel sits at x 197 and Apply at 118.

@@ -309,8 +309,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.GenericData
             m_grTaskList.Size = new Size(m_DataName.Width, 150);
             VerticalInterval += m_grTaskList.Height + HorizontalInterval;
 
-            InterfaceHelper.DefineButton(m_Cancel, InterfaceHelper.ButtonType.CancelButton);
-            InterfaceHelper.DefineButton(m_Apply, InterfaceHelper.ButtonType.DefaultButton);
+            InterfaceHelper.DefineButton(m_Cancel, (int)InterfaceHelper.eButtonType.Cancel);
+            InterfaceHelper.DefineButton(m_Apply, (int)InterfaceHelper.eButtonType.OK);
             // Cancel sits 12 pixels from the right edge, and Apply sits to its left with a 4-pixel
             // gap.
             m_Cancel.Location = new Point(ClientSize.Width - m_Cancel.Width - 12, VerticalInterval);

@@ -226,8 +226,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.OtherForms
       Top += m_Expression.Height + 4;
 
       // Set control locations.
-      InterfaceHelper.DefineButton(m_Close, InterfaceHelper.Button.Close);
-      InterfaceHelper.DefineButton(m_Ok, InterfaceHelper.Button.OK);
+      InterfaceHelper.DefineButton(m_Close, (int)InterfaceHelper.eButtonType.Close);
+      InterfaceHelper.DefineButton(m_Ok, (int)InterfaceHelper.eButtonType.OK);
 
       // Buttons sit right-aligned on the next row, Close 12 pixels from the right edge and OK 4
       // pixels left of Close.
