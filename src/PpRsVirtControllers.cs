@@ -63,12 +63,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
 		public PpRsControllerInfo FindRsControllerInfo(string BaseDirectory)
 		{
 			char[] separators = @"/\".ToCharArray();
-			foreach (PpRsControllerInfo info in List)
-			{
-				if (string.Equals(info.BaseDirectory.TrimEnd(separators), BaseDirectory.TrimEnd(separators), StringComparison.OrdinalIgnoreCase))
-					return info;
-			}
-			return null;
+			return List.Find(info => string.Equals(info.BaseDirectory.TrimEnd(separators), BaseDirectory.TrimEnd(separators), StringComparison.OrdinalIgnoreCase));
 		}
 
 		/// <summary>
@@ -76,12 +71,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
 		/// </summary>
 		public PpRsControllerInfo FindRsControllerInfo(int ControllerIndex)
 		{
-			foreach (PpRsControllerInfo info in List)
-			{
-				if (info.ControllerIndex == ControllerIndex)
-					return info;
-			}
-			return null;
+			return List.Find(info => info.ControllerIndex == ControllerIndex);
 		}
 
 		/// <summary>
@@ -89,12 +79,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
 		/// </summary>
 		public PpRsControllerInfo FindRsControllerInfo(RsIrc5Controller Controller)
 		{
-			foreach (PpRsControllerInfo info in List)
-			{
-				if (info.RsController == Controller)
-					return info;
-			}
-			return null;
+			return List.Find(info => info.RsController == Controller);
 		}
 
 		/// <summary>
