@@ -20,6 +20,28 @@ namespace Machining.Tests
             return addIn;
         }
 
+        /// <summary>
+        /// Runs the export command on the task node, filling the export form as a user does: a folder under the system folder
+        /// and the program's name, each message answered Yes. Returns the messages shown; the program's files are in programFolder.
+        /// </summary>
+        public System.Collections.Generic.List<string> Export(string command, string program, out string programFolder)
+        {
+            string folder = Path.Combine(SystemFolder, "export");
+            Directory.CreateDirectory(folder);
+            Select(Node());
+            using (var dialogs = new Dialogs(form =>
+            {
+                Ui.Find<TextBox>(form, "tbPathName").Text = folder;
+                Ui.Find<TextBox>(form, "tbProgramName").Text = program;
+                form.BeginInvoke(new MethodInvoker(Ui.Find<Button>(form, "btnOK").PerformClick));
+            }) { Answer = DialogResult.Yes })
+            {
+                Execute(command);
+                programFolder = Path.Combine(folder, program);
+                return dialogs.Messages;
+            }
+        }
+
         /// <summary>Clicks the button with this id in the help menu of the add-in's ribbon tab, after the host has asked whether it is enabled.</summary>
         public void ExecuteHelp(string id)
         {

@@ -173,21 +173,8 @@ namespace Machining.Tests
             using (var addIn = AddIn.WithForceControl())
             {
                 addIn.Solution("PressureProcess");
-                string folder = Path.Combine(addIn.SystemFolder, "export");
-                Directory.CreateDirectory(folder);
-                addIn.Select(addIn.Node());
-                using (var dialogs = new Dialogs(form =>
-                {
-                    Ui.Find<TextBox>(form, "tbPathName").Text = folder;
-                    Ui.Find<TextBox>(form, "tbProgramName").Text = "Side";
-                    form.BeginInvoke(new MethodInvoker(Ui.Find<Button>(form, "btnOK").PerformClick));
-                }) { Answer = DialogResult.Yes })
-                {
-                    addIn.Execute("RIBBON_EXPORT_RWM");
-                    Assert.Equal(2, dialogs.Messages.Count);
-                }
-
-                string dir = Path.Combine(folder, "Side");
+                string dir;
+                Assert.Equal(2, addIn.Export("RIBBON_EXPORT_RWM", "Side", out dir).Count);
                 Assert.Contains("MFCUserData.sys", File.ReadAllText(Path.Combine(dir, "Side.pgf")));
                 Assert.Contains("PERS tooldata tMachining", File.ReadAllText(Path.Combine(dir, "MFCUserData.sys")));
                 var mfc = new System.Xml.XmlDocument();
@@ -217,21 +204,8 @@ namespace Machining.Tests
                     if (page == 4) Ui.Find<ComboBox>(AddIn.ChoosePattern<DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard.Pattern_StraightFLPC>(wizard, 0), "_selDirectionCtrl").SelectedIndex = 4;
                     if (page == 6) Ui.Find<CheckBox>(wizard, "_syncToVCCtrl").Checked = true;
                 });
-                string folder = Path.Combine(addIn.SystemFolder, "export");
-                Directory.CreateDirectory(folder);
-                addIn.Select(addIn.Node());
-                using (var dialogs = new Dialogs(form =>
-                {
-                    Ui.Find<TextBox>(form, "tbPathName").Text = folder;
-                    Ui.Find<TextBox>(form, "tbProgramName").Text = "Program";
-                    form.BeginInvoke(new MethodInvoker(Ui.Find<Button>(form, "btnOK").PerformClick));
-                }) { Answer = DialogResult.Yes })
-                {
-                    addIn.Execute("RIBBON_EXPORT_RAPID");
-                    Assert.Equal(2, dialogs.Messages.Count);
-                }
-
-                string dir = Path.Combine(folder, "Program");
+                string dir;
+                Assert.Equal(2, addIn.Export("RIBBON_EXPORT_RAPID", "Program", out dir).Count);
                 Assert.Contains("<Module>Top.mod</Module>", File.ReadAllText(Directory.GetFiles(dir, "*.pgf").Single()));
                 string module = File.ReadAllText(Path.Combine(dir, "Top.mod"));
                 Assert.Contains("PROC Solution_1()", module);
