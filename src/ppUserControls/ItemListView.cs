@@ -147,6 +147,12 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
     /// </summary>
     private System.Collections.Hashtable _PathNamesOpenPaths;
     /// <summary>
+    /// Each approach item's shift from its start target's reference frame, and each depart item's
+    /// from its end target's, as the last refresh found them; a moved start or end puts its
+    /// approach and depart items back at these shifts.
+    /// </summary>
+    private System.Collections.Generic.Dictionary<PathItem, Matrix4> _AppDepShifts = new System.Collections.Generic.Dictionary<PathItem, Matrix4>();
+    /// <summary>
     /// Boxed int indexes kept in selection order rather than sorted. Entry 0 is the anchor or
     /// active item and later entries are marked items, which is why the unmarking loops start at 1.
     /// </summary>
@@ -1845,6 +1851,14 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
         {
           SetItemListActive();
         }
+        _AppDepShifts.Clear();
+        foreach (PathItem item in ItemList.Controls)
+        {
+          foreach (PathItem appDepItem in AppDepItems(item))
+          {
+            _AppDepShifts[appDepItem] = item.LgTarget.Target.ReferenceFrame.GlobalMatrix.Inverse().Multiply(appDepItem.LgTarget.Target.ReferenceFrame.GlobalMatrix);
+          }
+        }
         ItemListRefreshed = true;
         result = true;
       }
@@ -2588,37 +2602,63 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
     }
 
     /// <summary>
-    /// For a Begin item, the nearest earlier target in the same path, excluding circle points, has
-    /// its approach point recomputed when it is an Approach.
+    /// For a Begin item, every Approach target right before it in the same path, excluding circle
+    /// points, is put back at its shift from the Begin target and takes over its offset, angles and
+    /// external axes.
     /// </summary>
     private void UpdateApproachPointIfPresent(int ItemIndex)
     {
       PathItem _approachItem = (PathItem)ItemList.Controls[ItemIndex];
       if (_approachItem.InstructionType == PathItem.PathItemInstructionType.Begin)
       {
-        PathItem motionItem = GetPriorMotionPathItemByIndex(ItemIndex, true, true, true);
-        if (motionItem is not null && motionItem.LgTarget.InstructionType == PathItem.PathItemInstructionType.Approach)
-        {
-          motionItem.LgTarget.SetAppDepPoint(true);
-        }
+        UpdateAppDepPoints(_approachItem);
       }
     }
 
     /// <summary>
-    /// For an End item, the next target item has its depart point recomputed when it is a Depart;
-    /// this search is not limited to the same path.
+    /// For an End item, every Depart target right after it is updated the same way; this search is
+    /// not limited to the same path.
     /// </summary>
     private void UpdateDepartPointIfPresent(int ItemIndex)
     {
       PathItem _departItem = (PathItem)ItemList.Controls[ItemIndex];
       if (_departItem.InstructionType == PathItem.PathItemInstructionType.End)
       {
-        PathItem motionItem = GetNextMotionPathItemByIndex(ItemIndex, true);
-        if (motionItem is not null && motionItem.LgTarget.InstructionType == PathItem.PathItemInstructionType.Depart)
+        UpdateAppDepPoints(_departItem);
+      }
+    }
+
+    private void UpdateAppDepPoints(PathItem Item)
+    {
+      foreach (PathItem motionItem in AppDepItems(Item))
+      {
+        Matrix4 shift;
+        if (_AppDepShifts.TryGetValue(motionItem, out shift))
         {
-          motionItem.LgTarget.SetAppDepPoint(true);
+          motionItem.LgTarget.RefMatrixSet(Item.LgTarget.Target.ReferenceFrame.GlobalMatrix.Multiply(shift), false);
+        }
+        motionItem.LgTarget.SetAppDepPoint(Item.LgTarget.Target, true);
+      }
+    }
+
+    /// <summary>
+    /// The Approach targets before a Begin item, or the Depart targets after an End item, nearest
+    /// first; empty for any other item.
+    /// </summary>
+    private System.Collections.Generic.List<PathItem> AppDepItems(PathItem Item)
+    {
+      System.Collections.Generic.List<PathItem> items = new System.Collections.Generic.List<PathItem>();
+      bool begin = Item.InstructionType == PathItem.PathItemInstructionType.Begin;
+      if (Item.HasTarget && (begin || Item.InstructionType == PathItem.PathItemInstructionType.End))
+      {
+        PathItem motionItem = Item;
+        while ((motionItem = begin ? GetPriorMotionPathItemByIndex(motionItem.Index, true, true, true) : GetNextMotionPathItemByIndex(motionItem.Index, true)) is not null
+          && motionItem.LgTarget.InstructionType == (begin ? PathItem.PathItemInstructionType.Approach : PathItem.PathItemInstructionType.Depart))
+        {
+          items.Add(motionItem);
         }
       }
+      return items;
     }
 
     /// <summary>

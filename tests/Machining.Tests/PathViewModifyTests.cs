@@ -25,14 +25,24 @@ namespace Machining.Tests
             return item.LgTarget.Target.Transform.GlobalMatrix;
         }
 
+        /// <summary>Each approach (items 2-4) keeps its place seen from the start (5), each depart (8-10) from the end (7).</summary>
+        private static void AssertApproachAndDepartFollow(Matrix4[] before, PathItem[] items)
+        {
+            foreach (int i in new[] { 2, 3, 4, 8, 9, 10 })
+            {
+                int anchor = i < 5 ? 5 : 7;
+                Assert.True(before[anchor].Inverse().Multiply(before[i]).AlmostEquals(Pose(items[anchor]).Inverse().Multiply(Pose(items[i]))), "item " + i);
+            }
+        }
+
         [Fact]
-        public void ModifyPositionInWorldSetsTheHeightOfEveryTargetInTheRange()
+        public void ModifyPositionInWorldSetsTheHeightOfThePassAndItsApproachAndDepartFollow()
         {
             using (var addIn = new AddIn())
             {
                 PathItem[] items = ModifyUi.Items(addIn.OpenPathForModify());
-                Matrix4[] before = items.Where(i => i.HasTarget).Select(Pose).ToArray();
-                ModifyUi.SelectRange(items[2], items[10]);
+                Matrix4[] before = items.Select(i => i.HasTarget ? Pose(i) : Matrix4.Identity).ToArray();
+                ModifyUi.SelectRange(items[5], items[7]);
                 ModifyUi.ItemMenu(items[5], "PTH_TOOLBAR_EDIT", "PTH_MENU_MODIFY_RCS_POS");
                 var panel = ModifyUi.TargetPanel<FormModifyRcsPos>();
                 TreeView mask = Field<TreeView>(panel.Ctrl, "m_MaskSel");
@@ -42,16 +52,17 @@ namespace Machining.Tests
                 Ui.Find<Button>(panel, "m_Apply").PerformClick();
 
                 Assert.Equal(before[0], Pose(items[0]));
-                for (int i = 2; i <= 10; i++)
+                for (int i = 5; i <= 7; i++)
                 {
-                    Vector3 p = Pose(items[i]).Translation, was = before[i - 1].Translation;
+                    Vector3 p = Pose(items[i]).Translation, was = before[i].Translation;
                     Assert.Equal(new[] { was.x, was.y, 0.65 }, new[] { p.x, p.y, p.z }, new Tolerance());
                 }
+                AssertApproachAndDepartFollow(before, items);
             }
         }
 
         [Fact]
-        public void ModifyOrientationTurnsEveryTargetInTheRangeAboutItsX()
+        public void ModifyOrientationTurnsThePassAboutItsXAndItsApproachAndDepartFollow()
         {
             using (var addIn = new AddIn())
             {
@@ -64,14 +75,14 @@ namespace Machining.Tests
                 Field<NumericTextBoxArray>(panel.Ctrl, "m_Rotation")[0].Value = 10;
                 Ui.Find<Button>(panel, "m_Apply").PerformClick();
 
-                for (int i = 2; i <= 10; i++)
+                for (int i = 5; i <= 7; i++)
                 {
                     Matrix4 now = Pose(items[i]), was = before[i];
-                    double turned = i >= 5 && i <= 7 ? 10 : 0;
                     Assert.True(now.GetAxisVector(Axis.X).AlmostEquals(was.GetAxisVector(Axis.X), 1e-9));
-                    Assert.Equal(turned, Math.Acos(Math.Min(1, now.GetAxisVector(Axis.Z).Dot(was.GetAxisVector(Axis.Z)))) * 180 / Math.PI, 6);
+                    Assert.Equal(10, Math.Acos(Math.Min(1, now.GetAxisVector(Axis.Z).Dot(was.GetAxisVector(Axis.Z)))) * 180 / Math.PI, 6);
                     Assert.True(now.Translation.AlmostEquals(was.Translation, 1e-9));
                 }
+                AssertApproachAndDepartFollow(before, items);
             }
         }
 
@@ -116,8 +127,8 @@ namespace Machining.Tests
                 Ui.Find<NumericTextBox>(panel, "m_ExtAxesValues_0").Value = 500;
                 Ui.Find<Button>(panel, "m_Apply").PerformClick();
 
-                // The range is a pass from its start to its end; its approach and depart follow them.
-                Assert.Equal(new[] { 9e9, 0.5, 0.5, 0.5, 0.5, 0.5, 9e9 }, items.Skip(3).Take(7).Select(Track));
+                // The range is a pass from its start to its end; its approaches and departs follow them.
+                Assert.Equal(Enumerable.Repeat(0.5, 9), items.Skip(2).Take(9).Select(Track));
             }
         }
 

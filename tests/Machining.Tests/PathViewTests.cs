@@ -369,7 +369,7 @@ namespace Machining.Tests
         }
 
         [Fact]
-        public void EditedExternalAxisIsWrittenAndTheApproachFollows()
+        public void EditedExternalAxisIsWrittenAndEveryDepartFollows()
         {
             using (var addIn = new AddIn())
             {
@@ -379,17 +379,18 @@ namespace Machining.Tests
                 addIn.Station.GraphicComponents.Add(table);
                 ((RsIrc5Controller)addIn.Task.Parent).MechanicalUnits.Add(new RsMechanicalUnit("STN_1", table, addIn.Task, new[] { 7 }, new[] { 0 }));
                 PathView view = addIn.OpenInPathView(Solution(addIn));
-                PathItem start = AddIn.Items(view)[5], approach = AddIn.Items(view)[4];
-                Assert.Equal(PathItem.PathItemInstructionType.Begin, start.InstructionType);
+                PathItem end = AddIn.Items(view)[7];
+                Assert.Equal(PathItem.PathItemInstructionType.End, end.InstructionType);
 
-                AddIn.Click(start);
+                AddIn.Click(end);
                 AddIn.Toolbar(view, "PTH_TOOLBAR_EDIT_EXT_AXES");
                 var form = AddIn.TargetForm<FormEditAxesValues>();
                 Ui.Find<DRAVEVIO.Robotics.RSPP.Machining.Slider.SliderEx>(form, "m_ExtAxes_0").Value = 30;   // degrees
                 Ui.Find<Button>(form, "m_Apply").PerformClick();
 
-                Assert.Equal(System.Math.PI / 6, start.LgTarget.Target.RobTarget.GetExternalAxes(true).Eax_a, 9);
-                Assert.Equal(System.Math.PI / 6, approach.LgTarget.Target.RobTarget.GetExternalAxes(true).Eax_a, 9);
+                // The end and every depart of its run.
+                foreach (PathItem item in AddIn.Items(view).Skip(7).Take(4))
+                    Assert.Equal(System.Math.PI / 6, item.LgTarget.Target.RobTarget.GetExternalAxes(true).Eax_a, 9);
             }
         }
     }
