@@ -2814,8 +2814,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
 		}
 
 		/// <summary>
-		/// Removes the first action instruction in the calibration procedure whose name equals the
-		/// calibration-data module name and whose first argument is the work object.
+		/// Removes the first CalibWOBJ call in the calibration procedure whose first argument is the
+		/// work object.
 		/// </summary>
 		public void RemoveCalibWOBJ(string calibName, string wobjName)
 		{
@@ -2826,7 +2826,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
 				RsInstruction instToRemove = null;
 				foreach(RsInstruction ins in calPath.Instructions)
 				{
-					if(ins is RsActionInstruction && ins.Name == VcCalibDataModuleName && ins.InstructionArguments[0].Value == wobjName)
+					if(ins is RsActionInstruction && ins.Name == "CalibWOBJ" && ins.InstructionArguments[0].Value == wobjName)
 					{
 						instToRemove = ins;
 						break;

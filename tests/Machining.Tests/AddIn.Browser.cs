@@ -21,6 +21,12 @@ namespace Machining.Tests
             return GenerateSolution("Side", WorkpieceFace(new Vector3(-1, 0, 0)));
         }
 
+        /// <summary>The modules of the robot's task on its virtual controller.</summary>
+        public static DRAVEVIO.Robotics.Controllers.RapidDomain.Module[] VcModules()
+        {
+            return MainClass.myVc.RsVirtControllers.List[0].VirtController.Rapid.GetTasks().Single(t => t.Name == "T_ROB1").GetModules();
+        }
+
         /// <summary>
         /// Creates a calibration with the ribbon's editor, as a user does: the five points in
         /// wobj0 and the named work objects ticked. Returns the calibration's node.

@@ -14,11 +14,6 @@ namespace Machining.Tests
 {
     public class BrowserTests
     {
-        private static Module[] VcModules()
-        {
-            return MainClass.myVc.RsVirtControllers.List[0].VirtController.Rapid.GetTasks().Single(t => t.Name == "T_ROB1").GetModules();
-        }
-
         [Fact]
         public void SelectingANodeSelectsItsStationObjects()
         {
@@ -49,7 +44,7 @@ namespace Machining.Tests
                 using (var dialogs = new Dialogs { Answer = DialogResult.Yes })
                     addIn.ClickMenu(addIn.Node(), "BRW_POPUPMENU_ROBOT_SYNC_TO_VC");
                 AddIn.NoErrorsSince(mark);
-                string program = string.Join("\n", VcModules().Where(m => !m.IsSystem).Select(m => m.Text));
+                string program = string.Join("\n", AddIn.VcModules().Where(m => !m.IsSystem).Select(m => m.Text));
                 Assert.Contains("PROC Solution_1", program);
                 Assert.Contains("PROC Path_10", program);
                 Assert.Contains("robtarget", program);
@@ -57,8 +52,8 @@ namespace Machining.Tests
                 using (var dialogs = new Dialogs { Answer = DialogResult.Yes })
                     addIn.ClickMenu(addIn.Node(), "BRW_POPUPMENU_ROBOT_CLEAN_VC");
                 AddIn.NoErrorsSince(mark);
-                Assert.All(VcModules(), m => Assert.True(m.IsSystem, m.Name));
-                Assert.NotEmpty(VcModules());
+                Assert.All(AddIn.VcModules(), m => Assert.True(m.IsSystem, m.Name));
+                Assert.NotEmpty(AddIn.VcModules());
             }
         }
 
@@ -369,6 +364,11 @@ namespace Machining.Tests
             }
         }
 
+        private static RsInstruction[] CalibrationCalls(AddIn addIn, string calibration)
+        {
+            return addIn.Task.PathProcedures[calibration].Instructions.Cast<RsInstruction>().Where(i => i.Name == "CalibWOBJ").ToArray();
+        }
+
         [Fact]
         public void CalibrationPointAndCalibrationAreRenamedAndAWorkObjectAndTheCalibrationRemovedAndSaved()
         {
@@ -381,6 +381,9 @@ namespace Machining.Tests
                 TreeNode calibration = addIn.CreateCalibration(points, "wobjTable", "wobjFixture");
                 Assert.Equal(7, calibration.Nodes.Count);
                 int mark = Logger.Messages.Count;
+                using (new Dialogs { Answer = DialogResult.Yes })
+                    addIn.ClickMenu(addIn.Node(), "BRW_POPUPMENU_ROBOT_SYNC_TO_VC");
+                Assert.Equal(new[] { "wobjTable", "wobjFixture" }, CalibrationCalls(addIn, calibration.Text).Select(c => c.InstructionArguments[0].Value));
 
                 addIn.ClickMenu(calibration.Nodes[0], "BRW_POPUPMENU_PROPERTIES");
                 var editor = addIn.SettingEditor<DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl.CalibrationPointEditor>();
@@ -397,6 +400,7 @@ namespace Machining.Tests
                 addIn.ClickMenu(addIn.Node(), "BRW_POPUPMENU_ROBOT_REFRESH");
                 calibration = addIn.Node("Calibrations", calibration.Text);
                 Assert.Equal(new[] { "wobjTable" }, Texts(calibration).Skip(5));
+                Assert.Equal(new[] { "wobjTable" }, CalibrationCalls(addIn, calibration.Text).Select(c => c.InstructionArguments[0].Value));
                 addIn.Rename(calibration, "CalibTable");
                 Assert.NotNull(addIn.Task.PathProcedures["CalibTable"]);
 

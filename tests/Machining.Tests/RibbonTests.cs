@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
+using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RSPP.Machining;
@@ -39,6 +40,17 @@ namespace Machining.Tests
                     Assert.True(target.RobTarget.Frame.GlobalMatrix.Translation.AlmostEquals(new Vector3(0.7 + 0.05 * i, 0, 0.7)));
                 }
                 Assert.Contains(addIn.Task.Attributes.GetAttributeKeys().Cast<string>(), k => (addIn.Task.Attributes[k] as string ?? "").Contains("Calib_1"));
+                // Synced, the procedure calls CalibWOBJ for the work object with the points and their measured twins,
+                // in the station and in the controller.
+                int mark = Logger.Messages.Count;
+                using (new Dialogs { Answer = DialogResult.Yes })
+                    addIn.ClickMenu(addIn.Node(), "BRW_POPUPMENU_ROBOT_SYNC_TO_VC");
+                AddIn.NoErrorsSince(mark);
+                string[] arguments = new[] { "wobjTable" }.Concat(Enumerable.Range(1, 10).Select(i => "CalibPoint_" + ((i - 1) % 5 + 1) + (i > 5 ? "_c" : ""))).ToArray();
+                RsInstruction call = Assert.Single(addIn.Task.PathProcedures["Calib_1"].Instructions.Cast<RsInstruction>());
+                Assert.Equal("CalibWOBJ", call.Name);
+                Assert.Equal(arguments, call.InstructionArguments.Cast<RsInstructionArgument>().Select(a => a.Value));
+                Assert.Contains(AddIn.VcModules(), m => m.Text.Contains("CalibWOBJ " + string.Join(", ", arguments) + ";"));
             }
         }
 

@@ -70,7 +70,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
         public T[] ToArray() { return _items.ToArray(); }
 
-        public IEnumerator<T> GetEnumerator() { return ((IEnumerable<T>)_items.ToArray()).GetEnumerator(); }
+        public virtual IEnumerator<T> GetEnumerator() { return ((IEnumerable<T>)_items.ToArray()).GetEnumerator(); }
 
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 

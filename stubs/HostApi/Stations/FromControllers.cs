@@ -1,11 +1,13 @@
 // Stand-in for the host's API: the station side of the virtual controllers. Syncing a task's path
 // procedures and data declarations writes them as RAPID text into the modules of the task's
-// virtual controller; starting a station controller's virtual controller.
+// virtual controller; starting a station controller's virtual controller; the procedures the
+// task's started virtual controller declares, as instruction descriptions.
 
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
+using System.Text.RegularExpressions;
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Math;
 using RapidDomain = DRAVEVIO.Robotics.Controllers.RapidDomain;
@@ -236,6 +238,71 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             e.Eax_a = axes.Eax_a; e.Eax_b = axes.Eax_b; e.Eax_c = axes.Eax_c;
             e.Eax_d = axes.Eax_d; e.Eax_e = axes.Eax_e; e.Eax_f = axes.Eax_f;
             return e;
+        }
+    }
+
+    /// <summary>
+    /// A task's instruction descriptions. Enumerating them also gives one action description for
+    /// each procedure that the loaded modules of the task's started virtual controller declare,
+    /// unless the task holds a description of that name; count, position and name lookups see
+    /// the task's own descriptions alone.
+    /// </summary>
+    public class RsInstructionDescriptionCollection : ProjectObjectCollection<RsInstructionDescription>
+    {
+        internal RsInstructionDescriptionCollection(RsTask owner) : base(owner) { }
+
+        public override IEnumerator<RsInstructionDescription> GetEnumerator()
+        {
+            List<RsInstructionDescription> all = new List<RsInstructionDescription>(ToArray());
+            foreach (RsInstructionDescription d in ((RsTask)Owner).ControllerProcedureDescriptions())
+                if (!all.Exists(x => string.Equals(x.Name, d.Name, StringComparison.OrdinalIgnoreCase))) all.Add(d);
+            return all.GetEnumerator();
+        }
+    }
+
+    public partial class RsTask
+    {
+        private static readonly Regex ProcedureHead = new Regex(@"^\s*PROC\s+(\w+)\s*\(([^)]*)\)", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+        private static readonly Regex ParameterDecl = new Regex(@"^\s*(\\)?\s*(?:(VAR|PERS|INOUT)\s+)?(\w+)\s+(\w+)\s*(\{[*,\s]*\})?\s*$", RegexOptions.IgnoreCase);
+
+        /// <summary>
+        /// The global procedures in the modules of this task on its virtual controller, while the
+        /// station controller is started: one parameter group per declared argument (alternatives
+        /// joined by | share one), each parameter with its declared name, data type, access and
+        /// whether it is optional (\).
+        /// </summary>
+        internal IEnumerable<RsInstructionDescription> ControllerProcedureDescriptions()
+        {
+            RsIrc5Controller controller = Parent as RsIrc5Controller;
+            VirtualController vc = controller != null && controller.SystemState == SystemState.Started ? VirtualController.For(controller) : null;
+            RapidDomain.Task task = vc != null ? vc.Rapid.FindTask(Name) : null;
+            if (task == null) yield break;
+            foreach (RapidDomain.Module module in task.GetModules())
+                foreach (string block in module.Blocks)
+                {
+                    Match procedure = ProcedureHead.Match(block);
+                    if (!procedure.Success) continue;
+                    RsActionInstructionDescription description = new RsActionInstructionDescription(procedure.Groups[1].Value);
+                    foreach (string argument in procedure.Groups[2].Value.Split(','))
+                    {
+                        if (argument.Trim().Length == 0) continue;
+                        RsInstructionParameterGroup group = new RsInstructionParameterGroup();
+                        foreach (string alternative in argument.Split('|'))
+                        {
+                            Match m = ParameterDecl.Match(alternative);
+                            if (!m.Success) continue;
+                            string access = m.Groups[2].Value.ToUpperInvariant();
+                            RsInstructionParameter parameter = new RsInstructionParameter(m.Groups[4].Value, m.Groups[3].Value);
+                            parameter.Optional = m.Groups[1].Success;
+                            parameter.AccessMode = access == "VAR" ? ParameterAccessMode.Variable : access == "PERS" ? ParameterAccessMode.Persistent
+                                : access == "INOUT" ? ParameterAccessMode.InOut : ParameterAccessMode.ReadOnly;
+                            parameter.Dimensions = m.Groups[5].Success ? m.Groups[5].Value.Split(',').Length : 0;
+                            group.InstructionParameters.Add(parameter);
+                        }
+                        description.InstructionParameterGroups.Add(group);
+                    }
+                    yield return description;
+                }
         }
     }
 

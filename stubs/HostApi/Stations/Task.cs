@@ -15,7 +15,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             DataDeclarations = new RsDataDeclarationCollection(this);
             Targets = new ProjectObjectCollection<RsTarget>(this);
             PathProcedures = new RsPathProcedureCollection(this);
-            InstructionDescriptions = new ProjectObjectCollection<RsInstructionDescription>(this);
+            InstructionDescriptions = new RsInstructionDescriptionCollection(this);
             ProcessDefinitions = new ProjectObjectCollection<RsProcessDefinition>(this);
             EntryPoint = "main";
             Visible = true;
@@ -26,7 +26,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public RsDataDeclarationCollection DataDeclarations { get; private set; }
         public ProjectObjectCollection<RsTarget> Targets { get; private set; }
         public RsPathProcedureCollection PathProcedures { get; private set; }
-        public ProjectObjectCollection<RsInstructionDescription> InstructionDescriptions { get; private set; }
+        public RsInstructionDescriptionCollection InstructionDescriptions { get; private set; }
         public ProjectObjectCollection<RsProcessDefinition> ProcessDefinitions { get; private set; }
 
         /// <summary>The robot (or other mechanism) the task moves.</summary>
