@@ -81,6 +81,8 @@ namespace Machining.Tests
                 addIn.Rename(solution.Nodes[0], "Pass_A");
                 Assert.Equal("Pass_A", addIn.Node("Surfaces", "Side", "Solution_1").Nodes[0].Text);
                 Assert.NotNull(addIn.Task.PathProcedures["Pass_A"]);
+                // RAPID names don't tell case apart: the station keeps Path_2 and finds it as PATH_2.
+                addIn.Rename(solution.Nodes[1], "PATH_2");
                 addIn.Rename(solution, "Cut_A");
                 Assert.NotNull(addIn.Task.PathProcedures["Cut_A"]);
                 Assert.Equal("Cut_A", addIn.Node("Schedule").Nodes[0].Text);
@@ -92,7 +94,7 @@ namespace Machining.Tests
 
                 // Saved: a refresh from the stored data shows the new names.
                 addIn.ClickMenu(addIn.Node(), "BRW_POPUPMENU_ROBOT_REFRESH");
-                Assert.Equal("Pass_A", addIn.Node("Surfaces", "Flank", "Cut_A").Nodes[0].Text);
+                Assert.Equal(new[] { "Pass_A", "Path_2" }, Texts(addIn.Node("Surfaces", "Flank", "Cut_A")).Take(2));
                 addIn.Node("Templates", "Process templates", "Finish");
                 addIn.Node("Templates", "Approach depart templates", "Upright");
                 addIn.Node("Templates", "Path generation settings templates", "Fine");
@@ -357,10 +359,16 @@ namespace Machining.Tests
             using (var addIn = new AddIn())
             {
                 TreeNode solution = addIn.ReachableSolution();
+                // A rename alone reaches the tree and the schedule, and a refresh keeps the renamed ones.
                 addIn.Task.PathProcedures["Path_2"].Name = "Edge_2";
+                addIn.Task.PathProcedures["Solution_1"].Name = "DomeCut";
+                Ui.Pump(1000);
+                Assert.Equal(new[] { "Path_1", "Edge_2", "Path_3" }, Texts(addIn.Node("Surfaces", "Side", "DomeCut")).Take(3));
+                Assert.Equal("DomeCut", addIn.Node("Schedule").Nodes[0].Text);
+                addIn.ClickMenu(addIn.Node(), "BRW_POPUPMENU_ROBOT_REFRESH");
                 addIn.Task.PathProcedures.Remove(addIn.Task.PathProcedures["Path_3"]);
                 Ui.Pump(1000);
-                Assert.Equal(new[] { "Path_1", "Edge_2", "Path_4" }, Texts(addIn.Node("Surfaces", "Side", "Solution_1")).Take(3));
+                Assert.Equal(new[] { "Path_1", "Edge_2", "Path_4" }, Texts(addIn.Node("Surfaces", "Side", "DomeCut")).Take(3));
             }
         }
 

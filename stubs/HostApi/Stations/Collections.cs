@@ -7,9 +7,9 @@ using System.Collections.Generic;
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
     /// <summary>
-    /// Keeps the objects in order and finds them by position or by name (a missing name gives
-    /// null). Adding sets the object's parent and raises Added, removing raises Removed; both are
-    /// undo steps.
+    /// Keeps the objects in order and finds them by position or by name, whatever its case as in
+    /// RAPID (a missing name gives null). Adding sets the object's parent and raises Added,
+    /// removing raises Removed; both are undo steps.
     /// </summary>
     public class ProjectObjectCollection<T> : IEnumerable<T> where T : ProjectObject
     {
@@ -30,7 +30,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         {
             get
             {
-                foreach (T item in _items) if (item.Name == name) return item;
+                foreach (T item in _items) if (string.Equals(item.Name, name, System.StringComparison.OrdinalIgnoreCase)) return item;
                 return null;
             }
         }

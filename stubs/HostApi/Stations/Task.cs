@@ -53,12 +53,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             return found.ToArray();
         }
 
-        /// <summary>The targets that show the robtarget of that name.</summary>
+        /// <summary>The targets that show the robtarget of that name, whatever its case.</summary>
         public RsTarget[] FindTargetsByRobTarget(string robTargetName)
         {
             List<RsTarget> found = new List<RsTarget>();
             foreach (RsTarget t in Targets)
-                if (t.RobTarget.Name == robTargetName) found.Add(t);
+                if (string.Equals(t.RobTarget.Name, robTargetName, StringComparison.OrdinalIgnoreCase)) found.Add(t);
             return found.ToArray();
         }
 

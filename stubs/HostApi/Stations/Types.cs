@@ -8,18 +8,17 @@ namespace DRAVEVIO.Robotics.RobotStudio
     public partial class ProjectObjectChangedEventArgs : System.EventArgs { }
     public partial class UndoContext { }
     public delegate void ProjectObjectChangedEventHandler(object sender, ProjectObjectChangedEventArgs e);
-    // Create and Insert name an addition, Delete a removal, Rename a renaming (the callers compare
-    // queued changes under either name).
+    // Create and Insert name an addition, Delete a removal, Rename and TextChange a renaming (the
+    // callers compare queued changes under either name).
     public enum ProjectObjectChangeType
     {
         Added = 0, Create = 0, Insert = 0,
         Removed = 1, Delete = 1,
-        Renamed = 2, Rename = 2,
+        Renamed = 2, Rename = 2, TextChange = 2,
         Moved = 3,
         Attribute = 4,
         CreateChange = 5,
         ReferenceRename = 6,
-        TextChange = 7,
         SupressedStateChanged = 8
     }
     public enum CancelUndoStepType { Rollback }
