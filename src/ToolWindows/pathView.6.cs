@@ -466,17 +466,18 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                         RsInstruction myInstruction = myPathItem.PathProcedure.Instructions[myPathItem.InstructionIndex];
 
                         LgInstruction myLgInstruction = new LgInstruction(myInstruction);
-                        // Only arguments flagged as Modified are written. Each write resets the
-                        // target's configuration status to Default. Example: with 5 arguments of
-                        // which 2 changed, ModifyArgument runs twice and the status is reset
-                        // twice.
+                        // Only arguments flagged as Modified are written. For an item with a
+                        // target, each write resets its configuration status to Default. Example:
+                        // with 5 arguments of which 2 changed, ModifyArgument runs twice and the
+                        // status is reset twice.
                         for (int indexValue = 0; indexValue <= m_EditInst.InstructionArgumentDatas.Length - 1; indexValue++)
                         {
                             PpInstructionArgumentData instructionArgumentData = m_EditInst.InstructionArgumentDatas[indexValue];
                             if (instructionArgumentData.Modified == true)
                             {
                                 myLgInstruction.ModifyArgument(instructionArgumentData);
-                                myPathItem.LgTarget.Target.RobTarget.ConfigurationStatus = ConfigurationStatus.Default;
+                                if (myPathItem.HasTarget)
+                                    myPathItem.LgTarget.Target.RobTarget.ConfigurationStatus = ConfigurationStatus.Default;
                             }
                         }
                         // The list row at the item's index is refreshed once, after all arguments

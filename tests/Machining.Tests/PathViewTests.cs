@@ -271,15 +271,20 @@ namespace Machining.Tests
             }
         }
 
+        /// <summary>An action instruction the user has defined in the task.</summary>
+        private static void AddWaitTime(AddIn addIn)
+        {
+            addIn.Task.ImportProcessDefinitions(System.Xml.XmlReader.Create(new System.IO.StringReader(
+                "<ProcessDefinitions><ActionInstructionDescription Name='WaitTime'><ParameterGroup><Parameter Name='Time' DataType='num'/></ParameterGroup>" +
+                "<InstructionTemplate Name='Default'><Argument Name='Time' Value='1'/></InstructionTemplate></ActionInstructionDescription></ProcessDefinitions>")));
+        }
+
         [Fact]
         public void ActionInstructionWithTheEnteredArgumentFollowsTheLastDepart()
         {
             using (var addIn = new AddIn())
             {
-                // An action instruction the user has defined in the task.
-                addIn.Task.ImportProcessDefinitions(System.Xml.XmlReader.Create(new System.IO.StringReader(
-                    "<ProcessDefinitions><ActionInstructionDescription Name='WaitTime'><ParameterGroup><Parameter Name='Time' DataType='num'/></ParameterGroup>" +
-                    "<InstructionTemplate Name='Default'><Argument Name='Time' Value='1'/></InstructionTemplate></ActionInstructionDescription></ProcessDefinitions>")));
+                AddWaitTime(addIn);
                 PathView view = addIn.OpenInPathView(Solution(addIn));
                 PathItem depart = AddIn.Items(view)[10];
                 RsPathProcedure path = depart.PathProcedure;
@@ -328,7 +333,12 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
-                PathView view = addIn.OpenInPathView(Solution(addIn));
+                TreeNode solution = Solution(addIn);
+                AddWaitTime(addIn);
+                RsPathProcedure first = addIn.Task.PathProcedures["Path_1"];
+                var wait = new RsActionInstruction(addIn.Task, "WaitTime", "Default");
+                first.Instructions.Add(wait, first.Instructions[first.Instructions.Count - 1]);
+                PathView view = addIn.OpenInPathView(solution);
                 PathItem via = AddIn.Items(view)[6];
                 var move = (RsMoveInstruction)via.PathProcedure.Instructions[via.InstructionIndex];
                 Assert.False(move.InstructionArguments["Z"].Enabled);
@@ -341,6 +351,13 @@ namespace Machining.Tests
 
                 Assert.True(move.InstructionArguments["Z"].Enabled);
                 Assert.Equal("5", move.InstructionArguments["Z"].Value);
+
+                // An action has no target.
+                AddIn.Click(AddIn.Items(view)[11], clicks: 2);
+                form = AddIn.TargetForm<FormEditInst>();
+                AddIn.Type((ComboBox)Ui.Find<Control>(form, "m_InstArgs").Controls[1], "3");
+                Ui.Find<Button>(form, "m_Apply").PerformClick();
+                Assert.Equal("3", wait.InstructionArguments["Time"].Value);
             }
         }
 
