@@ -149,11 +149,12 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                 List<Vector3> pList;
                 List<double> eList;
                 List<Coedge> coedges;
-                // The same startParam and endParam are passed for every wire. pList, eList and
-                // coedges come back index-aligned: one point, its curve parameter and its coedge
-                // per facet.
-                curWireFace.GetFacetPoints(maxTolerance, 0, maxAngle, startParam, endParam, out pList, out eList,
-                    out coedges);
+                // The protect distance left at the start belongs to the wire at startPos and the
+                // one left at the end to the wire at endPos; other wires are not trimmed. pList,
+                // eList and coedges come back index-aligned: one point, its curve parameter and
+                // its coedge per facet.
+                curWireFace.GetFacetPoints(maxTolerance, 0, maxAngle, wireFaceCount == startPos ? startParam : 0,
+                    wireFaceCount == endPos ? endParam : 0, out pList, out eList, out coedges);
                 if (pList != null)
                 {
                     for (int facetCount = 0; facetCount < pList.Count; facetCount++)

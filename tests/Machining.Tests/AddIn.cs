@@ -78,9 +78,9 @@ namespace Machining.Tests
         /// command: each page as it opens (pages may be changed through the callback, given the
         /// wizard and the page index), then Finish. Returns the new solution's node.
         /// </summary>
-        public TreeNode GenerateSolution(string surface, Face face, Action<DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard.WizardForm, int> onPage = null)
+        public TreeNode GenerateSolution(string surface, Face face, Action<DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard.WizardForm, int> onPage = null, params Face[] moreFaces)
         {
-            TreeNode surfaceNode = CreateSurface(surface, face);
+            TreeNode surfaceNode = CreateSurface(surface, new[] { face }.Concat(moreFaces).ToArray());
             Select(surfaceNode);
             int before = surfaceNode.Nodes.Count;
             using (var dialogs = new Dialogs())

@@ -34,6 +34,24 @@ namespace Machining.Tests
                 Assert.True(onFace.Length >= 2);
                 foreach (RsTarget t in onFace)
                     Assert.True(t.Transform.GlobalMatrix.GetAxisVector(Axis.Z).AlmostEquals(new Vector3(-1, 0, 0)));
+
+                // Over the front and the top along global Y, with protect distances 20 and 30 mm.
+                TreeNode block = addIn.GenerateSolution("Block", addIn.WorkpieceFace(new Vector3(-1, 0, 0)), (wizard, page) =>
+                {
+                    if (page == 4) Ui.Find<ComboBox>(AddIn.ChoosePattern<Pattern_StraightFLPC>(wizard, 0), "_selDirectionCtrl").SelectedIndex = 5;
+                    if (page == 5)
+                    {
+                        Ui.Find<NumericUpDown>(wizard, "_protectDistancePathStartCtrl").Value = 20;
+                        Ui.Find<NumericUpDown>(wizard, "_protectDistancePathEndCtrl").Value = 30;
+                    }
+                }, addIn.WorkpieceFace(new Vector3(0, 0, 1)));
+                // Each pass is trimmed at its own start and end only, so it runs on over the shared edge.
+                foreach (TreeNode pathNode in block.Nodes)
+                    Assert.Contains(addIn.Task.PathProcedures[pathNode.Text].Instructions.OfType<RsMoveInstruction>(), m =>
+                    {
+                        Vector3 p = addIn.Task.FindTargetsByRobTarget(m.GetToPointArgument().Value).Single().Transform.GlobalMatrix.Translation;
+                        return System.Math.Abs(p.x - 0.6) < 1e-6 && System.Math.Abs(p.z - 0.7) < 1e-6;
+                    });
             }
         }
 
