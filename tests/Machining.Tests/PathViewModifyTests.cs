@@ -333,18 +333,32 @@ namespace Machining.Tests
         }
 
         [Fact]
-        public void JumpToPutsTheRobotAtTheTargetsSolution()
+        public void JumpToPutsTheRobotAtTheTargetsSolutionAndNotBeyondTheTrack()
         {
             using (var addIn = new AddIn())
             {
+                addIn.AddTrack();
                 PathItem[] items = ModifyUi.Items(addIn.OpenPathForModify(addIn.WorkpieceFace(new Vector3(-1, 0, 0))));
                 ModifyUi.ClickItem(items[6]);
                 ModifyUi.ClickItem(items[6]);
                 ModifyUi.ItemMenu(items[6], "PTH_MENU_JUMP_TO");
                 ModifyUi.AwaitOperation();
 
-                Assert.Equal(items[6].LgTarget.Target.RobTarget.ConfigurationData.GetJointValues(), addIn.Task.Mechanism.GetJointValues(), new Tolerance());
+                double[] joints = addIn.Task.Mechanism.GetJointValues();
+                Assert.Equal(items[6].LgTarget.Target.RobTarget.ConfigurationData.GetJointValues(), joints, new Tolerance());
                 Assert.True(addIn.Task.ActiveTool.Frame.GlobalMatrix.Translation.AlmostEquals(Pose(items[6]).Translation, 1e-9));
+
+                // A track value beyond the track's 0-2 m: the jump fails, and neither the track nor the robot moves.
+                items[7].LgTarget.Target.RobTarget.SetExternalAxes(new ExternalAxisValues { Eax_a = 3.0 }, true);
+                using (var dialogs = new Dialogs())
+                {
+                    ModifyUi.ClickItem(items[7]);
+                    ModifyUi.ItemMenu(items[7], "PTH_MENU_JUMP_TO");
+                    ModifyUi.AwaitOperation();
+                    Assert.Single(dialogs.Messages);
+                }
+                Assert.Equal(joints, addIn.Task.Mechanism.GetJointValues(), new Tolerance());
+                Assert.Equal(new[] { 0.0 }, ((RsIrc5Controller)addIn.Task.Parent).MechanicalUnits["TRACK_1"].Mechanism.GetJointValues());
             }
         }
 

@@ -399,7 +399,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             return best;
         }
 
-        private bool WithinLimits(double[] values)
+        internal bool WithinLimits(double[] values)
         {
             if (values == null || values.Length != joints.Length)
                 return false;

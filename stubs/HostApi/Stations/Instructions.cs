@@ -146,7 +146,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public RsInstructionArgument GetToolArgument() { return FindArgument(p => p.DataType == "tooldata"); }
         public RsInstructionArgument GetWObjArgument() { return FindArgument(p => p.DataType == "wobjdata"); }
 
-        /// <summary>Brings the robot to the move's end point (joint position, or to-point with the move's tool and work object).</summary>
+        /// <summary>
+        /// Brings the robot to the move's end point (joint position, or to-point with the move's
+        /// tool and work object); a to-point first brings the task's other active units to its
+        /// external axis values, and the jump fails when one of them is outside its limits.
+        /// </summary>
         public bool JumpTo()
         {
             RsTask task = Task;
@@ -166,7 +170,30 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 if (target == null || t.WorkObject.Name == wobjName) target = t;
             RsInstructionArgument toolArg = GetToolArgument();
             RsToolData tool = toolArg != null ? task.DataDeclarations[toolArg.Value] as RsToolData : task.ActiveTool;
-            return target != null && target.JumpTo(tool);
+            return target != null && MoveExternalAxes(task, target.RobTarget.GetExternalAxes(true)) && target.JumpTo(tool);
+        }
+
+        /// <summary>
+        /// Sets each logical axis from 7 of the task's active units, other than its robot, to the
+        /// value (axis 7 takes the first, 9E9 leaves the axis where it is); false, moving none,
+        /// when a value is outside its unit's joint limits.
+        /// </summary>
+        private static bool MoveExternalAxes(RsTask task, ExternalAxisValues axes)
+        {
+            double[] values = axes.GetAxisValues();
+            var moves = new System.Collections.Generic.Dictionary<Mechanism, double[]>();
+            foreach (RsMechanicalUnit unit in RsIrc5Controller.FindMechanicalUnitsByTask(task))
+            {
+                if (unit.Mechanism == task.Mechanism || unit.ActivationMode != MechanicalUnitActivationMode.Active) continue;
+                int[] logical = unit.GetLogicalAxis(), index = unit.GetMechanismJointIndex();
+                double[] joints = moves.ContainsKey(unit.Mechanism) ? moves[unit.Mechanism] : unit.Mechanism.GetJointValues();
+                for (int i = 0; i < logical.Length; i++)
+                    if (logical[i] > 6 && values[logical[i] - 7] != 9E9) joints[index[i]] = values[logical[i] - 7];
+                if (!unit.Mechanism.WithinLimits(joints)) return false;
+                moves[unit.Mechanism] = joints;
+            }
+            foreach (var move in moves) move.Key.SetJointValues(move.Value, true);
+            return true;
         }
 
         internal MotionType MotionType
