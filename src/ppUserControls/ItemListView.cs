@@ -2579,8 +2579,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
     {
       if (ItemIndex >= 0 & ItemIndex < ItemList.Controls.Count)
       {
-        UpdateApproachPointIfPresent(ItemIndex);
-        UpdateDepartPointIfPresent(ItemIndex);
+        UpdateAppDepPoints((PathItem)ItemList.Controls[ItemIndex]);
       }
     }
 

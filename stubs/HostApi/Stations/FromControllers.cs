@@ -88,12 +88,17 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// <summary>This task on the virtual controller of its station controller.</summary>
         private RapidDomain.Task ControllerTask(string item, IList messages)
         {
-            RsIrc5Controller controller = Parent as RsIrc5Controller;
-            VirtualController vc = controller != null ? VirtualController.For(controller) : null;
-            RapidDomain.Task task = vc != null ? vc.Rapid.FindTask(Name) : null;
+            RapidDomain.Task task = ControllerTask();
             if (task == null)
                 messages.Add(new SyncLogMessage(SyncLogMessageSeverity.Error, "NoControllerTask", Name, item));
             return task;
+        }
+
+        private RapidDomain.Task ControllerTask()
+        {
+            RsIrc5Controller controller = Parent as RsIrc5Controller;
+            VirtualController vc = controller != null ? VirtualController.For(controller) : null;
+            return vc != null ? vc.Rapid.FindTask(Name) : null;
         }
 
         private bool WriteData(RapidDomain.Task task, RsDataDeclaration data, string moduleName, IList messages)
@@ -274,8 +279,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         internal IEnumerable<RsInstructionDescription> ControllerProcedureDescriptions()
         {
             RsIrc5Controller controller = Parent as RsIrc5Controller;
-            VirtualController vc = controller != null && controller.SystemState == SystemState.Started ? VirtualController.For(controller) : null;
-            RapidDomain.Task task = vc != null ? vc.Rapid.FindTask(Name) : null;
+            RapidDomain.Task task = controller != null && controller.SystemState == SystemState.Started ? ControllerTask() : null;
             if (task == null) yield break;
             foreach (RapidDomain.Module module in task.GetModules())
                 foreach (string block in module.Blocks)

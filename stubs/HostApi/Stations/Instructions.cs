@@ -188,7 +188,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 int[] logical = unit.GetLogicalAxis(), index = unit.GetMechanismJointIndex();
                 double[] joints = moves.ContainsKey(unit.Mechanism) ? moves[unit.Mechanism] : unit.Mechanism.GetJointValues();
                 for (int i = 0; i < logical.Length; i++)
-                    if (logical[i] > 6 && values[logical[i] - 7] != 9E9) joints[index[i]] = values[logical[i] - 7];
+                    if (logical[i] > 6 && values[logical[i] - 7] != ExternalAxisValues.NotUsed) joints[index[i]] = values[logical[i] - 7];
                 if (!unit.Mechanism.WithinLimits(joints)) return false;
                 moves[unit.Mechanism] = joints;
             }
