@@ -47,9 +47,9 @@ namespace Machining.Tests
                 }, addIn.WorkpieceFace(new Vector3(0, 0, 1)));
                 // Each pass is trimmed at its own start and end only, so it runs on over the shared edge.
                 foreach (TreeNode pathNode in block.Nodes)
-                    Assert.Contains(addIn.Task.PathProcedures[pathNode.Text].Instructions.OfType<RsMoveInstruction>(), m =>
+                    Assert.Contains(addIn.Targets(addIn.Task.PathProcedures[pathNode.Text]), t =>
                     {
-                        Vector3 p = addIn.Task.FindTargetsByRobTarget(m.GetToPointArgument().Value).Single().Transform.GlobalMatrix.Translation;
+                        Vector3 p = t.Transform.GlobalMatrix.Translation;
                         return System.Math.Abs(p.x - 0.6) < 1e-6 && System.Math.Abs(p.z - 0.7) < 1e-6;
                     });
             }
