@@ -2573,13 +2573,14 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
     /// <summary>
     /// Called after the target of the item at ItemIndex was changed: the approach point before a
     /// Begin item, or the depart point after an End item, is recomputed from it, so it follows the
-    /// target's new pose and external axes. Other items leave the list unchanged.
+    /// target's new pose and external axes. Other items leave the list unchanged. An approach or
+    /// depart point that is selected or marked is left alone: the same command changes it itself.
     /// </summary>
     public void UpdateApproachOrDepartPoint(int ItemIndex)
     {
       if (ItemIndex >= 0 & ItemIndex < ItemList.Controls.Count)
       {
-        UpdateAppDepPoints((PathItem)ItemList.Controls[ItemIndex]);
+        UpdateAppDepPoints((PathItem)ItemList.Controls[ItemIndex], true);
       }
     }
 
@@ -2627,10 +2628,14 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
       }
     }
 
-    private void UpdateAppDepPoints(PathItem Item)
+    private void UpdateAppDepPoints(PathItem Item, bool leaveSelected = false)
     {
       foreach (PathItem motionItem in AppDepItems(Item))
       {
+        if (leaveSelected && (motionItem.Selected | motionItem.Marked))
+        {
+          continue;
+        }
         Matrix4 shift;
         if (_AppDepShifts.TryGetValue(motionItem, out shift))
         {

@@ -61,6 +61,18 @@ namespace Machining.Tests
             }
         }
 
+        /// <summary>Items first..last turned 10 degrees about their own X axis, in place.</summary>
+        private static void AssertTurnedAboutX(Matrix4[] before, PathItem[] items, int first, int last)
+        {
+            for (int i = first; i <= last; i++)
+            {
+                Matrix4 now = Pose(items[i]), was = before[i];
+                Assert.True(now.GetAxisVector(Axis.X).AlmostEquals(was.GetAxisVector(Axis.X), 1e-9), "item " + i);
+                Assert.Equal(10, Math.Acos(Math.Min(1, now.GetAxisVector(Axis.Z).Dot(was.GetAxisVector(Axis.Z)))) * 180 / Math.PI, 6);
+                Assert.True(now.Translation.AlmostEquals(was.Translation, 1e-9), "item " + i);
+            }
+        }
+
         [Fact]
         public void ModifyOrientationTurnsThePassAboutItsXAndItsApproachAndDepartFollow()
         {
@@ -75,14 +87,15 @@ namespace Machining.Tests
                 Field<NumericTextBoxArray>(panel.Ctrl, "m_Rotation")[0].Value = 10;
                 Ui.Find<Button>(panel, "m_Apply").PerformClick();
 
-                for (int i = 5; i <= 7; i++)
-                {
-                    Matrix4 now = Pose(items[i]), was = before[i];
-                    Assert.True(now.GetAxisVector(Axis.X).AlmostEquals(was.GetAxisVector(Axis.X), 1e-9));
-                    Assert.Equal(10, Math.Acos(Math.Min(1, now.GetAxisVector(Axis.Z).Dot(was.GetAxisVector(Axis.Z)))) * 180 / Math.PI, 6);
-                    Assert.True(now.Translation.AlmostEquals(was.Translation, 1e-9));
-                }
+                AssertTurnedAboutX(before, items, 5, 7);
                 AssertApproachAndDepartFollow(before, items);
+
+                // With the whole run selected, each target turns once, by the entered angle.
+                before = items.Select(i => i.HasTarget ? Pose(i) : Matrix4.Identity).ToArray();
+                ModifyUi.SelectRange(items[2], items[10]);
+                Field<NumericTextBoxArray>(panel.Ctrl, "m_Rotation")[0].Value = 10;
+                Ui.Find<Button>(panel, "m_Apply").PerformClick();
+                AssertTurnedAboutX(before, items, 2, 10);
             }
         }
 
