@@ -25,6 +25,12 @@ namespace Machining.Tests
             return item.LgTarget.Target.Transform.GlobalMatrix;
         }
 
+        /// <summary>Every item's pose, the identity for an item without a target.</summary>
+        private static Matrix4[] Poses(PathItem[] items)
+        {
+            return items.Select(i => i.HasTarget ? Pose(i) : Matrix4.Identity).ToArray();
+        }
+
         /// <summary>Each approach (items 2-4) keeps its place seen from the start (5), each depart (8-10) from the end (7).</summary>
         private static void AssertApproachAndDepartFollow(Matrix4[] before, PathItem[] items)
         {
@@ -41,7 +47,7 @@ namespace Machining.Tests
             using (var addIn = new AddIn())
             {
                 PathItem[] items = ModifyUi.Items(addIn.OpenPathForModify());
-                Matrix4[] before = items.Select(i => i.HasTarget ? Pose(i) : Matrix4.Identity).ToArray();
+                Matrix4[] before = Poses(items);
                 ModifyUi.SelectRange(items[5], items[7]);
                 ModifyUi.ItemMenu(items[5], "PTH_TOOLBAR_EDIT", "PTH_MENU_MODIFY_RCS_POS");
                 var panel = ModifyUi.TargetPanel<FormModifyRcsPos>();
@@ -79,7 +85,7 @@ namespace Machining.Tests
             using (var addIn = new AddIn())
             {
                 PathItem[] items = ModifyUi.Items(addIn.OpenPathForModify());
-                Matrix4[] before = items.Select(i => i.HasTarget ? Pose(i) : Matrix4.Identity).ToArray();
+                Matrix4[] before = Poses(items);
                 ModifyUi.SelectRange(items[5], items[7]);
                 ModifyUi.ItemMenu(items[5], "PTH_TOOLBAR_EDIT", "PTH_MENU_MODIFY_RCS_ROT");
                 var panel = ModifyUi.TargetPanel<FormModifyRcsRot>();
@@ -91,7 +97,7 @@ namespace Machining.Tests
                 AssertApproachAndDepartFollow(before, items);
 
                 // With the whole run selected, each target turns once, by the entered angle.
-                before = items.Select(i => i.HasTarget ? Pose(i) : Matrix4.Identity).ToArray();
+                before = Poses(items);
                 ModifyUi.SelectRange(items[2], items[10]);
                 Field<NumericTextBoxArray>(panel.Ctrl, "m_Rotation")[0].Value = 10;
                 Ui.Find<Button>(panel, "m_Apply").PerformClick();
