@@ -412,8 +412,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
         //The RAPID program remains with the name ProgramName
         public Boolean SetProgramName(string ProgramName)
         {
-            // RetVal turns false only when an exception is thrown; a failed load is logged but
-            // still returns true.
+            // RetVal turns false when an exception is thrown or the load fails; a failed load is
+            // also logged.
             bool RetVal = true;
             char q = '\u0022';
 
@@ -451,6 +451,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
                 else
                 {
                     MainClass.OutputLog(LogMessageSeverity.Error, VcTask.Name + ": Set program name failed.", "");
+                    RetVal = false;
                 }
             }
             catch (System.Exception ex)
@@ -666,9 +667,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
             // module name.
             string ModuleFile = Path + "\\" + ModuleInfo.Name + FileExt;
             pvDeleteFile(ModuleFile);
+            System.IO.TextWriter objFile = null;
             try
             {
-                System.IO.TextWriter objFile = new System.IO.StreamWriter(ModuleFile);
+                objFile = new System.IO.StreamWriter(ModuleFile);
 
                 // Resource modules are copied as text from the resources, and only the configured
                 // calibration data module has one; for any other resource module, or an empty
@@ -755,6 +757,13 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
                 // Errors are logged and not thrown, so callers go on to list a module file that
                 // may be missing or incomplete.
                 MainClass.OutputLog(LogMessageSeverity.Error, VcTask.Name + ": Failed to create module.", ex.Message);
+            }
+            finally
+            {
+                if (objFile != null)
+                {
+                    objFile.Close();
+                }
             }
         }
 
