@@ -111,6 +111,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
 			// For example, if controller 0 has no tasks and controllers 1 and 2 have tasks, they
 			// get IDs 0 and 1 but keep indices 1 and 2.
 			int ControllerID = 0;
+			RsVirtControllers.Dispose();
 			for (int i = 0; i < station.Irc5Controllers.Count; i++)
 			{
 				// create a ppController object
@@ -165,6 +166,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
 								}
 								else
 								{
+									if (vController != null)
+										vController.Dispose();
 									bScanOK = false;
 									break;
 								}
@@ -387,7 +390,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
 					aController.Name + ": Set operating mode to Auto failed.",
 					ex.Message);
 			}
-			panel.Dispose();
+			finally
+			{
+				panel.Dispose();
+			}
 		}
 
 		/// <summary>
@@ -956,9 +962,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CAPI
 				LgVcTask vcTask = new LgVcTask(controllerInfo.VirtController, RsTask.Name);
 				if (vcTask.VcTask != null)
 				{
-					// Any result or exception from RemoveModule is not checked, and the method
-					// returns false in every path.
+					// Any result from RemoveModule is not checked; the method returns true once
+					// the call completes without an exception.
 					vcTask.RemoveModule(ModuleName);
+					return true;
 				}
 			}
 			else
