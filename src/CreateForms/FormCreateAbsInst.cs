@@ -542,7 +542,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
         {
           //Add device ( external axes )
 
-          if (!m_ExtAxesMechs.Contains(RsMechUnit.Mechanism))
+          if (!m_ExtAxesMechs.Contains(RsMechUnit.Mechanism.Name))
           {
             // Registered by name so later slider moves can find this mechanism from the mapping's
             // MechanismName.
@@ -570,7 +570,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
 
               if (ExtAxMap.AxesCanBeMoved(ref ExtAxesMaximumValues, ref ExtAxesMinimumValues))
               {
-                SetSliderLimitsExtAx(m_ExtAxes, ExtAxMap, ref ExtAxesMaximumValues, ref ExtAxesMinimumValues, ref ExtAxesValues);
+                SetSliderLimitsExtAx(m_ExtAxes, ExtAxMap, ref ExtAxesMinimumValues, ref ExtAxesMaximumValues, ref ExtAxesValues);
                 ExtAxesEnabled[ExtAxMap.LogicalAxis - 7] = true;
 
 
@@ -761,8 +761,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
     }
 
     /// <summary>
-    /// On release, a counter above 1 means changes arrived after the last throttled move, so the
-    /// final slider position is applied. The counter is then cleared for the next drag.
+    /// On release, a counter other than 1 means changes may have arrived after the last throttled
+    /// move, so the final slider position is applied. The counter is then cleared for the next drag.
     /// </summary>
     private void m_RobotAxesValues_MouseUp(object sender, MouseEventArgs e)
     {
@@ -771,7 +771,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
         System.Windows.Forms.Control ctrl = (System.Windows.Forms.Control)sender;
         UndoStart(ctrl.Name);
         _LeftMouseButtonDown = false;
-        if (_RobotAxesValueChangeCount > 1)
+        if (_RobotAxesValueChangeCount != 1)
         {
           MoveRobot(false);
         }
@@ -819,7 +819,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
     private void m_ExtAxes_MouseUp(object sender, MouseEventArgs e)
     {
       _LeftMouseButtonDown = false;
-      if (_ExtAxesValueChangeCount > 1)
+      if (_ExtAxesValueChangeCount != 1)
       {
         SliderEx SldExAxes = (SliderEx)sender;
         ExtAxesMapping ExtAxMap = (ExtAxesMapping)SldExAxes.Tag;
@@ -920,22 +920,22 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
       switch (ExtAxMap.LogicalAxis)
       {
       case 7:
-        ExternalAxesValues.Eax_a = m_quantity.ActiveMeasuringUnit.ConvertToSI(Values[ExtAxMap.JointIndex]);
+        ExternalAxesValues.Eax_a = Values[ExtAxMap.JointIndex];
         break;
       case 8:
-        ExternalAxesValues.Eax_b = m_quantity.ActiveMeasuringUnit.ConvertToSI(Values[ExtAxMap.JointIndex]);
+        ExternalAxesValues.Eax_b = Values[ExtAxMap.JointIndex];
         break;
       case 9:
-        ExternalAxesValues.Eax_c = m_quantity.ActiveMeasuringUnit.ConvertToSI(Values[ExtAxMap.JointIndex]);
+        ExternalAxesValues.Eax_c = Values[ExtAxMap.JointIndex];
         break;
       case 10:
-        ExternalAxesValues.Eax_d = m_quantity.ActiveMeasuringUnit.ConvertToSI(Values[ExtAxMap.JointIndex]);
+        ExternalAxesValues.Eax_d = Values[ExtAxMap.JointIndex];
         break;
       case 11:
-        ExternalAxesValues.Eax_e = m_quantity.ActiveMeasuringUnit.ConvertToSI(Values[ExtAxMap.JointIndex]);
+        ExternalAxesValues.Eax_e = Values[ExtAxMap.JointIndex];
         break;
       case 12:
-        ExternalAxesValues.Eax_f = m_quantity.ActiveMeasuringUnit.ConvertToSI(Values[ExtAxMap.JointIndex]);
+        ExternalAxesValues.Eax_f = Values[ExtAxMap.JointIndex];
         break;
       }
     }
