@@ -178,6 +178,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
       int Index;
 
       _SetValues = false;
+      DisposeArgControls(m_InstArgs.Controls);
       m_InstArgs.Controls.Clear();
       m_Apply.Enabled = false;
       Text = _Header + " " + InterfaceHelper.TextAfter+": " + View.ActivePathItem.ItemName;
@@ -221,6 +222,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
         // the tool window caption unchanged.
         if (InstructionArgumentDatas == null)
         {
+          _SetValues = true;
           return;
         }
 
@@ -232,6 +234,14 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
         _SetValues = true;
       }
       tw.Caption = Text;
+    }
+
+    private static void DisposeArgControls(Control.ControlCollection Controls)
+    {
+      for (int Index = Controls.Count - 1; Index >= 0; Index--)
+      {
+        Controls[Index].Dispose();
+      }
     }
 
     public void ResetControl()
@@ -314,7 +324,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
         InstructionArgumentDatas = LgTask.GetPpActionInstructionArgumentDatas(m_Instruction.SelectedItem as PpActionInstructionTemplate);
         FillInstArgumentPanel(m_InstArgs);
         LayoutArgControls();
-        m_Apply.Enabled = InstructionArgumentsComplete();
+        m_Apply.Enabled = (InstructionArgumentDatas != null) && InstructionArgumentsComplete();
         _SetValues = true;
       }
     }
@@ -331,6 +341,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
       System.Int32 Index;
       PpInstructionArgumentData InstArgData;
 
+      DisposeArgControls(ArgList.Controls);
       ArgList.Controls.Clear();
       if (InstructionArgumentDatas == null)
       {
@@ -656,13 +667,13 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
 
       string Text = cb.Text.Trim();
       // In a fixed list with one entry, that entry is the current value; with two entries, the
-      // value follows the leading empty entry. In other cases the displayed text is taken as the
-      // current value.
+      // value follows the leading empty entry or precedes the create-new entry. In other cases the
+      // displayed text is taken as the current value.
       if ((cb.DropDownStyle == ComboBoxStyle.DropDownList) && (cb.Items.Count == 1))
         Text = (string)cb.Items[0];
       // alternatively mark modified variable in cb.Items[1]
       else if ((cb.DropDownStyle == ComboBoxStyle.DropDownList) && (cb.Items.Count == 2))
-        Text = (string)cb.Items[1];
+        Text = ((string)cb.Items[1] == ResManager.GetString("CREATE_NEW_GEN_DATA")) ? (string)cb.Items[0] : (string)cb.Items[1];
 
       switch (ArgumentData.DataType)
       {
@@ -763,6 +774,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
             {
                 Cb.SelectedIndex = Tag.LastSelectedIndex;
             }
+            Dlg.Dispose();
         }
 
         // Only a selection the user actually changed, while the box has focus, updates the data.
