@@ -210,6 +210,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
 			{
 				this.components.Dispose();
 			}
+			base.Dispose(disposing);
 		}
 
 		private void InitializeComponent()
@@ -461,6 +462,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
 			{
 				if (window.Control is GraphicControl && window is DocumentWindow)
 				{
+					window.Closing -= new CancelEventHandler(this.w_Closing);
 					window.Closing += new CancelEventHandler(this.w_Closing);
 					result = (GraphicControl)window.Control;
 					break;
@@ -947,7 +949,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
 
         /// <summary>
         /// Builds the new target frame at NewTargetPosition: z is the reversed face normal there, x
-        /// points from the previous to the new position, and y = z × x. Example: previous (0,0,0),
+        /// points from the previous to the new position, made perpendicular to z, and y = z × x. Example: previous (0,0,0),
         /// new (10,0,0) and normal (0,0,1) give z = (0,0,-1), x = (1,0,0) and y = (0,-1,0). If both
         /// positions coincide, x is a zero vector and has no direction.
         /// </summary>
@@ -962,6 +964,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
             z = Normal.Multiply(-1.0);
             x = NewTargetPosition - PreviousTargetPosition;
             y = z.Cross(x);
+            x = y.Cross(z);
             x.Normalize();
             y.Normalize();
             z.Normalize();
