@@ -325,6 +325,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
             Enabled = true;
             _SetValues = false;
             // Removes the rows of any earlier path before the new argument data is loaded.
+            for (int i = m_SyncMoveOn.Controls.Count - 1; i >= 0; i--) m_SyncMoveOn.Controls[i].Dispose();
+            for (int i = m_SyncMoveOff.Controls.Count - 1; i >= 0; i--) m_SyncMoveOff.Controls[i].Dispose();
             m_SyncMoveOn.Controls.Clear();
             m_SyncMoveOff.Controls.Clear();
             m_Apply.Enabled = false;
@@ -580,6 +582,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
                             {
                                 var.Value = o.ToString();
                                 var.Modified = true;
+                                if (var.Value.Length > 0)
+                                    var.Enabled = true;
+                                else var.Enabled = false;
                             }
                         }
                     }
@@ -633,10 +638,12 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
             Station station = (Station)Project.ActiveProject;
             RsTask rsTask = station.Irc5Controllers[_ControllerIndex].Tasks[_TaskIndex];
             string ExistingName = cb.Text.Trim();
-            // For a fixed list, the existing name is taken from the first entry instead of the box
-            // text.
+            // For a fixed list, the existing name is taken from the first entry, or the second
+            // when the first is the empty entry, instead of the box text.
             if (cb.DropDownStyle == ComboBoxStyle.DropDownList && cb.Items.Count > 0)
                 ExistingName = (string)cb.Items[0];
+            if (cb.DropDownStyle == ComboBoxStyle.DropDownList && ExistingName.Length == 0 && cb.Items.Count > 1)
+                ExistingName = (string)cb.Items[1];
             // Tool data names come from the task's tool data declarations; all other types are
             // looked up by type name through LgTask.
             if (ArgumentData.DataType == "tooldata")
@@ -704,6 +711,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
                         if (CreateGenData != null) CreateGenData(this, pvep);
                     }
                     else cb.SelectedIndex = Info.LastSelectedIndex;
+                    fd.Dispose();
                 }
                 // Only a box with focus whose selection really changed updates the argument data
                 // and the Apply state.
@@ -770,7 +778,13 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
                     // the normalized value.
                     if (var.BaseDataType == "num")
                     {
-                        var.Value = PpHelper.RapidNumValue(val, var.InitValue, true);
+                        string num = PpHelper.RapidNumValue(val, var.InitValue, true);
+                        if (num != var.Value)
+                        {
+                            var.Value = num;
+                            var.Modified = true;
+                            var.Enabled = true;
+                        }
                         cb.Text = var.Value;
                     }
                     else if (var.BaseDataType == "string")
