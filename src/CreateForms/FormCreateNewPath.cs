@@ -234,6 +234,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
                 return;
             }
 
+            this.Enabled = true;
+
             this.m_NewpathName.Text = lgSelectedPath.GetNewPathNameNextPath();
             // Offers three reference frames: world, the active work object (placed at its object
             // frame) and UCS.
@@ -333,7 +335,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
                     this.m_ActiveApproachDepart.Items.Add(this._ApproachDepartsNode.Nodes[i].Text);
                 }
 
-                this.m_ActiveApproachDepart.SelectedIndex = this._ApproachDepartTemplateIndex;
+                this.m_ActiveApproachDepart.SelectedIndex = this._ApproachDepartTemplateIndex < this.m_ActiveApproachDepart.Items.Count ? this._ApproachDepartTemplateIndex : 0;
             }
         }
 
