@@ -172,8 +172,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
 		#region Build controls
 		/// <summary>
 		/// Replaces the designer layout. The drop-down sits at y=20 with its label directly above
-		/// it. The button row starts at 12 plus the drop-down height plus 4; a 21-pixel drop-down
-		/// puts it at y=37.
+		/// it. The button row starts 4 pixels below the drop-down's bottom edge; a 21-pixel
+		/// drop-down puts it at y=45.
 		/// </summary>
 		private void BuildControls()
 		{
@@ -192,7 +192,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
 
 			m_Instruction.Width=usableWidth;
 
-			ypos+=m_Instruction.Height+YPad;
+			ypos=m_Instruction.Bottom+YPad;
 
 			InterfaceHelper.DefineButton(m_Cancel, 1);
 			InterfaceHelper.DefineButton(m_Apply, 12);
