@@ -509,7 +509,12 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
                     if (index != -1 && index > 0 && this._selectedPointsListCtrl.SelectedIndex == index)
                     {
 
+                        if (_examineMenu != null)
+                        {
+                            _examineMenu.Dispose();
+                        }
                         ContextMenuStrip cms = new ContextMenuStrip();
+                        _examineMenu = cms;
                         ToolStripMenuItem toolExamine = new ToolStripMenuItem(ResManager.GetString("CREATEMS_MenuExamine"));
                         toolExamine.Click += new EventHandler(examineMenuItem_Click);
 
@@ -527,6 +532,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
             }
         }
 
+        private ContextMenuStrip _examineMenu;
         private GraphicControl _gc;
         /// <summary>
         /// Moves the view to the selected point after converting it to world coordinates; nothing
@@ -747,6 +753,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && _examineMenu != null)
+            {
+                _examineMenu.Dispose();
+                _examineMenu = null;
             }
             base.Dispose(disposing);
         }
