@@ -34,8 +34,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 		private System.Windows.Forms.Label _selectMSurfaceLabel;
 		private System.Windows.Forms.Label _createMSurfaceLabel;
 		/// <summary>
-		/// Set only at the end of OpenThisPage and never cleared here, so selection changes made
-		/// while the combo box is first filled don't trigger the clearing notice.
+		/// Cleared at the start of OpenThisPage and set at its end, so selection changes made
+		/// while the combo box is filled don't trigger the clearing notice.
 		/// </summary>
 		bool _pageOpened = false;
 
@@ -182,6 +182,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 		/// </summary>
 		public bool OpenThisPage()
         {
+			_pageOpened = false;
             _createMSurfaceEdit.SurfaceChanged += new CreateMachiningSurfaceEditor.SurfaceChangedHandler(_createMSurfaceEdit_SurfaceChanged);
 			LgTask task = new LgTask(_wizardData.Task);
 			PpBrowser browser = ((DRAVEVIO.Robotics.RobotStudio.Environment.Window)MainClass.BrowserToolWindow).Control.Controls[0] as PpBrowser;
