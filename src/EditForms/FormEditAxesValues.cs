@@ -448,7 +448,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
                         }
                     }
                     else if (mecUnit.Mechanism.MechanismType == MechanismType.ExternalMechanicalUnit
-                        && mecUnit.ActivationMode == MechanicalUnitActivationMode.Active)
+                        && mecUnit.ActivationMode == MechanicalUnitActivationMode.Active
+                        && !m_ExtAxesMechs.Contains(mecUnit.Mechanism.Name))
                     {
                         m_ExtAxesMechs.Add(mecUnit.Mechanism.Name, mecUnit.Mechanism);
 
@@ -887,7 +888,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
 		private void m_Close_Click(object sender, System.EventArgs e)
 		{
 			tiUndoEnd.Stop();
-			UndoEnd();
+			if (UndoEventData != null)
+			{
+				UndoEnd();
+			}
 			ResetControl();
 			EventArgs eManualFunctionArgs = new EventArgs();
 			if (this.HideForm != null)
@@ -1062,8 +1066,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
 		/// <summary>
 		/// Starts or continues the undo step and moves the robot to all six slider values. During a
 		/// mouse drag only every sixth change moves it. The count starts at 0, the first change
-		/// moves and counts 1, changes 2 to 5 count on, and the sixth passes 5 and resets to 0, so
-		/// the seventh change moves again. Changes made while the button is up keep the count at 0
+		/// moves and counts 1, changes 2 to 6 count on, and the seventh finds the count past 5, resets
+		/// it to 0 and moves again. Changes made while the button is up keep the count at 0
 		/// and always move.
 		/// </summary>
 		private void m_RobotAxesValues_ValueChanged(object sender, EventArgs e)
@@ -1072,6 +1076,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
 			{
 				Control Ctrl = (Control)sender;
 				this.UndoStart(Ctrl.Name);
+				if (this._RobotAxesValueChangeCount > 5)
+				{
+				    this._RobotAxesValueChangeCount = 0;
+				}
 				if (this._RobotAxesValueChangeCount == 0)
 				{
 				    this.MoveRobot(false);
@@ -1079,10 +1087,6 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
 				if (_LeftMouseButtonDown)
 				{
 	                _RobotAxesValueChangeCount++;
-	                if (this._RobotAxesValueChangeCount > 5)
-	                {
-	                    this._RobotAxesValueChangeCount = 0;
-	                }
                 }
             }
 		}
@@ -1170,6 +1174,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
 		{
 			if (_SetValues)
 			{
+                if (_ExtAxesValueChangeCount > 5)
+                {
+                    _ExtAxesValueChangeCount = 0;
+                }
                 if (_ExtAxesValueChangeCount == 0)
                 {
                     SliderEx Ctrl = (SliderEx)sender;
@@ -1181,10 +1189,6 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
                 if (_LeftMouseButtonDown)
 				{
 	                _ExtAxesValueChangeCount++;
-	                if (_ExtAxesValueChangeCount > 5)
-	                {
-	                    _ExtAxesValueChangeCount = 0;
-	                }
 				}
 			}
 		}
