@@ -1130,6 +1130,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
                         }
                     }
 
+                    this.UpdateInstructionArgumentDatas();
                     m_Apply.Enabled = InstructionArgumentsComplete();
                     this.Action = (int)eAction.ModifyInstrArguments;
                 }
