@@ -238,6 +238,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
                 this.ResetControl();
                 this.components.Dispose();
             }
+            base.Dispose(disposing);
         }
 
         
@@ -663,7 +664,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
                     }
                     else
                     {
-                        this._SearchData = new SearchData(TGP, activePathItem.LgTarget.GetSearchClearDistance(TGP.GasCupClearanceWireSearch), true, TGP.MaxWireClearance);
+                        this._SearchData = new SearchData(TGP, activePathItem.LgTarget.GetSearchClearDistance(TGP.GasCupClearanceWireSearch), true, TGP.MaxGasCupClearance);
                     }
                 }
                 else
