@@ -134,6 +134,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
       {
         components.Dispose();
       }
+      base.Dispose(disposing);
     }
 
     private void InitializeComponent()
