@@ -56,7 +56,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.GenericData
           }
           // This check runs after the system-module one, so when the target is the process data
           // module the ProcessData sync flag wins.
-          if (GenericDataDescription.ModuleName == _LgTask.VcProcDataModuleName)
+          if (GenericDataDescription.ModuleName == _LgTask.VcProcDataModuleName &&
+              (LgDD.SyncToProgramModule || !LgDD.SyncToProcDataModule ||
+               LgDD.GenericDataDeclaration.ModuleName != GenericDataDescription.ModuleName))
           {
             RDADataChanged = true;
             LgDD.SyncToProgramModule = false;
