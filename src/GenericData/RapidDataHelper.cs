@@ -109,9 +109,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.GenericData
         {
             // Removes at most one quote at each end, so "abc" in quotes becomes abc and inner
             // quotes stay.
-            if (data[0] == '\"')
+            if (data.Length > 0 && data[0] == '\"')
                 data = data.Remove(0, 1);
-            if (data[data.Length - 1] == '\"')
+            if (data.Length > 0 && data[data.Length - 1] == '\"')
                 data = data.Remove(data.Length - 1, 1);
 
             return data;
