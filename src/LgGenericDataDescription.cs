@@ -177,8 +177,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
       this.DataName = DataName;
       this.Expression = Expression;
       this.ArrayLength = ArrayLength;
-      // ModuleName is always reset to "Module1" here, so Copy does not carry a changed module name
-      // over.
+      // ModuleName is always reset to "Module1" here, and Copy sets the original module name
+      // afterwards.
       this.ModuleName = "Module1";
     }
 
@@ -239,7 +239,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
 
     public PpGenericDataDescription Copy()
     {
-      return new PpGenericDataDescription(SyncToProgramModule, SyncToProcDataModule, RapidStorageType, DataType, DataName, Expression, ArrayLength);
+      PpGenericDataDescription copy = new PpGenericDataDescription(SyncToProgramModule, SyncToProcDataModule, RapidStorageType, DataType, DataName, Expression, ArrayLength);
+      copy.ModuleName = ModuleName;
+      return copy;
     }
 
     public int CompareTo(object obj)
