@@ -140,7 +140,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ModifyUserControls
                         double[] staticMin;
                         double[] staticMax;
                         mechUnit.Mechanism.GetJointLimits(out staticMin, out staticMax);
-                        if (staticMin == staticMax)
+                        if (System.Linq.Enumerable.SequenceEqual(staticMin, staticMax))
                         {
                             MainClass.OutputLogDebug("edit ext axes", "(staticMin == staticMax)");
                         }
