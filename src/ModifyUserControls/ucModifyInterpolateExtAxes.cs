@@ -104,9 +104,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ModifyUserControls
 
             // The task that owns the first selected item's path procedure decides which mechanical
             // units are offered.
-            RsTask localRsTask = (RsTask)span_2.PathProcedure.Parent;
+            RsTask localRsTask = (RsTask)span_2?.PathProcedure.Parent;
 
-            RsMechanicalUnit[] localRsMechanicalUnitArray = RsIrc5Controller.FindMechanicalUnitsByTask(localRsTask);
+            RsMechanicalUnit[] localRsMechanicalUnitArray = span_2 == null ? new RsMechanicalUnit[0] : RsIrc5Controller.FindMechanicalUnitsByTask(localRsTask);
             RsMechanicalUnit[] arrayOfRsMechanicalUnit = localRsMechanicalUnitArray;
 
             foreach (RsMechanicalUnit mechUnit in arrayOfRsMechanicalUnit)
@@ -118,7 +118,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ModifyUserControls
                     m_ExtAxesMechs.Add(mechUnit.Mechanism.Name, mechUnit.Mechanism);
                     mechUnit.Mechanism.GetJointLimits(out double[] jointMinimum, out double[] jointMaximum);
                     //Check for static axes on joint
-                    if (jointMinimum == jointMaximum)
+                    if (System.Linq.Enumerable.SequenceEqual(jointMinimum, jointMaximum))
                     {
                         MainClass.OutputLogDebug("edit ext axes", "(staticMin == staticMax)");
                     }
