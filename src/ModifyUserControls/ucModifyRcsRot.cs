@@ -194,10 +194,15 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ModifyUserControls {
                     m_RefCoordSystem.SelectedIndex = cLOCAL_REFERENCE;
                     m_RefCoordSystem.Enabled = false;
                 }
-                // The target type is set to Process here, and the vector input is started with
-                // axis index 2 and the surface-normal input data.
-                _TargetType = (int)eTargetType.Process;
-                m_RefOrientVector.ActivateControl(_ProcessVectPosInputData, AppSettings.Global.TemporaryObjectSizes.SphereRadius, Data.RefMatrix, 2, false);
+                // The target type follows the process section flag, and the vector input is started
+                // with the matching input data and axis index.
+                _TargetType = _IsProcessSection ? (int)eTargetType.Process : (int)eTargetType.Air;
+                if (_TargetType == (int)eTargetType.Process) {
+                    m_RefOrientVector.ActivateControl(_ProcessVectPosInputData, AppSettings.Global.TemporaryObjectSizes.SphereRadius, Data.RefMatrix, 2, false);
+                }
+                else {
+                    m_RefOrientVector.ActivateControl(_AirVectPosInputData[_RefModifyTypeSelIndex[_TargetType]], AppSettings.Global.TemporaryObjectSizes.SphereRadius, Data.RefMatrix, _RefModifyTypeSelIndex[_TargetType], false);
+                }
                 EnableControls();
                 _ValidSelection = true;
             }
@@ -413,6 +418,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ModifyUserControls {
         /// </summary>
         private void ShowControls() {
             if (_ValidSelection) {
+                m_RefCoordSystem.Enabled = !m_ModRelative.Checked;
                 m_ModRelative.Enabled = true;
                 m_LinkToTarget.Enabled = true;
                 m_Rotation.Enabled = true;
