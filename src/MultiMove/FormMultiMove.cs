@@ -259,7 +259,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.MultiMove
 			this._ObjectRobotView = this.GetObjecItemView(this._Views, m_FirstPathItem.SyncMoveData);
 			// The object task comes from the controller and task indices of the view whose
 			// mechanical-unit collection holds the unit name in the first item's sync-move data.
-			RsTask obj_Task = stn.Irc5Controllers[this._ObjectRobotView.ControllerIndex].Tasks[this._ObjectRobotView.TaskIndex];
+			RsTask obj_Task = (this._ObjectRobotView != null) ? stn.Irc5Controllers[this._ObjectRobotView.ControllerIndex].Tasks[this._ObjectRobotView.TaskIndex] : null;
 
 			if (obj_Task != null)
 				{
@@ -404,7 +404,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.MultiMove
 			//Label Box
 
 			Top = (this.m_lbObjectMech.Top+this.m_lbObjectMech.Height+Gap);
-			this.m_grToolRbt.Location	= new Point(Gap,GroupTop);
+			this.m_grToolRbt.Location	= new Point(Gap,Top);
 			this.m_grToolRbt.Width = this.ClientSize.Width - 2 * this.m_grToolRbt.Left;	
 
 			Top = this.m_grToolRbt.Top+this.m_grToolRbt.Height+4;
