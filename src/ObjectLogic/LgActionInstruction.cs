@@ -300,7 +300,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
                     case PpInstructionType.SyncMoveOnInstruction:
                         return "SyncMoveOn";
                     case PpInstructionType.SyncMoveOffInstruction:
-                        return "SynMoveOff";
+                        return "SyncMoveOff";
                     case PpInstructionType.RecoveryPosSetInstruction:
                         return "RecoveryPosSet";
                     case PpInstructionType.RecoveryPosResetInstruction:
