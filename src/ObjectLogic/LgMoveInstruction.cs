@@ -665,7 +665,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
 		
 		/// <summary>
 		/// Reads the ID argument as a float. A missing or empty argument returns -1, and so does
-		/// text that Convert.ToSingle can't parse in the current culture.
+		/// text that Convert.ToSingle can't parse in the invariant culture.
 		/// </summary>
 		public float IdentNo {
 			get {
@@ -678,7 +678,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
 				{					
 					try 
 					{
-						FloatValue = Convert.ToSingle(ArgValue);
+						FloatValue = Convert.ToSingle(ArgValue, System.Globalization.CultureInfo.InvariantCulture);
 					}
 					catch
 					{
@@ -1696,8 +1696,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
 				rsMoveInst = new RsMoveInstruction(rsTask, "Move", "Default", motionType, WObjName, ToPointName, ToolName);
 			}
 			
-			SetArgumentValueByArgName("Speed", "v1000");
-			SetArgumentValueByArgName("Zone", "fine");
+			new LgMoveInstruction(rsMoveInst).SetArgumentValueByArgName("Speed", "v1000");
+			new LgMoveInstruction(rsMoveInst).SetArgumentValueByArgName("Zone", "fine");
 			return rsMoveInst;
 		}
 
@@ -1741,7 +1741,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
 					RsInstructionArgument newInstrArg = GetInstructionArgument2(ToInst, instArg.Name);
 					if (newInstrArg != null)
 					{
-						string DataType2 = GetDataDeclarationDataType(InstrDesc, newInstrArg);
+						string DataType2 = GetDataDeclarationDataType(Task.InstructionDescriptions[ToInst.Name], newInstrArg);
 						if (DataType == DataType2)
 						{
 							newInstrArg.Enabled = instArg.Enabled;
