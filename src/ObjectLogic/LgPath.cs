@@ -2322,7 +2322,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
                                 }
                                 if (path.Instructions[i].InstructionArguments.TryGetInstructionArgument("MultipleRecover", ref arg))
                                 {
-                                    fcAdvSettings.NonStopAllTime = Boolean.Parse(arg.Value);
+                                    fcAdvSettings.MultipleRecover = Boolean.Parse(arg.Value);
                                 }
                                 break;
                             }
