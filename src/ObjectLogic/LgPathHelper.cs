@@ -16,9 +16,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
         public static void CopyInstructionArg(RsTask Task,
             RsMoveInstruction FromInst, RsMoveInstruction ToInst)
         {
-            // Data types are resolved only through the source instruction's description; the
-            // target's own description is never looked up. Without a source description nothing is
-            // copied.
+            // Each argument's data type is resolved through its own instruction's description.
+            // Without a source description nothing is copied.
             RsInstructionDescription FromInstrDesc = Task.InstructionDescriptions[FromInst.Name];
             if (FromInstrDesc == null)
                 return;
@@ -38,7 +37,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
                     ToInstArg = GetMoveInstructionArgument(ToInst, FromInstArg.Name);
                     if (ToInstArg != null)
                     {
-                        ToDataType = GetDataDeclarationDataType(FromInstrDesc, ToInstArg);
+                        ToDataType = GetDataDeclarationDataType(
+                            Task.InstructionDescriptions[ToInst.Name], ToInstArg);
                         // Enabled is copied with Value, so an optional argument that is switched
                         // off on the source is also switched off on the target.
                         if (DataType != string.Empty && DataType == ToDataType)
