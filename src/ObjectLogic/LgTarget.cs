@@ -391,13 +391,14 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
         {
             get
             {
-                // Depart has no case of its own, so it maps to Air together with None and combined
-                // values.
+                // Depart maps to ApproachDepart like Approach; None and combined values map to Air.
                 switch (InstructionType)
                 {
                     case (int)e_InstructionType.Air:
                         return (int)eTargetReferenceType.Air;
                     case (int)e_InstructionType.Approach:
+                        return (int)eTargetReferenceType.ApproachDepart;
+                    case (int)e_InstructionType.Depart:
                         return (int)eTargetReferenceType.ApproachDepart;
                     case (int)e_InstructionType.ProcStart:
                         return (int)eTargetReferenceType.Process;
