@@ -78,7 +78,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
             {
                 WireClearanceGasCupSearch = xyMax;
             }
-            SearchHitPoint.z = System.Math.Abs(SearchHitPoint.z);
+            BottomOfGasCup.z = System.Math.Abs(BottomOfGasCup.z);
             GasCupClearanceWireSearch = System.Math.Abs(GasCupClearanceWireSearch);
             if (GasCupClearanceWireSearch > BottomOfGasCup.z)
             {
