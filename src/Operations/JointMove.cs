@@ -346,7 +346,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.Operations
 
         /// <summary>
         /// Returns six values. For item type 1 they come from inverse kinematics on the target and
-        /// tool, after a jump to the item when external units are active; a failure is only logged.
+        /// tool, after a jump to the item when external units are active; a failure is logged and gives null.
         /// For type 2 they are read from the joint target; any other type gives zeros.
         /// </summary>
         private double[] RobotAxisValues(PathItem Item)
@@ -359,6 +359,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.Operations
                 if (!_Task.Mechanism.CalculateInverseKinematics(Item.LgTarget.Target, Item.Tool, true, ref Values))
                 {
                     MainClass.OutputLogDebug("CalculateInverseKinematics failed");
+                    return null;
                 }
             }else if (Item.ItemType == 2)
             {
