@@ -102,6 +102,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.Operations
             // running sequence.
             ItemIndex = _ItemLists.ActiveView.SelectedIndexMin;
             _EndIndex = _ItemLists.ActiveView.SelectedIndexMax;
+            if (_JumpToTimer != null)
+                _JumpToTimer.Dispose();
             _JumpToTimer = new System.Windows.Forms.Timer();
             // Interval between next movement
             _JumpToTimer.Interval = 10; 
