@@ -588,6 +588,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.Operations
             // Both interpolators are built from the current step limits.
             JointMove objRobJointMove = new JointMove(SegObjRobot, _MaxDistOri, false, _MaxJointIncrements);
             LinCircMove toolRobLinCircMove = new LinCircMove(SegToolRob, _MaxDistPos, _MaxDistOri, _MaxLinIncrements, _MaxJointIncrements);
+            if (!objRobJointMove.DataValid || !toolRobLinCircMove.ValidSegment)
+                return 2; // Error
 
             // The counts are equalised as in the joint-joint case. The else branch also covers
             // equal counts, setting the tool count to the same value.
