@@ -94,8 +94,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.OtherForms
                 ThreadedProgressPane.StopProgressBar();
                 return;
             }
-            catch
+            catch (Exception ex)
             {
+                ThreadedProgressPane.StopProgressBar();
+                Cursor.Current = Cursors.Default;
+                MainClass.OutputLog(LogMessageSeverity.Error, "Check part:", cbParts.Text + " " + ResManager.GetString("_FAILED") + ex.Message);
             }
         }
 
