@@ -380,6 +380,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.OtherForms
                 form.Top = this.Top;
                 form.ControlsClicked += new DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard.FCParameterForm.FCParameterFormClickEventHandler(fCForm_ControlsClicked);
                 form.ShowDialog();
+                form.Dispose();
 
 
             }
@@ -395,6 +396,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.OtherForms
                 form.Top = this.Top;
                 form.ControlsClicked += new DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard.SpdChgParameterForm.SpdChgParameterFormClickEventHandler(spdChgForm_ControlsClicked);
                 form.ShowDialog();
+                form.Dispose();
             }
         }
         /// <summary>
