@@ -531,6 +531,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.OtherForms {
             this._endTargetOffsetCtrl.Size = new System.Drawing.Size(198, 33);
             this._endTargetOffsetCtrl.TabIndex = 8;
             this._endTargetOffsetCtrl.VerticalLayout = false;
+            this._endTargetOffsetCtrl.Click += this._targetOffsetCtrl_Click;
             this._toolAvailableMachiningAngleCtrl.AllowEdit = true;
             this._toolAvailableMachiningAngleCtrl.BackColor = System.Drawing.Color.Transparent;
             this._toolAvailableMachiningAngleCtrl.FineTune = false;
