@@ -300,10 +300,12 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.OtherForms
         /// </summary>
         private void btnPath_Click(object sender, System.EventArgs e)
         {
-            FolderBrowserDialog browserDlg = new FolderBrowserDialog();
-            if (browserDlg.ShowDialog() == DialogResult.OK)
+            using (FolderBrowserDialog browserDlg = new FolderBrowserDialog())
             {
-                tbPathName.Text = browserDlg.SelectedPath;
+                if (browserDlg.ShowDialog() == DialogResult.OK)
+                {
+                    tbPathName.Text = browserDlg.SelectedPath;
+                }
             }
         }
 
@@ -351,7 +353,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.OtherForms
         {
             // Read at export time, so a mode the user changed after the suggestion is what gets
             // exported.
-            _robotProcessType = ((MachiningProcessType)cbFCProcessType.SelectedItem);
+            _robotProcessType = cbFCProcessType.SelectedItem != null ? ((MachiningProcessType)cbFCProcessType.SelectedItem) : ((MachiningProcessType)cbFCProcessType.Items[_selectedIndex]);
             string solutionName = GetFirstValidSolutionName(_robotProcessType);
 
             // find the related machinig solution wizard data
