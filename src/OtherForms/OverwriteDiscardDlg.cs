@@ -31,7 +31,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.OtherForms
             InitializeComponent();
             this.Text = ResManager.GetString("PP_APPNAME");
             _messgeLabel.Text = "There already contains a template named '"
-                                + strHint + " '";
+                                + strHint + "'";
             // A system question icon is shown in place of the form icon, which is hidden.
             iconBox.Image = SystemIcons.Question.ToBitmap();
         }
