@@ -64,11 +64,12 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.OtherForms
         /// </summary>
         private void btnBrowser_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
-            
-            if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
+            using (FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog())
             {
-                tbPathName.Text = folderBrowserDialog.SelectedPath;
+                if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
+                {
+                    tbPathName.Text = folderBrowserDialog.SelectedPath;
+                }
             }
         }
 
