@@ -481,10 +481,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                 }
                 catch (Exception ex)
                 {
-                    // An exception in one instruction is logged and the loop goes on. Begin and
-                    // begintool are not advanced in that case, so the next segment starts from the
-                    // last target that succeeded.
-                    MainClass.OutputLog(LogMessageSeverity.Error, task.Name + ":", ex.Message + " : " + begin.Name + ".");
+                    // An exception in one instruction is logged and rethrown, which ends the build
+                    // so that no segment goes missing from the list.
+                    MainClass.OutputLog(LogMessageSeverity.Error, task.Name + ":", ex.Message + " : " + (begin != null ? begin.Name : string.Empty) + ".");
+                    throw;
                 }
             }
         }
@@ -506,8 +506,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
 
             try
             {
-                // Path2SegmentList already catches per-instruction errors itself. This catch
-                // covers failures outside its loop.
+                // Path2SegmentList logs per-instruction errors and rethrows them. This catch
+                // covers those and failures outside its loop.
                 Path2SegmentList(pp, path, max_dist_pos, max_dist_ori, ref m_SegmentlistRobot, ref m_SegmentlistTrack);
             }
             catch
@@ -712,32 +712,37 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                                     flag = true;
                                 }
 
-                                //添加Try控件跳试可用Config值
-                                ConfigurationData[] cds = invkin.ParentMechanismRobot.GetAllConfigurations(jointTarget);
-                                if (cds.Length > 0)
+                                try
                                 {
-                                    // A successful jump stores the configuration the robot
-                                    // actually reached. If the jump fails, the first listed
-                                    // configuration is stored and the jump is tried again with it.
-                                    if (jointTarget.JumpTo())
+                                    //添加Try控件跳试可用Config值
+                                    ConfigurationData[] cds = invkin.ParentMechanismRobot.GetAllConfigurations(jointTarget);
+                                    if (cds.Length > 0)
                                     {
-                                        modifiedtarget.RobTarget.ConfigurationData = invkin.ParentMechanismRobot.GetConfiguration();
-                                        modifiedtarget.RobTarget.ConfigurationStatus = ConfigurationStatus.Preferred;
+                                        // A successful jump stores the configuration the robot
+                                        // actually reached. If the jump fails, the first listed
+                                        // configuration is stored and the jump is tried again with it.
+                                        if (jointTarget.JumpTo())
+                                        {
+                                            modifiedtarget.RobTarget.ConfigurationData = invkin.ParentMechanismRobot.GetConfiguration();
+                                            modifiedtarget.RobTarget.ConfigurationStatus = ConfigurationStatus.Preferred;
+                                        }
+                                        else
+                                        {
+                                            modifiedtarget.RobTarget.ConfigurationData = cds[0];
+                                            modifiedtarget.RobTarget.ConfigurationStatus = ConfigurationStatus.Preferred;
+                                            jointTarget.JumpTo();
+                                        }
                                     }
                                     else
                                     {
-                                        modifiedtarget.RobTarget.ConfigurationData = cds[0];
-                                        modifiedtarget.RobTarget.ConfigurationStatus = ConfigurationStatus.Preferred;
-                                        jointTarget.JumpTo();
+                                        return false;
                                     }
                                 }
-                                else
+                                finally
                                 {
-                                    return false;
+                                    if (flag == true)
+                                        Options.SetValue("RobotStudio", "Mechanism.JumpCheckConfig", true);
                                 }
-
-                                if (flag == true)
-                                    Options.SetValue("RobotStudio", "Mechanism.JumpCheckConfig", true);
                             }
                             else
                             {
@@ -942,7 +947,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
         private static RsTarget NewRsTarget(RsMoveInstruction moveinst)
         {
             RsTask task = moveinst.Parent.Parent as RsTask;
-            RsWorkObject wobj = task.DataDeclarations[moveinst.GetWObjArgument().Value] as RsWorkObject;
+            string wobjname = moveinst.GetWObjArgument().Value;
+            if (wobjname.Length == 0)
+                wobjname = "wobj0";
+            RsWorkObject wobj = task.DataDeclarations[wobjname] as RsWorkObject;
 
             RsRobTarget newRobTarget = new RsRobTarget();
             newRobTarget.Name = new ObjectLogic.LgTask(task).GetValidRapidName("t", "_", 1);
