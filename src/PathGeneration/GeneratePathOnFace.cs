@@ -226,7 +226,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                             posData.Add(new Frames(tmatrix, 32, CommonData.PATH_PROCEDURE_TYPE_PATH,
                                 false, curvature));
                         }
-                        else if (facetCount >= posData.Count - 1)
+                        else if (facetCount >= pList.Count - 1)
                         {
                             posData.Add(new Frames(tmatrix, 128, CommonData.PATH_PROCEDURE_TYPE_PATH,
                                 false, curvature));
@@ -1859,10 +1859,12 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                 if (xys.x >= -0.01)
                 {
                     rightReverseTargetFringe.Add(-endAngle);
+                    xys.z = -endAngle;
                 }
                 else
                 {
                     rightReverseTargetFringe.Add(-endAngle - System.Math.PI);
+                    xys.z = -endAngle - System.Math.PI;
                 }
 
                 laTarget.SetAngleXYS(xys);
