@@ -181,7 +181,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                         }
 
                         //found the middle point, get the middle pos of the middle dege/midpont.
-                        v = ce.Edge.MidPoint;
+                        v = ce.Edge.MidPoint.TransformPoint(wf.Wire.Body.Transform.GlobalMatrix, Matrix4.Identity);
                         break;
                     }
                     // The outer loop always stops after the first wire that reaches this point,
@@ -303,7 +303,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
             // on, on the gap before it. For example, a distance of 12 over wires of 5 and 8 with a
             // gap of 2 leaves 7 after the first wire and 5 after the gap, so the walk stops on
             // wire 1 with 5 left.
-            int startWireIndex = 0;
+            int startWireIndex = WireFaces.Count;
             int i;
             for (i = 0; i < WireFaces.Count; i++)
             {
@@ -350,7 +350,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                 break;
             }
 
-            int endWireIndex = WireFaces.Count - 1;
+            int endWireIndex = -1;
             // Mirrors the forward walk from the last wire backwards, spending the end distance on
             // each wire and on the gap after it.
             for (i = WireFaces.Count - 1; i >= 0; i--)
