@@ -552,7 +552,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
             }
             set
             {
-                this._toolIgnoreHoleLength = Quantity.Length.ActiveMeasuringUnit.ConvertToSI(value);
+                ToolIgnoreHoleLength = Quantity.Length.ActiveMeasuringUnit.ConvertToSI(value);
             }
         }
 
