@@ -67,7 +67,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
 						{
 							SetEnableComandBarButtonById("PTH_TOOLBAR_EXECUTE_SIMULATE_OPEN_PATHS", false);
 						}
-						if (ItemLists.ActiveView != null && ItemLists.ActiveView.RangeSelected | ItemLists.ActiveView.SelectionIncludesItemFromPriorPath)
+						if (ItemLists.ActiveView != null && ItemLists.ActiveView.RangeSelected | ItemLists.ActiveView.SelectionIncludesItemFromPriorPath | ItemLists.ActiveView.ActivePathItem == null)
 						{
 							SetEnableComandBarButtonById("PTH_TOOLBAR_CREATE", "PTH_TOOLBAR_CREATE_NEW_PATH", false);
 							SetEnableComandBarButtonById("PTH_TOOLBAR_CREATE", "PTH_TOOLBAR_CREATE_MACHINING_INSTRUCTION", false);
@@ -226,8 +226,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
 					}
 					UpdatePathTargetViewStatus();
 				}
-				catch
+				catch (Exception ex)
 				{
+					MainClass.OutputLog(LogMessageSeverity.Error, "Update tool bar", ResManager.GetString("_FAILED") + ex.Message);
 				}
 			}
 
