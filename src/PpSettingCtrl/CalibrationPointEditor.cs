@@ -152,7 +152,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl
             _btnApply.Enabled = false;
         }
         /// <summary>
-        /// Wired only to the position control's ValueChanged event.
+        /// Wired to the position control's ValueChanged event and the name box's TextChanged event.
         /// </summary>
         void EnableApply(object sender, EventArgs e)
         {
@@ -238,11 +238,12 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl
             // _tbName
             // 
             this._tbName.Dock = System.Windows.Forms.DockStyle.Fill;
-            this._tbName.Enabled = false;
+            this._tbName.Enabled = true;
             this._tbName.Location = new System.Drawing.Point(3, 16);
             this._tbName.Name = "_tbName";
             this._tbName.Size = new System.Drawing.Size(269, 20);
             this._tbName.TabIndex = 1;
+            this._tbName.TextChanged += new System.EventHandler(this.EnableApply);
             // 
             // _gbPosition
             // 
