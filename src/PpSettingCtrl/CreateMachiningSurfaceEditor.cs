@@ -362,6 +362,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl
 
             this.selectedFace.SelectedIndexChanged -= this.selectedFace_SelectedIndexChanged;
             this.selectedFace.Items.Clear();
+            this._preSelectedFaceIndex = 0;
             this.selectedFace.Items.Add(ResManager.GetString("CREATEMS_AddNew"));
             // Duplicate faces in faceList are listed once, keeping the one-to-one mapping between
             // list entries and rows after "add new".
@@ -802,6 +803,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl
                             strip.Enabled = false;
                         }
 
+                        strip.Closed += delegate { this.BeginInvoke(new MethodInvoker(strip.Dispose)); };
                         strip.Show(rightClickPoint);
                     }
                 }
