@@ -180,6 +180,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl
                     else
                         this.Enabled = false;
                 }
+                else
+                    this.Enabled = false;
             }
             else if (_selectTreeNode.Tag is NodePathProcedure)
             {   //所选节点为一个path节点 则修改这个Path的力值
@@ -233,6 +235,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl
                     else
                         this.Enabled = false;
                 }
+                else
+                    this.Enabled = false;
             }
             else
                 this.Enabled = false;
