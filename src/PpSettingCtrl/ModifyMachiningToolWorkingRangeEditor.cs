@@ -109,7 +109,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl
                 if (_paths != null && _paths.Count > 0)
                 {
                     LgPath lGPath = new LgPath(_paths[0]);
-                    _m4TCP = lGPath.GetToolDataInFirstMoveInstruction().Frame.GlobalMatrix;
+                    RsToolData firstToolData = lGPath.GetToolDataInFirstMoveInstruction();
+                    _m4TCP = firstToolData != null ? firstToolData.Frame.GlobalMatrix : Math.Matrix4.Identity;
                     _toolRadius = lGPath.GetToolCompensation();
 
                     // Values are held in SI units and converted to the display unit. The converted
@@ -138,7 +139,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl
                 _paths.Add(nodePathProcedure.LgPath.Path);
 
                 LgPath lGPath = new LgPath(_paths[0]);
-                _m4TCP = lGPath.GetToolDataInFirstMoveInstruction().Frame.GlobalMatrix;
+                RsToolData firstToolData = lGPath.GetToolDataInFirstMoveInstruction();
+                _m4TCP = firstToolData != null ? firstToolData.Frame.GlobalMatrix : Math.Matrix4.Identity;
                 _toolRadius = lGPath.GetToolCompensation();
 
                 numericUpDownRange.Value = (decimal)Angle.ActiveMeasuringUnit.ConvertFromSI(lGPath.ToolWorkingRange);
@@ -510,6 +512,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl
             this.numericUpDownToolCenter.Name = "numericUpDownToolCenter";
             this.numericUpDownToolCenter.Size = new System.Drawing.Size(213, 20);
             this.numericUpDownToolCenter.TabIndex = 4;
+            this.numericUpDownToolCenter.ValueChanged += new System.EventHandler(this.numericUpDownToolCenter_ValueChanged);
             // 
             // ModifyMachiningToolWorkingRangeEditor
             // 
