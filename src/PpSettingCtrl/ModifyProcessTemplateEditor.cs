@@ -249,16 +249,17 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl
                 RsDataDeclaration rsDataDecl = null;
                 lgPathInFace.Task.DataDeclarations.TryGetDataDeclaration(
                     toolDataName, out rsDataDecl);
-                // If the name doesn't resolve to tool data, the next line throws and the whole
-                // step is rolled back.
+                // If the name doesn't resolve to tool data, a machining template throws when the
+                // load data is read below and the whole step is rolled back.
                 RsToolData toolData = rsDataDecl as RsToolData;
-                RsLoadData loadData = toolData.LoadData;
+                RsLoadData loadData = null;
                 // Both machining template types get the force-control setup; every other type only
                 // has it removed.
                 if (ap.RobotProcessType == PpRobotProcess.RobotProcessType.Machining ||
                     ap.RobotProcessType == PpRobotProcess.RobotProcessType.Machining_SpdChg)
                 {
                     //add FCDeact, FCCalib
+                    loadData = toolData.LoadData;
                     RsInstruction[] insts = _solutionPath.Instructions.ToArray();
                     // The loop walks a copy made by ToArray, so removing from the live collection
                     // doesn't disturb it. Old FCCalib and FCDeact action instructions are removed
