@@ -114,9 +114,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl
                     // entry's text is shown.
                     _tbPatternType.Text = tempWzD.PatternInfo.Patterns[tempWzD.PatternInfo.SelectedPattern].PatternText;
 
-                    // The angles are joined in travel, spin, work order, so angles of 10, 0 and 90
-                    // appear as "10:0:90".
-                    _tbOrientation.Text = tempWzD.TargetAndPathInfo.TargetTravelAngle.ToString() + ":" + tempWzD.TargetAndPathInfo.TargetSpinAngle.ToString() + ":" + tempWzD.TargetAndPathInfo.TargetWorkAngle.ToString();
+                    // The angles are joined in work, travel, spin order, so travel 10, spin 0 and
+                    // work 90 appear as "90:10:0".
+                    _tbOrientation.Text = tempWzD.TargetAndPathInfo.TargetWorkAngle.ToString() + ":" + tempWzD.TargetAndPathInfo.TargetTravelAngle.ToString() + ":" + tempWzD.TargetAndPathInfo.TargetSpinAngle.ToString();
 
                     // The learning flag goes into a check box that is hidden and disabled in the
                     // designer.
