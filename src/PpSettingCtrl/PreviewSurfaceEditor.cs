@@ -587,6 +587,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl
                             cmsCS2.Enabled = false;
                         }
 
+                        cmsCS2.Closed += ( s, a ) => this.BeginInvoke( new MethodInvoker( cmsCS2.Dispose ) );
                         cmsCS2.Show(menuPos);
                     }
                 }	// if(indices != null && indices.Count==1)
