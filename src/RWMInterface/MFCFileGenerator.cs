@@ -29,6 +29,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.RWMInterface
         public void WriteProjectFileV2(string local, MachiningCellV2 cell)
         {
             XmlTextWriter wr = new XmlTextWriter(local, Encoding.UTF8);
+            try
+            {
             wr.Formatting = Formatting.Indented;
             wr.WriteStartDocument();
             wr.WriteStartElement("MFCProjectFile");
@@ -149,9 +151,13 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.RWMInterface
 
             wr.WriteEndElement();
             wr.WriteEndDocument();
-            // Close flushes the buffered XML and releases the file handle. Until this runs the
-            // file may be incomplete on disk.
-            wr.Close();
+            }
+            finally
+            {
+                // Close flushes the buffered XML and releases the file handle. Until this runs the
+                // file may be incomplete on disk.
+                wr.Close();
+            }
         }
     }
 }
