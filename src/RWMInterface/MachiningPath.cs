@@ -393,10 +393,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.RWMInterface
             {
                 _list[i].TargetType = MachiningTargetType.Process;
             }
-            _list[withdrawindex].TargetType = MachiningTargetType.Approach;
+            _list[withdrawindex].TargetType = MachiningTargetType.Withdraw;
             for (int i = withdrawindex + 1; i < _list.Count; i++)
             {
-                _list[i].TargetType = MachiningTargetType.Approach;
+                _list[i].TargetType = MachiningTargetType.Withdraw;
             }
             _bInnerDirty = true;
         }
