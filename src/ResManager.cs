@@ -173,15 +173,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
 			{
 				if(_rm != null)
 				{
-					// Each byte becomes one char with the same code, so bytes 0x41 0x42 give "AB";
+					// The bytes are decoded as UTF-8, so bytes 0x41 0x42 give "AB";
 					// a missing or non-byte[] resource makes bts null, and the resulting exception
 					// is caught and returns "".
 					byte[] bts = _rm.GetObject(keyName, _ci) as byte[];
-					string result = "";
-					for(int i=0; i<bts.Length; i++)
-					{
-						result += (char)bts[i];
-					}
+					string result = System.Text.Encoding.UTF8.GetString(bts);
 					return result;
 				}
 			}
