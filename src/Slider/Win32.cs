@@ -210,7 +210,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.Slider
 		public delegate IntPtr FileDlgHookProc(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 
 		//Only for Explorer style dialogs.
-		[StructLayout(LayoutKind.Sequential, Pack = 1, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
+		[StructLayout(LayoutKind.Sequential, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 		public class OPENFILENAME
 		{
 			/// <summary>
@@ -251,7 +251,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.Slider
 
 			public OPENFILENAME()
 			{
-				this.lStructSize = 88;
+				this.lStructSize = Marshal.SizeOf(typeof(OPENFILENAME));
 			}
 
 		}//EOC OPENFILENAME
