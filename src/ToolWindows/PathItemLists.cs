@@ -235,6 +235,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 					{
 						if (List[iIndex].HasOpenNodes)
 						{
+							if (ActiveView != null)
+								ActiveView.IsActive = false;
 							ActiveView = List[iIndex];
 							ActiveView.IsActive = true;
 							return;
@@ -243,7 +245,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 				}
 			}
 			else
+			{
+				if (ActiveView != null)
+					ActiveView.IsActive = false;
 				ActiveView = null;
+			}
 		}
 
 		private bool pvShowUserErrorMessage(ItemListView View, int Index, UserMessage.eType Type, string ErrorText)
