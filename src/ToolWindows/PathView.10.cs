@@ -455,8 +455,6 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                         // unchanged.
                         if (AppSettings.StopOperation)
                         { // Stop button has been pressed, stop the operation
-                            ThreadedProgressPane.StopProgressBar();
-                            MainClass.UndoStepEnd();
                             UpdateToolBar(false);
                             return;
                         }
