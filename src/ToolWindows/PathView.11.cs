@@ -233,6 +233,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 			{
 				// Get pointer to active robot path
 				ItemListView viewRob = null;
+				bool hasSyncPosition = false;
 				// Looks for the first other open view whose mechanism is a robot; its synchronized
 				// targets supply the path lengths for this external-axis path.
 				for (int iViewIndex = 0; iViewIndex < ItemLists.List.Count; iViewIndex++)
@@ -248,6 +249,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 								break;
 							}
 						}
+						viewRob = null;
 					}
 				}
 
@@ -316,7 +318,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 							// distance.
 							Vector3 currentPosition = target2.Transform.GlobalMatrix.Translation;
 
-							if (objPP.Count > 0)
+							if (objPP.Count > 0 && !hasSyncPosition)
+							{
+								objPPInterpolateInfo.SegmentLength = 0.1;
+							}
+							else if (objPP.Count > 0)
 							{
 								if (mvInst.HasCircPoint)
 								{
@@ -330,6 +336,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 								}
 							}
 							previousPosition = currentPosition;
+							hasSyncPosition = true;
 						}
 						else if (objPP.Count > 0)
 						{
