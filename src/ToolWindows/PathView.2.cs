@@ -251,8 +251,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 						break;
 				}
 			}
-			catch (System.Exception)
+			catch (System.Exception ex)
 			{
+				MainClass.OutputLog(LogMessageSeverity.Error,e.Id,ResManager.GetString("_FAILED")+ex.Message);
 			}
 		}
 		
@@ -354,6 +355,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 			{
 				string s=e1.Message;
 				MainClass.UndoStepRollback();
+				MainClass.OutputLog(LogMessageSeverity.Error,strUndoStepName,ResManager.GetString("_FAILED")+s);
 			}
 			finally
 			{
@@ -651,6 +653,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 				{
 					string s=e1.Message;
 					MainClass.UndoStepRollback();
+					MainClass.OutputLog(LogMessageSeverity.Error,strUndoStepName,ResManager.GetString("_FAILED")+s);
 				}
 				finally
 				{
@@ -710,7 +713,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 			{
 				strUndoStepName+=ItemLists.ActiveView.TaskName + ": ";
 			}
-				strUndoStepName += "Close path: " + ItemLists.ActiveView.ActivePathItem.ItemName;
+				strUndoStepName += "Close path: " + (ItemLists.ActiveView!=null ? ItemLists.ActiveView.ActivePathItem.ItemName : "");
 			MainClass.UndoStepStart(strUndoStepName, false);
 			try
 			{
