@@ -306,6 +306,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                 return;
             }
 
+            if (ItemLists.ActiveView.ActivePathItem == null)
+            { return; }
+
             // The selected item supplies both the path procedure and the row index the refresh is
             // based on.
             ppUserControls.PathItem selPathItem = ItemLists.ActiveView.ActivePathItem;
