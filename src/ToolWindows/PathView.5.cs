@@ -157,7 +157,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 
         private void m_CreateProcCall_ApplyPressed(object r, EventArgs e)
         {
-            if (this.ItemLists.ActiveView.ActivePathItem != null)
+            if (this.ItemLists.ActiveView == null || this.ItemLists.ActiveView.ActivePathItem != null)
             {
                 // Set when a temporary copy of the first instruction is inserted for a new-path
                 // item. It signals that the entry at index 0 must be removed after the call is
