@@ -863,6 +863,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
         {
             if (ItemLists == null || ItemLists.ActiveView == null)
             {
+                _StartOperationTimer.Stop();
                 MainClass.OutputLog(LogMessageSeverity.Error, ResManager.GetString("PATH_VIEW_NULL") + "Start operation timer tick", ResManager.GetString("_FAILED"));
                 return;
             }
