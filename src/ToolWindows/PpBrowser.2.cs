@@ -516,18 +516,18 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
         #region Solution Navigator
 
         /// <summary>
-        /// Opens a new, non-modal solution wizard. It is prefilled from the selected node:
+        /// Opens a new, non-modal solution wizard unless one is already visible. It is prefilled from the selected node:
         /// controller 0, task 0 when nothing is selected; the surface name and faces for a surface;
         /// the stored wizard data for a solution; otherwise only the node's controller and task
         /// indices. Any exception is shown in an error message box.
         /// </summary>
         public void ShowWizardForm(TreeNode selectedNode)
         {
-            // An already visible wizard is not reused: the field is replaced by a new form further
-            // down.
+            // An already visible wizard is kept and no new form is created.
             if (this._wizardForm != null && this._wizardForm.Visible)
             {
                 this._wizardForm.Visible = true;
+                return;
             }
 
             try
