@@ -132,7 +132,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 						{
 							TreeNode surfaceNode = surfaceListNode.Nodes[j];
 							
-                            foreach(TreeNode solutionNode in surfaceNode.Nodes)
+                            foreach(TreeNode solutionNode in new ArrayList(surfaceNode.Nodes))
 							{
 								NodeMachiningSurfaceSolution solution = solutionNode.Tag as NodeMachiningSurfaceSolution;
 								// A valid solution is only redrawn. An invalid one is closed in
@@ -151,7 +151,6 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 									surfaceNode.Nodes.Remove(solutionNode);
 									LgTask solutionTask = NodeBase.GetLgTask(solution);
 									solutionTask.RemoveMachiningSolution(solution.LgSurfaceSolutionProc.Path.Name);
-									surfaceNode.Nodes.Remove(solutionNode);
 								}
 								// Path procedures are checked only under solutions that are still
 								// valid. Invalid ones are collected first, so the child collection
@@ -243,7 +242,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 							{
 								this.m_PathView.CloseView(nodeBase.PathViewListIndex, false, 0);
 							}
-							if (MainClass.PathViewToolWindow != null && MainClass.PathViewToolWindow.Visible && !this.m_PathView.ItemLists.HasOpenViews)
+							if (MainClass.PathViewToolWindow != null && MainClass.PathViewToolWindow.Visible && (this.m_PathView == null || !this.m_PathView.ItemLists.HasOpenViews))
 							{
 								MainClass.PathViewToolWindow.Visible = false;
 							}
@@ -544,7 +543,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 		{
 			// Any tab switch clears all item lists in the path view tool window. Nothing is
 			// cleared when that window's control is not a PathView.
-			PathView pathView = MainClass.PathViewToolWindow.Control as PathView;
+			PathView pathView = MainClass.PathViewToolWindow == null ? null : MainClass.PathViewToolWindow.Control as PathView;
 			if (pathView != null)
 			{
 				pathView.ItemListsClear();
