@@ -215,8 +215,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MainClass.OutputLog(LogMessageSeverity.Error, tn.Text, ResManager.GetString("_FAILED") + ex.Message);
             }
         }
 
