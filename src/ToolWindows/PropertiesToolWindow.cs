@@ -63,9 +63,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
       // before the new one is attached.
       OpenEditor(editor);
       Visible = true;
-      // The editor must not be null here, because UpdateTitle reads its Title even though
-      // OpenEditor accepted null.
-      UpdateTitle(editor);
+      // UpdateTitle reads the editor's Title, so it runs only for a non-null editor; with null
+      // the default caption set by CloseEditor stays.
+      if (editor != null)
+        UpdateTitle(editor);
     }
 
     /// <summary>
