@@ -720,16 +720,17 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                     XmlSerializer ser = new XmlSerializer(typeof(ApplicationPropertyCollection));
                     // StreamWriter creates the file, or truncates it if it exists, as soon as it
                     // is constructed, before any XML is written.
-                    StreamWriter writer = new StreamWriter(saveFileDialog.FileName);
+                    using (StreamWriter writer = new StreamWriter(saveFileDialog.FileName))
+                    {
+                        string specifiedName = saveFileDialog.FileName.Substring(saveFileDialog.FileName.LastIndexOf('\\'));
+                        specifiedName = specifiedName.Trim(new char[] { '\\' });
+                        specifiedName = specifiedName.Substring(0, specifiedName.IndexOf('.'));
 
-                    string specifiedName = saveFileDialog.FileName.Substring(saveFileDialog.FileName.LastIndexOf('\\'));
-                    specifiedName = specifiedName.Trim(new char[] { '\\' });
-                    specifiedName = specifiedName.Substring(0, specifiedName.IndexOf('.'));
-
-                    // The writer is closed right after serializing, which flushes the XML to disk
-                    // before success is logged.
-                    ser.Serialize(writer, lgTask.MachiningProcessPropertiesTypes);
-                    writer.Close();
+                        // The writer is closed right after serializing, which flushes the XML to disk
+                        // before success is logged.
+                        ser.Serialize(writer, lgTask.MachiningProcessPropertiesTypes);
+                        writer.Close();
+                    }
 
                     MainClass.OutputLog(RobotStudio.LogMessageSeverity.Information, stepName, ResManager.GetString("_SUCCEED"));
                 }
