@@ -751,7 +751,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 			// type.
 			if (trApplications != null && trApplications.Nodes.Count > 0)
 			{
-				int nodeIndex = 0;
+				int nodeIndex = -1;
 				for (int i = 0; i < trApplications.Nodes.Count; i++)
 				{
 					if (trApplications.Nodes[i].Text == applicationPropertyName)
@@ -760,6 +760,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 						break;
 					}
 				}
+
+				if (nodeIndex < 0)
+					return null;
 
 				// Process Type Template Node Index, see NodeTemplateApplicationProperty.
 				NodeTemplateApplicationProperty ntpProperty = (NodeTemplateApplicationProperty)trApplications.Nodes[nodeIndex].Tag;
