@@ -26,6 +26,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData
 		private int _imageIndex_PathNoSolution = -1;
         private int _imageIndex_PathUndefine = -1;
 		private int _imageIndex_PathUnValidate = -1;
+		private static readonly System.Drawing.Font _underlineNodeFont = new System.Drawing.Font(SystemInformation.MenuFont, System.Drawing.FontStyle.Underline);
+		private static readonly System.Drawing.Font _regularNodeFont = new System.Drawing.Font(SystemInformation.MenuFont, System.Drawing.FontStyle.Regular);
 
 
 		public NodePathProcedure(int controllerIndex, int taskIndex, int pathViewListIndex, RsPathProcedure Path)
@@ -110,11 +112,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData
 
 				if (_pathSelected)
 				{
-					treeNode.NodeFont = new System.Drawing.Font(SystemInformation.MenuFont, System.Drawing.FontStyle.Underline);
+					treeNode.NodeFont = _underlineNodeFont;
 				}
 				else
 				{
-					treeNode.NodeFont = new System.Drawing.Font(SystemInformation.MenuFont, System.Drawing.FontStyle.Regular);
+					treeNode.NodeFont = _regularNodeFont;
 				}
 			}
 
