@@ -55,6 +55,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData
       TreeNode tnParent = treeNode.Parent;
       if (tnParent != null) {
         // The label is the resource text, an underscore, and a number.
+        treeNode.Text = string.Empty;
         treeNode.Text = GetValidAppDepName(ResManager.GetString("BRW_NODE_APPROACH_TARGET") + "_", tnParent);
       } else {
         treeNode.Text = ResManager.GetString("BRW_NODE_APPROACH_TARGET");
@@ -73,8 +74,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData
       // labelled Name_3, the first pass rejects Name_3 and the second accepts Name_4.
       int idx = tnParent.Nodes.Count;
       string strName = strPreName + idx.ToString();
-      // The node's own current label is among the children it checks, so calling again after
-      // siblings change can give this node a new number.
+      // The caller clears the node's own label first, so only a change in siblings can give
+      // this node a new number.
       while (nameOk == false) //do while unique name is not found
       {
         nameOk = true;
