@@ -79,7 +79,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
             _useSpdFFWCtrl.Checked = _fCParameter.UseSpdFFW;
             // Force is stored in SI and shown in the active unit, so the control's 2000 limit and
             // the later range check apply to the converted number, not to the stored one.
-            _forceCtrl.Value = (decimal)Quantity.Inertia.ActiveMeasuringUnit.ConvertFromSI(_fCParameter.Force);
+            _forceCtrl.Value = (decimal)Quantity.Force.ActiveMeasuringUnit.ConvertFromSI(_fCParameter.Force);
             _zeroContactValueCtrl.Value = (decimal)_fCParameter.ZeroContactValue;
 
         }
@@ -112,7 +112,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                 _fCParameter.UseSpdFFW = _useSpdFFWCtrl.Checked;
                 // Converting back to SI keeps the stored unit independent of whichever display
                 // unit was active while the dialog was open.
-                _fCParameter.Force = Quantity.Inertia.ActiveMeasuringUnit.ConvertToSI((double)_forceCtrl.Value);
+                _fCParameter.Force = Quantity.Force.ActiveMeasuringUnit.ConvertToSI((double)_forceCtrl.Value);
                 _fCParameter.ZeroContactValue = (int)_zeroContactValueCtrl.Value;
                 Close();
             }

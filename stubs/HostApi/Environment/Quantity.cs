@@ -16,6 +16,9 @@ namespace DRAVEVIO.Robotics.RobotStudio
         /// <summary>Angles: radians in SI, shown in degrees.</summary>
         public static Quantity Angle { get; } = new Quantity(new MeasuringUnit("deg", 180.0 / System.Math.PI));
 
+        /// <summary>Forces: newtons in SI, shown in newtons.</summary>
+        public static Quantity Force { get; } = new Quantity(new MeasuringUnit("N", 1.0));
+
         /// <summary>The unit values of this quantity are shown in.</summary>
         public MeasuringUnit ActiveMeasuringUnit { get; private set; }
 
