@@ -242,9 +242,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                 return false;
             }
 
-            // Runs while the optimize check box is enabled; both speed lists then need a
+            // Runs while the optimize check box is checked; both speed lists then need a
             // selection.
-            if (_optimizeSpeedCtrl.Enabled)
+            if (_optimizeSpeedCtrl.Checked)
             {
                 if (_maxSpeedOnFaceCtrl.SelectedIndex < 0)
                 {
