@@ -163,7 +163,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                     ppBrowser.DuplicateTempPathGenerationSettings(lgTask.ControllerIndex, lgTask.TaskIndex);
                 foreach (PathGenerationSettings pgsTemplate in tempPGSTempsInVirtualProject.PathGenerationSettingsList)
                     _selectPGSTempCtrl.Items.Add(new PGSItemInfo(pgsTemplate));
-                _selectPGSTempCtrl.SelectedIndex = _selectPGSTempCtrlSelectedIndexPre;
+                _selectPGSTempCtrl.SelectedIndex = 0;
                 _selectPGSTempCtrl.ResumeLayout();
             }
             // Stores the index the combo actually took, so the first handler call compares against
@@ -232,7 +232,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
             }
             if (_selectPGSTempCtrl.SelectedIndex < 0)
             {
-                _errorProvider.SetError(_solutionNameCtrl, ResManager.GetString("W_PN1_Error_InvalidTemplate"));
+                _errorProvider.SetError(_selectPGSTempCtrl, ResManager.GetString("W_PN1_Error_InvalidTemplate"));
                 return false;
             }
 
@@ -322,6 +322,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
             _selectPGSTempCtrl.SuspendLayout();
             _selectPGSTempCtrl.Items.Clear();
             _selectPGSTempCtrl.Items.Add(new PGSItemInfo(_originalPGSTemplate));
+            _selectPGSTempCtrlSelectedIndexPre = 0;
             _selectPGSTempCtrl.SelectedIndex = 0;
             // Keeps the remembered index at the default entry, so a later pick in this new list is
             // compared with 0.
