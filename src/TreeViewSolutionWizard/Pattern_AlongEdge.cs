@@ -475,7 +475,6 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 			_edgeListCtrl.ResumeLayout();
 			// The saved row is restored, clamped to the last row. Example: with 3 edges and row 3
 			// selected, deleting one leaves rows 0 to 2, so row 2 is selected.
-			UpdateIndicator();
 
 			//Calcalate whether the originnal index is valid or not
 			if( index > _edgeListCtrl.Items.Count - 1 )
@@ -486,6 +485,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 			{
 				_edgeListCtrl.SelectedIndex = index;
 			}
+			UpdateIndicator();
 			_edgeListCtrl.SelectedIndexChanged += _edgeListCtrl_SelectedIndexChanged;
 		}
 
@@ -821,6 +821,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 						listContextMenu.Dock = DockStyle.Right;
 						if( _edgeListCtrl.Items.Count == 1 )
 							listContextMenu.Enabled = false;
+						listContextMenu.Closed += ( s, a ) => BeginInvoke( new MethodInvoker( listContextMenu.Dispose ) );
 						listContextMenu.Show( point );
 					}
 				}
@@ -872,6 +873,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 				if( MessageBox.Show( ResManager.GetString( "MSG_AutoSelectedEdges" ), this.Text, MessageBoxButtons.OKCancel ) == DialogResult.OK )
 				{
 					// Cancelling keeps the current edges unchanged.
+					_preSelectedEdgeIndex = 0;
 					Edges.Clear();
 					Edges.AddRange(GetBoundary().ToList().ToArray());
 				}
