@@ -424,6 +424,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
               ms.Enabled = false;
             }
 
+            ms.Closed += delegate { this.BeginInvoke(new MethodInvoker(ms.Dispose)); };
             ms.Show(p);
           }
         }
@@ -681,10 +682,19 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
     #endregion
 
     /// <summary>
-    /// Disposes only the designer container.
+    /// Detaches the pick handler, removes the previews and disposes the designer container.
     /// </summary>
     protected override void Dispose(bool disposing)
     {
+      if (disposing)
+      {
+        if (this._addPickSurfaceEvent)
+        {
+          GraphicPicker.GraphicPick -= this.GraphicPicker_GraphicPick;
+          this._addPickSurfaceEvent = false;
+        }
+        this.RemoveIndicator();
+      }
       if (disposing && (components != null))
       {
         components.Dispose();
