@@ -359,6 +359,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                         item.Click += new EventHandler(examineMenuItem_Click);
                         menu.Items.Add(item);
                         menu.Dock = DockStyle.Right;
+                        menu.Closed += (s, args) => BeginInvoke(new MethodInvoker(menu.Dispose));
                         if (_pointsListCtrl.Items.Count == 1)
                         {
                             menu.Enabled = false;
