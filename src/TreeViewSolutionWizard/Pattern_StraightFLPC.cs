@@ -830,6 +830,13 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
             // cases.
             if( disposing )
             {
+                if (_addPickSurfaceEvent)
+                {
+                    GraphicPicker.GraphicPick -= new GraphicPickEventHandler(GraphicPicker_GraphicPick);
+                    _addPickSurfaceEvent = false;
+                }
+                RemoveIndicator();
+
                 if(components != null)
                 {
                     components.Dispose();
