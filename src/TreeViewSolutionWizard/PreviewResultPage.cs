@@ -377,9 +377,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 								// Locates the arrow edge by length: faces and edges shorter than
 								// the remaining half are subtracted and skipped. For wires of 4
 								// and 6 the half is 5, the first wire is skipped leaving 1, and
-								// edges of the second wire at least 1 long are used; the last such
-								// edge visited sets the arrow position.
+								// edges of the second wire at least 1 long are used; the first such
+								// edge sets the arrow position.
 								midLength /= 2.0;
+								bool midFound = false;
 								foreach (WireFace face in pass.WireFaces)
 								{
 									if (face.Wire.Length < midLength)
@@ -410,7 +411,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 										midPos = midPos.TransformPoint(coEdge.Body.Transform.GlobalMatrix, Matrix4.Identity);	//global coordinate
 										midTangent = midTangent.TransformVector(coEdge.Body.Transform.GlobalMatrix, Matrix4.Identity);	//global coordinate
 										midTangent.Normalize();
+										midFound = true;
+										break;
 									}
+									if (midFound)
+										break;
 								}
                             
 								Vector3 endArrowPoint1 = midPos;
