@@ -246,7 +246,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
             SetSliderAngularLimit(this._toolAvailableMachiningAngleCtrl, System.Math.PI*2, 0);
 
             //the location of leftArrowCtrl
-            this._leftArrowCtrl.Location = new Point(this._leftArrowCtrl.Location.X, this._targetWorkAngleCtrl.Location.Y);
+            this._leftArrowCtrl.Location = new Point(this._leftArrowCtrl.Location.X, this._targetWorkAngleCtrl.Location.Y + this._targetGroup.Location.Y);
 
             //update the image and text
             if (this._wizardData.ToolAndWobjInfo.ToolType == ToolType.Side)
