@@ -490,11 +490,13 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 					}
 					catch (System.Exception autoConfigException)
 					{
-						// An exception undoes every configuration change made in this step and is
-						// logged, but it does not clear autoConfigOk.
+						// An exception undoes every configuration change made in this step, is
+						// logged and clears autoConfigOk.
 						MainClass.UndoStepRollback();
 
 						MainClass.OutputLog(LogMessageSeverity.Error, undoStepName, ResManager.GetString("_FAILED") + autoConfigException.Message);
+						failedReason = undoStepName + " " + ResManager.GetString("_FAILED") + autoConfigException.Message;
+						autoConfigOk = false;
 					}
 					finally
 					{
@@ -522,9 +524,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 			#endregion
 
 			#region 3. Synchronize to VC
-			// Runs whenever auto-configuration did not report a failed path, including when
-			// auto-configuration was turned off.
-			if (autoConfigOk == true && _wizardData.SyncToVC == true)
+			// Runs when the solution was created and auto-configuration did not report a failed
+			// path, including when auto-configuration was turned off.
+			if (solutionCreatOk == true && autoConfigOk == true && _wizardData.SyncToVC == true)
 			{
 				undoStepName = UserMessage.GetUndoStepName(_wizardData.Task.Name, _wizardData.MachiningSurfaceName,
 					ResManager.GetString("W_SyncToVC"));
