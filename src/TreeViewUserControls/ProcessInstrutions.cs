@@ -97,11 +97,16 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewUserControls
 				else if (argdata.BaseDataType.ToLower() == "num")
 				{
 					NumericUpDown outputNum = new NumericUpDown();
-					// Minimum stays at its default of 0, so the text must convert to a decimal
-					// between 0 and 100000 before it is assigned to Value.
+					// The range is 0 to 100000 by default and is widened to hold a parsed value
+					// outside it. Text that is not a number is shown as 0.
 					outputNum.Maximum = 100000;
-					if (argdata.Enabled==true && argdata.Value != null)
-						outputNum.Value = Convert.ToDecimal(argdata.Value);
+					decimal numValue;
+					if (argdata.Enabled==true && argdata.Value != null && decimal.TryParse(argdata.Value, out numValue))
+					{
+						outputNum.Minimum = System.Math.Min(outputNum.Minimum, numValue);
+						outputNum.Maximum = System.Math.Max(outputNum.Maximum, numValue);
+						outputNum.Value = numValue;
+					}
 					else
 						outputNum.Value = 0;
 						
