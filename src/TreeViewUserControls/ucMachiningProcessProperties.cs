@@ -322,7 +322,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewUserControls
 		/// Rebuilds one phase row from stored names. The definition list holds every process
 		/// definition of the task and selects the one named DefinitionName, or the first when none
 		/// matches; with duplicate names the last match wins. The template list is built from
-		/// DefinitionName itself, not from the selected item, and the motion list offers Joint then
+		/// the selected definition, and the motion list, built from the selected template, offers Joint then
 		/// Linear, each only if the template provides it.
 		/// </summary>
 		private void FillDefinitionProcesstemplateInstComboBox(int InstructionType, string DefinitionName, string TemplateName, MotionType ActiveMotionType)
@@ -342,6 +342,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewUserControls
 			// Assumes the task has at least one definition; setting index 0 on an empty list
 			// throws ArgumentOutOfRangeException.
 			cb.SelectedIndex = SelectedIndex;
+			DefinitionName = cb.SelectedItem.ToString();
 			// Reset so the template search starts again from the first item.
 			SelectedIndex = 0;
 
@@ -370,8 +371,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewUserControls
 			//Fill instruction template combobox bases on the selected process template
 			ComboBox cb3 = GetInstructionComboBox(InstructionType);
 			cb3.Items.Clear();
-			// Looked up by the stored names, so the motion choices follow the stored template even
-			// when the template list fell back to another entry.
+			TemplateName = cb2.SelectedItem.ToString();
+			// Looked up by the selected names, so the motion choices follow the template the row
+			// shows, also when a list fell back to its first entry.
 			RsProcessTemplate   procssTemplate = logicTask.GetProcessTemplate(DefinitionName ,TemplateName);
 			// Joint is always added before Linear, which fixes the positions searched in the loop
 			// below.
@@ -489,8 +491,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewUserControls
 			{
 				return;
 			}
-			ProcessInstrutions pus = new ProcessInstrutions(InstructionType,InstructionArgumentDatas);
-			pus.ShowDialog();
+			using (ProcessInstrutions pus = new ProcessInstrutions(InstructionType,InstructionArgumentDatas))
+			{
+				pus.ShowDialog();
+			}
 		}
 
 		/// <summary>
