@@ -9,6 +9,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.Math;
@@ -38,12 +39,12 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppSupport
             }
             try
             {
-                // Convert.ToDecimal parses with the current culture and does not allow an
+                // Convert.ToDecimal parses with the invariant culture and does not allow an
                 // exponent. A null string yields 0. The round trip normalizes the text, for
                 // example " 2 " becomes "2", while "1.50" stays "1.50" because decimal keeps its
                 // scale.
-                decimal dVal = Convert.ToDecimal(Value);
-                return dVal.ToString();
+                decimal dVal = Convert.ToDecimal(Value, CultureInfo.InvariantCulture);
+                return dVal.ToString(CultureInfo.InvariantCulture);
             }
             catch (Exception e)
             {
@@ -86,7 +87,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppSupport
             decimal dVal;
             try
             {
-                dVal = Convert.ToDecimal(Value);
+                dVal = Convert.ToDecimal(Value, CultureInfo.InvariantCulture);
                 return true;
             }
             catch { return false; }
@@ -136,11 +137,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppSupport
             if (StrippedValue.Length > 0)
             {
                 char StringMarker = '"';
-                // A stripped value over 80 characters keeps its first 79 characters before the
+                // A stripped value over 78 characters keeps its first 78 characters before the
                 // quotes are added.
-                if (StrippedValue.Length > 80)
+                if (StrippedValue.Length > 78)
                 {
-                  OutValue = StringMarker + StrippedValue.Remove(79) + StringMarker;
+                  OutValue = StringMarker + StrippedValue.Remove(78) + StringMarker;
                 }
                 else
                 {
