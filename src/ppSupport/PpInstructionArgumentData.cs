@@ -77,7 +77,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppSupport
             }
             else
             {
-                ModifyEnabled = pvCheckIfModifyEnable(this.InstructionType, this.DataType, this.PointType);
+                ModifyEnabled = pvCheckIfModifyEnable(this.InstructionType, this.BaseDataType, this.PointType);
             }
             
             // Modified always starts false. Nothing in this class sets it.
