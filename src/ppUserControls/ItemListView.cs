@@ -2030,7 +2030,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
       { // remove the unused ones
         for (int i = List.Controls.Count - 1; i >= ItemCount; i--)
         {
-          List.Controls.Remove(List.Controls[i]);
+          Control unusedItem = List.Controls[i];
+          List.Controls.Remove(unusedItem);
+          unusedItem.Dispose();
         }
       }
     }
@@ -3283,6 +3285,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
         }
       }
       SelectedItems.Clear();
+      _SelectedIndexMin = -1;
+      _SelectedIndexMax = -1;
       int startIndx = ActivePathItem.Index;
      SelectedItems.Add(startIndx);
       for (int i = startIndx + 1; i < ItemList.Controls.Count; i++)
