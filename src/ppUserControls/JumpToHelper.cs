@@ -51,7 +51,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
 
                     // When the target has no stored solution, a SelectConfiguration form is built
                     // for the item. The jump happens only if the form reports solutions; otherwise
-                    // OK keeps the external-axis result and the robot is not moved.
+                    // OK is false and the robot is not moved.
                     if (!MoveExtAxesOnly)
                     {
                         if (!Item.LgTarget.HasSolution)
@@ -62,6 +62,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
                             {
                                 // From here on, OK reflects only the robot jump.
                                 OK = Item.LgTarget.Target.JumpTo(Item.Tool);
+                            }
+                            else
+                            {
+                                OK = false;
                             }
                         }
                         else
@@ -100,6 +104,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
 
                                 OK = MoveInstruction.JumpTo();
                             } 
+                            else
+                            {
+                                OK = false;
+                            }
                         }
                         else
                         {
