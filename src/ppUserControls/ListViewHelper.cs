@@ -252,9 +252,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
             PathItem motionItem = null;
 
             // Scans forward with StartIndex included. A start indicator ends the scan with null
-            // only under SamePathOnly. The Count - 1 bound means the last item is never a valid
-            // start, so it returns null there.
-            if (StartIndex >= 0 & StartIndex < ItemList.Controls.Count - 1)
+            // only under SamePathOnly. The last item is a valid start, since it is itself
+            // examined.
+            if (StartIndex >= 0 & StartIndex < ItemList.Controls.Count)
             {
                 for (int i = StartIndex; i < ItemList.Controls.Count; i++)
                 {
