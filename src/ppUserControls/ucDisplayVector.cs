@@ -150,6 +150,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
                     ValueChanged(this, a);
                 }
             }
+            FormInput.Dispose();
         }
 
         protected override void Dispose(bool disposing)
