@@ -51,6 +51,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData
       TreeNode tnParent = treeNode.Parent;
       if (tnParent != null) {
         // The label is the resource text, an underscore, and a number that no sibling uses.
+        treeNode.Text = string.Empty;
         treeNode.Text = GetValidAppDepName(ResManager.GetString("BRW_NODE_DEPART_TARGET") + "_", tnParent);
       } else {
         treeNode.Text = ResManager.GetString("BRW_NODE_DEPART_TARGET");
@@ -69,8 +70,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData
       // labelled X_0 and X_2 yields X_3, because X_2 is skipped.
       int idx = tnParent.Nodes.Count;
       string strName = strPreName + idx.ToString();
-      // The node's own current label is among the checked children, so calling again after
-      // siblings change can give this node a new number.
+      // The caller clears the node's own label first, so only a change in siblings can give
+      // this node a new number.
       while (nameOk == false) //do while unique name is not found
       {
         nameOk = true;
