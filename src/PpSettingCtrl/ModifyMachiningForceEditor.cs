@@ -20,7 +20,6 @@ using DRAVEVIO.Robotics.RSPP.Machining.TreeViewNodeData;
 using DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
-using static DRAVEVIO.Robotics.RobotStudio.Quantity.Inertia;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 
 namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl
@@ -31,6 +30,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl
 
         // Old machining force
         private double _oldForce;
+
+        // Forces are shown in the active force unit.
+        private static MeasuringUnit ActiveMeasuringUnit { get { return Quantity.Force.ActiveMeasuringUnit; } }
 
         /// <summary>
         /// Read from the solution's force-control parameters each time Apply runs.

@@ -21,12 +21,6 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
         /// <summary>The unit values of this quantity are shown in.</summary>
         public MeasuringUnit ActiveMeasuringUnit { get; private set; }
-
-        public static partial class Inertia
-        {
-            /// <summary>Moments of inertia, shown in SI units.</summary>
-            public static MeasuringUnit ActiveMeasuringUnit { get; } = new MeasuringUnit("kgm^2", 1.0);
-        }
     }
 
     public partial class MeasuringUnit

@@ -10,7 +10,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
     public partial class LicenseValidator { }
     public partial class LicenseInformation { }
     public partial class MeasuringUnit { }
-    public partial class Quantity { public static partial class Inertia { } }
+    public partial class Quantity { }
     public enum LogMessageSeverity { Information, Warning, Error }
     public enum BuiltinQuantity { None, NoQuantity, Length, Position }
     public enum LicenseHoldType { SessionHold }
