@@ -4754,9 +4754,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
 		private void CreateRWMToolWobjModule(string Path)
 		{
 			string moduleName		= Path + "\\MFCUserData.sys";
+			TextWriter moduleFile	= null;
 			try
 			{
-				TextWriter moduleFile	= new StreamWriter( moduleName );
+				moduleFile				= new StreamWriter( moduleName );
 				
 				moduleFile.WriteLine("%%%");
 				moduleFile.WriteLine("  VERSION: 1");
@@ -4813,6 +4814,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
 			}
 			catch(Exception e)
 			{
+				if(moduleFile != null)
+				{
+					moduleFile.Close();
+				}
 				MainClass.OutputLog(LogMessageSeverity.Error, Task.Name + ": Create tool Wobj module for RWM failed.", e.Message);
 			}
 		}
