@@ -1260,6 +1260,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
                     // Invokes the delegates.
                     ValueChanged(this, args);
             }
+            frmDataInput.Dispose();
         }
 
         /// <summary>
