@@ -477,6 +477,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                     tmpFCParamForm.Left = this.Right;
                     tmpFCParamForm.Top = this.Top;
                     tmpFCParamForm.ShowDialog();
+                    tmpFCParamForm.Dispose();
                 }
                 else if (appProperty.RobotProcessType == CAPI.PpRobotProcess.RobotProcessType.Machining_SpdChg)
                 {
@@ -486,6 +487,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                     tmpFCSpdChgParamForm.Left = this.Right;
                     tmpFCSpdChgParamForm.Top = this.Top;
                     tmpFCSpdChgParamForm.ShowDialog();
+                    tmpFCSpdChgParamForm.Dispose();
                 }
             }
 
