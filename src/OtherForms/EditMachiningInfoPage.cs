@@ -205,9 +205,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.OtherForms
             {
                 _parentForm._errorPage = this;
             }
-            // This tests Enabled, not Checked. The speed checks run whenever the check box control
-            // is enabled, whether or not it is ticked.
-            if (_optimizeSpeedCtrl.Enabled)
+            // The speed checks run while the optimize check box is checked; both speed lists then
+            // need a selection.
+            if (_optimizeSpeedCtrl.Checked)
             {
                 if (_maxSpeedOnFaceCtrl.SelectedIndex < 0)
                 {
