@@ -73,6 +73,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 		/// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
 		protected override void Dispose( bool disposing )
 		{
+			if( disposing )
+				EnableControl = false;
 			if( disposing && (components != null) )
 			{
 				components.Dispose();

@@ -13,6 +13,15 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose( bool disposing )
         {
+            if( disposing )
+            {
+                EnableControl = false;
+                if( _addPickSurfaceEvent )
+                {
+                    DRAVEVIO.Robotics.RobotStudio.Stations.Forms.GraphicPicker.GraphicPick -= new DRAVEVIO.Robotics.RobotStudio.Stations.Forms.GraphicPickEventHandler( GraphicPicker_GraphicPick );
+                    _addPickSurfaceEvent = false;
+                }
+            }
             if( disposing && ( components != null ) )
             {
                 components.Dispose();

@@ -13,6 +13,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
         /// <param name="disposing">如果应释放托管资源，为 true；否则为 false。</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                EnableControl = false;
             if (disposing && (components != null))
             {
                 components.Dispose();

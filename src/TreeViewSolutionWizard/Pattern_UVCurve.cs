@@ -431,6 +431,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                EnableControl = false;
             if (disposing && (components != null))
             {
                 components.Dispose();
