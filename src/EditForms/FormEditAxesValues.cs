@@ -377,7 +377,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
                         // axis minus 7 and not by the mechanism's joint index.
                         Values = ExternalAxesValues.GetAxisValues();
                         mecUnit.Mechanism.GetJointLimits(out Min, out Max);
-                        if (Min == Max)
+                        if (System.Linq.Enumerable.SequenceEqual(Min, Max))
                         {
                             MainClass.OutputLogDebug("edit ext axes", "(staticMin == staticMax)");
                         }
