@@ -130,7 +130,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ModifyUserControls
                     // even though their only active in conjunction
                     // with a different robot in the workcell
                     if (mechUnit.Mechanism.MechanismType == MechanismType.ExternalRailTrackGantry &&
-                        mechUnit.ActivationMode == MechanicalUnitActivationMode.Active)
+                        mechUnit.ActivationMode == MechanicalUnitActivationMode.Active &&
+                        !m_ExtAxesMechs.Contains(mechUnit.Mechanism.Name))
                     {
                         // add the Eax Mechanism to the hashtable
                         m_ExtAxesMechs.Add(mechUnit.Mechanism.Name, mechUnit.Mechanism);
@@ -201,7 +202,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ModifyUserControls
                     // even though their only active in conjunction
                     // with a different robot in the workcell
                     if (mechUnit.Mechanism.MechanismType == MechanismType.ExternalRailTrackGantry &&
-                        mechUnit.ActivationMode == MechanicalUnitActivationMode.Active)
+                        mechUnit.ActivationMode == MechanicalUnitActivationMode.Active &&
+                        !m_ExtAxesMechs.Contains(mechUnit.Mechanism.Name))
                     {
                         // add the Eax Mechanism to the hashtable
                         m_ExtAxesMechs.Add(mechUnit.Mechanism.Name, mechUnit.Mechanism);

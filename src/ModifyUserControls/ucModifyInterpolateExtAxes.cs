@@ -113,7 +113,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ModifyUserControls
             {
                 // Only active external-axis units are offered; all other units are skipped.
                 if ((mechUnit.Mechanism.MechanismType == MechanismType.ExternalAxis) && 
-                    (mechUnit.ActivationMode == MechanicalUnitActivationMode.Active))
+                    (mechUnit.ActivationMode == MechanicalUnitActivationMode.Active) &&
+                    !m_ExtAxesMechs.Contains(mechUnit.Mechanism.Name))
                 {
                     m_ExtAxesMechs.Add(mechUnit.Mechanism.Name, mechUnit.Mechanism);
                     mechUnit.Mechanism.GetJointLimits(out double[] jointMinimum, out double[] jointMaximum);
