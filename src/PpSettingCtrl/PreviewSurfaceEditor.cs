@@ -162,6 +162,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl
             selectedFace.SelectedIndexChanged -= new EventHandler( selectedFace_SelectedIndexChanged );
 
             selectedFace.Items.Clear();
+            _preSelectedFaceIndex = 0;
 
             selectedFace.Items.Add( ResManager.GetString( "CREATEMS_AddNew" ) );
 
