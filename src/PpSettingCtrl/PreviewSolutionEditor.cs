@@ -102,7 +102,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl
                     LgPath lgPath = new LgPath(rsPPList[0]);
                     RsToolData rsTool = lgPath.GetToolDataInFirstMoveInstruction();
 
-                    _tbTool.Text = rsTool.Name;
+                    _tbTool.Text = rsTool != null ? rsTool.Name : "";
 
                     //convert the value in SI unit back to the current acitve measuing unit before displaying
                     double tempValue = Quantity.Length.ActiveMeasuringUnit.ConvertFromSI(tempWzD.MachiningInfo.MachiningMaxTolerance);
