@@ -392,7 +392,6 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.MultiMove
 		{
 			int Top = 8;
 			int Gap = 4;
-			int GroupTop = 4;
 			
 			InterfaceHelper.FormSettings(this);
 
