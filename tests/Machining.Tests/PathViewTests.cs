@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
@@ -249,6 +251,11 @@ namespace Machining.Tests
         {
             using (var addIn = new AddIn())
             {
+                addIn.AddTrack();
+                // A second sliding axis, locked at 1.5 m, as external axis b.
+                Mechanism locked = Mechanism.CreateExternalAxis(new[] { JointType.Prismatic }, new[] { 1.5 }, new[] { 1.5 });
+                locked.Name = "Locked";
+                ((RsIrc5Controller)addIn.Task.Parent).MechanicalUnits.Add(new RsMechanicalUnit("LOCKED_1", locked, addIn.Task, new[] { 8 }, new[] { 0 }));
                 PathView view = addIn.OpenInPathView(Solution(addIn));
                 PathItem depart = AddIn.Items(view)[10];
                 RsPathProcedure path = depart.PathProcedure;
@@ -259,6 +266,9 @@ namespace Machining.Tests
                 double[] degrees = { 10, -20, 30, 0, 45, -60 };
                 var sliders = Ui.Find<GroupBox>(form, "m_grRobotAxes").Controls.OfType<DRAVEVIO.Robotics.RSPP.Machining.Slider.SliderEx>().OrderBy(c => c.Top).ToArray();
                 for (int i = 0; i < 6; i++) sliders[i].Value = degrees[i];
+                var track = Ui.Find<DRAVEVIO.Robotics.RSPP.Machining.Slider.SliderEx>(form, "m_ExtAxes_0");
+                Assert.Equal(new[] { 0.0, 2000.0 }, new[] { track.OuterMinLimit, track.OuterMaxLimit });   // mm
+                track.Value = 1200;
                 Ui.Find<Button>(form, "m_Apply").PerformClick();
 
                 Assert.Equal(count + 1, path.Instructions.Count);
@@ -267,6 +277,9 @@ namespace Machining.Tests
                 RobotAxisValues axes = joints.GetRobotAxes(true);
                 double[] radians = { axes.Rax_1, axes.Rax_2, axes.Rax_3, axes.Rax_4, axes.Rax_5, axes.Rax_6 };
                 for (int i = 0; i < 6; i++) Assert.Equal(degrees[i] * System.Math.PI / 180, radians[i], 9);
+                ExternalAxisValues external = joints.GetExternalAxes(true);
+                Assert.Equal(1.2, external.Eax_a, 9);
+                Assert.Equal(1.5, external.Eax_b, 9);
                 Assert.Same(joints, AddIn.Items(view)[11].JointTarget);
             }
         }
@@ -295,8 +308,18 @@ namespace Machining.Tests
                 ComboBox instruction = Ui.Find<ComboBox>(form, "m_Instruction");
                 instruction.SelectedIndex = instruction.Items.Cast<object>().ToList().FindIndex(i => i.ToString().StartsWith("WaitTime"));
                 Control arguments = Ui.Find<Control>(form, "m_InstArgs");
-                AddIn.Type((ComboBox)arguments.Controls[1], "2.5");   // the value box of Time, after its label
-                Ui.Find<Button>(form, "m_Apply").PerformClick();
+                // Typed under a culture whose decimal separator is a comma: the point still is one.
+                CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    AddIn.Type((ComboBox)arguments.Controls[1], "2.5");   // the value box of Time, after its label
+                    Ui.Find<Button>(form, "m_Apply").PerformClick();
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = culture;
+                }
 
                 Assert.Equal(count + 1, path.Instructions.Count);
                 var action = (RsActionInstruction)path.Instructions[count];
@@ -408,6 +431,15 @@ namespace Machining.Tests
                 // The end and every depart of its run.
                 foreach (PathItem item in AddIn.Items(view).Skip(7).Take(4))
                     Assert.Equal(System.Math.PI / 6, item.LgTarget.Target.RobTarget.GetExternalAxes(true).Eax_a, 9);
+
+                // A slider drag whose sixth change is its last still leaves the axis at the slider.
+                var slider = Ui.Find<DRAVEVIO.Robotics.RSPP.Machining.Slider.SliderEx>(form, "m_ExtAxes_0");
+                var press = new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0);
+                System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+                typeof(Control).GetMethod("OnMouseDown", hidden).Invoke(slider, new object[] { press });
+                for (int i = 1; i <= 6; i++) slider.Value = 5 * i;   // degrees
+                typeof(Control).GetMethod("OnMouseUp", hidden).Invoke(slider, new object[] { press });
+                Assert.Equal(System.Math.PI / 6, table.GetJointValues()[0], 9);
             }
         }
     }
