@@ -102,6 +102,28 @@ namespace Machining.Tests
                 Field<NumericTextBoxArray>(panel.Ctrl, "m_Rotation")[0].Value = 10;
                 Ui.Find<Button>(panel, "m_Apply").PerformClick();
                 AssertTurnedAboutX(before, items, 2, 10);
+
+                // An air target's z axis set from a typed vector; a process target then offers its one choice.
+                ModifyUi.ClickItem(items[2]);
+                ModifyUi.ItemMenu(items[2], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_AIR_INSTRUCTION");
+                ModifyUi.SelectRange(items[2], items[3]);
+                ModifyUi.ItemMenu(items[2], "PTH_TOOLBAR_EDIT", "PTH_MENU_MODIFY_RCS_ROT");
+                Field<CheckBox>(panel.Ctrl, "m_ModRelative").Checked = false;
+                ComboBox axis = Field<ComboBox>(panel.Ctrl, "m_RefModifyType");
+                axis.SelectedIndex = 2;
+                using (new Dialogs(form =>
+                {
+                    NumericTextBoxArray vector = Field<NumericTextBoxArray>(form, "m_Vector");
+                    vector[0].Value = 0;
+                    vector[1].Value = -1;
+                    vector[2].Value = 0;
+                    Ui.Find<Button>(form, "m_Apply").PerformClick();
+                }))
+                    Ui.Find<Button>(panel, "m_Modify").PerformClick();
+                Ui.Find<Button>(panel, "m_Apply").PerformClick();
+                Assert.True(Pose(items[2]).GetAxisVector(Axis.Z).AlmostEquals(new Vector3(0, -1, 0), 1e-9));
+                ModifyUi.ClickItem(items[5]);
+                Assert.Equal(0, axis.SelectedIndex);
             }
         }
 
@@ -392,6 +414,22 @@ namespace Machining.Tests
                 ModifyUi.AwaitOperation();
 
                 Assert.True(addIn.Task.ActiveTool.Frame.GlobalMatrix.Translation.AlmostEquals(Pose(items[7]).Translation, 1e-9));
+
+                // A joint move whose target is moved out of reach after its configuration was
+                // recorded: the move fails and the robot stays at the move's start.
+                ModifyUi.ClickItem(items[4]);
+                ModifyUi.ItemMenu(items[4], "PTH_TOOLBAR_EDIT", "PTH_MENU_CONVERT_TO_JOINT_MOVE");
+                ModifyUi.SelectRange(items[4], items[7]);
+                ModifyUi.ItemMenu(items[4], "PTH_MENU_MOVE_TO");
+                ModifyUi.AwaitOperation();
+                items[4].LgTarget.Target.Transform.X += 3;
+                using (var dialogs = new Dialogs())
+                {
+                    ModifyUi.ItemMenu(items[4], "PTH_MENU_MOVE_TO");
+                    ModifyUi.AwaitOperation();
+                    Assert.Single(dialogs.Messages);
+                }
+                Assert.True(addIn.Task.ActiveTool.Frame.GlobalMatrix.Translation.AlmostEquals(Pose(items[3]).Translation, 1e-9));
             }
         }
 
