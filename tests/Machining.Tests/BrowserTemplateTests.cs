@@ -64,16 +64,36 @@ namespace Machining.Tests
             {
                 Ui.Pump();
                 var before = new LgTask(addIn.Task).MachiningProcessPropertiesTypes[0].ApplicationData.Air.MotionType;
+                // The air moves' template gives its optional num V a negative value.
+                var v = new LgTask(addIn.Task).MachiningProcessPropertiesTypes[0].ApplicationData.Air.GetRsInstructionTemplate(addIn.Task).InstructionArguments["V"];
+                v.Enabled = true;
+                v.Value = "-50";
+                decimal[] shown = null;
+                System.Exception error = null;
                 int mark = Logger.Messages.Count;
-                using (new Dialogs(form =>
+                using (new Dialogs(form => form.BeginInvoke(new MethodInvoker(() =>
                 {
+                    // A double-click on the air row shows its arguments (posted, so that their
+                    // dialog opens after this handler returns and is handled in turn).
+                    try
+                    {
+                        typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                            .Invoke(Ui.Find<Label>(form, "_lbAir"), new object[] { System.EventArgs.Empty });
+                    }
+                    catch (System.Reflection.TargetInvocationException e) { error = e.InnerException; }
                     var combo = Ui.Find<ComboBox>(form, "_cbAirMotionType");
                     combo.SelectedIndex = (combo.SelectedIndex + 1) % combo.Items.Count;
                     Click(form, "m_Apply");
                     Click(form, "m_Close");
+                })), arguments =>
+                {
+                    shown = Ui.Find<Panel>(arguments, "panelArgList").Controls.OfType<NumericUpDown>().Select(n => n.Value).ToArray();
+                    Click(arguments, "m_btnClose");
                 }))
                     addIn.ClickMenu(addIn.Node("Templates", "Process templates", "NormalProcess"), "BRW_POPUPMENU_PROPERTIES");
                 AddIn.NoErrorsSince(mark);
+                Assert.Null(error);
+                Assert.Contains(-50m, shown);
                 Assert.NotEqual(before, new LgTask(addIn.Task).MachiningProcessPropertiesTypes[0].ApplicationData.Air.MotionType);
             }
         }

@@ -369,6 +369,15 @@ namespace Machining.Tests
                 addIn.Task.PathProcedures.Remove(addIn.Task.PathProcedures["Path_3"]);
                 Ui.Pump(1000);
                 Assert.Equal(new[] { "Path_1", "Edge_2", "Path_4" }, Texts(addIn.Node("Surfaces", "Side", "DomeCut")).Take(3));
+
+                // A second solution on the same surface (the editor refuses the taken name Side, so
+                // the wizard runs on the existing one); deleting both leaves the surface empty.
+                using (new Dialogs())
+                    addIn.ReachableSolution();
+                foreach (string name in Texts(addIn.Node("Surfaces", "Side")))
+                    addIn.Task.PathProcedures.Remove(addIn.Task.PathProcedures[name]);
+                Ui.Pump(1000);
+                Assert.Empty(addIn.Node("Surfaces", "Side").Nodes);
             }
         }
 

@@ -200,6 +200,28 @@ namespace Machining.Tests
                 Assert.Equal(targets.Length, trans.Length);
                 for (int i = 0; i < trans.Length; i++)
                     Assert.True(trans[i].AlmostEquals(targets[i].Transform.GlobalMatrix.Translation, 1e-6));
+
+                // A mode typed into the combo, none picked, exports the suggested one.
+                string folder = Path.GetDirectoryName(dir);
+                using (var dialogs = new Dialogs(form =>
+                {
+                    Ui.Find<ComboBox>(form, "cbFCProcessType").SelectedIndex = -1;
+                    Ui.Find<ComboBox>(form, "cbFCProcessType").Text = "Pressure";
+                    Ui.Find<TextBox>(form, "tbPathName").Text = folder;
+                    Ui.Find<TextBox>(form, "tbProgramName").Text = "Typed";
+                    // Closed after the click whatever it does, so a failing export ends the dialog.
+                    form.BeginInvoke(new MethodInvoker(() =>
+                    {
+                        try { Ui.Find<Button>(form, "btnOK").PerformClick(); }
+                        finally { form.Close(); }
+                    }));
+                }) { Answer = DialogResult.Yes })
+                {
+                    addIn.Execute("RIBBON_EXPORT_RWM");
+                    Assert.Equal(2, dialogs.Messages.Count);
+                }
+                Assert.Contains("MFCUserData.sys", File.ReadAllText(Path.Combine(folder, "Typed", "Typed.pgf")));
+                Assert.True(File.Exists(Path.Combine(folder, "Typed", "Typed.mfc")));
             }
         }
 
