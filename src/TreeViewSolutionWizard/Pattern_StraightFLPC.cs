@@ -592,12 +592,12 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                                 }
                             }
                             
-                            Matrix4 temp = _referencePart.Transform.GlobalMatrix;
+                            Matrix4 partMatrix = _referencePart.Transform.GlobalMatrix;
 
                             // Pre-multiplying by the inverse part matrix expresses the world
                             // rotation in the part's frame, matching how UpdateIndicator applies
                             // AxisDirection.
-                            targetMatrix = (temp.Inverse()).Multiply(targetMatrix);
+                            targetMatrix = (partMatrix.Inverse()).Multiply(targetMatrix);
 
                             // The setter writes the sliders and redraws only if the angles differ
                             // from the current ones.
@@ -627,11 +627,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                     targetFrame.Rotate(targetFrame.Translation, targetFrame.GetAxisVector(Axis.Normal),System.Math.PI/2);
 
 
-                    Matrix4 local = _referencePart.Transform.GlobalMatrix;
+                    Matrix4 worldToPart = _referencePart.Transform.GlobalMatrix.Inverse();
 
-                    Matrix4 localCamFrame = local.Inverse();
-
-                    targetFrame = localCamFrame.Multiply(targetFrame);
+                    targetFrame = worldToPart.Multiply(targetFrame);
 
                     this.AxisDirection = targetFrame.EulerXYZ;
                     break;
@@ -643,11 +641,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                     // The Y presets turn by minus a quarter turn about Axis.Tangent instead.
                     targetFrame.Rotate(targetFrame.Translation, targetFrame.GetAxisVector(Axis.Tangent), -System.Math.PI/2);
 
-                    Matrix4 local = _referencePart.Transform.GlobalMatrix;
+                    Matrix4 worldToPart = _referencePart.Transform.GlobalMatrix.Inverse();
 
-                    Matrix4 localCamFrame = local.Inverse();
-
-                    targetFrame = localCamFrame.Multiply(targetFrame);
+                    targetFrame = worldToPart.Multiply(targetFrame);
 
                     this.AxisDirection = targetFrame.EulerXYZ;
                     break;                    
@@ -659,11 +655,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                     // angles become (0,0,0).
                     targetFrame = _referencePart.Transform.GlobalMatrix;
 
-                    Matrix4 local = _referencePart.Transform.GlobalMatrix;
+                    Matrix4 worldToPart = _referencePart.Transform.GlobalMatrix.Inverse();
 
-                    Matrix4 localCamFrame = local.Inverse();
-
-                    targetFrame = localCamFrame.Multiply(targetFrame);
+                    targetFrame = worldToPart.Multiply(targetFrame);
 
                     this.AxisDirection = targetFrame.EulerXYZ;
                     break;                    
@@ -675,11 +669,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                     // orientation after the inverse multiply.
                     targetFrame.Rotate(targetFrame.Translation, targetFrame.GetAxisVector(Axis.Normal),System.Math.PI/2);
 
-                    Matrix4 localRob = _referencePart.Transform.GlobalMatrix;
+                    Matrix4 worldToPart = _referencePart.Transform.GlobalMatrix.Inverse();
 
-                    Matrix4 localRobFrame = localRob.Inverse();
-
-                    targetFrame = localRobFrame.Multiply(targetFrame);
+                    targetFrame = worldToPart.Multiply(targetFrame);
 
                     this.AxisDirection = targetFrame.EulerXYZ;
                     break;  
@@ -689,11 +681,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                 {
                     targetFrame.Rotate(targetFrame.Translation, targetFrame.GetAxisVector(Axis.Tangent), -System.Math.PI/2);
 
-                    Matrix4 local = _referencePart.Transform.GlobalMatrix;
+                    Matrix4 worldToPart = _referencePart.Transform.GlobalMatrix.Inverse();
 
-                    Matrix4 localCamFrame = local.Inverse();
-
-                    targetFrame = localCamFrame.Multiply(targetFrame);
+                    targetFrame = worldToPart.Multiply(targetFrame);
 
                     this.AxisDirection = targetFrame.EulerXYZ;
                     break;                       
@@ -704,11 +694,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                     // World Z: the result is just the inverse of the part's global matrix.
                     targetFrame = Matrix4.Identity;
 
-                    Matrix4 local = _referencePart.Transform.GlobalMatrix;
+                    Matrix4 worldToPart = _referencePart.Transform.GlobalMatrix.Inverse();
 
-                    Matrix4 localCamFrame = local.Inverse();
-
-                    targetFrame = localCamFrame.Multiply(targetFrame);
+                    targetFrame = worldToPart.Multiply(targetFrame);
 
                     this.AxisDirection = targetFrame.EulerXYZ;
                     break;
@@ -723,11 +711,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                     targetFrame = station.UCS.GlobalMatrix;
                     targetFrame.Rotate(targetFrame.Translation, targetFrame.GetAxisVector(Axis.Normal),System.Math.PI/2);
 
-                    Matrix4 local = _referencePart.Transform.GlobalMatrix;
+                    Matrix4 worldToPart = _referencePart.Transform.GlobalMatrix.Inverse();
 
-                    Matrix4 localCamFrame = local.Inverse();
-
-                    targetFrame = localCamFrame.Multiply(targetFrame);
+                    targetFrame = worldToPart.Multiply(targetFrame);
 
                     this.AxisDirection = targetFrame.EulerXYZ;
                     break;  
@@ -740,11 +726,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                     targetFrame = station.UCS.GlobalMatrix;
                     targetFrame.Rotate(targetFrame.Translation, targetFrame.GetAxisVector(Axis.Tangent), -System.Math.PI/2);
 
-                    Matrix4 local = _referencePart.Transform.GlobalMatrix;
+                    Matrix4 worldToPart = _referencePart.Transform.GlobalMatrix.Inverse();
 
-                    Matrix4 localCamFrame = local.Inverse();
-
-                    targetFrame = localCamFrame.Multiply(targetFrame);
+                    targetFrame = worldToPart.Multiply(targetFrame);
 
                     this.AxisDirection = targetFrame.EulerXYZ;
                     break;
@@ -756,11 +740,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 
                     targetFrame = station.UCS.GlobalMatrix;
 
-                    Matrix4 local = _referencePart.Transform.GlobalMatrix;
+                    Matrix4 worldToPart = _referencePart.Transform.GlobalMatrix.Inverse();
 
-                    Matrix4 localCamFrame = local.Inverse();
-
-                    targetFrame = localCamFrame.Multiply(targetFrame);
+                    targetFrame = worldToPart.Multiply(targetFrame);
 
                     this.AxisDirection = targetFrame.EulerXYZ;
                     break;                     
