@@ -412,17 +412,17 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
 			}
 			if (actPathItem.IsProcessSection)
 			{
-				RsTarget target2 = actPathItem.LgTarget.Target;
+				RsTarget target = actPathItem.LgTarget.Target;
 				refCoordSys = new RefCoordSys();
 				worldRefCoordSys = new WorldRefCoordSys("World");
 				ucsRefCoordSys = new UcsRefCoordSys("UCS");
 				// Parent is the target's work object frame and Local the target's own reference
 				// frame; the list order World, Parent, UCS, Local fixes the meaning of
 				// _SelectedRefCoordIndex.
-				parentRefCoordSys = new ParentRefCoordSys(target2.WorkObject.Name);
-				((RefCoordSysItem)parentRefCoordSys).Transform = target2.WorkObject.ObjectFrame;
+				parentRefCoordSys = new ParentRefCoordSys(target.WorkObject.Name);
+				((RefCoordSysItem)parentRefCoordSys).Transform = target.WorkObject.ObjectFrame;
 				localRefCoordSys = new LocalRefCoordSys("Local");
-				((RefCoordSysItem)localRefCoordSys).Transform = target2.ReferenceFrame;
+				((RefCoordSysItem)localRefCoordSys).Transform = target.ReferenceFrame;
 				refCoordSys.Items.Add(worldRefCoordSys);
 				refCoordSys.Items.Add(parentRefCoordSys);
 				refCoordSys.Items.Add(ucsRefCoordSys);
@@ -430,7 +430,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
 				m_RefCoordSystem.RefCoordSys = refCoordSys;
 				m_RefCoordSystem.SelectedIndex = _SelectedRefCoordIndex;
 				_IndicatorSize = AppSettings.Global.TemporaryObjectSizes.SphereRadius;
-				TargetBefore = new LgTargetMath(target2);
+				TargetBefore = new LgTargetMath(target);
 				_ = TargetBefore.AngleXYS;
 				// Any x angle above zero gives -1; zero or below gives 1.
 				if (TargetBefore.AngleXYS.x > 0.0)
@@ -578,13 +578,13 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
 			// Cleared first so an earlier valid pick never carries over to this one.
 			this.bPickedValid = false;
 			this._selectedFace = null;
-			Vector3 vector;
+			Vector3 pickedPoint;
+			Vector3 hitPoint = default;
 			Vector3 hitPointNormal = default;
-			Vector3 hitPointNormalTemp = default;
 			if (this.m_ActivePosInput != null && e.PickedObject != null)
 			{
 				ProjectObject parent = this._facelist[0].Body.Parent;
-				vector = new Vector3(e.PickedPosition.x, e.PickedPosition.y, e.PickedPosition.z);
+				pickedPoint = new Vector3(e.PickedPosition.x, e.PickedPosition.y, e.PickedPosition.z);
 				if (e.PickedObject is Face)
 				{
 					this._selectedFace = (e.PickedObject as Face);
@@ -602,8 +602,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
 				}
 				if (this.bPickedValid && this._selectedFace != null)
 				{
-					this._selectedFace.GetNormalToSurface(vector, ref hitPointNormal, ref hitPointNormalTemp);
-					this.m_ActivePosInput.Position = hitPointNormal;
+					this._selectedFace.GetNormalToSurface(pickedPoint, ref hitPoint, ref hitPointNormal);
+					this.m_ActivePosInput.Position = hitPoint;
 					this.pvShowBasePlate();
 					this.m_Apply.Enabled = true;
 					this.m_ActivePosInput.ShowArrow = true;
@@ -651,24 +651,24 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
         /// </summary>
         private double pvDistanceToTestPoint(Part Part, Vector3 TestPoint)
 		{
-			double num = -1.0;
+			double distance = -1.0;
 			try
 			{
 				if (Part.Visible && Part.HasGeometry)
 				{
-					Vector3 testPoint = default;
-					Vector3 vector2 = default;
-					if (this.pvGetNormalToSurface(Part, TestPoint, out testPoint, out vector2, out Face _))
+					Vector3 nearestPoint = default;
+					Vector3 nearestNormal = default;
+					if (this.pvGetNormalToSurface(Part, TestPoint, out nearestPoint, out nearestNormal, out Face _))
 					{
-						num = testPoint.Subtract(TestPoint).Length();
+						distance = nearestPoint.Subtract(TestPoint).Length();
 					}
 				}
 			}
 			catch
 			{
-				num = -1.0;
+				distance = -1.0;
 			}
-			return num;
+			return distance;
 		}
 
 		/// <summary>
@@ -683,34 +683,34 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
 			Frames frames = new Frames(this.m_PosInputs[1].Position, this.m_PosInputs[0].Position, this.m_PosInputs[0].FaceNormal, 1, 64, 1, false);
 			if (this._SelectedPart != null)
 			{
-				bool flag = false;
-				double num = 0.0;
-				double num2 = 0.0005;
+				bool hitFound = false;
+				double probeAngle = 0.0;
+				double probeRadius = 0.0005;
 				for (int i = 0; i < 4; i++)
 				{
 					
 						// Example: the first try, angle 0 and sign 1, gives the local offset (0,
 						// 0.0005, 0), mapped into world by FrameBefore.
-						Vector3 targetPosDeltaVector = frames.FrameBefore.MultiplyPoint(new Vector3(System.Math.Sin(num) * this._TargetRotSign * num2, System.Math.Cos(num) * this._TargetRotSign * num2, 0));
+						Vector3 targetPosDeltaVector = frames.FrameBefore.MultiplyPoint(new Vector3(System.Math.Sin(probeAngle) * this._TargetRotSign * probeRadius, System.Math.Cos(probeAngle) * this._TargetRotSign * probeRadius, 0));
 						Vector3 hitPoint = default;
 						Vector3 hitPointNormal = new Vector3(0.0, 0.0, 1.0);
 						if (this.FindNormalToSurfaceAlongVector(this._SelectedPart, targetPosDeltaVector, this.m_PosInputs[0].FaceNormal, 0.005, out hitPoint, out hitPointNormal, out bool TestPointInside))
 					{
-						flag = true;
+						hitFound = true;
 						this.m_Ref_Z_Vector.Matrix = this.pvConvertNormalToSurfaceToMatrix(this._SelectedPart, hitPoint, hitPointNormal);
 						break;
 					}
 					else if (TestPointInside)
 					{
-						num2 += 0.001;
+						probeRadius += 0.001;
 					}
 					else
 					{
-						num += System.Math.PI / 8.0;
+						probeAngle += System.Math.PI / 8.0;
 					}
 				}
 
-				if (!flag)
+				if (!hitFound)
 				{
 					this.m_Ref_Z_Vector.Position = frames.FrameBefore.Translation;
 				}
@@ -801,7 +801,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
 		/// </summary>
 		private bool pvSearchNormalToSurface(Part Part, Vector3 TestPoint, out Vector3 HitPoint, out Vector3 HitPointNormal, out bool TestPointInside)
 		{
-			bool flag = false;
+			bool found = false;
 			Face face = null;
 			HitPoint = default;
 			HitPointNormal = default;
@@ -811,7 +811,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
 				Matrix4 partInverse = Part.Transform.GlobalMatrix.Inverse();
 				Vector3 localTestPoint = partInverse.MultiplyPoint(TestPoint);
 				TestPointInside = face.Body.IsPointInside(localTestPoint);
-				flag = true;
+				found = true;
 			}
 			catch
 			{
@@ -819,7 +819,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
 				HitPointNormal = default;
 				TestPointInside = false;
 			}
-			return flag;
+			return found;
 		}
 
 		/// <summary>
@@ -830,31 +830,31 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
 		/// </summary>
 		private Matrix4 pvConvertNormalToSurfaceToMatrix(Part Part, Vector3 HitPoint, Vector3 HitPointNormal)
 		{
-			Vector3 vector6 = HitPointNormal;
-            vector6.Normalize();
-			Vector3 vector4 = new Vector3(Part.Transform.GlobalMatrix.x);
-			Vector3 vector3 = new Vector3(Part.Transform.GlobalMatrix.y);
-			Vector3 vector5;
-			Vector3 vector;
-		    if ((vector6.AlmostEquals(vector4)) | (vector6.AlmostEquals(-vector4)))
+			Vector3 zAxis = HitPointNormal;
+            zAxis.Normalize();
+			Vector3 partX = new Vector3(Part.Transform.GlobalMatrix.x);
+			Vector3 partY = new Vector3(Part.Transform.GlobalMatrix.y);
+			Vector3 xAxis;
+			Vector3 yAxis;
+		    if ((zAxis.AlmostEquals(partX)) | (zAxis.AlmostEquals(-partX)))
 		    {
-		        vector5 = vector3.Cross(vector6);
-		        vector5.Normalize();
-		        vector = vector6.Cross(vector5);
-		        vector.Normalize();
+		        xAxis = partY.Cross(zAxis);
+		        xAxis.Normalize();
+		        yAxis = zAxis.Cross(xAxis);
+		        yAxis.Normalize();
 		    }
 		    else
 		    {
-		        vector = vector6.Cross(vector4);
-		        vector.Normalize();
-		        vector5 = vector.Cross(vector6);
-		        vector5.Normalize();
+		        yAxis = zAxis.Cross(partX);
+		        yAxis.Normalize();
+		        xAxis = yAxis.Cross(zAxis);
+		        xAxis.Normalize();
 		    }
             return new Matrix4(HitPoint)
 			{
-				x = new Vector4(vector5, 0.0),
-				y = new Vector4(vector, 0.0),
-				z = new Vector4(vector6, 0.0)
+				x = new Vector4(xAxis, 0.0),
+				y = new Vector4(yAxis, 0.0),
+				z = new Vector4(zAxis, 0.0)
 			};
 		}
 
@@ -864,7 +864,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
 		/// </summary>
 		private bool pvGetNormalToSurface(Part Part, Vector3 TestPoint, out Vector3 HitPoint, out Vector3 HitPointNormal, out Face Face)
 		{
-			bool flag = true;
+			bool found = true;
 			HitPoint = default;
 			HitPointNormal = default;
 			Face = null;
@@ -877,9 +877,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
 				Face = null;
 				HitPoint = default;
 				HitPointNormal = default;
-				flag = false;
+				found = false;
 			}
-			return flag;
+			return found;
 		}
 
 		private void m_Cancel_Click(object sender, EventArgs e)
