@@ -88,28 +88,27 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ModifyUserControls
             // One flag for each row. A row stays hidden and unticked unless a movable joint maps
             // to it.
             bool[] MechMask = new bool[6] { false, false, false, false, false, false };
-            LgTask _LgTask = new LgTask(View.RsData);
+            LgTask lgTask = new LgTask(View.RsData);
 
-            PathItem span_2 = null;
-            PathItem span_1 = null;
+            PathItem firstItem = null;
+            PathItem lastItem = null;
             // Axis values are read only when the task's mechanism is a robot. SelectedIndexMin
             // gives the start values and SelectedIndexMax gives the end values.
-            if (_LgTask.Task.Mechanism.MechanismType == MechanismType.Robot)
+            if (lgTask.Task.Mechanism.MechanismType == MechanismType.Robot)
             {
-                span_2 = View.GetPathItemByIndex(View.SelectedIndexMin);
-                this._ExternalAxesStartValues = this.GetExternalAxesValueOnPathItem(span_2);
-                span_1 = View.GetPathItemByIndex(View.SelectedIndexMax);
-                this._ExternalAxesEndValues = this.GetExternalAxesValueOnPathItem(span_1);
+                firstItem = View.GetPathItemByIndex(View.SelectedIndexMin);
+                this._ExternalAxesStartValues = this.GetExternalAxesValueOnPathItem(firstItem);
+                lastItem = View.GetPathItemByIndex(View.SelectedIndexMax);
+                this._ExternalAxesEndValues = this.GetExternalAxesValueOnPathItem(lastItem);
             }
 
             // The task that owns the first selected item's path procedure decides which mechanical
             // units are offered.
-            RsTask localRsTask = (RsTask)span_2?.PathProcedure.Parent;
+            RsTask ownerTask = (RsTask)firstItem?.PathProcedure.Parent;
 
-            RsMechanicalUnit[] localRsMechanicalUnitArray = span_2 == null ? new RsMechanicalUnit[0] : RsIrc5Controller.FindMechanicalUnitsByTask(localRsTask);
-            RsMechanicalUnit[] arrayOfRsMechanicalUnit = localRsMechanicalUnitArray;
+            RsMechanicalUnit[] mechanicalUnits = firstItem == null ? new RsMechanicalUnit[0] : RsIrc5Controller.FindMechanicalUnitsByTask(ownerTask);
 
-            foreach (RsMechanicalUnit mechUnit in arrayOfRsMechanicalUnit)
+            foreach (RsMechanicalUnit mechUnit in mechanicalUnits)
             {
                 // Only active external-axis units are offered; all other units are skipped.
                 if ((mechUnit.Mechanism.MechanismType == MechanismType.ExternalAxis) && 
@@ -321,13 +320,13 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ModifyUserControls
         {
             // don't raise any events just yet
             this._SetValues = false;
-            int num1 = 0;
-            int num2 = 0; ;
-            this.m_grExternalAxes.Location = new System.Drawing.Point(num1, num2);
-            int num = 4;
-            num2 = 8;
+            int groupLeft = 0;
+            int top = 0; ;
+            this.m_grExternalAxes.Location = new System.Drawing.Point(groupLeft, top);
+            int left = 4;
+            top = 8;
             this.m_startLabel.Text = "Start";
-            this.m_startLabel.Location = new System.Drawing.Point(num, num2);
+            this.m_startLabel.Location = new System.Drawing.Point(left, top);
             this.m_startLabel.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             this.m_grExternalAxes.Controls.Add(m_startLabel);
             this.m_endLabel.Text = "End";
@@ -336,7 +335,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ModifyUserControls
             this.m_endLabel.Location = new System.Drawing.Point(this.m_startLabel.Left + this.m_startLabel.Width, this.m_startLabel.Location.Y);
             this.m_endLabel.Anchor  = AnchorStyles.Top | AnchorStyles.Left;
             this.m_grExternalAxes.Controls.Add(this.m_endLabel);
-            num2 += this.m_endLabel.Height;
+            top += this.m_endLabel.Height;
             for (int index = 0; index < 6; ++index)
             {
                 this.m_ExtAxesCb[index] = new CheckBox();
@@ -355,18 +354,18 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ModifyUserControls
                 this.m_ExtAxesStartValues[index].ShowLabel = false;
                 this.m_ExtAxesStartValues[index].Anchor = AnchorStyles.Top | AnchorStyles.Left;
                 this.m_grExternalAxes.Controls.Add(this.m_ExtAxesStartValues[index]);
-                this.m_ExtAxesStartValues[index].Location = new Point(this.m_ExtAxesCb[index].Left + this.m_ExtAxesCb[index].Width + 2, num2);
+                this.m_ExtAxesStartValues[index].Location = new Point(this.m_ExtAxesCb[index].Left + this.m_ExtAxesCb[index].Width + 2, top);
                 this.m_ExtAxesEndValues[index] = new NumericTextBox();
                 this.m_ExtAxesEndValues[index].Name = "m_ExtAxesEndValues_" + index.ToString();
                 this.m_ExtAxesEndValues[index].Width = this.m_grExternalAxes.Width - this.m_ExtAxesStartValues[index].Left - 4;
                 this.m_ExtAxesEndValues[index].ShowLabel = false;
                 this.m_ExtAxesEndValues[index].Anchor = AnchorStyles.Top | AnchorStyles.Left;
                 this.m_grExternalAxes.Controls.Add(this.m_ExtAxesEndValues[index]);
-                this.m_ExtAxesEndValues[index].Location = new System.Drawing.Point(this.m_ExtAxesStartValues[index].Left + this.m_ExtAxesStartValues[index].Width + 2, num2);
+                this.m_ExtAxesEndValues[index].Location = new System.Drawing.Point(this.m_ExtAxesStartValues[index].Left + this.m_ExtAxesStartValues[index].Width + 2, top);
                 // Centres the check box on the text box. A text box 20 high and a check box 24
                 // high give an offset of -2.
-                this.m_ExtAxesCb[index].Location = new System.Drawing.Point(num, num2 + (this.m_ExtAxesStartValues[index].Height - this.m_ExtAxesCb[index].Height) / 2);
-                num2 += this.m_ExtAxesStartValues[index].Height;
+                this.m_ExtAxesCb[index].Location = new System.Drawing.Point(left, top + (this.m_ExtAxesStartValues[index].Height - this.m_ExtAxesCb[index].Height) / 2);
+                top += this.m_ExtAxesStartValues[index].Height;
             }
             // Created here, after the rows, so that InitControls can clear it before each update.
             this.m_ExtAxesMechs = new Hashtable();
@@ -389,20 +388,20 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ModifyUserControls
         /// </summary>
         private void AdjustControlsWidth()
         {
-            int num = (this.m_grExternalAxes.Width - 2 * this.m_ExtAxesCb[0].Left) / 4;
+            int quarterWidth = (this.m_grExternalAxes.Width - 2 * this.m_ExtAxesCb[0].Left) / 4;
             for (int index = 0; index < 6; ++index)
             {
-                this.m_ExtAxesCb[index].Width = 2 * num;
-                this.m_ExtAxesStartValues[index].Width = num;
+                this.m_ExtAxesCb[index].Width = 2 * quarterWidth;
+                this.m_ExtAxesStartValues[index].Width = quarterWidth;
                 this.m_ExtAxesStartValues[index].Left = this.m_ExtAxesCb[index].Left + this.m_ExtAxesCb[index].Width + 2;
-                this.m_ExtAxesEndValues[index].Width = num;
+                this.m_ExtAxesEndValues[index].Width = quarterWidth;
                 this.m_ExtAxesEndValues[index].Left = this.m_ExtAxesStartValues[index].Left + this.m_ExtAxesStartValues[index].Width + 2;
             }
             // The headers take the width and position of the first row's columns, so they stay
             // above their boxes.
-            this.m_startLabel.Width = num;
+            this.m_startLabel.Width = quarterWidth;
             this.m_startLabel.Left = this.m_ExtAxesStartValues[0].Left;
-            this.m_endLabel.Width = num;
+            this.m_endLabel.Width = quarterWidth;
             this.m_endLabel.Left = this.m_ExtAxesEndValues[0].Left;
         }
 
@@ -430,33 +429,33 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ModifyUserControls
         /// </summary>
         private void UpdateNumTextBoxes()
         {
-            for (int index1 = 0; index1 < this.m_ExtAxesStartValues.Length; ++index1)
+            for (int boxIndex = 0; boxIndex < this.m_ExtAxesStartValues.Length; ++boxIndex)
             {
-                ExtAxesMapping tag = (ExtAxesMapping)this.m_ExtAxesStartValues[index1].Tag;
+                ExtAxesMapping tag = (ExtAxesMapping)this.m_ExtAxesStartValues[boxIndex].Tag;
                 if (tag != null)
                 {
-                    int index2 = tag.LogicalAxis - 7;
+                    int row = tag.LogicalAxis - 7;
                     double[] axisValues = _ExternalAxesStartValues.GetAxisValues();
                     if (tag.JointType == JointType.Prismatic)
                         this.m_quantity = Quantity.Length;
                     else
                         this.m_quantity = Quantity.Angle;
-                    this.m_ExtAxesStartValues[index2].Value = this.m_quantity.ActiveMeasuringUnit.ConvertFromSI(axisValues[index2]);
+                    this.m_ExtAxesStartValues[row].Value = this.m_quantity.ActiveMeasuringUnit.ConvertFromSI(axisValues[row]);
                 }
             }
             // Does the same for the end boxes, using the last item's values.
-            for (int index1 = 0; index1 < this.m_ExtAxesEndValues.Length; ++index1)
+            for (int boxIndex = 0; boxIndex < this.m_ExtAxesEndValues.Length; ++boxIndex)
             {
-                ExtAxesMapping tag = (ExtAxesMapping)this.m_ExtAxesEndValues[index1].Tag;
+                ExtAxesMapping tag = (ExtAxesMapping)this.m_ExtAxesEndValues[boxIndex].Tag;
                 if (tag != null)
                 {
-                    int index2 = tag.LogicalAxis - 7;
+                    int row = tag.LogicalAxis - 7;
                     double[] axisValues = _ExternalAxesEndValues.GetAxisValues();
                     if (tag.JointType == JointType.Prismatic)
                         this.m_quantity = Quantity.Length;
                     else
                         this.m_quantity = Quantity.Angle;
-                    this.m_ExtAxesEndValues[index2].Value = this.m_quantity.ActiveMeasuringUnit.ConvertFromSI(axisValues[index2]);
+                    this.m_ExtAxesEndValues[row].Value = this.m_quantity.ActiveMeasuringUnit.ConvertFromSI(axisValues[row]);
                 }
             }
         }
