@@ -94,15 +94,13 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                 {
                     if (preWire != null)
                     {
-                        Vector3 v1 = preWire.EndVertex.Position;
                         // Both gap ends are moved into world coordinates, because the two wires
                         // may sit in bodies with different transforms.
-                        Vector3 v11 = v1.TransformPoint(preWire.Body.Transform.GlobalMatrix, Matrix4.Identity);
+                        Vector3 gapStart = preWire.EndVertex.Position.TransformPoint(preWire.Body.Transform.GlobalMatrix, Matrix4.Identity);
 
-                        Vector3 v2 = wf.Wire.StartVertex.Position;
-                        Vector3 v22 = v2.TransformPoint(wf.Wire.Body.Transform.GlobalMatrix, Matrix4.Identity);
+                        Vector3 gapEnd = wf.Wire.StartVertex.Position.TransformPoint(wf.Wire.Body.Transform.GlobalMatrix, Matrix4.Identity);
 
-                        lenth += v11.Distance(v22);
+                        lenth += gapStart.Distance(gapEnd);
                     }
 
                     lenth += wf.Wire.Length;
@@ -203,12 +201,12 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
             // With zero or one wire there is nothing to order.
             if (_wireFaces.Count > 1)
             {
-                Wire[] wires1 = this._wireFaces.GetWires();
+                Wire[] wires = this._wireFaces.GetWires();
                 // The order is decided by MathCommon.ArrangeWires on the bare wires.
-                MathCommon.ArrangeWires(ref wires1);
+                MathCommon.ArrangeWires(ref wires);
 
                 WireFaceCollection wireFaces = new WireFaceCollection();
-                foreach (Wire w in wires1)
+                foreach (Wire w in wires)
                 {
                     // Each ordered wire is mapped back to its WireFace by a linear Equals search,
                     // so every wire keeps its original face.
@@ -244,30 +242,30 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
             WireFace[] wires = _wireFaces.ToArray();
             for (int i = wires.Length - 2; i >= 0; i--)
             {
-                WireFace wf1 = wires[i];
-                WireFace wf2 = wires[i + 1];
+                WireFace curWireFace = wires[i];
+                WireFace nextWireFace = wires[i + 1];
 
-                Vector3 curEnd = wf1.Wire.EndVertex.Position;
-                Vector3 nextStart = wf2.Wire.StartVertex.Position;
+                Vector3 curEnd = curWireFace.Wire.EndVertex.Position;
+                Vector3 nextStart = nextWireFace.Wire.StartVertex.Position;
 
-                curEnd = curEnd.TransformPoint(wf1.Wire.Body.Transform.GlobalMatrix, Matrix4.Identity);
-                nextStart = nextStart.TransformPoint(wf2.Wire.Body.Transform.GlobalMatrix, Matrix4.Identity);
+                curEnd = curEnd.TransformPoint(curWireFace.Wire.Body.Transform.GlobalMatrix, Matrix4.Identity);
+                nextStart = nextStart.TransformPoint(nextWireFace.Wire.Body.Transform.GlobalMatrix, Matrix4.Identity);
 
-                double v = curEnd.Distance(nextStart);
+                double gap = curEnd.Distance(nextStart);
                 // Gaps that already almost touch are skipped, and so are gaps longer than the
                 // limit. For example, with a limit of 2 a gap of 1.5 is bridged and a gap of 3 is
                 // left open.
-                if (!Globals.AlmostEquals(v, 0) && v <= mergeGapLength)
+                if (!Globals.AlmostEquals(gap, 0) && gap <= mergeGapLength)
                 {
                     Wire wire = null;
                     try
                     {
                         // The line runs between the two world points. If creating it fails, the
                         // gap simply stays open and the merge goes on.
-                        Body tempbody = Body.CreateLine(curEnd, nextStart);
-                        if (tempbody != null)
+                        Body lineBody = Body.CreateLine(curEnd, nextStart);
+                        if (lineBody != null)
                         {
-                            wire = tempbody.Shells[0].Wires[0];
+                            wire = lineBody.Shells[0].Wires[0];
                         }
                     }
                     catch
@@ -278,7 +276,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                     if (wire != null)
                     {
                         // The bridging wire takes the face of the wire before it.
-                        WireFace wireFace = new WireFace(wire, wf1.Face);
+                        WireFace wireFace = new WireFace(wire, curWireFace.Face);
                         _wireFaces.Insert(i + 1, wireFace);
                     }
                 }
@@ -419,20 +417,20 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
 
             firstPoint = points[0];
 
-            List<Vector3> points1;
-            List<double> moveCoefs1;
-            List<Coedge> coedges1;
+            List<Vector3> lastPoints;
+            List<double> lastMoveCoefs;
+            List<Coedge> lastCoedges;
             WireFace lastWireFace = this.WireFaces[endWireIndex];
 
             if (startWireIndex == endWireIndex)
                 lastWireFace.GetFacetPoints(1000, 0, 0, protectDistancePathStart, protectDistancePathEnd,
-                    out points1, out moveCoefs1, out coedges1);
+                    out lastPoints, out lastMoveCoefs, out lastCoedges);
             else
                 lastWireFace.GetFacetPoints(1000, 0, 0, 0, protectDistancePathEnd,
-                    out points1, out moveCoefs1, out coedges1);
+                    out lastPoints, out lastMoveCoefs, out lastCoedges);
 
             // The last point is the final entry of the trimmed point list of the last wire.
-            lastPoint = points1[points1.Count - 1];
+            lastPoint = lastPoints[lastPoints.Count - 1];
         }
 
         /// <summary>
@@ -639,12 +637,12 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                 }
                 else
                 {
-                    double dis0 = priPass.EndVertex.Distance(p.StartVertex);
-                    double dis1 = priPass.EndVertex.Distance(p.EndVertex);
+                    double distToStart = priPass.EndVertex.Distance(p.StartVertex);
+                    double distToEnd = priPass.EndVertex.Distance(p.EndVertex);
                     // Later open passes are turned so that they start at the end nearer to the
                     // previous pass's end. For example, a start 10 away and an end 2 away causes a
                     // reverse. When the distances are equal, the direction is kept.
-                    if (dis0 > dis1)
+                    if (distToStart > distToEnd)
                     {
                         p.ReverseDirection();
                     }
