@@ -179,7 +179,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 			}
 			// The tool data name is always checked, including when the default work object is to
 			// be created.
-			if (!this._wizardData.Task.DataDeclarations.TryGetDataDeclaration(this._wizardData.ToolAndWobjInfo.ToolData, out RsDataDeclaration dataDeclaration2) || dataDeclaration2 == null || !(dataDeclaration2 is RsToolData))
+			if (!this._wizardData.Task.DataDeclarations.TryGetDataDeclaration(this._wizardData.ToolAndWobjInfo.ToolData, out RsDataDeclaration toolDeclaration) || toolDeclaration == null || !(toolDeclaration is RsToolData))
 			{
 				this._errorProvider.SetError(this._toolDataNameCtrl, ResManager.GetString("W_P2_Error_ToolDataInvalid"));
 				return false;
@@ -381,8 +381,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 			try
 			{
 				this._isDataNumeric = true;
-				decimal num = decimal.Parse(this._toolWidthCtrl.Text);
-				if (num < this._toolWidthCtrl.Minimum || num > this._toolWidthCtrl.Maximum)
+				decimal typedValue = decimal.Parse(this._toolWidthCtrl.Text);
+				if (typedValue < this._toolWidthCtrl.Minimum || typedValue > this._toolWidthCtrl.Maximum)
 				{
 					throw new Exception("Value out of Range");
 				}
@@ -399,8 +399,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 			try
 			{
 				this._isDataNumeric = true;
-				decimal num = decimal.Parse(this._toolCompensationCtrl.Text);
-				if (num < this._toolCompensationCtrl.Minimum || num > this._toolCompensationCtrl.Maximum)
+				decimal typedValue = decimal.Parse(this._toolCompensationCtrl.Text);
+				if (typedValue < this._toolCompensationCtrl.Minimum || typedValue > this._toolCompensationCtrl.Maximum)
 				{
 					throw new Exception("Value out of Range");
 				}
@@ -417,8 +417,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 			try
 			{
 				this._isDataNumeric = true;
-				decimal num = decimal.Parse(this._toolIgnoreHoleLengthCtrl.Text);
-				if (num < this._toolIgnoreHoleLengthCtrl.Minimum || num > this._toolIgnoreHoleLengthCtrl.Maximum)
+				decimal typedValue = decimal.Parse(this._toolIgnoreHoleLengthCtrl.Text);
+				if (typedValue < this._toolIgnoreHoleLengthCtrl.Minimum || typedValue > this._toolIgnoreHoleLengthCtrl.Maximum)
 				{
 					throw new Exception("Value out of Range");
 				}
@@ -524,30 +524,26 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 			this._toolCompensationLabel.Text = "Tool Compensation";
 			this._toolCompensationCtrl.DecimalPlaces = 2;
 			this._toolCompensationCtrl.Location = new System.Drawing.Point(6, 223);
-			System.Windows.Forms.NumericUpDown toolCompensationCtrl = this._toolCompensationCtrl;
-			int[] array = new int[4];
-			array[0] = 10000;
-			toolCompensationCtrl.Maximum = new decimal(array);
+			int[] decimalBits = new int[4];
+			decimalBits[0] = 10000;
+			this._toolCompensationCtrl.Maximum = new decimal(decimalBits);
 			this._toolCompensationCtrl.Name = "_toolCompensationCtrl";
 			this._toolCompensationCtrl.Size = new System.Drawing.Size(203, 20);
 			this._toolCompensationCtrl.TabIndex = 10;
 			this._toolWidthCtrl.DecimalPlaces = 2;
 			this._toolWidthCtrl.Location = new System.Drawing.Point(6, 171);
-			System.Windows.Forms.NumericUpDown toolWidthCtrl = this._toolWidthCtrl;
-			array = new int[4];
-			array[0] = 10000;
-			toolWidthCtrl.Maximum = new decimal(array);
-			System.Windows.Forms.NumericUpDown toolWidthCtrl2 = this._toolWidthCtrl;
-			array = new int[4];
-			array[0] = 1;
-			toolWidthCtrl2.Minimum = new decimal(array);
+			decimalBits = new int[4];
+			decimalBits[0] = 10000;
+			this._toolWidthCtrl.Maximum = new decimal(decimalBits);
+			decimalBits = new int[4];
+			decimalBits[0] = 1;
+			this._toolWidthCtrl.Minimum = new decimal(decimalBits);
 			this._toolWidthCtrl.Name = "_toolWidthCtrl";
 			this._toolWidthCtrl.Size = new System.Drawing.Size(203, 20);
 			this._toolWidthCtrl.TabIndex = 8;
-			System.Windows.Forms.NumericUpDown toolWidthCtrl3 = this._toolWidthCtrl;
-			array = new int[4];
-			array[0] = 1;
-			toolWidthCtrl3.Value = new decimal(array);
+			decimalBits = new int[4];
+			decimalBits[0] = 1;
+			this._toolWidthCtrl.Value = new decimal(decimalBits);
 			this._descriptionTextCtrl.BackColor = System.Drawing.Color.White;
 			this._descriptionTextCtrl.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 			this._descriptionTextCtrl.Location = new System.Drawing.Point(255, 271);
@@ -560,10 +556,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 			this._errorProvider.ContainerControl = this;
 			this._toolIgnoreHoleLengthCtrl.DecimalPlaces = 2;
 			this._toolIgnoreHoleLengthCtrl.Location = new System.Drawing.Point(6, 274);
-			System.Windows.Forms.NumericUpDown toolIgnoreHoleLengthCtrl = this._toolIgnoreHoleLengthCtrl;
-			array = new int[4];
-			array[0] = 10000;
-			toolIgnoreHoleLengthCtrl.Maximum = new decimal(array);
+			decimalBits = new int[4];
+			decimalBits[0] = 10000;
+			this._toolIgnoreHoleLengthCtrl.Maximum = new decimal(decimalBits);
 			this._toolIgnoreHoleLengthCtrl.Name = "_toolIgnoreHoleLengthCtrl";
 			this._toolIgnoreHoleLengthCtrl.Size = new System.Drawing.Size(203, 20);
 			this._toolIgnoreHoleLengthCtrl.TabIndex = 12;
