@@ -278,7 +278,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 				double sm = s.Angle(m);
 				double me = m.Angle(e);
 				double se = s.Angle(e);
-				double dTmp;
+				double dArcAngle;
 				// Each angle between two vectors lies between 0 and π, so se alone is the short
 				// arc. If the two angles through the middle point sum beyond π, the arc through it
 				// goes the long way, with angle 2π minus se. Example: start at 0°, middle at 180°
@@ -286,13 +286,13 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 				// 1.5π·10 ≈ 47.1.
 				if (sm + me > System.Math.PI)
 				{
-					dTmp = 2 * System.Math.PI - se;
+					dArcAngle = 2 * System.Math.PI - se;
 				}
 				else
 				{
-					dTmp = se;
+					dArcAngle = se;
 				}
-				fSegmentLength = dTmp * dRadius;
+				fSegmentLength = dArcAngle * dRadius;
 			}
 			return fSegmentLength;
 		}
