@@ -759,12 +759,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
                         }
                         else
                         {
-                            Vector3 v3 = e.PickedPosition;
                             // The direction runs from the reference origin to the picked point.
                             // For example, origin (0.1, 0, 0) and pick (0.1, 0, 0.3) give (0, 0,
                             // 0.3), normalized to (0, 0, 1). A pick exactly at the origin has
                             // length 0 and is ignored.
-                            Vector3 zvector = v3.Subtract(Data.RefMatrix.Translation);
+                            Vector3 zvector = e.PickedPosition.Subtract(Data.RefMatrix.Translation);
                             if (zvector.Length() > 0.0)
                             {
                                 zvector.Normalize();
@@ -788,12 +787,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
                         }
                         else
                         {
-                            Vector3 v3 = e.PickedPosition;
                             // Uses the same direction rule as for Z. Here the target is turned
                             // about its Z axis toward that direction and the reference is rebuilt
                             // as the target's inverse, instead of the reference being rotated
                             // directly.
-                            Vector3 xvector = v3.Subtract(Data.RefMatrix.Translation);
+                            Vector3 xvector = e.PickedPosition.Subtract(Data.RefMatrix.Translation);
                             if (xvector.Length() > 0.0)
                             {
                                 xvector.Normalize();
@@ -1083,25 +1081,25 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
         /// </summary>
         public void UpdateMatrix()
         {
-            Matrix4 m4 = Data.TargetMatrix;
+            Matrix4 targetInRef = Data.TargetMatrix;
             // Before UpdateControl has built the frames, the values are taken as global.
             if (this.refCoordSys != null)
             {
-                m4 = refCoordSys.Current.GetMatrixInReference(null, m4);
+                targetInRef = refCoordSys.Current.GetMatrixInReference(null, targetInRef);
             }
 
-            Vector3 v3 = new Vector3(m_LengthQuantity.ActiveMeasuringUnit.ConvertToSI(this.m_PosInput[0].Value),
+            Vector3 typedPosition = new Vector3(m_LengthQuantity.ActiveMeasuringUnit.ConvertToSI(this.m_PosInput[0].Value),
                  m_LengthQuantity.ActiveMeasuringUnit.ConvertToSI(this.m_PosInput[1].Value),
                  m_LengthQuantity.ActiveMeasuringUnit.ConvertToSI(this.m_PosInput[2].Value));
 
-            m4.Translation = v3;
+            targetInRef.Translation = typedPosition;
             if (this.refCoordSys != null)
             {
-                Data.TargetMatrix = refCoordSys.Current.GetGlobalMatrixFromReference(m4);
+                Data.TargetMatrix = refCoordSys.Current.GetGlobalMatrixFromReference(targetInRef);
             }
             else
             {
-                Data.TargetMatrix = m4;
+                Data.TargetMatrix = targetInRef;
             }
             Data.SetRefMatrixInvertOfTarget();
 
