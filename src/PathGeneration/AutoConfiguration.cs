@@ -62,9 +62,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
             {
                 get { return InnerList[index] as CKT_IPOMatrix; }
             }
-            internal void Add(CKT_IPOMatrix obj)
+            internal void Add(CKT_IPOMatrix segment)
             {
-                InnerList.Add(obj);
+                InnerList.Add(segment);
             }
             internal void Clear()
             {
@@ -86,9 +86,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
             {
                 get { return InnerList[index] as CKT_IPOJoint; }
             }
-            internal void Add(CKT_IPOJoint obj)
+            internal void Add(CKT_IPOJoint segment)
             {
-                InnerList.Add(obj);
+                InnerList.Add(segment);
             }
             internal void Clear()
             {
@@ -641,23 +641,23 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                                 // Joints are applied at every step because the next KinInverse
                                 // seeds from them, and the view follows along. If either mechanism
                                 // rejects its joint values, the run aborts after the redraw.
-                                bool flag = false;
+                                bool jointsRejected = false;
                                 if (m_Track == null)
                                 {
                                     if (!invkin.ParentMechanismRobot.SetJointValues(jointBefore, false))
-                                        flag = true;
+                                        jointsRejected = true;
                                 }
                                 else
                                 {
                                     if (!invkin.ParentMechanismTrack.SetJointValues(trackIPOJnt.ExecuteStep(k), false))
-                                        flag = true;
+                                        jointsRejected = true;
 
                                     if (!invkin.ParentMechanismRobot.SetJointValues(jointBefore, false))
-                                        flag = true;
+                                        jointsRejected = true;
                                 }
                                 // Pauses 5 ms per step, so run time grows with the step count.
                                 UpdateGraphics(5);
-                                if (flag == true)
+                                if (jointsRejected == true)
                                 {
                                     return false;
                                 }
@@ -705,11 +705,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                             // jumping, and it is switched back on only if it was on before.
                             if (modifiedtarget.RobTarget.ConfigurationStatus != ConfigurationStatus.Used)
                             {
-                                bool flag = false;
+                                bool checkConfigWasOn = false;
                                 if ((bool)Options.GetValue("RobotStudio", "Mechanism.JumpCheckConfig"))
                                 {
                                     Options.SetValue("RobotStudio", "Mechanism.JumpCheckConfig", false);
-                                    flag = true;
+                                    checkConfigWasOn = true;
                                 }
 
                                 try
@@ -740,7 +740,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                                 }
                                 finally
                                 {
-                                    if (flag == true)
+                                    if (checkConfigWasOn == true)
                                         Options.SetValue("RobotStudio", "Mechanism.JumpCheckConfig", true);
                                 }
                             }
