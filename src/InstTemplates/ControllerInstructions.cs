@@ -57,7 +57,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.InstTemplates
         /// </summary>
         public bool ImportActionInstruction(string Filename)
         {
-            bool flag = false;
+            bool imported = false;
             LgTask task = new LgTask(this._Task);
             string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(Filename);
             // The key is the file name without its extension, lower-cased: "FCCalib.xml" matches
@@ -74,15 +74,15 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.InstTemplates
                     if (this.ImportProcessDefinitionFile(Filename) && task.ActionInstructionValid(fileNameWithoutExtension))
                     {
                         MainClass.OutputLog(LogMessageSeverity.Information, this._Task.Name + ResManager.GetString("TEXT_COLON"), "Action instruction: " + fileNameWithoutExtension.ToString() + ResManager.GetString("TEXT_BLANK") + ResManager.GetString("MSG_OUTPUT_IMPORTED_SUCCEED"));
-                        flag = true;
+                        imported = true;
                     }
-                    return flag;
+                    return imported;
                 }
                 MainClass.OutputLog(LogMessageSeverity.Error, this._Task.Name + ResManager.GetString("TEXT_COLON"), "Instruction: " + fileNameWithoutExtension.ToString() + " is not declared as an action instruction in VC.");
-                return flag;
+                return imported;
             }
             MainClass.OutputLog(LogMessageSeverity.Error, this._Task.Name + ResManager.GetString("TEXT_COLON"), "Action instruction: " + fileNameWithoutExtension.ToString() + " not found in VC.");
-            return flag;
+            return imported;
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.InstTemplates
         /// </summary>
         public bool ImportMoveInstruction(string Filename)
         {
-            bool flag = false;
+            bool imported = false;
             string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(Filename);
             if (this._VcInstructionList.Contains(fileNameWithoutExtension.ToLower()))
             {
@@ -101,7 +101,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.InstTemplates
                     if (this.ImportProcessDefinitionFile(Filename))
                     {
                         MainClass.OutputLog(LogMessageSeverity.Information, this._Task.Name + ResManager.GetString("TEXT_COLON"), "Move instruction: " + fileNameWithoutExtension.ToString() + ResManager.GetString("TEXT_BLANK") + ResManager.GetString("MSG_OUTPUT_IMPORTED_SUCCEED"));
-                        flag = true;
+                        imported = true;
                     }
                 }
                 else if (((string)this._VcInstructionList[fileNameWithoutExtension.ToLower()]) == "ActionInstruction")
@@ -113,7 +113,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.InstTemplates
                     if (this.ImportProcessDefinitionFile(Filename))
                     {
                         MainClass.OutputLog(LogMessageSeverity.Information, this._Task.Name + ResManager.GetString("TEXT_COLON"), "Move instruction: " + fileNameWithoutExtension.ToString() + ResManager.GetString("TEXT_BLANK") + ResManager.GetString("MSG_OUTPUT_IMPORTED_SUCCEED"));
-                        flag = true;
+                        imported = true;
                     }
                 }
                 else
@@ -125,7 +125,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.InstTemplates
             {
                 MainClass.OutputLog(LogMessageSeverity.Error, this._Task.Name + ResManager.GetString("TEXT_COLON"), "Move instruction: " + fileNameWithoutExtension.ToString() + " not found in VC.");
             }
-            return flag;
+            return imported;
         }
 
         private void FillRoutineList()
@@ -145,18 +145,18 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.InstTemplates
                     RsActionInstructionDescription[] actionInstructionDescription = task.GetAllActionInstructionDescription();
                     // Action names are added before move names, and an existing key is never
                     // overwritten, so a name declared as both keeps the ActionInstruction tag.
-                    foreach (RsActionInstructionDescription description3 in actionInstructionDescription)
+                    foreach (RsActionInstructionDescription actionDescription in actionInstructionDescription)
                     {
-                        if (!this._VcInstructionList.Contains(description3.Name.ToLower()))
+                        if (!this._VcInstructionList.Contains(actionDescription.Name.ToLower()))
                         {
-                            this._VcInstructionList.Add(description3.Name.ToLower(), "ActionInstruction");
+                            this._VcInstructionList.Add(actionDescription.Name.ToLower(), "ActionInstruction");
                         }
                     }
-                    foreach (RsMoveInstructionDescription description2 in moveInstructionDescription)
+                    foreach (RsMoveInstructionDescription moveDescription in moveInstructionDescription)
                     {
-                        if (!this._VcInstructionList.Contains(description2.Name.ToLower()))
+                        if (!this._VcInstructionList.Contains(moveDescription.Name.ToLower()))
                         {
-                            this._VcInstructionList.Add(description2.Name.ToLower(), "MoveInstruction");
+                            this._VcInstructionList.Add(moveDescription.Name.ToLower(), "MoveInstruction");
                         }
                     }
                 }
