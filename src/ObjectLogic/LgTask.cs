@@ -4051,8 +4051,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
 						for(int k = 0; k < recoveryPaths.Count; ++k)
 						{
 							RsPathProcedure rePath						= recoveryPaths[k];
-							LgPath lg1									= new LgPath(rePath);
-							SyncRsPathProcedure(lg1);
+							LgPath calledPath									= new LgPath(rePath);
+							SyncRsPathProcedure(calledPath);
 						}
 					}
 					List<RsPathProcedure> pathProcs						= lgPath.GetAllPathProcCalls();
@@ -4061,8 +4061,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
 						for(int k = 0; k < pathProcs.Count; ++k)
 						{
 							RsPathProcedure rePath						= pathProcs[k];
-							LgPath lg1									= new LgPath(rePath);
-							SyncRsPathProcedure(lg1);
+							LgPath calledPath									= new LgPath(rePath);
+							SyncRsPathProcedure(calledPath);
 						}
 					}
 					success												= SyncRsPathProcedure(lgPath);
@@ -4124,8 +4124,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
 					for(int k = 0; k < recoveryPaths.Count; ++k)
 					{
 						RsPathProcedure rePath							= recoveryPaths[k];
-						LgPath lg1										= new LgPath(rePath);
-						SyncRsPathProcedure(lg1);
+						LgPath calledPath										= new LgPath(rePath);
+						SyncRsPathProcedure(calledPath);
 					}
 				}
 				List<RsPathProcedure> pathProcs							= lgPath.GetAllPathProcCalls();
@@ -4134,8 +4134,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
 					for(int k = 0; k < pathProcs.Count; ++k)
 					{
 						RsPathProcedure rePath							= pathProcs[k];
-						LgPath lg1										= new LgPath(rePath);
-						SyncRsPathProcedure(lg1);
+						LgPath calledPath										= new LgPath(rePath);
+						SyncRsPathProcedure(calledPath);
 					}
 				}
 				success													= SyncRsPathProcedure(lgPath);
@@ -4169,8 +4169,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
 							for(int k = 0; k < recoveryPaths.Count; ++k)
 							{
 								RsPathProcedure rePath					= recoveryPaths[k];
-								LgPath lg1								= new LgPath(rePath);
-								SyncRsPathProcedure(lg1);
+								LgPath calledPath								= new LgPath(rePath);
+								SyncRsPathProcedure(calledPath);
 							}
 						}
 						SyncRsPathProcedure(lgPath);
