@@ -137,9 +137,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
             // Wires come back in the collection's current order, which lets
             // Pass.ArrangedWiresSequence map them back one to one.
             List<Wire> wires = new List<Wire>();
-            foreach (object obj in _wireFaces)
+            foreach (object entry in _wireFaces)
             {
-                WireFace wf = obj as WireFace;
+                WireFace wf = entry as WireFace;
                 wires.Add(wf.Wire);
             }
 
@@ -155,9 +155,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
         {
             // Linear search by Equals on the wire; the first match wins, and null is returned when
             // no entry holds the wire.
-            foreach (object obj in _wireFaces)
+            foreach (object entry in _wireFaces)
             {
-                WireFace wf = obj as WireFace;
+                WireFace wf = entry as WireFace;
                 if (wf.Wire.Equals(wire))
                     return wf;
             }
