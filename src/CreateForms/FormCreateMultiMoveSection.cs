@@ -383,8 +383,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
                 LgInstruction LgInst = new LgInstruction(Inst);
                 for (int i = 0; i < InstructionArgumentDatas.Length; i++)
                 {
-                    PpInstructionArgumentData var = InstructionArgumentDatas[i];
-                    if (var.Modified) LgInst.ModifyArgument(var);
+                    PpInstructionArgumentData argData = InstructionArgumentDatas[i];
+                    if (argData.Modified) LgInst.ModifyArgument(argData);
                 }
                 return (RsActionInstruction)LgInst.Instruction;
             }
@@ -404,8 +404,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
                 LgInstruction LgInst = new LgInstruction(Inst);
                 for (int i = 0; i < InstArgDatasSyncMoveOff.Length; i++)
                 {
-                    PpInstructionArgumentData var = InstArgDatasSyncMoveOff[i];
-                    if (var.Modified) LgInst.ModifyArgumentByParameterName(var);
+                    PpInstructionArgumentData argData = InstArgDatasSyncMoveOff[i];
+                    if (argData.Modified) LgInst.ModifyArgumentByParameterName(argData);
                 }
                 return (RsActionInstruction)LgInst.Instruction;
             }
@@ -534,7 +534,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
                 if (ArgList.Controls[i + ArgCount] is ComboBox)
                 {
                     ComboBox cb = ArgList.Controls[i + ArgCount] as ComboBox;
-                    PpInstructionArgumentData var = InstArgDatas[i];
+                    PpInstructionArgumentData argData = InstArgDatas[i];
                     if (cb.DropDownStyle == ComboBoxStyle.DropDown)
                     {
                         string s = String.Empty;
@@ -546,45 +546,45 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
                             s = cb.Text.Trim();
                             if (s.Length > 0)
                             {
-                                if (var.BaseDataType == "num")
-                                    s = PpHelper.RapidNumValue(s, var.InitValue, false);
-                                else if (var.BaseDataType == "string")
+                                if (argData.BaseDataType == "num")
+                                    s = PpHelper.RapidNumValue(s, argData.InitValue, false);
+                                else if (argData.BaseDataType == "string")
                                     s = PpHelper.RapidStringValue(s);
                             }
                             else
                                 s = String.Empty;
                         }
-                        if (s != var.Value)
+                        if (s != argData.Value)
                         {
-                            var.Value = s;
-                            var.Modified = true;
-                            if (var.Value.Length > 0)
-                                var.Enabled = true;
-                            else var.Enabled = false;
+                            argData.Value = s;
+                            argData.Modified = true;
+                            if (argData.Value.Length > 0)
+                                argData.Enabled = true;
+                            else argData.Enabled = false;
                         }
                     }
                     else
                     {
-                        if (var.DataType.ToLower() == "switch")
+                        if (argData.DataType.ToLower() == "switch")
                         {
-                            if (cb.SelectedIndex.ToString() != var.Value)
+                            if (cb.SelectedIndex.ToString() != argData.Value)
                             {
-                                var.Value = cb.SelectedIndex.ToString();
-                                var.Modified = true;
-                                if (var.Value == "1") var.Enabled = true;
-                                else var.Enabled = false;
+                                argData.Value = cb.SelectedIndex.ToString();
+                                argData.Modified = true;
+                                if (argData.Value == "1") argData.Enabled = true;
+                                else argData.Enabled = false;
                             }
                         }
                         else
                         {
                             object o = cb.SelectedItem;
-                            if (o != null && o.ToString() != var.Value)
+                            if (o != null && o.ToString() != argData.Value)
                             {
-                                var.Value = o.ToString();
-                                var.Modified = true;
-                                if (var.Value.Length > 0)
-                                    var.Enabled = true;
-                                else var.Enabled = false;
+                                argData.Value = o.ToString();
+                                argData.Modified = true;
+                                if (argData.Value.Length > 0)
+                                    argData.Enabled = true;
+                                else argData.Enabled = false;
                             }
                         }
                     }
@@ -603,8 +603,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
             ComboBoxTagInfo Info = (ComboBoxTagInfo)cb.Tag;
             if (!Info.ListFilled)
             {
-                PpInstructionArgumentData var = Arg[Info.Index];
-                FillArgumentList(cb, var);
+                PpInstructionArgumentData argData = Arg[Info.Index];
+                FillArgumentList(cb, argData);
                 Info.ListFilled = true;
             }
         }
@@ -618,8 +618,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
             bool Complete = true;
             for (int i = 0; i < ArgumentData.Length; i++)
             {
-                PpInstructionArgumentData var = ArgumentData[i];
-                if (!var.Optional && var.ModifyEnabled && var.Value == String.Empty)
+                PpInstructionArgumentData argData = ArgumentData[i];
+                if (!argData.Optional && argData.ModifyEnabled && argData.Value == String.Empty)
                     Complete = false;
             }
             return Complete;
@@ -684,16 +684,16 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
                 PpInstructionArgumentData[] Arg = GetInstructionArgumentDatas(ArgList);
                 cb.SelectedIndexChanged -= cb_SelectedIndexChanged;
                 ComboBoxTagInfo Info = (ComboBoxTagInfo)cb.Tag;
-                PpInstructionArgumentData var = Arg[Info.Index];
+                PpInstructionArgumentData argData = Arg[Info.Index];
                 // Choosing the create-new entry opens the data creation dialog. A name prefix
                 // built from the path name is proposed, and the dialog appears at the mouse.
                 if (cb.DropDownStyle == ComboBoxStyle.DropDownList &&
                     (string)cb.SelectedItem == ResManager.GetString("CREATE_NEW_GEN_DATA"))
                 {
                     Station station = (Station)Project.ActiveProject;
-                    RsTask rsTask1 = station.Irc5Controllers[_ControllerIndex].Tasks[_TaskIndex];
-                    Machining.GenericData.FormCreateGenData fd = new Machining.GenericData.FormCreateGenData(rsTask1, ResManager.GetString("CREATE_NEW_GEN_DATA"),
-                        var, _PathName + "_",
+                    RsTask rsTask = station.Irc5Controllers[_ControllerIndex].Tasks[_TaskIndex];
+                    Machining.GenericData.FormCreateGenData fd = new Machining.GenericData.FormCreateGenData(rsTask, ResManager.GetString("CREATE_NEW_GEN_DATA"),
+                        argData, _PathName + "_",
                         new Point(MousePosition.X, MousePosition.Y));
                     if (fd.ShowDialog(UIEnvironment.MainWindow) == DialogResult.OK)
                     {
@@ -719,8 +719,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
                 {
                     // Choosing a value for an optional argument in a parameter group clears the
                     // other members of that group.
-                    if (var.Optional & var.ParameterGroupCount > 1)
-                        UpdateParameterGroup(ArgList, var);
+                    if (argData.Optional & argData.ParameterGroupCount > 1)
+                        UpdateParameterGroup(ArgList, argData);
                     UpdateInstructionArgumentDatas(ArgList);
                     if (InstructionArgumentsComplete(InstructionArgumentDatas) &
                         InstructionArgumentsComplete(InstArgDatasSyncMoveOff))
@@ -770,28 +770,28 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
                 ComboBoxTagInfo Info = (ComboBoxTagInfo)cb.Tag;
                 GroupBox ArgList = (GroupBox)cb.Parent;
                 PpInstructionArgumentData[] Arg = GetInstructionArgumentDatas(ArgList);
-                PpInstructionArgumentData var = Arg[Info.Index];
+                PpInstructionArgumentData argData = Arg[Info.Index];
                 string val = cb.Text.Trim();
                 if (val.Length > 0)
                 {
                     // Num text is normalized through PpHelper and written back, so the box shows
                     // the normalized value.
-                    if (var.BaseDataType == "num")
+                    if (argData.BaseDataType == "num")
                     {
-                        string num = PpHelper.RapidNumValue(val, var.InitValue, true);
-                        if (num != var.Value)
+                        string rapidNum = PpHelper.RapidNumValue(val, argData.InitValue, true);
+                        if (rapidNum != argData.Value)
                         {
-                            var.Value = num;
-                            var.Modified = true;
-                            var.Enabled = true;
+                            argData.Value = rapidNum;
+                            argData.Modified = true;
+                            argData.Enabled = true;
                         }
-                        cb.Text = var.Value;
+                        cb.Text = argData.Value;
                     }
-                    else if (var.BaseDataType == "string")
-                        var.Value = val;
+                    else if (argData.BaseDataType == "string")
+                        argData.Value = val;
                 }
                 else
-                    var.Value = String.Empty;
+                    argData.Value = String.Empty;
                 if ((InstructionArgumentsComplete(InstructionArgumentDatas) &
                     InstructionArgumentsComplete(InstArgDatasSyncMoveOff)))
                     m_Apply.Enabled = true;
