@@ -661,9 +661,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 						// Every schedule solution node of the same task is redrawn after a
 						// solution rename. This assumes GetScheduleNode returns a node.
 						TreeNode scheduleNode = this.GetScheduleNode(nodeMachiningSurfaceSolution.ControllerIndex, nodeMachiningSurfaceSolution.TaskIndex);
-						foreach (object obj in scheduleNode.Nodes)
+						foreach (TreeNode treeNode in scheduleNode.Nodes)
 						{
-							TreeNode treeNode = (TreeNode)obj;
 							NodeScheduleSolution nodeScheduleSolution = treeNode.Tag as NodeScheduleSolution;
 							nodeScheduleSolution.UpdateTreeNode(treeNode);
 						}
