@@ -98,10 +98,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.InstTemplates
 
         public ApplicationProperty[] ToArray()
         {
-            ApplicationProperty[] array = new ApplicationProperty[_applicationProperities.Count];
-            _applicationProperities.CopyTo(array);
+            ApplicationProperty[] properties = new ApplicationProperty[_applicationProperities.Count];
+            _applicationProperities.CopyTo(properties);
 
-            return array;
+            return properties;
         }
 
         /// <summary>
