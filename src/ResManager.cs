@@ -122,15 +122,15 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
 		/// <returns>使用参数指定名称获取的图像资源，如果没找到那将返回null</returns>
 		public static Image GetImage(string keyName)
 		{
-			Object obj = null;
+			Object resource = null;
 			try
 			{
 				if(_rm != null)
 				{
-					obj = _rm.GetObject(keyName, _ci);
+					resource = _rm.GetObject(keyName, _ci);
 					// A resource that exists but is not an Image also yields null.
-					if(obj is Image)
-						return (Image)obj;
+					if(resource is Image)
+						return (Image)resource;
 					else return null;
  				}
 				else return null;
