@@ -531,16 +531,16 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.Operations
                             SegToolRob.To.ShowProgPointer = true;
                             if (SegObjRobot.To.HasTarget)
                             {
-                                ConfigurationData config = TaskObjRob.Mechanism.GetConfiguration();
+                                ConfigurationData objRobotConfig = TaskObjRob.Mechanism.GetConfiguration();
                                 SegObjRobot.To.JointValues = TaskObjRob.Mechanism.GetJointValues();
-                                new RobotConfigurationTools.SelectConfiguration(SegObjRobot.To, config, true);
+                                new RobotConfigurationTools.SelectConfiguration(SegObjRobot.To, objRobotConfig, true);
                             }
 
                             if (SegToolRob.To.HasTarget)
                             {
-                                ConfigurationData config1 = TaskToolRob.Mechanism.GetConfiguration();
+                                ConfigurationData toolRobotConfig = TaskToolRob.Mechanism.GetConfiguration();
                                 SegToolRob.To.JointValues = TaskToolRob.Mechanism.GetJointValues();
-                                new RobotConfigurationTools.SelectConfiguration(SegToolRob.To, config1, true);
+                                new RobotConfigurationTools.SelectConfiguration(SegToolRob.To, toolRobotConfig, true);
                             }
                         }
                         else
@@ -642,15 +642,15 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.Operations
                         SegToolRob.To.ShowProgPointer = true;
                         if (SegObjRobot.To.HasTarget)
                         {
-                            ConfigurationData config = TaskObjRob.Mechanism.GetConfiguration();
+                            ConfigurationData objRobotConfig = TaskObjRob.Mechanism.GetConfiguration();
                             SegObjRobot.To.JointValues = TaskObjRob.Mechanism.GetJointValues();
-                            new RobotConfigurationTools.SelectConfiguration(SegObjRobot.To, config, true);
+                            new RobotConfigurationTools.SelectConfiguration(SegObjRobot.To, objRobotConfig, true);
                         }
                         if (SegToolRob.To.HasTarget)
                         {
-                            ConfigurationData config1 = TaskToolRob.Mechanism.GetConfiguration();
+                            ConfigurationData toolRobotConfig = TaskToolRob.Mechanism.GetConfiguration();
                             SegToolRob.To.JointValues = TaskToolRob.Mechanism.GetJointValues();
-                            new RobotConfigurationTools.SelectConfiguration(SegToolRob.To, config1, true);
+                            new RobotConfigurationTools.SelectConfiguration(SegToolRob.To, toolRobotConfig, true);
                         }
                     }
                     else if ((i > 0) && (_MoveToSpeed != 4))
@@ -1078,9 +1078,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.Operations
                 get { return ((CKT_IPOMatrix)InnerList[index]); }
             }
 
-            internal void Add(CKT_IPOMatrix obj)
+            internal void Add(CKT_IPOMatrix segment)
             {
-                InnerList.Add(obj);
+                InnerList.Add(segment);
             }
 
             internal void Clear()
