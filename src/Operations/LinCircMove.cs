@@ -277,9 +277,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.Operations
 
             public QualeLia.AdditionalTools.CKT_IPOMatrix this[int index] => ((QualeLia.AdditionalTools.CKT_IPOMatrix)InnerList[index]);
 
-            internal void Add(QualeLia.AdditionalTools.CKT_IPOMatrix obj)
+            internal void Add(QualeLia.AdditionalTools.CKT_IPOMatrix segment)
             {
-                InnerList.Add(obj);
+                InnerList.Add(segment);
             }
 
             internal void Clear()
