@@ -310,13 +310,13 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 								return false;
 							}
 
-							RsTarget target2 = mvInst.ToPoint;
+							RsTarget toTarget = mvInst.ToPoint;
 
 
 							// Lengths are measured between the robot targets paired with
 							// consecutive entries, so the external axes follow the robot's path
 							// distance.
-							Vector3 currentPosition = target2.Transform.GlobalMatrix.Translation;
+							Vector3 currentPosition = toTarget.Transform.GlobalMatrix.Translation;
 
 							if (objPP.Count > 0 && !hasSyncPosition)
 							{
