@@ -874,12 +874,12 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 				// step.
 				m_Menu.Items.Clear();
 				PathItem myItem = ItemLists.ActiveView.ActivePathItem;
-				PathItem myItem2 = null;
+				PathItem relatedItem = null;
 				if (myItem.RelatedIndex!=-1)
 				{
-					myItem2 = ItemLists.ActiveView.GetPathItemByIndex(myItem.RelatedIndex);
+					relatedItem = ItemLists.ActiveView.GetPathItemByIndex(myItem.RelatedIndex);
 				}
-				if (myItem2!=null) myItem2.RelatedIndex=-1;
+				if (relatedItem!=null) relatedItem.RelatedIndex=-1;
 				myItem.RelatedIndex = -1;
 
 				bool FlyBy;
@@ -935,16 +935,16 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 				
 				m_Menu.Items.Clear();
 				PathItem myItem = ItemLists.ActiveView.ActivePathItem;
-				PathItem myItem3 = ItemLists.ActiveView.GetPathItemByIndex(myItem.Index+1);
-				if (myItem3!=null)
+				PathItem nextItem = ItemLists.ActiveView.GetPathItemByIndex(myItem.Index+1);
+				if (nextItem!=null)
 				{
 					//Get ProcessDefinition
 					ItemLists.ActiveView.GetPpProcessDefinitionByIndex(myItem.Index, true);
 					LgPath path = new LgPath(myItem.PathProcedure);
 					path.ConvertInstType(myItem.InstructionIndex, LgTarget.e_InstructionType.Approach);
-					myItem.LgTarget.ReferenceTarget = myItem3.LgTarget.Target;
-					myItem.RelatedIndex = myItem3.Index;
-					myItem3.RelatedIndex = myItem.Index;
+					myItem.LgTarget.ReferenceTarget = nextItem.LgTarget.Target;
+					myItem.RelatedIndex = nextItem.Index;
+					nextItem.RelatedIndex = myItem.Index;
 				}
 				myItem.UpdateMotionItem(false, false);
 				ItemLists.ActiveView.PositionPathItems();
