@@ -372,9 +372,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                                 TreeNode nextNode = dt.NextNode;
                                 if (nextNode != null && nextNode.Tag is NodePathProcedure)
                                 {
-                                    NodePathProcedure np2 = dt.Tag as NodePathProcedure;
-                                    NodePathProcedure np3 = nextNode.Tag as NodePathProcedure;
-                                    if (np2.PathIsOpen && np3.PathIsOpen)
+                                    NodePathProcedure targetPath = dt.Tag as NodePathProcedure;
+                                    NodePathProcedure nextPath = nextNode.Tag as NodePathProcedure;
+                                    if (targetPath.PathIsOpen && nextPath.PathIsOpen)
                                     {
                                         bCanMove = false;
                                     }
@@ -399,12 +399,12 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                                     {
                                         if (instruction.Name == ds.Text)
                                         {
-                                            foreach (RsInstruction instruction2 in msSolution.LgSurfaceSolutionProc.Path.Instructions)
+                                            foreach (RsInstruction targetInstruction in msSolution.LgSurfaceSolutionProc.Path.Instructions)
                                             {
-                                                if (instruction2.Name == dt.Text)
+                                                if (targetInstruction.Name == dt.Text)
                                                 {
                                                     msSolution.LgSurfaceSolutionProc.Path.Instructions.Remove(instruction);
-                                                    msSolution.LgSurfaceSolutionProc.Path.Instructions.Add(instruction, instruction2);
+                                                    msSolution.LgSurfaceSolutionProc.Path.Instructions.Add(instruction, targetInstruction);
                                                     break;
                                                 }
                                             }
@@ -439,12 +439,12 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                                     // null as the second argument, which mirrors the tree, where
                                     // the path is now the first child.
                                     NodeMachiningSurfaceSolution msn = dt.Tag as NodeMachiningSurfaceSolution;
-                                    foreach (RsInstruction instruction3 in msn.LgSurfaceSolutionProc.Path.Instructions)
+                                    foreach (RsInstruction draggedInstruction in msn.LgSurfaceSolutionProc.Path.Instructions)
                                     {
-                                        if (instruction3.Name == ds.Text)
+                                        if (draggedInstruction.Name == ds.Text)
                                         {
-                                            msn.LgSurfaceSolutionProc.Path.Instructions.Remove(instruction3);
-                                            msn.LgSurfaceSolutionProc.Path.Instructions.Add(instruction3, null);
+                                            msn.LgSurfaceSolutionProc.Path.Instructions.Remove(draggedInstruction);
+                                            msn.LgSurfaceSolutionProc.Path.Instructions.Add(draggedInstruction, null);
                                             break;
                                         }
                                     }
