@@ -347,31 +347,31 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewUserControls
 			SelectedIndex = 0;
 
 			//Fill process template combobox	
-			ComboBox cb2 = GetProcessTemplateComboBox(InstructionType);
-			cb2.Items.Clear();
+			ComboBox templateCombo = GetProcessTemplateComboBox(InstructionType);
+			templateCombo.Items.Clear();
 			// Checked before indexing, so an unknown definition name gives an empty template list
 			// instead of a lookup by a missing key.
 			if (_Task.ProcessDefinitions.Contains(DefinitionName))
 			{
-				RsProcessDefinition pd2 = _Task.ProcessDefinitions[DefinitionName];
-				foreach (RsProcessTemplate pt in pd2.ProcessTemplates)
+				RsProcessDefinition definition = _Task.ProcessDefinitions[DefinitionName];
+				foreach (RsProcessTemplate pt in definition.ProcessTemplates)
 				{
-					cb2.Items.Add(pt);
+					templateCombo.Items.Add(pt);
 					if (pt.Name == TemplateName)
 					{
-						SelectedIndex = cb2.Items.Count - 1;
+						SelectedIndex = templateCombo.Items.Count - 1;
 					}
 				}
 			}
 			// When TemplateName is not found, the first template is selected; an empty list makes
 			// this assignment throw.
-			cb2.SelectedIndex = SelectedIndex; 
+			templateCombo.SelectedIndex = SelectedIndex; 
 			SelectedIndex = 0;			
 
 			//Fill instruction template combobox bases on the selected process template
-			ComboBox cb3 = GetInstructionComboBox(InstructionType);
-			cb3.Items.Clear();
-			TemplateName = cb2.SelectedItem.ToString();
+			ComboBox instructionCombo = GetInstructionComboBox(InstructionType);
+			instructionCombo.Items.Clear();
+			TemplateName = templateCombo.SelectedItem.ToString();
 			// Looked up by the selected names, so the motion choices follow the template the row
 			// shows, also when a list fell back to its first entry.
 			RsProcessTemplate   procssTemplate = logicTask.GetProcessTemplate(DefinitionName ,TemplateName);
@@ -380,27 +380,27 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewUserControls
 			RsInstructionTemplate instructionTemp = procssTemplate.GetTemplate(MotionType.Joint);
 			if(instructionTemp != null)
 			{
-				cb3.Items.Add(new PpActiveMotionType(instructionTemp.Name, MotionType.Joint));
+				instructionCombo.Items.Add(new PpActiveMotionType(instructionTemp.Name, MotionType.Joint));
 			}
 
 			RsInstructionTemplate linearInstructionTemp = procssTemplate.GetTemplate(MotionType.Linear);
 			if(linearInstructionTemp != null)
 			{				
-				cb3.Items.Add(new PpActiveMotionType(linearInstructionTemp.Name, MotionType.Linear));
+				instructionCombo.Items.Add(new PpActiveMotionType(linearInstructionTemp.Name, MotionType.Linear));
 			}
 			// Selects the stored motion type by position: with both templates present and Linear
 			// stored, index 1; with only Linear present, Linear is at index 0. A motion type that
 			// is not offered leaves the first entry selected.
-			for(int i=0;i <cb3.Items.Count;i++)
+			for(int i=0;i <instructionCombo.Items.Count;i++)
 			{
-				PpActiveMotionType temp = (PpActiveMotionType)cb3.Items[i];
-				if(temp.MotionType == ActiveMotionType)
+				PpActiveMotionType entry = (PpActiveMotionType)instructionCombo.Items[i];
+				if(entry.MotionType == ActiveMotionType)
 				{
 					SelectedIndex = i ;
 					break;
 				}
 			}
-			cb3.SelectedIndex = SelectedIndex; 
+			instructionCombo.SelectedIndex = SelectedIndex; 
 		}
 
 		/// <summary>
@@ -431,8 +431,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewUserControls
 			cb.SelectedIndex = 0;		
 
 			//Fill instruction template combobox bases on the selected process template
-			ComboBox cb2 = GetInstructionComboBox(InstructionType);
-			cb2.Items.Clear();
+			ComboBox instructionCombo = GetInstructionComboBox(InstructionType);
+			instructionCombo.Items.Clear();
 			// Reads the name back from the selected template so the motion list matches what the
 			// row shows.
 			string selectedItem = cb.SelectedItem.ToString();
@@ -440,15 +440,15 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewUserControls
 			RsInstructionTemplate instructionTemp = procssTemplate.GetTemplate(MotionType.Joint);
 			if(instructionTemp != null)
 			{
-				cb2.Items.Add(new PpActiveMotionType(instructionTemp.Name, MotionType.Joint));
+				instructionCombo.Items.Add(new PpActiveMotionType(instructionTemp.Name, MotionType.Joint));
 			}
 
 			RsInstructionTemplate linearInstructionTemp = procssTemplate.GetTemplate(MotionType.Linear);
 			if(linearInstructionTemp != null)
 			{				
-				cb2.Items.Add(new PpActiveMotionType(linearInstructionTemp.Name, MotionType.Linear));
+				instructionCombo.Items.Add(new PpActiveMotionType(linearInstructionTemp.Name, MotionType.Linear));
 			}
-			cb2.SelectedIndex = 0;
+			instructionCombo.SelectedIndex = 0;
 		}
 
 		/// <summary>
