@@ -1013,30 +1013,30 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
       {// Two consecutive items.
         if (TwoConsecutiveItemsSelected())
         {
-          PathItem path1 = (PathItem)ItemList.Controls[SelectedIndexMin];
-          PathItem path2 = (PathItem)ItemList.Controls[SelectedIndexMax];
-          if (path1.MotionType != PathItem.PathItemMotionType.Circ || !path1.IsCircTarget)
+          PathItem firstItem = (PathItem)ItemList.Controls[SelectedIndexMin];
+          PathItem lastItem = (PathItem)ItemList.Controls[SelectedIndexMax];
+          if (firstItem.MotionType != PathItem.PathItemMotionType.Circ || !firstItem.IsCircTarget)
           {
             return false;
           }
           else
           {
-            if (path1.InstructionType == PathItem.PathItemInstructionType.Begin ||
-                path1.InstructionType == PathItem.PathItemInstructionType.End ||
-                path1.InstructionType == PathItem.PathItemInstructionType.Approach)
+            if (firstItem.InstructionType == PathItem.PathItemInstructionType.Begin ||
+                firstItem.InstructionType == PathItem.PathItemInstructionType.End ||
+                firstItem.InstructionType == PathItem.PathItemInstructionType.Approach)
             { 
               return false;
             }
           }
-          if (path2.MotionType != PathItem.PathItemMotionType.Circ || path2.IsCircTarget)
+          if (lastItem.MotionType != PathItem.PathItemMotionType.Circ || lastItem.IsCircTarget)
           {
             return false;
           }
           else
           {
-            if (path2.InstructionType == PathItem.PathItemInstructionType.Begin ||
-                path2.InstructionType == PathItem.PathItemInstructionType.Approach ||
-                path2.InstructionType == PathItem.PathItemInstructionType.Depart)
+            if (lastItem.InstructionType == PathItem.PathItemInstructionType.Begin ||
+                lastItem.InstructionType == PathItem.PathItemInstructionType.Approach ||
+                lastItem.InstructionType == PathItem.PathItemInstructionType.Depart)
             { 
               return false;
             }
@@ -1056,17 +1056,17 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppUserControls
       {// Two consecutive items.
         if (TwoConsecutiveItemsSelected())
         {
-          PathItem path1 = (PathItem)ItemList.Controls[SelectedIndexMin];
-          PathItem path2 = (PathItem)ItemList.Controls[SelectedIndexMax];
-          if (path1.MotionType != PathItem.PathItemMotionType.Lin)
+          PathItem firstItem = (PathItem)ItemList.Controls[SelectedIndexMin];
+          PathItem lastItem = (PathItem)ItemList.Controls[SelectedIndexMax];
+          if (firstItem.MotionType != PathItem.PathItemMotionType.Lin)
           {
             return false;
           }
-          if (path2.MotionType != PathItem.PathItemMotionType.Lin)
+          if (lastItem.MotionType != PathItem.PathItemMotionType.Lin)
           {
             return false;
           }
-          if (path1.InstructionType == PathItem.PathItemInstructionType.Process && path2.InstructionType == PathItem.PathItemInstructionType.Process)
+          if (firstItem.InstructionType == PathItem.PathItemInstructionType.Process && lastItem.InstructionType == PathItem.PathItemInstructionType.Process)
           {
             return true;
           }
