@@ -141,13 +141,13 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                     _selectControllerCtrl.Items.Add(controller.ToString());
                 _selectControllerCtrl.SelectedIndex = _wizardData.ControllerIndex;
 
-                RsIrc5Controller controller2 = station.Irc5Controllers[_wizardData.ControllerIndex];
+                RsIrc5Controller selectedController = station.Irc5Controllers[_wizardData.ControllerIndex];
                 _selectTaskCtrl.Items.Clear();
-                foreach (RsTask task in controller2.Tasks)
+                foreach (RsTask task in selectedController.Tasks)
                     _selectTaskCtrl.Items.Add(task.Name);
                 _selectTaskCtrl.SelectedIndex = _wizardData.TaskIndex;
 
-                LgTask lgTask = new LgTask(controller2.Tasks[_wizardData.TaskIndex]);
+                LgTask lgTask = new LgTask(selectedController.Tasks[_wizardData.TaskIndex]);
 
                 PathGenerationSettingsCollection pgsTempsInTask = lgTask.PathGenerationSettingsTemplates;
                 _selectPGSTempCtrl.SuspendLayout();
