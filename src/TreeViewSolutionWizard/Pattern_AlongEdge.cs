@@ -388,13 +388,13 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 						Part edgePart = edge.Body.Parent as Part;
 						// Joining the edge with itself at zero tolerance gives a separate wire
 						// body that can be shown without changing the part.
-						Body[] body1 = Body.JoinEdges(new Edge[] { edge, edge }, 0.0);
-						if( body1 != null && body1.Length > 0 )
+						Body[] joinedBodies = Body.JoinEdges(new Edge[] { edge, edge }, 0.0);
+						if( joinedBodies != null && joinedBodies.Length > 0 )
 						{
 							// The copy gets the owning part's global matrix so the highlight lies
 							// on the part in the 3D view.
-							body1[0].Transform.GlobalMatrix = edgePart.Transform.GlobalMatrix;
-							edgesPart.Bodies.Add(body1[0]);
+							joinedBodies[0].Transform.GlobalMatrix = edgePart.Transform.GlobalMatrix;
+							edgesPart.Bodies.Add(joinedBodies[0]);
 						}
 					}
 					catch(Exception ex)
@@ -425,11 +425,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 
 									Edge edge = ReferencePart.Bodies[edgeInfo.BodyIndex].Shells[edgeInfo.ShellIndex].Faces[edgeInfo.FaceIndex].Loops[edgeInfo.LoopIndex].Coedges[edgeInfo.CoedgeIndex].Edge;
 									Part edgePart = edge.Body.Parent as Part;
-									Body[] body1 = Body.JoinEdges( new Edge[] { edge, edge }, 0.0 );
-									if( body1 != null && body1.Length > 0 )
+									Body[] joinedBodies = Body.JoinEdges( new Edge[] { edge, edge }, 0.0 );
+									if( joinedBodies != null && joinedBodies.Length > 0 )
 									{
-										body1[0].Transform.GlobalMatrix = edgePart.Transform.GlobalMatrix;
-										selectedEdgePart.Bodies.Add( body1[0] );
+										joinedBodies[0].Transform.GlobalMatrix = edgePart.Transform.GlobalMatrix;
+										selectedEdgePart.Bodies.Add( joinedBodies[0] );
 									}
 								}
 							}
@@ -842,10 +842,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 				{
 					// The midpoint is taken through the body's global matrix so it matches the
 					// edge's place in the 3D view.
-					Vector3 v3 = edge.MidPoint.TransformPoint( edge.Body.Transform.GlobalMatrix, Matrix4.Identity );
+					Vector3 edgeMidPoint = edge.MidPoint.TransformPoint( edge.Body.Transform.GlobalMatrix, Matrix4.Identity );
 					// The distance passed is a quarter of the edge length; a 200 long edge gives
 					// 50.
-					_gc.ExaminePoint( v3, edge.Length / 4.0, 0.2f );
+					_gc.ExaminePoint( edgeMidPoint, edge.Length / 4.0, 0.2f );
 				}
 			}
 		}
