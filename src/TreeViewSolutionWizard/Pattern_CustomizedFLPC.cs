@@ -235,23 +235,23 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
       {
         for (int i = 0; i < this._points.Count; i++)
         {
-          Vector3 pos3 = this._points[i];
+          Vector3 partPoint = this._points[i];
           // Stored points are in the part's frame; this gives the world position for the sphere.
-          Vector3 absPos3 = pos3.TransformPoint(this._referencePart.Transform.GlobalMatrix, Matrix4.Identity);
+          Vector3 worldPoint = partPoint.TransformPoint(this._referencePart.Transform.GlobalMatrix, Matrix4.Identity);
 
           if (this._indicatorPoints.Count >= i + 1)
           {
-            if (this._indicatorPoints[i] == null || !this._indicatorPoints[i].Position.Translation.AlmostEquals(absPos3))
+            if (this._indicatorPoints[i] == null || !this._indicatorPoints[i].Position.Translation.AlmostEquals(worldPoint))
             {
               Matrix4 mtx = Matrix4.Identity;
-              mtx.Translation = absPos3;
+              mtx.Translation = worldPoint;
               this._indicatorPoints[i].Position = mtx;
             }
           }
           else
           {
             Matrix4 mtx = Matrix4.Identity;
-            mtx.Translation = absPos3;
+            mtx.Translation = worldPoint;
             IndicatorObject indicator = IndicatorObject.CreateIndicator_Sphere(mtx, 0.003);
             indicator.ShowCrossHair = true;
             indicator.ObjectColor = Color.FromArgb(128, Color.Aqua);
@@ -300,16 +300,16 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
       //update item
       for (int i = 0; i < this._points.Count; i++)
       {
-        Vector3 pos3 = this._points[i];
+        Vector3 point = this._points[i];
         if (this._pointsListCtrl.Items.Count < i + 2)
         {
           // The list is shorter than needed, so a new item is appended for this point, showing
           // four decimals in _ci.
-          this._pointsListCtrl.Items.Add("Point(" + pos3.x.ToString("F04", this._ci) + " " + pos3.y.ToString("F04", this._ci) + " " + pos3.z.ToString("F04", this._ci) + ")");
+          this._pointsListCtrl.Items.Add("Point(" + point.x.ToString("F04", this._ci) + " " + point.y.ToString("F04", this._ci) + " " + point.z.ToString("F04", this._ci) + ")");
         }
         else
         {
-          this._pointsListCtrl.Items[i + 1] = "Point(" + pos3.x.ToString("F04", this._ci) + " " + pos3.y.ToString("F04", this._ci) + " " + pos3.z.ToString("F04", this._ci) + ")";
+          this._pointsListCtrl.Items[i + 1] = "Point(" + point.x.ToString("F04", this._ci) + " " + point.y.ToString("F04", this._ci) + " " + point.z.ToString("F04", this._ci) + ")";
         }
       }
 
@@ -600,12 +600,12 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
       if (this._pointsListCtrl.SelectedIndex > 1)
       {
         int index = this._pointsListCtrl.SelectedIndex;
-        Vector3 pos3 = this._points[index - 1];
+        Vector3 movedPoint = this._points[index - 1];
         // Changed is off during RemoveAt, so the list is rebuilt once, by the Insert that follows.
         this._points.Changed -= new PointCollection.ChangedHandler(this._points_Changed);
         this._points.RemoveAt(index - 1);
         this._points.Changed += new PointCollection.ChangedHandler(this._points_Changed);
-        this._points.Insert(index - 2, pos3);
+        this._points.Insert(index - 2, movedPoint);
 
         this._pointsListCtrl.SelectedIndexChanged -= new System.EventHandler(this._featureLinePointsListCtrl_SelectedIndexChanged);
         // Clearing the selection without the handler, then setting SelectedIndex, runs the handler
@@ -626,11 +626,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
       if (this._pointsListCtrl.SelectedIndex > 0 && this._pointsListCtrl.SelectedIndex < this._pointsListCtrl.Items.Count - 1)
       {
         int index = this._pointsListCtrl.SelectedIndex;
-        Vector3 pos3 = this._points[index - 1];
+        Vector3 movedPoint = this._points[index - 1];
         this._points.Changed -= new PointCollection.ChangedHandler(this._points_Changed);
         this._points.RemoveAt(index - 1);
         this._points.Changed += new PointCollection.ChangedHandler(this._points_Changed);
-        this._points.Insert(index, pos3);
+        this._points.Insert(index, movedPoint);
 
         this._pointsListCtrl.SelectedIndexChanged -= new System.EventHandler(this._featureLinePointsListCtrl_SelectedIndexChanged);
         this._pointsListCtrl.SelectedIndices.Clear();
