@@ -418,13 +418,13 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 										break;
 								}
                             
-								Vector3 endArrowPoint1 = midPos;
+								Vector3 endArrowPoint = midPos;
 								// The arrow runs from 0.008 behind the midpoint to the midpoint,
 								// so it points along the pass direction; FixedSize keeps its
 								// on-screen size constant while zooming.
-								Vector3 beginArrowPoint = endArrowPoint1 - midTangent.Multiply(0.008);
+								Vector3 beginArrowPoint = endArrowPoint - midTangent.Multiply(0.008);
 								TemporaryGraphic curveDirectionGraphic = _graphicCtrl.TemporaryGraphics.DrawArrow(
-									endArrowPoint1, beginArrowPoint, 0.01, 6, System.Drawing.Color.Yellow);
+									endArrowPoint, beginArrowPoint, 0.01, 6, System.Drawing.Color.Yellow);
 								curveDirectionGraphic.FixedSize = true;
 								_curveDirectionGraphics.Add(curveDirectionGraphic);
 
@@ -481,10 +481,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 									midTangent = midTangent.TransformVector(coEdge.Body.Transform.GlobalMatrix, Matrix4.Identity);	//global coordinate
 									midTangent.Normalize();
 
-									Vector3 endArrowPoint1 = midPos;
-									Vector3 beginArrowPoint = endArrowPoint1 - midTangent.Multiply(0.008);
+									Vector3 endArrowPoint = midPos;
+									Vector3 beginArrowPoint = endArrowPoint - midTangent.Multiply(0.008);
 									TemporaryGraphic curveDirectionGraphic = _graphicCtrl.TemporaryGraphics.DrawArrow(
-										endArrowPoint1, beginArrowPoint, 0.01, 6, System.Drawing.Color.Yellow);
+										endArrowPoint, beginArrowPoint, 0.01, 6, System.Drawing.Color.Yellow);
 									curveDirectionGraphic.FixedSize = true;
 									_curveDirectionGraphics.Add(curveDirectionGraphic);
 								}
