@@ -158,29 +158,29 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
         {
             add
             {
-                FormEditTargetEventHandler handler2;
+                FormEditTargetEventHandler seen;
                 FormEditTargetEventHandler hideForm = this.FormEditTargetEvent_HideForm;
                 do
                 {
-                    handler2 = hideForm;
-                    FormEditTargetEventHandler handler3 = (FormEditTargetEventHandler)Delegate.Combine(handler2, value);
+                    seen = hideForm;
+                    FormEditTargetEventHandler updated = (FormEditTargetEventHandler)Delegate.Combine(seen, value);
                     // If another thread changed the delegate since it was read, CompareExchange
                     // returns that newer value and the loop retries the combine with it.
-                    hideForm = System.Threading.Interlocked.CompareExchange<FormEditTargetEventHandler>(ref this.FormEditTargetEvent_HideForm, handler3, handler2);
+                    hideForm = System.Threading.Interlocked.CompareExchange<FormEditTargetEventHandler>(ref this.FormEditTargetEvent_HideForm, updated, seen);
                 }
-                while (hideForm != handler2);
+                while (hideForm != seen);
             }
             remove
             {
-                FormEditTargetEventHandler handler2;
+                FormEditTargetEventHandler seen;
                 FormEditTargetEventHandler hideForm = this.FormEditTargetEvent_HideForm;
                 do
                 {
-                    handler2 = hideForm;
-                    FormEditTargetEventHandler handler3 = (FormEditTargetEventHandler)Delegate.Remove(handler2, value);
-                    hideForm = System.Threading.Interlocked.CompareExchange<FormEditTargetEventHandler>(ref this.FormEditTargetEvent_HideForm, handler3, handler2);
+                    seen = hideForm;
+                    FormEditTargetEventHandler updated = (FormEditTargetEventHandler)Delegate.Remove(seen, value);
+                    hideForm = System.Threading.Interlocked.CompareExchange<FormEditTargetEventHandler>(ref this.FormEditTargetEvent_HideForm, updated, seen);
                 }
-                while (hideForm != handler2);
+                while (hideForm != seen);
             }
         }
 
@@ -191,27 +191,27 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
         {
             add
             {
-                FormEditTargetEventHandler handler2;
+                FormEditTargetEventHandler seen;
                 FormEditTargetEventHandler applyPressed = this.FormEditTargetEvent_ApplyPressed;
                 do
                 {
-                    handler2 = applyPressed;
-                    FormEditTargetEventHandler handler3 = (FormEditTargetEventHandler)Delegate.Combine(handler2, value);
-                    applyPressed = System.Threading.Interlocked.CompareExchange<FormEditTargetEventHandler>(ref this.FormEditTargetEvent_ApplyPressed, handler3, handler2);
+                    seen = applyPressed;
+                    FormEditTargetEventHandler updated = (FormEditTargetEventHandler)Delegate.Combine(seen, value);
+                    applyPressed = System.Threading.Interlocked.CompareExchange<FormEditTargetEventHandler>(ref this.FormEditTargetEvent_ApplyPressed, updated, seen);
                 }
-                while (applyPressed != handler2);
+                while (applyPressed != seen);
             }
             remove
             {
-                FormEditTargetEventHandler handler2;
+                FormEditTargetEventHandler seen;
                 FormEditTargetEventHandler applyPressed = this.FormEditTargetEvent_ApplyPressed;
                 do
                 {
-                    handler2 = applyPressed;
-                    FormEditTargetEventHandler handler3 = (FormEditTargetEventHandler)Delegate.Remove(handler2, value);
-                    applyPressed = System.Threading.Interlocked.CompareExchange<FormEditTargetEventHandler>(ref this.FormEditTargetEvent_ApplyPressed, handler3, handler2);
+                    seen = applyPressed;
+                    FormEditTargetEventHandler updated = (FormEditTargetEventHandler)Delegate.Remove(seen, value);
+                    applyPressed = System.Threading.Interlocked.CompareExchange<FormEditTargetEventHandler>(ref this.FormEditTargetEvent_ApplyPressed, updated, seen);
                 }
-                while (applyPressed != handler2);
+                while (applyPressed != seen);
             }
         }
 
