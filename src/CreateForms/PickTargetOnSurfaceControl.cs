@@ -342,18 +342,18 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
 
 
                 //Create the feature line with the same position of the sampled points
-                Body body1 = CreateFeatureLine();
+                Body lineBody = CreateFeatureLine();
                 // With fewer than two points, or when building the polyline fails, no line is
                 // drawn. The body is wrapped in a new blue part only so a line indicator can be
                 // made from it.
-                if (body1 != null)
+                if (lineBody != null)
                 {
-                    Part part1 = new Part();
-                    part1.Bodies.Add(body1);
+                    Part linePart = new Part();
+                    linePart.Bodies.Add(lineBody);
 
                     //change the color of the indicator object to blue
-                    part1.Color = Color.Blue;
-                    this._indicatorFeatureLine = IndicatorObject.CreateIndicator_FromPart(part1, 1.0);
+                    linePart.Color = Color.Blue;
+                    this._indicatorFeatureLine = IndicatorObject.CreateIndicator_FromPart(linePart, 1.0);
                 }
             }
 
