@@ -180,14 +180,14 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                                 Face face = faceList[i];
                                 // A null result means the disc and the face do not meet, so that
                                 // face adds nothing to this pass.
-                                Body b2 = Body.CreateIntersectionCurve(planeFace, face);
-                                if (b2 != null)
+                                Body curveBody = Body.CreateIntersectionCurve(planeFace, face);
+                                if (curveBody != null)
                                 {
-                                    foreach (Shell s2 in b2.Shells)
+                                    foreach (Shell curveShell in curveBody.Shells)
                                     {
-                                        foreach (Wire w2 in s2.Wires)
+                                        foreach (Wire curveWire in curveShell.Wires)
                                         {
-                                            pass.WireFaces.Add(new WireFace(w2, face));
+                                            pass.WireFaces.Add(new WireFace(curveWire, face));
                                         }
                                     }
                                 }                                
@@ -267,14 +267,14 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                             for (int i = 0; i < faceList.Length; i++)
                             {
                                 Face face = faceList[i];
-                                Body b2 = Body.CreateIntersectionCurve(planeFace, face);
-                                if (b2 != null)
+                                Body curveBody = Body.CreateIntersectionCurve(planeFace, face);
+                                if (curveBody != null)
                                 {
-                                    foreach (Shell s2 in b2.Shells)
+                                    foreach (Shell curveShell in curveBody.Shells)
                                     {
-                                        foreach (Wire w2 in s2.Wires)
+                                        foreach (Wire curveWire in curveShell.Wires)
                                         {
-                                            pass.WireFaces.Add(new WireFace(w2, face));
+                                            pass.WireFaces.Add(new WireFace(curveWire, face));
                                         }
                                     }
                                 }
@@ -542,8 +542,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                 Body body = planes.Bodies[i];
                 for (int j = i + 1; j < planes.Bodies.Count; j++)
                 {
-                    Body body2 = planes.Bodies[j];
-                    if (body.Transform.GlobalMatrix.AlmostEquals(body2.Transform.GlobalMatrix))
+                    Body laterBody = planes.Bodies[j];
+                    if (body.Transform.GlobalMatrix.AlmostEquals(laterBody.Transform.GlobalMatrix))
                     {
                         duplicateBodyList.Add(body);
                         break;
