@@ -527,15 +527,15 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
             // it and the earlier copy is dropped, so the last of each set of equal poses stays.
             for (int i = 0; i < planes.Bodies.Count; ++i)
             {
-                Body body1 = planes.Bodies[i];
+                Body body = planes.Bodies[i];
                 for (int j = i + 1; j < planes.Bodies.Count; ++j)
                 {
-                    Body body2 = planes.Bodies[j];
+                    Body laterBody = planes.Bodies[j];
                     // Whole matrices are compared, so where a shared vertex has a kink in the
                     // tangent, both planes stay.
-                    if (body1.Transform.GlobalMatrix.AlmostEquals(body2.Transform.GlobalMatrix))
+                    if (body.Transform.GlobalMatrix.AlmostEquals(laterBody.Transform.GlobalMatrix))
                     {
-                        needToRemove.Add(body1);
+                        needToRemove.Add(body);
                         break;
                     }
                 }
