@@ -73,17 +73,17 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
 			if (_pageOpened)
 			{
 				//Should not use the name to find the instane, because name may be changed.
-				PatternCustomizedPlaneCutting pattern2 = _wizardData.PatternInfo.Patterns[1] as PatternCustomizedPlaneCutting;
-				PatternCustomizedPoints pattern5 = _wizardData.PatternInfo.Patterns[4] as PatternCustomizedPoints;
-				PatternEdges pattern6 = _wizardData.PatternInfo.Patterns[5] as PatternEdges;
+				PatternCustomizedPlaneCutting planeCuttingPattern = _wizardData.PatternInfo.Patterns[1] as PatternCustomizedPlaneCutting;
+				PatternCustomizedPoints pointsPattern = _wizardData.PatternInfo.Patterns[4] as PatternCustomizedPoints;
+				PatternEdges edgesPattern = _wizardData.PatternInfo.Patterns[5] as PatternEdges;
 
-				if (pattern2.Points.Count > 0 || pattern5.Points.Count > 0 || pattern6.Edges.Count > 0)
+				if (planeCuttingPattern.Points.Count > 0 || pointsPattern.Points.Count > 0 || edgesPattern.Edges.Count > 0)
 				{
 					MessageBox.Show(ResManager.GetString("MSG_DLG_SURFACE_CHAGNED"), ResManager.GetString("PP_APPNAME"),
 					MessageBoxButtons.OK, MessageBoxIcon.Information);
-					pattern2.Points.Clear();
-					pattern5.Points.Clear();
-					pattern6.Edges.Clear();
+					planeCuttingPattern.Points.Clear();
+					pointsPattern.Points.Clear();
+					edgesPattern.Edges.Clear();
 				}
 			}
 		}
