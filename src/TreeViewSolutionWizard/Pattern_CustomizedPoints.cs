@@ -179,20 +179,20 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                         Vector3 p = _points[i];
                         // Converts the stored part-frame point to world coordinates through the
                         // part's global matrix, because markers live in world space.
-                        Vector3 p2 = p.TransformPoint(_referencePart.Transform.GlobalMatrix, Matrix4.Identity);
+                        Vector3 worldPoint = p.TransformPoint(_referencePart.Transform.GlobalMatrix, Matrix4.Identity);
                         if (_indicatorPoints.Count >= i + 1)
                         {
-                            if (_indicatorPoints[i] == null || !_indicatorPoints[i].Position.Translation.AlmostEquals(p2))
+                            if (_indicatorPoints[i] == null || !_indicatorPoints[i].Position.Translation.AlmostEquals(worldPoint))
                             {
-                                Matrix4 m1 = Matrix4.Identity;
-                                m1.Translation = p2;
-                                _indicatorPoints[i].Position = m1;
+                                Matrix4 m = Matrix4.Identity;
+                                m.Translation = worldPoint;
+                                _indicatorPoints[i].Position = m;
                             }
                         }
                         else
                         {
                             Matrix4 m = Matrix4.Identity;
-                            m.Translation = p2;
+                            m.Translation = worldPoint;
                             // Sphere of radius 0.003 with a crosshair, drawn half-transparent
                             // aqua.
                             IndicatorObject io = IndicatorObject.CreateIndicator_Sphere(m, 0.003);
@@ -571,16 +571,16 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
                     }
                     else
                     {
-                        List<Vector3> v2 = new List<Vector3>();
-                        v2.AddRange(Points.ToList());
+                        List<Vector3> pointList = new List<Vector3>();
+                        pointList.AddRange(Points.ToList());
 
                         if (IsSpline)
                         {
-                            body = Body.CreateSpline(v2.ToArray(), SplineTolerance);
+                            body = Body.CreateSpline(pointList.ToArray(), SplineTolerance);
                         }
                         else
                         {
-                            body = Body.CreatePolyLine(v2.ToArray());
+                            body = Body.CreatePolyLine(pointList.ToArray());
                         }
                         body.Transform.GlobalMatrix = _referencePart.Transform.GlobalMatrix;
                     }
