@@ -620,12 +620,12 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 								if (ItemsList.HasOpenNodes && ItemsList.PathViewListIndex != ItemLists.ActiveView.PathViewListIndex) {
 									// The partner is looked up from this item's SyncMoveData; null
 									// means the view has no matching item.
-									PathItem p2 = ItemsList.GetPathItemBySyncIdentAndIdentNo(0, pathItem.SyncMoveData);
-									if (p2 != null && p2.HasTarget) {
+									PathItem partnerItem = ItemsList.GetPathItemBySyncIdentAndIdentNo(0, pathItem.SyncMoveData);
+									if (partnerItem != null && partnerItem.HasTarget) {
 										// The partner's configuration status is reset to Undefined
 										// after the shared axis values change, and only when the
 										// partner has a path target.
-										p2.LgTarget.SetConfigurationStatus(DRAVEVIO.Robotics.RobotStudio.Stations.ConfigurationStatus.Undefined);
+										partnerItem.LgTarget.SetConfigurationStatus(DRAVEVIO.Robotics.RobotStudio.Stations.ConfigurationStatus.Undefined);
 									}
 								}
 							}
