@@ -122,17 +122,17 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 
                 if (pathItem.HasTarget)
                 {
-                    DRAVEVIO.Robotics.Math.Matrix4 m4 = pathItem.LgTarget.Target.Transform.GlobalMatrix;
+                    DRAVEVIO.Robotics.Math.Matrix4 targetFrame = pathItem.LgTarget.Target.Transform.GlobalMatrix;
 
                     // A circ target only records the arc's middle point; the arc is measured when
                     // the following CircularMove target supplies its end point.
                     if (pathItem.IsCircTarget)
                     {
-                        v3MidPoint = m4.Translation;
+                        v3MidPoint = targetFrame.Translation;
                     }
                     else if (pathItem.MotionType == (int)MotionTypes.CircularMove)
                     {
-                        v3NewPoint = m4.Translation;
+                        v3NewPoint = targetFrame.Translation;
                         // The arc runs from the last recorded point through the stored middle
                         // point to this target. A degenerate (collinear) arc adds 0 to the length.
                         dLELength += GetCircleSegmentLength(v3LastPoint, v3MidPoint, v3NewPoint);
@@ -141,7 +141,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                     }
                     else     // Assume linear motion motion type was found
                     {
-                        v3NewPoint = m4.Translation;
+                        v3NewPoint = targetFrame.Translation;
                         // A linear segment adds the straight distance between consecutive target
                         // positions.
                         dLELength += v3NewPoint.Subtract(v3LastPoint).Length();
@@ -567,8 +567,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                     {
                         if (control.Controls[j] is CommandBarButton)
                         {
-                            CommandBarButton control2 = (CommandBarButton)control.Controls[j];
-                            control2.Enabled = false;
+                            CommandBarButton button = (CommandBarButton)control.Controls[j];
+                            button.Enabled = false;
                         }
                     }
                 }
