@@ -372,10 +372,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                 // as the tree nodes above, so both end up in the same reversed order.
                 for (int k1 = k1Count - 2; k1 >= 0; k1--)
                 {
-                    RsInstruction ins1 = nms.LgSurfaceSolutionProc.Path.Instructions[k1];
+                    RsInstruction instruction = nms.LgSurfaceSolutionProc.Path.Instructions[k1];
 
-                    nms.LgSurfaceSolutionProc.Path.Instructions.Remove(ins1);
-                    nms.LgSurfaceSolutionProc.Path.Instructions.Add(ins1);
+                    nms.LgSurfaceSolutionProc.Path.Instructions.Remove(instruction);
+                    nms.LgSurfaceSolutionProc.Path.Instructions.Add(instruction);
                 }
 
                 RsInstruction actionDeact = null;
