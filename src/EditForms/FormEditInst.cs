@@ -758,8 +758,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
                         // from disabled to enabled stores "1" and sets Enabled to true.
                         if (ArgData.DataType.ToLower() == "switch")
                         {
-                            int i1 = cb.SelectedIndex;
-                            if (i1.ToString() != ArgData.Value)
+                            int switchIndex = cb.SelectedIndex;
+                            if (switchIndex.ToString() != ArgData.Value)
                             {
                                 ArgData.Value = cb.SelectedIndex.ToString();
                                 ArgData.Modified = true;
