@@ -517,10 +517,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
             AddCommandBarButtonById(cb, "PTH_TOOLBAR_CONFIG_WRIST", "PTH_TOOLBAR_CONFIG_WRIST_HELP", 29);
             AddCommandBarButtonById(cb, "PTH_TOOLBAR_CONFIG_TOOL", "PTH_TOOLBAR_CONFIG_TOOL_HELP", 26);
 
-            CommandBarButton cbButton1 = (CommandBarButton)cb.Controls["PTH_TOOLBAR_CONFIG_ARM"];
-            CommandBarButton cbButton2 = (CommandBarButton)cb.Controls["PTH_TOOLBAR_CONFIG_WRIST"];
-            CommandBarButton cbButton3 = (CommandBarButton)cb.Controls["PTH_TOOLBAR_CONFIG_TOOL"];
-            m_ActiveConfigSetting = new RobotConfigurationTools.ToolBarConfigSetting(il_ToolBar, cbButton1, cbButton2, cbButton3);            
+            CommandBarButton armButton = (CommandBarButton)cb.Controls["PTH_TOOLBAR_CONFIG_ARM"];
+            CommandBarButton wristButton = (CommandBarButton)cb.Controls["PTH_TOOLBAR_CONFIG_WRIST"];
+            CommandBarButton toolButton = (CommandBarButton)cb.Controls["PTH_TOOLBAR_CONFIG_TOOL"];
+            m_ActiveConfigSetting = new RobotConfigurationTools.ToolBarConfigSetting(il_ToolBar, armButton, wristButton, toolButton);            
         }
 
         /// <summary>
