@@ -686,8 +686,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
         {
             if (obj is PpActionInstructionTemplate)
             {
-                PpActionInstructionTemplate Temp = (PpActionInstructionTemplate)obj;
-                return this.DescriptionName.CompareTo(Temp.DescriptionName);
+                PpActionInstructionTemplate other = (PpActionInstructionTemplate)obj;
+                return this.DescriptionName.CompareTo(other.DescriptionName);
             }
             // Also reached for a null argument, since the is test fails on null.
             throw new ArgumentException("object is not a PpActionInstructionTemplate");
