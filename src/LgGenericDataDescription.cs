@@ -248,10 +248,10 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
     {
       if (obj is PpGenericDataDescription)
       {
-        PpGenericDataDescription temp = (PpGenericDataDescription)obj;
+        PpGenericDataDescription other = (PpGenericDataDescription)obj;
         // string.CompareTo is culture-sensitive, so the order follows the current culture rather
         // than ordinal codes.
-        return this.DataName.CompareTo(temp.DataName);
+        return this.DataName.CompareTo(other.DataName);
       }
       throw new ArgumentException("Object is not a ppModuleInfo");
     }
