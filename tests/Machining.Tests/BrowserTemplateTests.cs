@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Machining.Tests
 {
-    /// <summary>The template jobs of the browser (J23-J31), each through its context-menu entry.</summary>
+    /// <summary>The template jobs of the browser, each through its context-menu entry.</summary>
     public class BrowserTemplateTests
     {
         private static string[] Texts(TreeNode node)

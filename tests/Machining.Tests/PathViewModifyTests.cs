@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Machining.Tests
 {
-    /// <summary>The path view's modify, configuration and robot jobs on a generated path (J55-J68).</summary>
+    /// <summary>The path view's modify, configuration and robot jobs on a generated path.</summary>
     public class PathViewModifyTests
     {
         private static T Field<T>(object o, string name)
