@@ -335,7 +335,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
 
             // Item type 4 shows no arguments. The argument heading is hidden and the method
             // returns early, leaving the panel content and the tool window caption as they were.
-            if (pi.ItemType == 4)
+            if (pi.ItemType == (int)PathItem.eType.PathDivider)
             {
                 m_lbInstArgs.Visible = false;
                 if (View.RangeSelected)
@@ -360,7 +360,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
 
             // Item type 1 is an instruction that may be a move or an action. A move also shows its
             // application property name above the arguments.
-            if (pi.ItemType == 1)
+            if (pi.ItemType == (int)PathItem.eType.Target)
             {
                 m_InstArgs.SuspendLayout();
                 m_lbTop.Visible = false;
@@ -416,7 +416,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
                 m_Close.Top = m_InstArgs.Bottom + 10;
                 m_InstArgs.ResumeLayout();
             }
-            else if (pi.ItemType == 8)
+            else if (pi.ItemType == (int)PathItem.eType.Rapid)
             {
                 // Item type 8 handles action instructions only. For any other instruction
                 // InstructionArgumentDatas stays null, and the panel ends up empty.
@@ -883,7 +883,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
                     // are offered that share that target's work object and have the same
                     // instruction type. The work object is taken from the first target that uses
                     // the current robtarget.
-                    if (!string.IsNullOrEmpty(ToExclude) && ArgumentData.InstructionType != 256)
+                    if (!string.IsNullOrEmpty(ToExclude) && ArgumentData.InstructionType != (int)LgTarget.e_InstructionType.None)
                     {
                         RsTarget[] targetsWithSelectedRobTarget = Task.FindTargetsByRobTarget(ToExclude);
                         // When no target uses the current robtarget, the method returns before
