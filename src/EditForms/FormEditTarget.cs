@@ -935,7 +935,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
                 RsTask activeTask = (RsTask)(station.Irc5Controllers[this._ControllerIndex]).Tasks[this._TaskIndex];
 
                 this.Data.TargetMatrix = activeTask.ActiveTool.Frame.GlobalMatrix;
-                if (this._InstructionType == 1)
+                if (this._InstructionType == (int)LgTarget.e_InstructionType.Air)
                 {
                     this.Data.SetRefMatrixInvertOfTarget();
                 }
