@@ -129,7 +129,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
 			{
 				// With no valid item only the stored type and flag are reset, so
 				// IsValidInstructionType then accepts only type 0.
-				_InstructionType = 0;
+				_InstructionType = (int)LgTarget.ITypes.Undefined;
 				_IsProcessSection = false;
 			}
 			// Apply starts disabled after each refresh and is enabled again by the first edit,
@@ -171,9 +171,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
 			{
 				switch (InstructionType)
 				{
-					case 32:
-					case 64:
-					case 128:
+					case (int)LgTarget.e_InstructionType.ProcStart:
+					case (int)LgTarget.e_InstructionType.ProcVia:
+					case (int)LgTarget.e_InstructionType.ProcEnd:
 						return true;
 					default:
 						return false;
@@ -235,13 +235,13 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
 		{
 			// Only item type 1 qualifies, and then only if its target is in a process section or
 			// has instruction type 1.
-			if (Item.ItemType == 1)
+			if (Item.ItemType == (int)PathItem.eType.Target)
 			{
 				if (Item.LgTarget.IsProcessSection)
 				{
 					return true;
 				}
-				else if (Item.LgTarget.InstructionType == 1)
+				else if (Item.LgTarget.InstructionType == (int)LgTarget.e_InstructionType.Air)
 				{
 					return true;
 				}
