@@ -343,7 +343,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
             // name the step after the point.
             UndoEventData = new PathViewEventData(2, View.TaskName + " " + this.Text);
 
-            if (PI.ItemType == 1)
+            if (PI.ItemType == (int)PathItem.eType.Target)
             {
                 // Only the external axes are read in this branch. The robot group stays disabled
                 // because blnEnableRobot is never set here.
@@ -406,7 +406,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
                     }
                 }
             }
-            else if (PI.ItemType == 2)
+            else if (PI.ItemType == (int)PathItem.eType.JointTarget)
             {
                 ExternalAxesValues = PI.JointTarget.GetExternalAxes(true);
 
