@@ -208,7 +208,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ModifyUserControls {
             }
             else {
                 Data = new LgTargetMath();
-                _InstructionType = 0;
+                _InstructionType = (int)LgTarget.ITypes.Undefined;
                 _IsProcessSection = false;
                 _ValidSelection = false;
             }
@@ -296,12 +296,12 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ModifyUserControls {
         /// </summary>
         public bool IsValidInstructionType(int InstructionType) {
             switch (InstructionType) {
-                case 1:
-                case 8:
-                case 16:
-                case 32:
-                case 64:
-                case 128:
+                case (int)LgTarget.ITypes.MoveL:
+                case (int)LgTarget.ITypes.MoveC:
+                case (int)LgTarget.ITypes.MoveAbsJ:
+                case (int)LgTarget.ITypes.SearchL:
+                case (int)LgTarget.ITypes.SearchC:
+                case (int)LgTarget.ITypes.SoftMove0:
                 {
                     return true;
                 }
@@ -679,7 +679,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ModifyUserControls {
                 if (Item.LgTarget.IsProcessSection) {
                     return true;
                 }
-                else if (Item.LgTarget.InstructionType == 1) {
+                else if (Item.LgTarget.InstructionType == (int)LgTarget.e_InstructionType.Air) {
                     return true;
                 }
                 else {
