@@ -125,7 +125,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
 								else if (ItemLists.ActiveView.AllButProcCanbeAdded)
 								{
 									_ = MainClass.BrowserToolWindow.Control.Controls[0];
-									if (ItemLists.ActiveView.ActivePathItem.ItemType == 4)
+									if (ItemLists.ActiveView.ActivePathItem.ItemType == (int)ppUserControls.PathItem.eType.PathDivider)
 									{
 										SetEnableComandBarButtonById("PTH_TOOLBAR_CREATE", "PTH_TOOLBAR_CREATE_NEW_PATH", true);
 									}
@@ -142,7 +142,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
 								else
 								{
 									SetEnableComandBarButtonById("PTH_TOOLBAR_CREATE", "PTH_TOOLBAR_CREATE_NEW_PATH", false);
-									if (ItemLists.ActiveView.ActivePathItem.InstructionType == 8 || ItemLists.ActiveView.ActivePathItem.InstructionType == 16 || ItemLists.ActiveView.ActivePathItem.InstructionType == 128)
+									if (ItemLists.ActiveView.ActivePathItem.InstructionType == (int)ObjectLogic.LgTarget.e_InstructionType.Approach || ItemLists.ActiveView.ActivePathItem.InstructionType == (int)ObjectLogic.LgTarget.e_InstructionType.Depart || ItemLists.ActiveView.ActivePathItem.InstructionType == (int)ObjectLogic.LgTarget.e_InstructionType.ProcEnd)
 									{
 										SetEnableComandBarButtonById("PTH_TOOLBAR_CREATE", "PTH_TOOLBAR_CREATE_MACHINING_INSTRUCTION", false);
 									}
@@ -152,7 +152,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
 									}
 									SetEnableComandBarButtonById("PTH_TOOLBAR_CREATE", "PTH_TOOLBAR_CREATE_AIR_INSTRUCTION", false);
 									SetEnableComandBarButtonById("PTH_TOOLBAR_CREATE", "PTH_TOOLBAR_CREATE_ABS_JOINT_INSTRUCTION", false);
-									if (ItemLists.ActiveView.ActivePathItem.InstructionType == 8 || ItemLists.ActiveView.ActivePathItem.InstructionType == 16 || ItemLists.ActiveView.ActivePathItem.InstructionType == 128)
+									if (ItemLists.ActiveView.ActivePathItem.InstructionType == (int)ObjectLogic.LgTarget.e_InstructionType.Approach || ItemLists.ActiveView.ActivePathItem.InstructionType == (int)ObjectLogic.LgTarget.e_InstructionType.Depart || ItemLists.ActiveView.ActivePathItem.InstructionType == (int)ObjectLogic.LgTarget.e_InstructionType.ProcEnd)
 									{
 										SetEnableComandBarButtonById("PTH_TOOLBAR_CREATE", "PTH_TOOLBAR_CREATE_ACTION_INSTRUCTION", false);
 									}
@@ -179,7 +179,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
 									SetEnableComandBarButtonById("PTH_TOOLBAR_EDIT", "PTH_TOOLBAR_EDIT_TARGET", false);
 									SetEnableComandBarButtonById("PTH_TOOLBAR_EDIT", "PTH_TOOLBAR_EDIT_EXT_AXES", false);
 								}
-								else if (ItemLists.ActiveView.ActivePathItem.ItemType == 8 && !ItemLists.ActiveView.ActivePathItem.PriorPath)
+								else if (ItemLists.ActiveView.ActivePathItem.ItemType == (int)ppUserControls.PathItem.eType.Rapid && !ItemLists.ActiveView.ActivePathItem.PriorPath)
 								{
 									SetEnableComandBarButtonById("PTH_TOOLBAR_CONFIG", "PTH_TOOLBAR_CONFIG_CHECK", false);
 									SetEnableComandBarButtonById("PTH_TOOLBAR_CONFIG", "PTH_TOOLBAR_CONFIG_SET", false);
@@ -407,7 +407,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
 			private void ItemView_ItemDoubleClick(object sender, PathLists.PathItemEventData e)
 			{
 				ppUserControls.PathItem pathItem = ItemLists.ActiveView.ActivePathItem;
-				if (e.Action == 9 && pathItem.IsMotionInst)
+				if (e.Action == (int)ppUserControls.ItemListView.e_ItemClickAction.DoubleClick && pathItem.IsMotionInst)
 				{
 					if (pathItem.HasTarget || pathItem.HasJointTarget)
 					{
@@ -421,7 +421,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining
 						return;
 					}
 				}
-				else if (e.Action == 9 && pathItem.ItemType == 8)
+				else if (e.Action == (int)ppUserControls.ItemListView.e_ItemClickAction.DoubleClick && pathItem.ItemType == (int)ppUserControls.PathItem.eType.Rapid)
 				{
 					if (!_ShowEditInst)
 					{
