@@ -103,7 +103,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                         if (myPathItem.HasTarget)
                         {
                             AddToModifyMenu(rootMenu, "PTH_TOOLBAR_EDIT_INSTRUCTION");
-                            if (myPathItem.ItemType == 1)
+                            if (myPathItem.ItemType == (int)PathItem.eType.Target)
                             {
                                 AddToModifyMenu(rootMenu, "PTH_TOOLBAR_EDIT_TARGET");
                             }
@@ -120,11 +120,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                             // RelatedIndex == -1.
                             if (myPathItem.IsApproachOrDepart == true)
                             {
-                                if ((myPathItem.MotionType == 1 && myPathItem.HasJointProcTemplate))
+                                if ((myPathItem.MotionType == (int)eMotionType.LinearMotion && myPathItem.HasJointProcTemplate))
                                 {
                                     AddToModifyMenu(rootMenu, "PTH_MENU_CONVERT_TO_JOINT_MOVE");
                                 }
-                                if ((myPathItem.MotionType == 0 && myPathItem.HasLinearProcTemplate))
+                                if ((myPathItem.MotionType == (int)eMotionType.JointMotion && myPathItem.HasLinearProcTemplate))
                                 {
                                     AddToModifyMenu(rootMenu, "PTH_MENU_CONVERT_TO_LINEAR_MOVE");
                                 }
@@ -134,11 +134,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                                 // Example: with MotionType 1, a joint template present and
                                 // RelatedIndex 4, no conversion is offered. With RelatedIndex -1,
                                 // "convert to joint move" is added.
-                                if ((myPathItem.MotionType == 1 && myPathItem.HasJointProcTemplate && myPathItem.RelatedIndex == -1))
+                                if ((myPathItem.MotionType == (int)eMotionType.LinearMotion && myPathItem.HasJointProcTemplate && myPathItem.RelatedIndex == -1))
                                 {
                                     AddToModifyMenu(rootMenu, "PTH_MENU_CONVERT_TO_JOINT_MOVE");
                                 }
-                                if ((myPathItem.MotionType == 0 && myPathItem.HasLinearProcTemplate && myPathItem.RelatedIndex == -1))
+                                if ((myPathItem.MotionType == (int)eMotionType.JointMotion && myPathItem.HasLinearProcTemplate && myPathItem.RelatedIndex == -1))
                                 {
                                     AddToModifyMenu(rootMenu, "PTH_MENU_CONVERT_TO_LINEAR_MOVE");
                                 }
@@ -169,7 +169,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
                             AddToModifyMenu(rootMenu, "PTH_TOOLBAR_EDIT_INSTRUCTION");
                         }
                     }
-                    else if (myPathItem.ItemType == 8)
+                    else if (myPathItem.ItemType == (int)PathItem.eType.Rapid)
                     {
                         AddToModifyMenu(rootMenu, "PTH_TOOLBAR_EDIT_INSTRUCTION");
                     }
@@ -427,7 +427,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
         /// </summary>
         private void m_EditInst_CreateGenData(object r, PathViewEventData e)
         {
-            if (e.Action == 0)
+            if (e.Action == PathViewEventData.UndoEventAction.Start)
             {
                 MainClass.UndoStepStart(e.UndoStepName, false);
             }
@@ -623,12 +623,12 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
             try
             {
                 pathItemIn.LgTarget.SetTargetMatrix(m_EditTarget.Data);
-                if (pathItemIn.InstructionType == 2 && pathItemIn.IsViaTarget == false)
+                if (pathItemIn.InstructionType == (int)LgTarget.e_InstructionType.Search && pathItemIn.IsViaTarget == false)
                 {
                     // The via point is recomputed from the item's index after the new matrix has
                     // been set, so it is based on the moved target.
                     ItemLists.ActiveView.AdjustViaPoint(pathItemIn.Index);
-                    if (pathItemIn.LgTarget.SearchType == 0)
+                    if (pathItemIn.LgTarget.SearchType == (int)LgTarget.eSearchType.Normal)
                         pathItemIn.LgTarget.SearchClearDistance = m_EditTarget.SearchClearDistance;
                 }
 
@@ -764,7 +764,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
         /// </summary>
         private void m_EditAxesValues_UndoHandler(object r, PathViewEventData e)
         {
-            if (e.Action == 0)
+            if (e.Action == PathViewEventData.UndoEventAction.Start)
             {
                 MainClass.UndoStepStart(e.UndoStepName, false);
             }
