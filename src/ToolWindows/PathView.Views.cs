@@ -883,7 +883,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 				myItem.RelatedIndex = -1;
 
 				bool FlyBy;
-				if (myItem.InstructionType == 8)
+				if (myItem.InstructionType == (int)LgTarget.e_InstructionType.Approach)
 				{
 					FlyBy = true;
 				}
@@ -985,7 +985,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 				LgPath path = new LgPath(myItem.PathProcedure);
 				path.ConvertInstType(myItem.InstructionIndex, LgTarget.e_InstructionType.ProcVia);
 				myItem.UpdateMotionItem(false, false);
-				if (myItem.MotionType == 2)
+				if (myItem.MotionType == (int)MotionTypes.CircularMove)
 				{
 					PathItem myItemPrev = ItemLists.ActiveView.GetPathItemByIndex(myItem.Index-1);
 					if (myItemPrev!=null)
