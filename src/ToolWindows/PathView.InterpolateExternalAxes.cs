@@ -195,7 +195,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 							// as its circle point, matching the circle-point items skipped during
 							// collection. That item gets the value GetCircPointExternalAxisValues
 							// computes for this entry.
-							if (iIndex > 0 && pathItem.MotionType == 2)
+							if (iIndex > 0 && pathItem.MotionType == (int)MotionTypes.CircularMove)
 							{
 								PathItem circTarget = view.GetPathItemByIndex(objPP[iIndex].ItemIndex - 1);
 								if (circTarget.HasTarget)
