@@ -209,13 +209,13 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
                 if (i == 0)
                 {
                     // First take point.
-                    if (refFrameData.InstructionType == 32)
+                    if (refFrameData.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
                         CalcRefFrame(ref refFrameData, true, false);
                 }
                 else if (i == RefFrameDatas.Count - 1)
                 {
                     // Last take point.
-                    if (refFrameData.InstructionType == 128)
+                    if (refFrameData.InstructionType == (int)LgTarget.e_InstructionType.ProcEnd)
                         CalcRefFrame(ref refFrameData, false, true);
                 }
                 else
@@ -278,7 +278,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
                 // Motion type 2 makes this entry a circle's via point and the next entry its end
                 // point. Both are handled together and stepped over, and the following linear
                 // segment starts from the circle's end point.
-                if (lastRefFrameData.MotionType == 2)
+                if (lastRefFrameData.MotionType == (int)MotionTypes.CircularMove)
                 {
                     SetPathVectorsCirc(Index);
                     Index = Index + 2;
