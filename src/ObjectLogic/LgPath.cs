@@ -1121,7 +1121,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
             Path.Instructions.Add(NewInst, existInst);
 
             LgMoveInstruction lgInst = new LgMoveInstruction(NewInst);
-            if (lgInst.InstructionType == 2)
+            if (lgInst.InstructionType == (int)LgTarget.e_InstructionType.Search)
             {
                 lgInst.InstructionType = (int)LgMoveInstruction.e_InstructionType.START;
             }
