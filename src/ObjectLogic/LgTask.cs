@@ -4697,7 +4697,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
 									// other type has appeared and Withdraw after; every other type
 									// becomes Process. Example: types 1, 2, 2, 1 give Approach,
 									// Process, Process, Withdraw.
-									if(lgTarg.InstructionType == 1 || lgTarg.InstructionType == 8 || lgTarg.InstructionType == 16)
+									if(lgTarg.InstructionType == (int)LgTarget.e_InstructionType.Air || lgTarg.InstructionType == (int)LgTarget.e_InstructionType.Approach || lgTarg.InstructionType == (int)LgTarget.e_InstructionType.Depart)
 									{
 										if(i==0)
 											targetTyp				= MachiningTargetType.Approach;
