@@ -197,7 +197,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.CreateForms
             // An item of type 1 carries its own target, so its work object is used directly; for
             // any other item the nearest prior motion item is searched, and if none exists the
             // active work object is left unchanged.
-            if (SelectedNode.ItemType == 1)
+            if (SelectedNode.ItemType == (int)PathItem.eType.Target)
             {
                 Station.ActiveTask.ActiveWorkObject = SelectedNode.LgTarget.Target.WorkObject;
             }
