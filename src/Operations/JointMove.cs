@@ -353,7 +353,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.Operations
         {
             double[] Values = new double[6];
 
-            if (Item.ItemType == 1)
+            if (Item.ItemType == (int)PathItem.eType.Target)
             {
                 if (_ActiveExtAxMechUnits.Count > 0) Item.JumpTo(true);
                 if (!_Task.Mechanism.CalculateInverseKinematics(Item.LgTarget.Target, Item.Tool, true, ref Values))
@@ -361,7 +361,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.Operations
                     MainClass.OutputLogDebug("CalculateInverseKinematics failed");
                     return null;
                 }
-            }else if (Item.ItemType == 2)
+            }else if (Item.ItemType == (int)PathItem.eType.JointTarget)
             {
                 Values = Item.JointTarget.GetRobotAxes(true).GetAxisValues();
             }
@@ -377,13 +377,13 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.Operations
         {
             double[] Values = new double[6];
 
-            if (Item.ItemType == 1)
+            if (Item.ItemType == (int)PathItem.eType.Target)
             {
                 ExternalAxisValues ExtValues =  Item.LgTarget.Target.RobTarget.GetExternalAxes(true);
                 Values = ExtValues.GetAxisValues();
 
             }
-            else if (Item.ItemType == 2)
+            else if (Item.ItemType == (int)PathItem.eType.JointTarget)
             {
                 Values = Item.JointTarget.GetExternalAxes(true).GetAxisValues();
             }
