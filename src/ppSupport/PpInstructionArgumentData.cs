@@ -147,14 +147,14 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppSupport
                 case PpInstructionArgumentData.TypeRobTarget:
                     // Taken together, a robtarget is editable when the instruction type is 1 or 4,
                     // or when PointType is the default value.
-                    if (InstructionType == 256)
+                    if (InstructionType == (int)ObjectLogic.LgTarget.e_InstructionType.None)
                     {
                         if (PointType != default(RsPointType))
                         {
                             return false;
                         }
                     }
-                    else if (InstructionType == 1 || 4 == InstructionType)
+                    else if (InstructionType == (int)ObjectLogic.LgTarget.e_InstructionType.Air || (int)ObjectLogic.LgTarget.e_InstructionType.SingleProc == InstructionType)
                     {
                         return true;
                     }
@@ -168,7 +168,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ppSupport
                     return true;
                 case PpInstructionArgumentData.TypeJointTarget:
                     // A jointtarget is editable only for instruction type 1.
-                    if (InstructionType == 1)
+                    if (InstructionType == (int)ObjectLogic.LgTarget.e_InstructionType.Air)
                     {
                         return true;
                     }
