@@ -433,13 +433,13 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
                             break;
 
                         // The path break here.
-                        case 32:
+                        case (int)LgTarget.e_InstructionType.ProcStart:
                             TmpItemIndex = i;
                             blnStop = true;
                             break;
 
-                        case 64:
-                        case 128:
+                        case (int)LgTarget.e_InstructionType.ProcVia:
+                        case (int)LgTarget.e_InstructionType.ProcEnd:
                             TmpItemIndex = i;
                             FourPos[FourPosIndex] = pathItem.LgTarget.Target.ReferenceFrame.GlobalMatrix.Translation;
                             // Check distance between the first instructions.
@@ -498,8 +498,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
                         case -1:
                             break;
 
-                        case 32:
-                        case 64:
+                        case (int)LgTarget.e_InstructionType.ProcStart:
+                        case (int)LgTarget.e_InstructionType.ProcVia:
                             TmpItemIndex = i;
                             FourPos[FourPosIndex] = pathItem.LgTarget.Target.ReferenceFrame.GlobalMatrix.Translation;
                             // Check distance between the first instructions.
@@ -513,7 +513,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
                             break;
 
                         // The last instruction in the path.
-                        case 128:
+                        case (int)LgTarget.e_InstructionType.ProcEnd:
                             TmpItemIndex = i;
                             blnStop = true;
                             break;
