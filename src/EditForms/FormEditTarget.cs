@@ -811,7 +811,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
             switch (TargetReferenceType)
             {
                 // Type 4 switches on only the offset group; slider 1 keeps its ±π/2 angle range.
-                case 4:
+                case (int)LgTarget.eTargetReferenceType.ApproachDepart:
                     
                     this.SetSliderAngularLimit(this.m_Sliders[1], System.Math.PI / 2, -System.Math.PI / 2);
                     this._grOffset.Enabled = true;
@@ -850,9 +850,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
 
                     break;
 
-                case 5:
+                case (int)LgTarget.eTargetReferenceType.Process:
                     this.SetSliderAngularLimit(this.m_Sliders[1], System.Math.PI / 2, -System.Math.PI / 2);
-                    this._TargetReferenceType = 5;
+                    this._TargetReferenceType = (int)LgTarget.eTargetReferenceType.Process;
                     this._grReference.Enabled = true;
                     this._grOffset.Enabled = true;
                     break;
@@ -1271,7 +1271,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.EditForms
 
         /// <summary>
         /// Named values compared against _TargetReferenceType; EnableControls handles types 4 and 5
-        /// as plain numbers.
+        /// through LgTarget.eTargetReferenceType.
         /// </summary>
         private enum eTargetType
         {
