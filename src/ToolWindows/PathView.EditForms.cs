@@ -457,7 +457,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
             {
                 switch (m_EditInst.Action)
                 {
-                    case 3:
+                    case (int)FormEditInst.eAction.ModifyInstrArguments:
                         PathItem myPathItem = ItemLists.ActiveView.ActivePathItem;
                         RsTask myTask = (RsTask)myPathItem.PathProcedure.Parent;
                         // The instruction is found through the path item's procedure at
