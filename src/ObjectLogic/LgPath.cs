@@ -2037,7 +2037,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
         }
 
         /// <summary>
-        /// Gets the name of the first PathProc call found.
+        /// Gets the name of the last PathProc call in the path's leading run of action instructions;
+        /// for a solution that is its last path, which FindPathBefore takes as the path before its first.
         /// If a path procedure has no PathProc calls the loop is broken when finding an RsMoveInstruction.
         /// </summary>
         /// <returns>The path procedure name.</returns>
