@@ -92,7 +92,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.GenericData
                 m_grTaskList.Text = "Create in Tasks";
                 // Only the opened task's box starts checked, so by default the data is created in
                 // that task alone.
-                TasksFillDataList(false);	// Empty list
+                TasksFillDataList(false);
 
                 CreateGenericData CgenD = new CreateGenericData(LgT.Task);
 
@@ -581,8 +581,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.GenericData
 
                 m_grTaskList.Visible = true;
                 // A task-list value is always generated from the checkboxes, so it is not
-                // editable.
-                m_Expression.Enabled = false;
+                // editable; a normal value, created in the checked tasks, follows the rule below.
+                m_Expression.Enabled = !(bool)m_grTaskList.Tag && !(m_Expression.Text != string.Empty | _GenericData.DataType.ToLower() == "syncident");
             }
             else	// Only normal argument
             {

@@ -361,6 +361,10 @@ namespace Machining.Tests
                 RsPathProcedure first = addIn.Task.PathProcedures["Path_1"];
                 var wait = new RsActionInstruction(addIn.Task, "WaitTime", "Default");
                 first.Instructions.Add(wait, first.Instructions[first.Instructions.Count - 1]);
+                addIn.Task.ImportProcessDefinitions(System.Xml.XmlReader.Create(new System.IO.StringReader(
+                    "<ProcessDefinitions><ActionInstructionDescription Name='SetDO'><ParameterGroup><Parameter Name='Signal' DataType='signaldo' SyncReferencedData='true'/></ParameterGroup>" +
+                    "<InstructionTemplate Name='Default'><Argument Name='Signal' Value='do1'/></InstructionTemplate></ActionInstructionDescription></ProcessDefinitions>")));
+                first.Instructions.Add(new RsActionInstruction(addIn.Task, "SetDO", "Default"), wait);
                 PathView view = addIn.OpenInPathView(solution);
                 PathItem via = AddIn.Items(view)[6];
                 var move = (RsMoveInstruction)via.PathProcedure.Instructions[via.InstructionIndex];
@@ -381,6 +385,17 @@ namespace Machining.Tests
                 AddIn.Type((ComboBox)Ui.Find<Control>(form, "m_InstArgs").Controls[1], "3");
                 Ui.Find<Button>(form, "m_Apply").PerformClick();
                 Assert.Equal("3", wait.InstructionArguments["Time"].Value);
+
+                // A new data of a type with no default value is typed in by the user.
+                bool editable = false;
+                AddIn.Click(AddIn.Items(view)[12], clicks: 2);
+                form = AddIn.TargetForm<FormEditInst>();
+                using (new Dialogs(f => { editable = Ui.Find<TextBox>(f, "m_Expression").Enabled; f.Close(); }))
+                {
+                    var signal = (ComboBox)Ui.Find<Control>(form, "m_InstArgs").Controls[1];
+                    signal.SelectedIndex = signal.Items.Count - 1;   // the create-new entry
+                }
+                Assert.True(editable);
             }
         }
 
