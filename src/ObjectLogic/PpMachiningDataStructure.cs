@@ -429,16 +429,16 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
         public bool IsValidSurface()
         {
             // Checks only that the saved part name still refers to a Part in the active station;
-            // the face indices are not checked.
-            System.Xml.Serialization.XmlSerializer serializer =
-                new System.Xml.Serialization.XmlSerializer(typeof(SurfaceDefinition));
-            System.IO.StringReader XMLString = new System.IO.StringReader(this.FaceList);
-            SurfaceDefinition surfaceDef = serializer.Deserialize(XMLString) as SurfaceDefinition;
-            DRAVEVIO.Robotics.RobotStudio.Stations.Station station =
-                DRAVEVIO.Robotics.RobotStudio.Project.ActiveProject as DRAVEVIO.Robotics.RobotStudio.Stations.Station;
-            // Any exception thrown during the lookup is turned into a false result.
+            // the face indices are not checked. Any exception thrown while reading the saved
+            // faces or during the lookup is turned into a false result.
             try
             {
+                System.Xml.Serialization.XmlSerializer serializer =
+                    new System.Xml.Serialization.XmlSerializer(typeof(SurfaceDefinition));
+                System.IO.StringReader XMLString = new System.IO.StringReader(this.FaceList);
+                SurfaceDefinition surfaceDef = serializer.Deserialize(XMLString) as SurfaceDefinition;
+                DRAVEVIO.Robotics.RobotStudio.Stations.Station station =
+                    DRAVEVIO.Robotics.RobotStudio.Project.ActiveProject as DRAVEVIO.Robotics.RobotStudio.Stations.Station;
                 if (station.GraphicComponents[surfaceDef.PartName] != null)
                 {
                     DRAVEVIO.Robotics.RobotStudio.Stations.Part part =
