@@ -91,6 +91,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.RWMInterface
             wr.WriteElementString("RecoveryName", deburringPara.RecoveryName);
             wr.WriteElementString("MultiRecover", deburringPara.MultiRecover.ToString());
             wr.WriteElementString("NonStop", deburringPara.NonStop.ToString());
+            wr.WriteElementString("SpeedRatioMin", deburringPara.SpeedRatioMin.ToString());
+            wr.WriteElementString("SpeedLevels", deburringPara.SpeedLevels.ToString());
+            wr.WriteElementString("CutOffFreq", deburringPara.CutOffFreq.ToString());
             wr.WriteEndElement();
         }
 

@@ -193,6 +193,8 @@ namespace Machining.Tests
                 mfc.Load(Path.Combine(dir, "Side.mfc"));
                 var paths = mfc.SelectNodes("//PathList/Path").Cast<System.Xml.XmlElement>().ToArray();
                 Assert.Equal(addIn.Paths.Select(p => p.Name), paths.Select(p => p["Name"].InnerText));
+                // The speed-change parameters hold the speed levels too.
+                Assert.Equal("3", paths[0]["SpeedChangeProcessExportParameters"]["SpeedLevels"].InnerText);
                 // The first path's targets, in millimetres in the work object (here the world).
                 RsTarget[] targets = addIn.Targets(addIn.Paths[0]);
                 var trans = paths[0].SelectNodes(".//Trans").Cast<System.Xml.XmlElement>().Select(t => new Vector3(
