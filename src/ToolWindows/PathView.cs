@@ -445,14 +445,14 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 
         /// <summary>
         /// Both orientation commands refresh the target data views. Only Apply also marks the
-        /// active target's configuration as undefined and rebuilds its motion item. This step needs
-        /// an active view that has an active path item.
+        /// active target's configuration as undefined and rebuilds its motion item, when there is an
+        /// active view whose active path item has a target.
         /// </summary>
         void UIEnvironment_ExecutedCommand(object sender, ExecutedCommandEventArgs e)
         {
             if ((e.Control.Id == "ModifyCopyOrientation") || (e.Control.Id == "ModifyApplyOrientation"))
             {
-                if (e.Control.Id == "ModifyApplyOrientation")
+                if (e.Control.Id == "ModifyApplyOrientation" && ItemLists.ActiveView != null && ItemLists.ActiveView.ActivePathItem != null && ItemLists.ActiveView.ActivePathItem.HasTarget)
                 {
                     // Update orientation data in InstructionData
                     ppUserControls.PathItem pathItem = ItemLists.ActiveView.ActivePathItem;

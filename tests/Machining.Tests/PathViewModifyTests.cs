@@ -323,6 +323,19 @@ namespace Machining.Tests
                 ModifyUi.ListMenu(view, "PTH_MENU_CLOSE_PATH");
                 Assert.Equal(0, ModifyUi.View.ItemLists.OpenViewCount);
                 Assert.False(view.HasOpenNodes);
+
+                // The host's orientation commands still work on the station's targets with no path open.
+                RsTarget copied = items[5].LgTarget.Target, other = items[6].LgTarget.Target;
+                Matrix4 frame = copied.Transform.GlobalMatrix;
+                frame.Rotate(frame.Translation, frame.GetAxisVector(Axis.Z), System.Math.PI / 2);
+                copied.Transform.GlobalMatrix = frame;
+                addIn.Station.Selection.Clear();
+                addIn.Station.Selection.Add(copied);
+                AddIn.Toolbar(ModifyUi.View, "ModifyCopyOrientation");
+                addIn.Station.Selection.Clear();
+                addIn.Station.Selection.Add(other);
+                AddIn.Toolbar(ModifyUi.View, "ModifyApplyOrientation");
+                Assert.True(other.Transform.GlobalMatrix.GetAxisVector(Axis.X).AlmostEquals(frame.GetAxisVector(Axis.X)));
             }
         }
 
