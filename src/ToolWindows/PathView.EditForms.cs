@@ -776,62 +776,72 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 
         /// <summary>
         /// The undo step name comes from the panel's UndoEventData rather than from the task name,
-        /// so the apply joins the naming the panel uses for its own steps.
+        /// so the apply joins the naming the panel uses for its own steps. A failed write is rolled
+        /// back and logged, and the step is ended either way.
         /// </summary>
         private void m_EditAxesValues_ApplyPressed(object r, System.EventArgs e)
         {
             string htString;
             htString = m_EditAxesValues.UndoEventData.UndoStepName;
             MainClass.UndoStepStart(htString, false);
-
-            PathItem pathItem = ItemLists.ActiveView.ActivePathItem;
-            // For a Cartesian target, only the external axes are written, and the approach or
-            // depart point linked at this index is then updated. For a joint target, both robot
-            // and external axes are written. An item with neither still runs the sync pass and the
-            // refresh.
-            if (pathItem.HasTarget)
+            try
             {
-                pathItem.LgTarget.SetExternalAxes(m_EditAxesValues.ExternalAxesValues, true, true);
-                ItemLists.ActiveView.UpdateApproachOrDepartPoint(pathItem.Index);
-            }
-            else if (pathItem.HasJointTarget)
-            {
-                pathItem.JointTarget.SetRobotAxes(m_EditAxesValues.RobotAxesValues, true);
-                pathItem.JointTarget.SetExternalAxes(m_EditAxesValues.ExternalAxesValues, true);
-            }
-
-            // An empty SyncIdentName means the item is not synchronized, and the loop over the
-            // other views is skipped.
-            if (pathItem.SyncMoveData.SyncIdentName != string.Empty)
-            {
-                for (int i = 0; i < ItemLists.List.Count; i++)
+                PathItem pathItem = ItemLists.ActiveView.ActivePathItem;
+                // For a Cartesian target, only the external axes are written, and the approach or
+                // depart point linked at this index is then updated. For a joint target, both robot
+                // and external axes are written. An item with neither still runs the sync pass and the
+                // refresh.
+                if (pathItem.HasTarget)
                 {
-                    ItemListView myView = ItemLists.List[i];
-                    // Views without open nodes are skipped, and so is the active view itself,
-                    // matched by PathViewListIndex. Only other views that are open are searched
-                    // for the counterpart.
-                    if ((myView.HasOpenNodes && myView.PathViewListIndex != ItemLists.ActiveView.PathViewListIndex))
+                    pathItem.LgTarget.SetExternalAxes(m_EditAxesValues.ExternalAxesValues, true, true);
+                    ItemLists.ActiveView.UpdateApproachOrDepartPoint(pathItem.Index);
+                }
+                else if (pathItem.HasJointTarget)
+                {
+                    pathItem.JointTarget.SetRobotAxes(m_EditAxesValues.RobotAxesValues, true);
+                    pathItem.JointTarget.SetExternalAxes(m_EditAxesValues.ExternalAxesValues, true);
+                }
+
+                // An empty SyncIdentName means the item is not synchronized, and the loop over the
+                // other views is skipped.
+                if (pathItem.SyncMoveData.SyncIdentName != string.Empty)
+                {
+                    for (int i = 0; i < ItemLists.List.Count; i++)
                     {
-                        PathItem syncedItem = myView.GetPathItemBySyncIdentAndIdentNo(0, pathItem.SyncMoveData);
-                        if (syncedItem != null)
+                        ItemListView myView = ItemLists.List[i];
+                        // Views without open nodes are skipped, and so is the active view itself,
+                        // matched by PathViewListIndex. Only other views that are open are searched
+                        // for the counterpart.
+                        if ((myView.HasOpenNodes && myView.PathViewListIndex != ItemLists.ActiveView.PathViewListIndex))
                         {
-                            if (syncedItem.HasTarget)
+                            PathItem syncedItem = myView.GetPathItemBySyncIdentAndIdentNo(0, pathItem.SyncMoveData);
+                            if (syncedItem != null)
                             {
-                                // A counterpart found by sync ident and ident number has its
-                                // configuration status reset to 0, but only when it carries a
-                                // Cartesian target.
-                                syncedItem.LgTarget.SetConfigurationStatus(0);
+                                if (syncedItem.HasTarget)
+                                {
+                                    // A counterpart found by sync ident and ident number has its
+                                    // configuration status reset to 0, but only when it carries a
+                                    // Cartesian target.
+                                    syncedItem.LgTarget.SetConfigurationStatus(0);
+                                }
                             }
                         }
                     }
                 }
+
+                // The views are refreshed before the undo step is ended, so the refresh belongs to the
+                // same undo step as the axis changes.
+                pvUpdateTargetDataViews();
             }
-
-            // The views are refreshed before the undo step is ended, so the refresh belongs to the
-            // same undo step as the axis changes.
-            pvUpdateTargetDataViews();
-            MainClass.UndoStepEnd();
-
+            catch (System.Exception ex)
+            {
+                MainClass.UndoStepRollback();
+                MainClass.OutputLog(LogMessageSeverity.Error, htString, ResManager.GetString("_FAILED") + ex.Message);
+            }
+            finally
+            {
+                MainClass.UndoStepEnd();
+            }
         }
 
         /// <summary>
