@@ -136,10 +136,11 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
 
             newPath = CreatePathProcedure(task, pathName, moduleName, CommonData.PATH_PROCEDURE_TYPE_PATH);
 
-            // Each wire face is faceted in turn. Positions accumulate in posData across wires and
+            // Each wire face from startPos to endPos is faceted in turn; wires that the protect
+            // distances use up are left out. Positions accumulate in posData across wires and
             // turn into instructions only when a run closes, so wires whose ends nearly touch
             // share one start, work and end sequence.
-            for (var wireFaceCount = 0; wireFaceCount < pass.WireFaces.Count; wireFaceCount++)
+            for (var wireFaceCount = startPos; wireFaceCount <= endPos; wireFaceCount++)
             {
                 var curWireFace = pass.WireFaces[wireFaceCount];
                 var curWire = curWireFace.Wire;
@@ -150,7 +151,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                 List<double> eList;
                 List<Coedge> coedges;
                 // The protect distance left at the start belongs to the wire at startPos and the
-                // one left at the end to the wire at endPos; other wires are not trimmed. pList,
+                // one left at the end to the wire at endPos; wires between are not trimmed. pList,
                 // eList and coedges come back index-aligned: one point, its curve parameter and
                 // its coedge per facet.
                 curWireFace.GetFacetPoints(maxTolerance, 0, maxAngle, wireFaceCount == startPos ? startParam : 0,
@@ -246,7 +247,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PathGeneration
                     // carries into the next wire, and if the pass ends first it produces no
                     // instructions.
                     var isSwitchNext = false;
-                    // The run always closes at or after the protected end index and at the last
+                    // The run always closes at the protected end index and at the last
                     // wire, whatever the gap.
                     if (wireFaceCount >= endPos || wireFaceCount + 1 >= pass.WireFaces.Count)
                     {

@@ -686,8 +686,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
             // and "12000" parses but exceeds the maximum of 10000.
             try
             {
-                //reset the flag
-                _isDataNumeric = true;
+                //reset the flag, unless it holds a failure of the start box
+                if (this._invalidDataControl != this._protectDistancePathStartCtrl) _isDataNumeric = true;
 
                 //check the value
                 decimal dTemp = decimal.Parse(this._protectDistancePathEndCtrl.Text);
@@ -704,8 +704,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
             catch (Exception ex)
             {
                 string strMsg = ex.Message;
-                // Both handlers share this flag, so the latest check decides: an invalid start
-                // followed by a valid end leaves the flag true.
+                // Both handlers share this flag; a valid value in one box leaves a failure of the
+                // other box in place.
                 this._isDataNumeric = false;
                 // Records which box ValidatePage should mark with the error icon and focus.
                 this._invalidDataControl = this._protectDistancePathEndCtrl;
@@ -721,8 +721,8 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.TreeViewSolutionWizard
             // the control.
             try
             {
-                //reset the flag 
-                _isDataNumeric = true;
+                //reset the flag, unless it holds a failure of the end box
+                if (this._invalidDataControl != this._protectDistancePathEndCtrl) _isDataNumeric = true;
 
                 //check the value
                 decimal dTemp = decimal.Parse(this._protectDistancePathStartCtrl.Text);

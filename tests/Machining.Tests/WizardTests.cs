@@ -52,7 +52,35 @@ namespace Machining.Tests
                         Vector3 p = t.Transform.GlobalMatrix.Translation;
                         return System.Math.Abs(p.x - 0.6) < 1e-6 && System.Math.Abs(p.z - 0.7) < 1e-6;
                     });
+
+                // A start entry that is not a number fails the page, even after a valid end entry.
+                // Then 120 mm at each end use up the front's 100 mm, so no pass machines the front.
+                bool held = false;
+                TreeNode trimmed = addIn.GenerateSolution("Trimmed", addIn.WorkpieceFace(new Vector3(-1, 0, 0)), (wizard, page) =>
+                {
+                    if (page == 4) Ui.Find<ComboBox>(AddIn.ChoosePattern<Pattern_StraightFLPC>(wizard, 0), "_selDirectionCtrl").SelectedIndex = 5;
+                    if (page != 5) return;
+                    var start = Ui.Find<NumericUpDown>(wizard, "_protectDistancePathStartCtrl");
+                    var end = Ui.Find<NumericUpDown>(wizard, "_protectDistancePathEndCtrl");
+                    Leave(start, "abc");
+                    Leave(end, "120");
+                    held = !Ui.Find<TargetAndPathInfoPage>(wizard, "TargetAndPathInfoPage").ValidatePage();
+                    Leave(start, "120");
+                }, addIn.WorkpieceFace(new Vector3(0, 0, 1)));
+                Assert.True(held);
+                Face front = addIn.WorkpieceFace(new Vector3(-1, 0, 0));
+                Assert.NotEmpty(trimmed.Nodes);
+                foreach (TreeNode pathNode in trimmed.Nodes)
+                    Assert.Empty(addIn.TargetsOnFace(addIn.Task.PathProcedures[pathNode.Text], front));
             }
+        }
+
+        /// <summary>Types the text into the box's edit field and leaves the box.</summary>
+        private static void Leave(NumericUpDown box, string text)
+        {
+            box.Controls.OfType<TextBox>().Single().Text = text;
+            typeof(Control).GetMethod("OnLostFocus", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(box, new object[] { System.EventArgs.Empty });
         }
 
         [Fact]
