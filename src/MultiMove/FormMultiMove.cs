@@ -220,6 +220,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.MultiMove
 			this.m_Calculate.Enabled = false;
 
 			this._ItemLists = ItemLists;
+			this._Views = new System.Collections.ArrayList();
+			for (int v = 0; v < ItemLists.List.Count; v++)
+				this._Views.Add(ItemLists.List[v]);
 			// The active view is treated as the tool robot. Its controller and task indices locate
 			// the tool task here and again in DeactivateControl.
 			this._ToolRobotView = this._ItemLists.ActiveView;
