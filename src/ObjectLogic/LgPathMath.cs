@@ -269,9 +269,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
         public void UpdatePathVectors()
         {
             // Segments are handled by their end entry, starting at 1 so each one has a
-            // predecessor. The body runs before the test, so at least two entries are needed.
+            // predecessor. A list of fewer than two entries has no segment.
             int Index = 1;
-            do
+            while (Index < RefFrameDatas.Count)
             {
                 RefFrameData lastRefFrameData = (RefFrameData)RefFrameDatas[Index];
 
@@ -289,7 +289,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ObjectLogic
                     Index++;
                 }
 
-            } while (Index < RefFrameDatas.Count);
+            }
         }
 
         //================================================================================
