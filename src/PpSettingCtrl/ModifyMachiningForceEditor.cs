@@ -94,7 +94,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.PpSettingCtrl
         /// </summary>
         public override void UpdateCtrl(TreeNode tn)
         {
-            _setForceLabel.Text = ResManager.GetString("ModifyForce_SetForceLabel") + " (N)";
+            _setForceLabel.Text = ResManager.GetString("ModifyForce_SetForceLabel") + " (" + ActiveMeasuringUnit.DisplayName + ")";
             _btnApply.Text = ResManager.GetString("BTN_APPLY");
             _btnClose.Text = ResManager.GetString("BTN_CLOSE");
 
