@@ -355,9 +355,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.ToolWindows
 				}
 				if (objPP.InterpolateExtAxesValues())
 				{
-					// Write-back starts at the second entry, so this branch never changes the
-					// first item's joint target, while the last item is written.
-					for (int iIndex = 1; iIndex < objPP.Count; iIndex++)
+					// As in the robot branch, every entry is written back, the first item's joint
+					// target included.
+					for (int iIndex = 0; iIndex < objPP.Count; iIndex++)
 					{
 						PathItem pathItem = view.GetPathItemByIndex(objPP[iIndex].ItemIndex);
 						if (pathItem.HasJointTarget)
