@@ -560,6 +560,9 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.GenericData
             int HorizontalInterval = 4;
             // The first checkbox starts 12 pixels down, leaving room for the group caption.
             int VerticalInterval = 12;
+            // The non-short-circuit `|` evaluates both sides; a normal value is editable only when
+            // it starts empty and the type is not syncident in any casing.
+            bool normalValueEditable = !(m_Expression.Text != string.Empty | _GenericData.DataType.ToLower() == "syncident");
 
             if (m_grTaskList.Controls.Count > 0)
             {
@@ -581,24 +584,15 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.GenericData
 
                 m_grTaskList.Visible = true;
                 // A task-list value is always generated from the checkboxes, so it is not
-                // editable; a normal value, created in the checked tasks, follows the rule below.
-                m_Expression.Enabled = !(bool)m_grTaskList.Tag && !(m_Expression.Text != string.Empty | _GenericData.DataType.ToLower() == "syncident");
+                // editable; a normal value, created in the checked tasks, follows the normal rule.
+                m_Expression.Enabled = !(bool)m_grTaskList.Tag && normalValueEditable;
             }
             else	// Only normal argument
             {
                 VerticalInterval = m_Expression.Top + m_Expression.Height + HorizontalInterval;
                 m_grTaskList.Visible = false;
 
-                // The non-short-circuit `|` evaluates both sides; the value is editable only when
-                // it starts empty and the type is not syncident in any casing.
-                if (m_Expression.Text != string.Empty | _GenericData.DataType.ToLower() == "syncident")
-                {
-                    m_Expression.Enabled = false;
-                }
-                else
-                {
-                    m_Expression.Enabled = true;
-                }
+                m_Expression.Enabled = normalValueEditable;
             }
 
             m_Cancel.Location = new Point(ClientSize.Width - m_Cancel.Width - 12, VerticalInterval);
