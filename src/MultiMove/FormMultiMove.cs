@@ -35,7 +35,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.MultiMove
 		private string _ToolPathName;
 		private ppUserControls.ItemListView _ObjectRobotView;
 
-		private System.Collections.ArrayList _Views;
+		private ToolWindows.ItemListViews _Views;
 		/// <summary>
 		/// Created anew on each activation. Index 0 of its KinematicsCollection is the tool robot,
 		/// and index 1 is the object unit when one was found.
@@ -220,9 +220,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.MultiMove
 			this.m_Calculate.Enabled = false;
 
 			this._ItemLists = ItemLists;
-			this._Views = new System.Collections.ArrayList();
-			for (int v = 0; v < ItemLists.List.Count; v++)
-				this._Views.Add(ItemLists.List[v]);
+			this._Views = ItemLists.List;
 			// The active view is treated as the tool robot. Its controller and task indices locate
 			// the tool task here and again in DeactivateControl.
 			this._ToolRobotView = this._ItemLists.ActiveView;
@@ -344,7 +342,7 @@ namespace DRAVEVIO.Robotics.RSPP.Machining.MultiMove
 		/// Returns the first view that has open nodes and whose mechanical-unit collection contains
 		/// SyncMoveData.UfMechUnitName, or null if there is none.
 		/// </summary>
-		private ItemListView GetObjecItemView(System.Collections.ArrayList Views, DRAVEVIO.Robotics.RSPP.Machining.ppSupport.PpSyncMoveData SyncMoveData)
+		private ItemListView GetObjecItemView(ToolWindows.ItemListViews Views, DRAVEVIO.Robotics.RSPP.Machining.ppSupport.PpSyncMoveData SyncMoveData)
 		{
 			for(int v=0; v<this._Views.Count; v++)
 				{
